@@ -1,0 +1,34 @@
+public enum EndingTextLabel
+{
+	/// <summary>
+	/// NONE is 0, so TXT_MESSAGE_001 through TXT_MESSAGE_021 are 1 to 21.
+	/// </summary>
+	NONE,
+	TXT_MESSAGE_001,
+	TXT_MESSAGE_002,
+	TXT_MESSAGE_003,
+	TXT_MESSAGE_004,
+	TXT_MESSAGE_005,
+	TXT_MESSAGE_006,
+	TXT_MESSAGE_007,
+	TXT_MESSAGE_008,
+	TXT_MESSAGE_009,
+	TXT_MESSAGE_010,
+	TXT_MESSAGE_011,
+	TXT_MESSAGE_012,
+	TXT_MESSAGE_013,
+	TXT_MESSAGE_014,
+	TXT_MESSAGE_015,
+	TXT_MESSAGE_016,
+	TXT_MESSAGE_017,
+	TXT_MESSAGE_018,
+	TXT_MESSAGE_019,
+	TXT_MESSAGE_020,
+	TXT_MESSAGE_021,
+	/// <summary>
+	/// TXT_LAST is 22 and Num is 23. New messages belong before TXT_LAST so that it stays the final
+	/// entry.
+	/// </summary>
+	TXT_LAST,
+	Num
+};

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using lorriMex;
+
+
+// プラットフォーム固有処理（システム）
+public class Platform_System_Xbox : Platform_SystemBase 
+{
+	protected Action m_OnResume;
+	protected Action m_OnScreenSizeChange;
+
+	public override void Initialize(PlatformInitializeParam init_param)
+	{
+		// Kept like the other platforms; not used here.
+		m_OnResume = init_param.OnResume;
+		m_OnScreenSizeChange = init_param.OnScreenSizeChange;
+
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Declares no members, so attaching this component adds no behaviour.
+/// </summary>
+public class QuitDialog : MonoBehaviour
+{
+
+}

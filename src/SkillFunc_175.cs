@@ -1,0 +1,39 @@
+using System.Collections;
+using rCommon;
+
+/// <summary>
+/// G_RM_DBF_SPEED_DW系
+/// </summary>
+public class SkillFunc_175 : SkillFuncBase
+{
+	/// <summary>
+	/// スキル攻撃時のUI表記[_A]
+	/// </summary>
+	public override void AddDamageTest(UIDamageTest pDamageText, CharaInfo pUse, CharaInfo pTarget)
+	{
+		// Uses the spirit resist, with the same preview and roll as the effect.
+		int num = DF.GetDeBuffRegist(pUse, pTarget, m_ParamB, eCharaParam.REGI_SPIRIT);
+		pDamageText.SetAddParam(StateLabel.DEB_SPD_P_DW, num);
+	}
+
+	/// <summary>
+	/// スキル効果[解説:]
+	/// </summary>
+	public override IEnumerator SetSkillParam(CharaInfo pUse, CharaInfo pTarget, bool hit_flag, DamageInfo[] damage_info)
+	{
+		if (hit_flag == false)
+		{
+			yield break;
+		}
+
+		// 状態異常抵抗計算
+		int num = DF.GetDeBuffRegist(pUse, pTarget, m_ParamB, eCharaParam.REGI_SPIRIT);
+		if (StateCheck(pTarget, StateLabel.NONE, num))
+		{
+			// Speed is lowered by m_ParamC for 4 turns.
+			pTarget.SetStateParam(StateLabel.DEB_SPD_P_DW, m_ParamC, eTurnType.TURN, 4, pUse);
+			pTarget.EffectPlay(DF.DEB_EFFECT_SPD, eEffecPos.BASE);
+			yield return WaitTime(0.4f);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+public class SkillFunc_193 : SkillFuncBase
+{
+	
+	public override System.Collections.IEnumerator SetSkillParam(CharaInfo pUse, CharaInfo pTarget, bool hit_flag, DamageInfo[] damage_info)
+	{
+		pTarget.SetStateParam(StateLabel.BUF_ATK_P_UP, m_ParamA, eTurnType.TURN, 4, pUse);
+		pTarget.SetStateParam(StateLabel.BUF_MAT_P_UP, m_ParamB, eTurnType.TURN, 4, pUse);
+		pTarget.SetStateParam(StateLabel.BUF_HIT_P_UP, m_ParamC, eTurnType.TURN, 4, pUse);
+		yield break;
+	}
+	
+	public override bool GetAIUseCheck(CharaInfo pUse, CharaInfo pTarget)
+	{
+		// AIの使用条件は個別で指定
+		if (!pTarget.IsState(StateLabel.BUF_ATK_P_UP)) return true;
+		if (!pTarget.IsState(StateLabel.BUF_MAT_P_UP)) return true;
+		if (!pTarget.IsState(StateLabel.BUF_HIT_P_UP)) return true;
+		return false;
+	}
+}

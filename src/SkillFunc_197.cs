@@ -1,0 +1,16 @@
+public class SkillFunc_197 : SkillFuncBase
+{
+	
+	public override System.Collections.IEnumerator SetSkillParam(CharaInfo pUse, CharaInfo pTarget, bool hit_flag, DamageInfo[] damage_info)
+	{
+		pTarget.SetStateParam(StateLabel.BUF_ALL_P_UP, m_ParamA, eTurnType.TURN, 4, pUse);
+		yield break;
+	}
+	
+	public override bool GetAIUseCheck(CharaInfo pUse, CharaInfo pTarget)
+	{
+		// AIの使用条件は個別で指定
+		if (!pTarget.IsState(StateLabel.BUF_ALL_P_UP)) return true;
+		return false;
+	}
+}

@@ -1,0 +1,161 @@
+using lorriMex;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SkillFunc_659 : SkillFuncBase
+{
+	/// <summary>
+	/// This list is reused and cleared on every cast, so summon choices never carry over between
+	/// casts.
+	/// </summary>
+	private List<int> m_SummonList = new List<int>(8);
+
+	// 召喚をするのに、画面を移動する類のターゲットにする（敵は敵のAIやる）
+	public override bool GetType_TargetToGround()
+	{
+		return true;
+	}
+
+	// 召喚可能な数が残っているか？
+	// あと、召喚するときの条件など入れたければここに入れる
+	public override bool UseCheck(CharaInfo pUse)
+	{
+		// Only enemies can summon; the player side is always refused.
+		if (pUse.s.UType != eUType.ENEMY)
+		{
+			return false;
+		}
+
+		// m_ParamC is the summon limit per user. For example, with 2, the third cast is refused.
+		if (pUse.s.SummonNum >= m_ParamC)
+		{
+			return false;
+		}
+
+		// 出現できない場合はfalse
+		int Cnt = 0;
+		for (int i = 0; i < GlobalParam.I.EnemyList.Count; i++)
+		{
+			if (GlobalParam.I.EnemyList[i] != null)
+			{
+				if (GlobalParam.I.EnemyList[i].s.BattleFlag == eBattleChara.MAP)
+				{
+					Cnt++;
+				}
+			}
+		}
+
+		// Cnt includes the summoner. For example, with m_ParamB 3, casting is allowed while up to
+		// 4 enemies are on the map.
+		if (Cnt - 1 > m_ParamB)
+		{
+			return false;
+		}
+
+		return true;
+	}
+
+	// 目標になる座標が条件を満たしているか
+	// 召喚したりするときは、目標場所の条件をここに入れる
+	public override bool TargetCheck(CharaInfo pUse, MapInfo pTargetMap, eTargetType override_type = eTargetType.NONE)
+	{
+		// キャラが乗っていたらダメ
+		if (pTargetMap.GetCharaInfo(true) != null)
+		{
+			return false;
+		}
+		
+		// マップギミックが乗っていたらダメ
+		MapObjectInfo MapObj = Scene_Battle_Behaviour.R.battle.GetMapObject(pTargetMap.x, pTargetMap.y);
+		if (MapObj != null)
+		{
+			// A map object with no data entry does not block the tile.
+			MapObject MObj = ExcelDBController.GetData(MapObj.label);
+			if (MObj != null)
+			{
+				if (!MObj.MoveOk)
+				{
+					// 移動できない床なので召喚できない
+					return false;
+				}
+			}
+		}
+
+		// 敵の移動タイプからOKかダメかをみる
+		Enemy pEnemy = ExcelDBController.GetData(pUse.s.ELabel);
+
+		// Walkability is judged by the summoner's move type, not the summoned unit's.
+		return pUse.CheckLenMoveStopCheckSet(pTargetMap.x, pTargetMap.y, eCharaSize.S1x1, pEnemy.MoveType);
+	}
+
+	// スキルの内容を入れる
+	// 召喚したりはここで入れる
+	public override IEnumerator SetSkillParam(CharaInfo pUse, MapInfo pTargetMap, DamageInfo[] damage_info)
+	{
+		m_SummonList.Clear();
+
+		// Only positive entries of ParamA are candidates; zero marks an unused slot.
+		for (int i = 0; i < m_SkillDB.ParamA.Length; i++)
+		{
+			if (m_SkillDB.ParamA[i] > 0)
+			{
+				m_SummonList.AddEx(m_SkillDB.ParamA[i]);
+			}
+		}
+
+		// 召喚リストからランダムに選んで召喚を行う
+		int RandNum = SingletonMonoBehaviour<RandomTableManager>.I.GetRange(m_SummonList.Count);
+		// If no entry of ParamA is positive the list is empty, and indexing it fails.
+		int EnemyLabel = m_SummonList[RandNum];
+		MAP_ENEMY MapEnemy;
+
+		MapEnemy = new MAP_ENEMY();
+		// -1 marks a unit that was not placed by the map editor.
+		MapEnemy.MapEditorID = -1;
+		MapEnemy.EnemyLabel = (global::EnemyLabel)EnemyLabel;
+		MapEnemy.x = pTargetMap.x;
+		MapEnemy.y = pTargetMap.y;
+		MapEnemy.Lv1 = pUse.s.Lv;
+		MapEnemy.AIGroup = pUse.s.GmpAIGroup;		// 行動グループをインポート
+		MapEnemy.Direct = pUse.s.Direct;
+		MapEnemy.AIType = (int)pUse.s.aiType;		// AIタイプをインポート
+		MapEnemy.Flag2 = new int[9];
+		MapEnemy.Flag2[1] = 0;
+		MapEnemy.Flag2[2] = 0;
+		MapEnemy.Flag2[3] = 1;						// 復活できないようにする
+		MapEnemy.Flag2[4] = 1;						// 経験値を渡さない
+
+		CharaInfo LoadChara = new CharaInfo();
+		LoadChara.InitCharaData(MapEnemy, true);
+		// The model has to be created before the unit joins EnemyList and the battle order is
+		// rebuilt.
+		LoadChara.isLoad = true;
+
+		// キャラクターモデルを作成
+		yield return CreateCharaModel(LoadChara, pTargetMap, pUse.s.Direct);
+
+		// The Contains check keeps the unit from being added twice if model creation has already
+		// added it.
+		if (!GlobalParam.I.EnemyList.Contains(LoadChara))
+		{
+			GlobalParam.I.EnemyList.AddEx(LoadChara);
+		}
+
+		// 敵が増えるのでMAXを増やす
+		LoadChara.s.FuncActv = false;
+		LoadChara.s.FuncMove = false;
+		LoadChara.s.FuncNum = 1;
+		LoadChara.s.FuncMax = 1;
+
+		// 敵が増えるので、BATTLE_ORDERリストを作り直す
+		GlobalParam.I.CreateBattleOrderList();
+		Scene_Battle_Behaviour.R.uiMain.UpdateOrderList();
+
+		// 立ち位置が変わるので、画面全体のカラーと密度を変更
+		Scene_Battle_Behaviour.R.battle.SetMainColorPower();
+
+		// 召喚したのでSummonNumを増やす
+		pUse.s.SummonNum++;
+	}
+}

@@ -1,0 +1,5 @@
+using lorriMex;
+using UnityEngine;
+
+public class SoundExecutePlay : MonoBehaviour {
+}

@@ -1,0 +1,28 @@
+namespace lorriMex
+{
+	/// <summary>
+	/// 言語、リージョンタイプ
+	/// </summary>
+	public enum rLanguageType
+	{
+		/// <summary>
+		/// 日本語 Japan
+		/// </summary>
+		JP,
+
+		/// <summary>
+		/// 英語
+		/// </summary>
+		EN,
+
+		/// <summary>
+		/// Europe
+		/// </summary>
+		EU,
+
+		/// <summary>
+		/// NONE is 3, placed after EU, so it is not the default; an unset field reads as JP.
+		/// </summary>
+		NONE,
+	}
+}
