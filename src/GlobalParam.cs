@@ -1642,7 +1642,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		rLanguageType		language_type
 	)
 	{
-		if( language_type == rLanguageType.JA )
+		if( language_type == rLanguageType.JP )
 		{
 			if( m_EditorPath_ManualPrefab_ja == null || m_EditorPath_ManualPrefab_ja.Length == 0 )		return ( "" );
 			return ( m_EditorPath_ManualPrefab_ja[ (int)label ] );

@@ -1,5 +1,14 @@
 namespace lorriMex
 {
+    public static class rLanguageSettings
+    {
+        /// <summary>
+        /// Process-wide mutable setting, defaulting to Japanese.
+        /// </summary>
+        public static rLanguageType language = rLanguageType.JP;
+    }
+
+
 	/// <summary>
 	/// 言語、リージョンタイプ
 	/// </summary>

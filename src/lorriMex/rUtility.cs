@@ -180,7 +180,7 @@ namespace lorriMex
         public string Get() {
             // Reads the global setting on every call, so changing the language affects text
             // fetched afterwards.
-            if      (rLanguageSettings.language == rLanguageType.JA)  { return ja; }
+            if      (rLanguageSettings.language == rLanguageType.JP)  { return ja; }
             else if (rLanguageSettings.language == rLanguageType.EN)  { return en; }
             else                                                      { return ""; }
         }
