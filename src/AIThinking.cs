@@ -406,7 +406,7 @@ public class AIThinking
         }
 
         // スキル使用
-        if (m_FuncParam[(int)eAIFuncType.SKILL] > 0 || m_FuncParam[(int)eAIFuncType.MAGIC] > 0 || m_FuncParam[(int)eAIFuncType.HEAL] > 0 || m_FuncParam[(int)eAIFuncType.SUMMON] > 0 || m_FuncParam[(int)eAIFuncType.BUFF] > 0 || m_FuncParam[(int)eAIFuncType.DEBUFF] > 0 || m_FuncParam[(int)eAIFuncType.RESURRECTION] > 0)
+        if (m_FuncParam[(int)eAIFuncType.SKILL_ATK] > 0 || m_FuncParam[(int)eAIFuncType.SKILL_MGC] > 0 || m_FuncParam[(int)eAIFuncType.HEAL] > 0 || m_FuncParam[(int)eAIFuncType.SUMMON] > 0 || m_FuncParam[(int)eAIFuncType.BUFF] > 0 || m_FuncParam[(int)eAIFuncType.DEBUFF] > 0 || m_FuncParam[(int)eAIFuncType.RESURRECTION] > 0)
         {
             // 敵危険地帯リストを生成しておく
             if (m_FuncParam[(int)eAIFuncType.BUFF] > 0)
@@ -1445,7 +1445,7 @@ public class AIThinking
                             // Each AIScore slot that is set is scored separately, and the best
                             // category wins. A skill that is both attack and debuff is judged by
                             // whichever reading scores higher, not by the sum.
-                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, m_MoveScore);
+                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL_ATK], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, m_MoveScore);
                             if (point_max < m_SkillRangeScoreParam)
                             {
                                 point_max = m_SkillRangeScoreParam;
@@ -1454,7 +1454,7 @@ public class AIThinking
                         }
                         if (pSkillDB.AIScore[1] > 0)
                         {
-                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.MAGIC], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, m_MoveScore);
+                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL_MGC], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, m_MoveScore);
                             if (point_max < m_SkillRangeScoreParam)
                             {
                                 point_max = m_SkillRangeScoreParam;
@@ -1649,7 +1649,7 @@ public class AIThinking
                         {
                             // A move score of 0 is passed here because the real movement bonus is
                             // added per destination below.
-                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, 0);
+                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL_ATK], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, 0);
                             if (point_max < m_SkillRangeScoreParam)
                             {
                                 point_max = m_SkillRangeScoreParam;
@@ -1662,7 +1662,7 @@ public class AIThinking
                         }
                         if (pSkillDB.AIScore[1] > 0)
                         {
-                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.MAGIC], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, 0);
+                            GetSkillRangeScore(_MathScore_Skill, m_FuncParam[(int)eAIFuncType.SKILL_MGC], pSkillFunc, pCharaSkillInfo, pSkillLenPoint, mp, 0);
                             if (point_max < m_SkillRangeScoreParam)
                             {
                                 point_max = m_SkillRangeScoreParam;
@@ -2598,7 +2598,7 @@ public class AIThinking
                     move_be_true = 0;
                 }
             }
-            if (move_be_true == 0 && m_pChara.s.MmeAIType == eAIType.NONE)
+            if (move_be_true == 0 && m_pChara.s.MmeAIType == eAIType.ACTIVE)
             {
                 move_be_true = 1;
             }
@@ -3281,10 +3281,10 @@ public class AIThinking
         }
 
         // 攻撃スキル
-        m_FuncParam[(int)eAIFuncType.SKILL] = 0;
+        m_FuncParam[(int)eAIFuncType.SKILL_ATK] = 0;
         if (m_SkillList_Attack.Count > 0 && m_pChara.s.FuncActv)
         {
-            m_FuncParam[(int)eAIFuncType.SKILL] = atk_max * 300 / tmp_compare_atk;
+            m_FuncParam[(int)eAIFuncType.SKILL_ATK] = atk_max * 300 / tmp_compare_atk;
             if (m_pChara.s.UType == eUType.PLAYE)
             {
                 bool check_atk = false;
@@ -3311,14 +3311,14 @@ public class AIThinking
                 }
                 if (check_atk == false)
                 {
-                    m_FuncParam[(int)eAIFuncType.SKILL] = 0;
+                    m_FuncParam[(int)eAIFuncType.SKILL_ATK] = 0;
                 }
             }
         }
-        m_FuncParam[(int)eAIFuncType.MAGIC] = 0;
+        m_FuncParam[(int)eAIFuncType.SKILL_MGC] = 0;
         if (m_SkillList_Magic.Count > 0 && m_pChara.s.FuncActv)
         {
-            m_FuncParam[(int)eAIFuncType.MAGIC] = mat_max * 300 / tmp_compare_mat;
+            m_FuncParam[(int)eAIFuncType.SKILL_MGC] = mat_max * 300 / tmp_compare_mat;
             if (m_pChara.s.UType == eUType.PLAYE)
             {
                 bool check_atk = false;
@@ -3345,7 +3345,7 @@ public class AIThinking
                 }
                 if (check_atk == false)
                 {
-                    m_FuncParam[(int)eAIFuncType.MAGIC] = 0;
+                    m_FuncParam[(int)eAIFuncType.SKILL_MGC] = 0;
                 }
             }
         }
@@ -3366,7 +3366,7 @@ public class AIThinking
         }
 
         // 支配状態
-        m_FuncParam[(int)eAIFuncType.CHRM] = 0;
+        m_FuncParam[(int)eAIFuncType.WAIT] = 0;
         // A charmed unit keeps only its attack weight.
         if (m_pChara.IsState(StateLabel.OTH_CHRM))
         {

@@ -120,7 +120,7 @@ public class Astar
         int cost = map2.MoveCost;
         if (m_ZocThrough == false)
         {
-            if (map2.ZocType != eZocType.NONE && pChara.s.UType != map2.ZocType)
+            if (map2.ZocType != eUType.NONE && pChara.s.UType != map2.ZocType)
             {
                 // An enemy zone of control costs 99 per tile, which steers routes around it
                 // without blocking them.

@@ -238,7 +238,7 @@ public class BattleEffectInfo
 			for( int i = 0; i < 3; i++ )
 			{
 				// 有効な SE 持ちなら
-				if( pEffectDB.SE[i] != SoundLabel.NONE )
+				if( pEffectDB.SE[i] != SEFileLabel.NONE )
 				{
 					// SE 再生
 					SoundManager.I.PlaySE( (int)pEffectDB.SE[i], true, pEffectDB.SEDelay[i] );

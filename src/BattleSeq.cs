@@ -115,7 +115,7 @@ public class Seq_Battle_BattleStart : SeqBase
 		if(GetPhase() == (int)ePhase.INIT)
 		{
 			SingletonMonoBehaviour<SoundManager>.I.
-				PlaySE((int)eSoundSEList.ME_13_START_BATTLE);
+				PlaySE((int)SEFileLabel.ME_13_START_BATTLE);
 			RLib.SetSelfActive(m_UIMain.battleEffect_Start, true);
 			m_WaitTime = 1.5f;
 
@@ -143,11 +143,11 @@ public class Seq_Battle_BattleStart : SeqBase
 				SingletonMonoBehaviour<ScpManager>.I.SetData(label, true);
 				// After the stage's opening script, control goes back to the turn sequence.
 				GlobalParam.I.ScpEndFunc = eScpEnd.BATTLE_TURN;
-				Scene_Battle_Behaviour.SEQ.ChangeSeq(eSeq_Scene_Battle.SCP);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Scp);
 			}
 			else
 			{
-				Scene_Battle_Behaviour.SEQ.ChangeSeq(eSeq_Scene_Battle.TURN);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Turn);
 			}
 
 			SetPhase((int)ePhase.END);
@@ -285,7 +285,7 @@ public class Seq_Battle_Turn : SeqBase
 		else
 		{
 			SingletonMonoBehaviour<SoundManager>.I.
-				PlaySE((int)eSoundSEList.ME_14_START_TURN);
+				PlaySE((int)SEFileLabel.ME_14_START_TURN);
 			m_UIMain.battleEffect_Turn.StartAnimation(oldTurn, GlobalParam.I.s.Turn);
 
 			m_WaitTime	= 1.5f;
@@ -418,7 +418,7 @@ public class Seq_Battle_Turn : SeqBase
 			// If the battle has ended, the sequence is not changed here, so the end handling can
 			// take over.
 			if(!MBattle.EndCheck(true))
-				Scene_Battle_Behaviour.SEQ.ChangeSeq(eSeq_Scene_Battle.START);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaStart);
 			return true;
 		}
 

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using lorriMex;
-using rBattle;
 
 
 public class Battle_Controller : MonoBehaviour
@@ -1036,7 +1035,7 @@ public class Battle_Controller : MonoBehaviour
         //--------------------
         // 指定座標にマップ情報がない
         //--------------------
-        if (m_MapDatas[st].pMapChip8 == null || m_MapDatas[st].pMapChip8.MapChipLabel == MapChipDataLabel.NONE) { return null; }
+        if (m_MapDatas[st].pMapChip8 == null || m_MapDatas[st].pMapChip8.MapChipLabel == MapChipLabel.NONE) { return null; }
 
         //--------------------
         // 返却

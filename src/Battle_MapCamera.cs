@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using lorriMex;
-using static rLib_Define;
-using static G;
 using System.Collections.Generic;
 
 ///<summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using lorriMex;
-using rLib.EasingLerps;
+using static lorriMex.EasingLerps;
 using UnityEngine;
 using UnityEngine.UI;
 

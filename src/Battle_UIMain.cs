@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using lorriMex;
-using rLib.EasingLerps;
 using UnityEngine;
 
 /// <summary>

@@ -291,7 +291,7 @@ public partial class CharaInfo
 
 	public bool IsUniqueUnit()
 	{
-		if (s.UType == eUType.PLAYE && ExcelDBController.GetData(s.CLabel).Model != ModelLabel.NONE)
+		if (s.UType == eUType.PLAYE && ExcelDBController.GetData(s.CLabel).Model != CharaModelLabel.NONE)
 		{
 			return true;
 		}

@@ -178,7 +178,7 @@ public partial class CharaInfo
 				int per = enemy_data_screp.DropPar[dropLoop] + drop_add_par;
 				// A slot with neither an item nor an equip gets no chance at all, so bonuses do
 				// not apply to it.
-				if( enemy_data_screp.DropItem[dropLoop] == ItemLabel.ITEM_NONE && enemy_data_screp.DropEquip[dropLoop] == EquipLabel.EQUIP_NONE ) per = 0;
+				if( enemy_data_screp.DropItem[dropLoop] == ItemLabel.NONE && enemy_data_screp.DropEquip[dropLoop] == EquipLabel.NONE ) per = 0;
 				// Boost doubles the final chance after the bonuses are added. For example, 15 + 5
 				// becomes 40.
 				if(s.Boost){ per *=2; }
@@ -189,7 +189,7 @@ public partial class CharaInfo
 				}
 
 				// アイテム
-				if( enemy_data_screp.DropItem[dropLoop] != ItemLabel.ITEM_NONE && 
+				if( enemy_data_screp.DropItem[dropLoop] != ItemLabel.NONE && 
 					enemy_data_screp.DropItemNum[dropLoop] > 0 && 
 					SingletonMonoBehaviour<RandomTableManager>.I.CheckRandomPercent( per ) == true ){
 					// The item and the equip in the same slot each roll separately, so both can
@@ -197,7 +197,7 @@ public partial class CharaInfo
 					SingletonMonoBehaviour<GlobalParam>.I.dropItemList.AddEx(new ItemInfo(enemy_data_screp.DropItem[dropLoop], enemy_data_screp.DropItemNum[dropLoop]));
 				}
 				// 装備
-				if( enemy_data_screp.DropEquip[dropLoop] != EquipLabel.EQUIP_NONE && 
+				if( enemy_data_screp.DropEquip[dropLoop] != EquipLabel.NONE && 
 					enemy_data_screp.DropEquipNum[dropLoop] > 0 && 
 					SingletonMonoBehaviour<RandomTableManager>.I.CheckRandomPercent( per ) == true ){
 					SingletonMonoBehaviour<GlobalParam>.I.dropItemList.AddEx(new ItemInfo(enemy_data_screp.DropEquip[dropLoop], enemy_data_screp.DropEquipNum[dropLoop]));
@@ -688,9 +688,9 @@ public partial class CharaInfo
 	
 	private EquipLabel _GetWeaponLabel(){
 		CharaEquipInfo wep = GetEquipData(eEquipSlot.WEAPON);
-		// An empty weapon slot is reported as EQUIP_NOWEAPON rather than EQUIP_NONE, so callers
+		// An empty weapon slot is reported as EQUIP_NOWEAPON rather than NONE, so callers
 		// always get a weapon label.
-		if(wep.Label4==EquipLabel.EQUIP_NONE) return EquipLabel.EQUIP_NOWEAPON;
+		if(wep.Label4==EquipLabel.NONE) return EquipLabel.EQUIP_NOWEAPON;
 		return wep.Label4;
 	}
 }

@@ -431,7 +431,7 @@ public partial class CharaInfo
 	{
 		// Only items tied to a skill can be used. The skill-or-item seal and having zero or fewer
 		// left both block use.
-		if (ExcelDBController.GetData(item_label).SkillType == SkillLabel.NONE) return false;
+		if (ExcelDBController.GetData(item_label).SkillType == SkillTypeLabel.NONE) return false;
 		if (IsState(StateLabel.DEB_SKILL_ITEM_NG)) return false;
 
 		ItemInfo item = GlobalParam.I.GetHaveInfo(item_label);
@@ -511,7 +511,7 @@ public partial class CharaInfo
 
 		// 全部のジョブ確認して持たせるジョブを決める
 		// まだ数値等は初期化出来てない
-		for (JobLabel i = JobLabel.NONE; i <= JobLabel.GUN; i++)
+		for (JobLabel i = JobLabel.NONE; i <= JobLabel.JOB_LIZ_NECROMANCER; i++)
 		{
 			if (i == JobLabel.NONE) continue;
 
@@ -892,7 +892,7 @@ public partial class CharaInfo
 
 		if (IsPassiveSkillToEquip(SkillLabel.SKILL_616_ENEMY_PASSIVEGUISAN)) return true;
 		if (IsPassiveSkillToEquip(SkillLabel.SKILL_679_GOLEM_PASSIVE2)) return true;
-		if (GetParam(eCharaParam.MOVE_TYPE, null) == (int)eMoveType.STATIC) return true;
+		if (GetParam(eCharaParam.MOVE_TYPE, null) == (int)eMoveType.OBJECT) return true;
 
 		return false;
 	}

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using lorriMex;
-using GameDatabase.Enums;
-using GameDatabase.DataModel;
-using GameDatabase;
 
 /* 味方、敵の全てのキャラに対して１つのデータ */
 

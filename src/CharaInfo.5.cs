@@ -756,7 +756,7 @@ public partial class CharaInfo
         }
 
         // ZOC判定OFFか？
-        if (m_ZocThrough == false && pTarget.ZocType != eZocType.NONE)
+        if (m_ZocThrough == false && pTarget.ZocType != eUType.NONE)
         {
             if (s.UType != pTarget.ZocType)
             {

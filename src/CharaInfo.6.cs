@@ -423,7 +423,7 @@ public partial class CharaInfo
 
 	public void SetAnimationLookDirect( eDirect set_direct, float rot_time = 0.25f )
 	{
-		if( GetParam( eCharaParam.MOVE_TYPE ) == (int)EnumMoveType.Stop ) { return; }	// アイテム特殊.
+		if( GetParam( eCharaParam.MOVE_TYPE ) == (int)eMoveType.OBJECT ) { return; }	// アイテム特殊.
 		
 		float now_rot				= GetDirectAngle();
 		float set_rot				= DF.GetDirectRot( set_direct );
@@ -449,7 +449,7 @@ public partial class CharaInfo
 	public void SetAnimationLookPos( int x, int y, float rot_time = 0.25f )
 	{
 		if( x == s.PosX && y == s.PosY ) { return; }		// なにもない.
-		if( GetParam( eCharaParam.MOVE_TYPE ) == (int)EnumMoveType.Stop ) { return; }	// アイテム特殊.
+		if( GetParam( eCharaParam.MOVE_TYPE ) == (int)eMoveType.OBJECT ) { return; }	// アイテム特殊.
 
 		float now_rot				= GetDirectAngle();
 

@@ -412,7 +412,7 @@ public partial class CharaInfo
     public bool MovePosUpdate( float delta_time, bool scp_chara )
     {
         // 移動シーケンスが何もない
-        if ( m_MoveSeq == CharaInfo.eMoveSeq.NON || m_MoveSeq == eMoveSeq.MAX )
+        if ( m_MoveSeq == CharaInfo.eMoveSeq.NONE || m_MoveSeq == eMoveSeq.MAX )
         {
             return true;
         }

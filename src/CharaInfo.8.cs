@@ -1,4 +1,3 @@
-using DeviceInput;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -6,9 +5,7 @@ using InControl;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using lorriMex;
-using I2.Loc;
 using UnityEngine.Rendering.Universal;
-using UnityEngine.Experimental.Rendering.Universal;
 
 
 public partial class CharaInfo

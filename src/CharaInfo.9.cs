@@ -634,7 +634,7 @@ public partial class CharaInfo
 		if (s.BattleFlag == eBattleChara.OFF || s.BattleFlag == eBattleChara.DEAD) return 0;
 
 		//自分がジュノ族の場合のみ
-		if (GetParam(eCharaParam.TRIBE) != (int)eTribe.JUNOD) return 0;
+		if (GetParam(eCharaParam.TRIBE) != (int)CharaTribeLabel.CAT) return 0;
 		if (s.UType == eUType.PLAYE)
 		{
 			for (int i = 0; i < GlobalParam.I.BattlePlayerList.Count; i++)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using lorriMex;
-using RPG_Simple.Localization;
 
 [Serializable]
 public partial class CharaInfo

@@ -35,6 +35,11 @@ public static class DF
     // ゲームサンプル定数
     //---------------------------------------------------------
     public static readonly int BACK_LOG_MAX = 100; //バックログ行数
+
+    //宝箱リストの高さ（報酬リストと同じ寸法：基本72、1行32、最大456）
+    public static readonly float SEARCH_LIST_H = 72.0f;
+    public static readonly float LIST_ITEM_H = 32.0f;
+    public static readonly float SEARCH_LIST_MAX_H = 456.0f;
     public static readonly float CAMERA_MOVE_DISTANCE = 4.0f; //キーを押しっぱなしで射程テーブルを移動したときの最低移動間隔
 
     public static readonly float JUMP_SKIP_HEIGHT = 15.0f; //階段段差ジャンプ時のスキップ高さ（1 = 1段差）
@@ -101,6 +106,7 @@ public static class DF
     public static readonly int COUNT_DEATH_TURN_BASE = 3; //カウントデスのデフォルトターン
     public static readonly int COUNT_DEATH_TURN1 = 1; //カウントデスのデフォルトターン
     public static readonly int COUNT_DEATH_TURN4 = 4; //カウントデスのデフォルトターン
+    public static readonly int DEADCOUNT_MAX = 5; //カウント表示アイコン数（1〜5）
 
     //AIのみ有効関連
     public static readonly int AI_HEAL_PAR1 = 80; //回復の基準値：まだ体力が満タンじゃないなら回復する

@@ -5,7 +5,6 @@ using UnityEngine.U2D;
 
 
 using lorriMex;
-using KanaKatana;
 
 public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 	public class CacheInfo
@@ -396,8 +395,8 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 			string icon_atlas_name = "";
 			string icon_sprite_name = "";
 
-			// The range includes both ICON_NONE and SKILL_35.
-			for(BaseIconLabel i=BaseIconLabel.ICON_NONE; i<=BaseIconLabel.SKILL_35; i++)
+			// The range includes both ICON_NONE and TREASURE_BOX.
+			for(BaseIconLabel i=BaseIconLabel.ICON_NONE; i<=BaseIconLabel.TREASURE_BOX; i++)
 			{
 				icon_sprite_name	= ExcelDBController.GetData(i).IconName;
 				icon_atlas_name		= GlobalParam.I.GetEditorPath_Icon(icon_sprite_name);
@@ -409,7 +408,7 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 				yield return null;
 			}
 
-			for(KeyIconLabel i=KeyIconLabel.A; i<KeyIconLabel.MAX; i++)
+			for(KeyIconLabel i=KeyIconLabel.A; i<KeyIconLabel.Num; i++)
 			{
 				KeyIcon	data	= ExcelDBController.GetData(i);
 
@@ -458,8 +457,8 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 				yield return null;
 			}
 
-			// The range is inclusive of DLC10_E.
-			for(CharaLabel i=CharaLabel.CHARA_001; i<=CharaLabel.DLC10_E; i++)
+			// The range is inclusive of CHARA_085.
+			for(CharaLabel i=CharaLabel.CHARA_001; i<=CharaLabel.CHARA_085; i++)
 			{
 				icon_sprite_name	= ExcelDBController.GetData(i).FaceImage;
 				icon_atlas_name		= GlobalParam.I.GetEditorPath_FaceFile( i );
@@ -503,7 +502,7 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 				yield return null;
 			}
 
-			for(WorldMapLabel i=WorldMapLabel.WORLDMAP_001; i<WorldMapLabel.MAX; i++)
+			for(WorldMapLabel i=WorldMapLabel.WORLDMAP_001; i<WorldMapLabel.Num; i++)
 			{
 				icon_sprite_name	= ExcelDBController.GetData(i).IconName;
 				icon_atlas_name		= GlobalParam.I.GetEditorPath_WorldMapIcon(i);
@@ -622,10 +621,10 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 
 		// Sound IDs are the raw enum indices, and the NONE entries are skipped. FileName must have
 		// at least two entries: the path and then the name.
-		for(int i=0; i<(int)BGMFileLabel.MAX; i++)
+		for(int i=0; i<(int)BGMFileLabel.Num; i++)
 		{
 			BGMFileLabel	t	= (BGMFileLabel)i;
-			if(t == BGMFileLabel.BGMFILE_NONE)
+			if(t == BGMFileLabel.NONE)
 			{
 				continue;
 			}
@@ -642,7 +641,7 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 		for(int i=0; i<(int)SEFileLabel.MAX; i++)
 		{
 			SEFileLabel		t	= (SEFileLabel)i;
-			if(t == SEFileLabel.SEFILE_NONE)
+			if(t == SEFileLabel.NONE)
 			{
 				continue;
 			}
@@ -685,8 +684,8 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 	}
 	public bool			GetPadEnable()
 	{
-		// Input is blocked during a fade or whenever the system scene is not in its MAIN state,
-		// whatever m_PadEnable holds.
+		// Input is blocked during a fade or while the screen stays faded out, whatever
+		// m_PadEnable holds.
 		if(Scene_System_Behaviour.R != null)
 		{
 			if(Scene_System_Behaviour.R.isFade() == true)
@@ -694,7 +693,7 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 				return	false;
 			}
 
-			if(Scene_System_Behaviour.R.GetState() != Scene_System_Behaviour.E_STATE.MAIN)
+			if(Scene_System_Behaviour.R.GetState() != eFadeState.None)
 			{
 				return	false;
 			}

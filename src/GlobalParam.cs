@@ -6,7 +6,6 @@ using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using UnityEngine.Device;
 using UnityEngine.Playables;
 using TMPro;
 using lorriMex;
@@ -793,7 +792,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		
 		// Finds the first operation whose three unlock items include this item. OPERATION_001 is
 		// never matched.
-		for( OperationLabel id = OperationLabel.NONE; id < OperationLabel.MAX; id++ )
+		for( OperationLabel id = OperationLabel.NONE; id < OperationLabel.Num; id++ )
 		{
 			if( id == OperationLabel.NONE )
 			{
@@ -1109,14 +1108,14 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_ActiveImage()
 	{
-		m_EditorPath_ActiveCharaImage_CLabel		= new string[(int)CharaLabel.MAX];
+		m_EditorPath_ActiveCharaImage_CLabel		= new string[(int)CharaLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_ActiveCharaImage_CLabel.Length; cnt++ )
 		{
 			string	active_image	= ExcelDBController.GetData( (CharaLabel)cnt).ActiveImage;
 			m_EditorPath_ActiveCharaImage_CLabel[ cnt ]		= "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/ActiveImage/" + active_image + ".png";
 		}
 		
-		m_EditorPath_ActiveCharaImage_JLabel		= new string[(int)JobLabel.MAX];
+		m_EditorPath_ActiveCharaImage_JLabel		= new string[(int)JobLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_ActiveCharaImage_JLabel.Length; cnt++ )
 		{
 			string	active_image	= ExcelDBController.GetData( (JobLabel)cnt).ActiveImage;
@@ -1157,14 +1156,14 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_FaceFile()
 	{
-		m_EditorPath_FaceFile_CLabel				= new string[(int)CharaLabel.MAX];
+		m_EditorPath_FaceFile_CLabel				= new string[(int)CharaLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_FaceFile_CLabel.Length; cnt++ )
 		{
 			string	face_image					= ExcelDBController.GetData( (CharaLabel)cnt).FaceImage;
 			m_EditorPath_FaceFile_CLabel[ cnt ]	= "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/FaceImage/" + face_image + ".png";
 		}
 		
-		m_EditorPath_FaceFile_JLabel				= new string[(int)JobLabel.MAX];
+		m_EditorPath_FaceFile_JLabel				= new string[(int)JobLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_FaceFile_JLabel.Length; cnt++ )
 		{
 			string	face_image					= ExcelDBController.GetData( (JobLabel)cnt).FaceImage;
@@ -1209,9 +1208,9 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		for( int cnt=0; cnt<m_EditorPath_FaceBG_Player.Length; cnt++ )
 		{
 			string	pathName		= "UI_img_facebg_none_p";
-			if( cnt == (int)CharaTribeLabel.TRIBE_CAT ){	pathName = "UI_img_facebg_cat_p";	}
-			if( cnt == (int)CharaTribeLabel.TRIBE_DOG ){	pathName = "UI_img_facebg_dog_p";	}
-			if( cnt == (int)CharaTribeLabel.TRIBE_LIZ ){	pathName = "UI_img_facebg_liz_p";	}
+			if( cnt == (int)CharaTribeLabel.CAT ){	pathName = "UI_img_facebg_cat_p";	}
+			if( cnt == (int)CharaTribeLabel.DOG ){	pathName = "UI_img_facebg_dog_p";	}
+			if( cnt == (int)CharaTribeLabel.LIZ ){	pathName = "UI_img_facebg_liz_p";	}
 			m_EditorPath_FaceBG_Player[ cnt ]	= "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/UIImage/" + pathName + ".png";
 		}
 		
@@ -1219,9 +1218,9 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		for( int cnt=0; cnt<m_EditorPath_FaceBG_Enemy.Length; cnt++ )
 		{
 			string	pathName		= "UI_img_facebg_none_e";
-			if( cnt == (int)CharaTribeLabel.TRIBE_CAT ){	pathName = "UI_img_facebg_cat_e";	}
-			if( cnt == (int)CharaTribeLabel.TRIBE_DOG ){	pathName = "UI_img_facebg_dog_e";	}
-			if( cnt == (int)CharaTribeLabel.TRIBE_LIZ ){	pathName = "UI_img_facebg_liz_e";	}
+			if( cnt == (int)CharaTribeLabel.CAT ){	pathName = "UI_img_facebg_cat_e";	}
+			if( cnt == (int)CharaTribeLabel.DOG ){	pathName = "UI_img_facebg_dog_e";	}
+			if( cnt == (int)CharaTribeLabel.LIZ ){	pathName = "UI_img_facebg_liz_e";	}
 			m_EditorPath_FaceBG_Enemy[ cnt ]	= "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/UIImage/" + pathName + ".png";
 		}
 	}
@@ -1246,11 +1245,11 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_KeyIcon()
 	{
-		m_EditorPath_KeyIcon				= new string[(int)KeyIconLabel.MAX];
-		m_EditorPath_KeyIcon_Xbox			= new string[(int)KeyIconLabel.MAX];
-		m_EditorPath_KeyIcon_Keyboard		= new string[(int)KeyIconLabel.MAX];
-		m_EditorPath_KeyIcon_PS4			= new string[(int)KeyIconLabel.MAX];
-		m_EditorPath_KeyIcon_PS5			= new string[(int)KeyIconLabel.MAX];
+		m_EditorPath_KeyIcon				= new string[(int)KeyIconLabel.Num];
+		m_EditorPath_KeyIcon_Xbox			= new string[(int)KeyIconLabel.Num];
+		m_EditorPath_KeyIcon_Keyboard		= new string[(int)KeyIconLabel.Num];
+		m_EditorPath_KeyIcon_PS4			= new string[(int)KeyIconLabel.Num];
+		m_EditorPath_KeyIcon_PS5			= new string[(int)KeyIconLabel.Num];
 
 		string	dir_path	= Platform_GameData.Get().GetKeyIconEditorDirPath();
 		for( int cnt = 0; cnt < m_EditorPath_KeyIcon.Length; cnt++ )
@@ -1380,7 +1379,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_WorldMapIcon()
 	{
-		m_EditorPath_WorldMapIcon				= new string[(int)WorldMapLabel.MAX];
+		m_EditorPath_WorldMapIcon				= new string[(int)WorldMapLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_WorldMapIcon.Length; cnt++ )
 		{
 			string	image					= ExcelDBController.GetData( (WorldMapLabel)cnt).IconName;
@@ -1439,7 +1438,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_MapObjectIcon()
 	{
-		m_EditorPath_MapObjectIcon								= new string[(int)MapObjectLabel.MAX];
+		m_EditorPath_MapObjectIcon								= new string[(int)MapObjectLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_MapObjectIcon.Length; cnt++ )
 		{
 			string	image										= ExcelDBController.GetData( (MapObjectLabel)cnt).UIIconName;
@@ -1457,7 +1456,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_MapEventPrefab()
 	{
-		m_EditorPath_MapEventPrefab								= new string[(int)MapEventLabel.MAX];
+		m_EditorPath_MapEventPrefab								= new string[(int)MapEventLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_MapEventPrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (MapEventLabel)cnt).PrefabName;
@@ -1475,7 +1474,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_MapObjectPrefab()
 	{
-		m_EditorPath_MapObjectPrefab							= new string[(int)MapObjectLabel.MAX];
+		m_EditorPath_MapObjectPrefab							= new string[(int)MapObjectLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_MapObjectPrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (MapObjectLabel)cnt).PrefabName;
@@ -1512,9 +1511,9 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_WeapobModelPrefab()
 	{
-		m_EditorPath_WeapobModelPrefab							= new string[(int)WeaponModelLabel.MAX];
-		m_EditorPath_WeapobModelSubPrefab						= new string[(int)WeaponModelLabel.MAX];
-		m_EditorPath_WeapobModelArrowPrefab						= new string[(int)WeaponModelLabel.MAX];
+		m_EditorPath_WeapobModelPrefab							= new string[(int)WeaponModelLabel.Num];
+		m_EditorPath_WeapobModelSubPrefab						= new string[(int)WeaponModelLabel.Num];
+		m_EditorPath_WeapobModelArrowPrefab						= new string[(int)WeaponModelLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_WeapobModelPrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (WeaponModelLabel)cnt).FileName;
@@ -1555,7 +1554,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_BustupPrefab()
 	{
-		m_EditorPath_BustupPrefab								= new string[(int)BustupLabel.MAX];
+		m_EditorPath_BustupPrefab								= new string[(int)BustupLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_BustupPrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (BustupLabel)cnt).BustupFileName;
@@ -1573,7 +1572,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_CutInPrefab()
 	{
-		m_EditorPath_CutInPrefab								= new string[(int)BustupLabel.MAX];
+		m_EditorPath_CutInPrefab								= new string[(int)BustupLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_CutInPrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (BustupLabel)cnt).CutInFileName;
@@ -1591,7 +1590,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_SkillTreePrefab()
 	{
-		m_EditorPath_SkillTreePrefab							= new string[(int)JobLabel.MAX];
+		m_EditorPath_SkillTreePrefab							= new string[(int)JobLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_SkillTreePrefab.Length; cnt++ )
 		{
 			string	fileName									= ExcelDBController.GetData( (JobLabel)cnt).SkillTree;
@@ -1627,8 +1626,8 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	private void _InitializeEditorPath_ManualPrefab()
 	{
-		m_EditorPath_ManualPrefab_ja						= new string[(int)ManualImageLabel.MAX];
-		m_EditorPath_ManualPrefab_en						= new string[(int)ManualImageLabel.MAX];
+		m_EditorPath_ManualPrefab_ja						= new string[(int)ManualImageLabel.Num];
+		m_EditorPath_ManualPrefab_en						= new string[(int)ManualImageLabel.Num];
 		for( int cnt=0; cnt<m_EditorPath_ManualPrefab_ja.Length; cnt++ )
 		{
 			ManualImage		table							= ExcelDBController.GetData( (ManualImageLabel)cnt);
@@ -1736,7 +1735,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	{
 		int		output		= 0;
 		// もっかIDの条件を満たしているか検索する
-		for( TrophyTableLabel id = TrophyTableLabel.NONE; id < TrophyTableLabel.MAX; id++ )
+		for( TrophyTableLabel id = TrophyTableLabel.NONE; id < TrophyTableLabel.Num; id++ )
 		{
 			if( Trophy_IsTableEnable( (TrophyTableLabel)id ) == false )
 			{
@@ -1821,7 +1820,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		TrophyPresentLabel present_label	
 	)
 	{
-		for( int num = 0; num < (int)TrophyTableLabel.MAX; num++ )
+		for( int num = 0; num < (int)TrophyTableLabel.Num; num++ )
 		{
 			TrophyTable	table		= ExcelDBController.GetData( (TrophyTableLabel)num );
 			for( int cnt = 0; cnt < table.TrophyPresent.Length; cnt++ )
@@ -2229,10 +2228,10 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	)
 	{
 		// 色の参照テーブルを初期化
-		m_ColorList					= new Color[(int)SetColorLabel.MAX];
-		m_ColorGradientList			= new TMP_ColorGradient[(int)SetColorLabel.MAX];
+		m_ColorList					= new Color[(int)SetColorLabel.Num];
+		m_ColorGradientList			= new TMP_ColorGradient[(int)SetColorLabel.Num];
 		// Index 0 is skipped and left default, so label 0 has no colour.
-		for( int i = 1; i < (int)SetColorLabel.MAX; i++ )
+		for( int i = 1; i < (int)SetColorLabel.Num; i++ )
 		{
 			SetColor	set			= ExcelDBController.GetData( (SetColorLabel)i );
 
@@ -2664,8 +2663,8 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	
 	public IEnumerator InitializeItemFunc()
 	{
-		ItemFunc			= new ItemFuncBase[(int)ItemLabel.MAX];
-		for( ItemLabel i = ItemLabel.NONE; i < ItemLabel.MAX; i++ )
+		ItemFunc			= new ItemFuncBase[(int)ItemLabel.Num];
+		for( ItemLabel i = ItemLabel.NONE; i < ItemLabel.Num; i++ )
 		{
 			string	name	= "ItemFunc_" + ((int)i).ToString( "000" );
 			ItemFuncBase	item = null;

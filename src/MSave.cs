@@ -1,5 +1,4 @@
 using System.Runtime.Serialization.Formatters.Binary;
-using DG.Tweening;
 using UnityEngine;
 using lorriMex;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.Serialization.Formatters.Binary;
-using DG.Tweening;
 using UnityEngine;
 using lorriMex;
 using UnityEngine.UI;
@@ -36,7 +35,7 @@ public static class MSaveLoad
     /// Busy is raised before the coroutine starts, so IsBusy is true from the moment of the call,
     /// even before the first frame runs.
     /// </summary>
-    public static void StartSave(int slot_no, bool saveing_view, Action end_callback)
+    public static void StartSave(int slot_no = -1, bool saveing_view = false, Action end_callback = null)
     {
         m_Busy = true;
         GameSystem.I.StartCoroutine(_StartSave(slot_no, saveing_view, end_callback));

@@ -23,7 +23,7 @@ public class MapCharaModelController : MonoBehaviour
     public Collider charaColider;
 
     [lorriMex.EnumListLabel(typeof(Chara3D_AttachPoint))]
-    public GameObject[] attachPoint = new GameObject[(int)Chara3D_AttachPoint.END_OF_DATA];
+    public GameObject[] attachPoint = new GameObject[(int)Chara3D_AttachPoint.MAX];
     private static readonly float Outline_Width = 4f;
     private static readonly float Outlize_ZPositionInCamera = 0.15f;
     private static readonly float Outlize_NoisyOutlineIntensity = 0f;
@@ -202,7 +202,7 @@ public class MapCharaModelController : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        for (Chara3D_AttachPoint no = Chara3D_AttachPoint.attach_L; no < Chara3D_AttachPoint.END_OF_DATA; no++)
+        for (Chara3D_AttachPoint no = Chara3D_AttachPoint.attach_L; no < Chara3D_AttachPoint.MAX; no++)
         {
             if (attachPoint[(int)no] == null)
             {

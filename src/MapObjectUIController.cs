@@ -45,7 +45,7 @@ public class MapObjectUIController : MonoBehaviour
 			if (!string.IsNullOrEmpty(icon_name))
 			{
 				m_ImageIcon.enabled = true;
-				m_ImageIcon.sprite = SingletonMonoBehaviour<GameSystem>.I.GetSpriteAtlas(icon_editor_path, icon_name);
+				m_ImageIcon.sprite = lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetSpriteAtlas(icon_editor_path, icon_name);
 			}
 		}
 	}

@@ -286,7 +286,7 @@ public class MapTestManager : SingletonMonoBehaviour<MapTestManager>
 
                 // Enemies already flagged as in battle, or with no position in the O file, stay
                 // hidden and are left out of battle with the NONE flag.
-                if (chara.s.CharaFlag[(int)ePokeIndex.GoBattle] != 0 ||
+                if (chara.s.CharaFlag[(int)eCharaFlag.DEAD] != 0 ||
                     enemy.x == -1 || enemy.y == -1)
                 {
                     chara.SetMapCharaActive(false);

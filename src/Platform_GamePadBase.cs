@@ -229,7 +229,7 @@ public class Platform_GamePadBase
     {
         if (m_IsGamePadEnable != null && m_IsGamePadEnable() == false) return Vector2.zero;
 
-        Vector2 pos = new Vector2(m_PadPress[(int)rPad.ML_X], m_PadPress[(int)rPad.ML_Y]);
+        Vector2 pos = new Vector2(m_PadPress[(int)rPad.LS_X], m_PadPress[(int)rPad.LS_Y]);
         return pos;
     }
 
@@ -237,7 +237,7 @@ public class Platform_GamePadBase
     {
         if (m_IsGamePadEnable != null && m_IsGamePadEnable() == false) return Vector2.zero;
 
-        Vector2 pos = new Vector2(m_PadPress[(int)rPad.MR_X], m_PadPress[(int)rPad.MR_Y]);
+        Vector2 pos = new Vector2(m_PadPress[(int)rPad.RS_X], m_PadPress[(int)rPad.RS_Y]);
         return pos;
     }
 
@@ -258,9 +258,9 @@ public class Platform_GamePadBase
 
         float degree = 0.0f;
 
-        if (Mathf.Abs(m_PadPress[(int)rPad.ML_X]) + Mathf.Abs(m_PadPress[(int)rPad.ML_Y]) >= 0.5f)
+        if (Mathf.Abs(m_PadPress[(int)rPad.LS_X]) + Mathf.Abs(m_PadPress[(int)rPad.LS_Y]) >= 0.5f)
         {
-            degree = Mathf.Atan2(m_PadPress[(int)rPad.ML_Y], m_PadPress[(int)rPad.ML_X]) * Mathf.Rad2Deg + 180.0f;
+            degree = Mathf.Atan2(m_PadPress[(int)rPad.LS_Y], m_PadPress[(int)rPad.LS_X]) * Mathf.Rad2Deg + 180.0f;
 
             float error = 0.0f;
             // With no system loaded, the default mapping is used.

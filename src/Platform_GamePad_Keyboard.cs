@@ -41,65 +41,65 @@ public class Platform_GamePad_Keyboard : Platform_GamePadBase
                 if (control.Target == InputControlType.DPadLeft) m_PadPress[(int)rPad.L] = 1;
                 if (control.Target == InputControlType.DPadDown) m_PadPress[(int)rPad.D] = 1;
 
-                if (control.Target == InputControlType.Action4) m_PadPress[(int)rPad.TRIANGLE] = 1;
-                if (control.Target == InputControlType.Action1) m_PadPress[(int)rPad.CROSS] = 1;
-                if (control.Target == InputControlType.Action3) m_PadPress[(int)rPad.SQUARE] = 1;
-                if (control.Target == InputControlType.Action2) m_PadPress[(int)rPad.CIRCLE] = 1;
+                if (control.Target == InputControlType.Action4) m_PadPress[(int)rPad.X] = 1;
+                if (control.Target == InputControlType.Action1) m_PadPress[(int)rPad.A] = 1;
+                if (control.Target == InputControlType.Action3) m_PadPress[(int)rPad.Y] = 1;
+                if (control.Target == InputControlType.Action2) m_PadPress[(int)rPad.B] = 1;
 
-                if (control.Target == InputControlType.Options) m_PadPress[(int)rPad.START] = 1;
-                if (control.Target == InputControlType.Start) m_PadPress[(int)rPad.START] = 1;
-                if (control.Target == InputControlType.Plus) m_PadPress[(int)rPad.START] = 1;
+                if (control.Target == InputControlType.Options) m_PadPress[(int)rPad.Start] = 1;
+                if (control.Target == InputControlType.Start) m_PadPress[(int)rPad.Start] = 1;
+                if (control.Target == InputControlType.Plus) m_PadPress[(int)rPad.Start] = 1;
 
-                if (control.Target == InputControlType.Share) m_PadPress[(int)rPad.SELECT] = 1;
-                if (control.Target == InputControlType.TouchPadButton) m_PadPress[(int)rPad.SELECT] = 1;
-                if (control.Target == InputControlType.Select) m_PadPress[(int)rPad.SELECT] = 1;
-                if (control.Target == InputControlType.Minus) m_PadPress[(int)rPad.SELECT] = 1;
+                if (control.Target == InputControlType.Share) m_PadPress[(int)rPad.Select] = 1;
+                if (control.Target == InputControlType.TouchPadButton) m_PadPress[(int)rPad.Select] = 1;
+                if (control.Target == InputControlType.Select) m_PadPress[(int)rPad.Select] = 1;
+                if (control.Target == InputControlType.Minus) m_PadPress[(int)rPad.Select] = 1;
 
                 if (control.Target == InputControlType.LeftBumper) m_PadPress[(int)rPad.L1] = 1;
                 if (control.Target == InputControlType.LeftTrigger) m_PadPress[(int)rPad.L2] = 1;
                 if (control.Target == InputControlType.RightBumper) m_PadPress[(int)rPad.R1] = 1;
                 if (control.Target == InputControlType.RightTrigger) m_PadPress[(int)rPad.R2] = 1;
 
-                if (control.Target == InputControlType.LeftStickButton) m_PadPress[(int)rPad.L3] = 1;
+                if (control.Target == InputControlType.LeftStickButton) m_PadPress[(int)rPad.LS_P] = 1;
 
                 if (control.Target == InputControlType.LeftStickUp && control.Value > 0.4f) m_PadPress[(int)rPad.MU] = 1;
                 if (control.Target == InputControlType.LeftStickRight && control.Value > 0.4f) m_PadPress[(int)rPad.MR] = 1;
                 if (control.Target == InputControlType.LeftStickLeft && control.Value > 0.4f) m_PadPress[(int)rPad.ML] = 1;
                 if (control.Target == InputControlType.LeftStickDown && control.Value > 0.4f) m_PadPress[(int)rPad.MD] = 1;
 
-                if (control.Target == InputControlType.RightStickButton) m_PadPress[(int)rPad.R3] = 1;
+                if (control.Target == InputControlType.RightStickButton) m_PadPress[(int)rPad.RS_P] = 1;
 
-                if (control.Target == InputControlType.RightStickUp && control.Value > 0.4f) m_PadPress[(int)rPad.MR_UP] = 1;
-                if (control.Target == InputControlType.RightStickRight && control.Value > 0.4f) m_PadPress[(int)rPad.MR_RIGHT] = 1;
-                if (control.Target == InputControlType.RightStickLeft && control.Value > 0.4f) m_PadPress[(int)rPad.MR_LEFT] = 1;
-                if (control.Target == InputControlType.RightStickDown && control.Value > 0.4f) m_PadPress[(int)rPad.MR_DOWN] = 1;
+                if (control.Target == InputControlType.RightStickUp && control.Value > 0.4f) m_PadPress[(int)rPad.RS_U] = 1;
+                if (control.Target == InputControlType.RightStickRight && control.Value > 0.4f) m_PadPress[(int)rPad.RS_R] = 1;
+                if (control.Target == InputControlType.RightStickLeft && control.Value > 0.4f) m_PadPress[(int)rPad.RS_L] = 1;
+                if (control.Target == InputControlType.RightStickDown && control.Value > 0.4f) m_PadPress[(int)rPad.RS_D] = 1;
             }
 
             // Axes are written only when nonzero, leaving the zeroed value from UpdateFrame
             // otherwise.
-            if (dev.LeftStickX.Value != 0.0f) m_PadPress[(int)rPad.ML_X] = dev.LeftStickX.Value;
-            if (dev.LeftStickY.Value != 0.0f) m_PadPress[(int)rPad.ML_Y] = dev.LeftStickY.Value;
-            if (dev.RightStickX.Value != 0.0f) m_PadPress[(int)rPad.MR_X] = dev.RightStickX.Value;
-            if (dev.RightStickY.Value != 0.0f) m_PadPress[(int)rPad.MR_Y] = dev.RightStickY.Value;
+            if (dev.LeftStickX.Value != 0.0f) m_PadPress[(int)rPad.LS_X] = dev.LeftStickX.Value;
+            if (dev.LeftStickY.Value != 0.0f) m_PadPress[(int)rPad.LS_Y] = dev.LeftStickY.Value;
+            if (dev.RightStickX.Value != 0.0f) m_PadPress[(int)rPad.RS_X] = dev.RightStickX.Value;
+            if (dev.RightStickY.Value != 0.0f) m_PadPress[(int)rPad.RS_Y] = dev.RightStickY.Value;
         }
 
         // キーボード用 ○×△□割り当て
-        if (Input.GetKey(KeyCode.UpArrow)) m_PadPress[(int)rPad.TRIANGLE] = 1;
-        if (Input.GetKey(KeyCode.DownArrow)) m_PadPress[(int)rPad.CROSS] = 1;
-        if (Input.GetKey(KeyCode.LeftArrow)) m_PadPress[(int)rPad.SQUARE] = 1;
-        if (Input.GetKey(KeyCode.RightArrow)) m_PadPress[(int)rPad.CIRCLE] = 1;
+        if (Input.GetKey(KeyCode.UpArrow)) m_PadPress[(int)rPad.X] = 1;
+        if (Input.GetKey(KeyCode.DownArrow)) m_PadPress[(int)rPad.A] = 1;
+        if (Input.GetKey(KeyCode.LeftArrow)) m_PadPress[(int)rPad.Y] = 1;
+        if (Input.GetKey(KeyCode.RightArrow)) m_PadPress[(int)rPad.B] = 1;
 
         // キーボード用 PSコントローラー割り当て
-        if (Input.GetKey(KeyCode.P)) m_PadPress[(int)rPad.START] = 1;
-        if (Input.GetKey(KeyCode.M)) m_PadPress[(int)rPad.SELECT] = 1;
+        if (Input.GetKey(KeyCode.P)) m_PadPress[(int)rPad.Start] = 1;
+        if (Input.GetKey(KeyCode.M)) m_PadPress[(int)rPad.Select] = 1;
         if (Input.GetKey(KeyCode.L)) m_PadPress[(int)rPad.L1] = 1;
         if (Input.GetKey(KeyCode.Z)) m_PadPress[(int)rPad.L2] = 1;
         if (Input.GetKey(KeyCode.R)) m_PadPress[(int)rPad.R1] = 1;
         if (Input.GetKey(KeyCode.X)) m_PadPress[(int)rPad.R2] = 1;
         // Lスティック押し込み
-        if (Input.GetKey(KeyCode.G)) m_PadPress[(int)rPad.L3] = 1;
+        if (Input.GetKey(KeyCode.G)) m_PadPress[(int)rPad.LS_P] = 1;
         // Rスティック押し込み
-        if (Input.GetKey(KeyCode.H)) m_PadPress[(int)rPad.R3] = 1;
+        if (Input.GetKey(KeyCode.H)) m_PadPress[(int)rPad.RS_P] = 1;
 
         // キーボード用 十字キー
         // W
@@ -112,9 +112,9 @@ public class Platform_GamePad_Keyboard : Platform_GamePadBase
         if (Input.GetKey(KeyCode.S)) m_PadPress[(int)rPad.D] = 1;
 
         // キーボード用 テンキーで左スティック
-        if (Input.GetKey(KeyCode.Keypad8)) m_PadPress[(int)rPad.ML_Y] = -1;
-        if (Input.GetKey(KeyCode.Keypad6)) m_PadPress[(int)rPad.ML_X] = 1;
-        if (Input.GetKey(KeyCode.Keypad4)) m_PadPress[(int)rPad.ML_X] = -1;
-        if (Input.GetKey(KeyCode.Keypad2)) m_PadPress[(int)rPad.ML_Y] = 1;
+        if (Input.GetKey(KeyCode.Keypad8)) m_PadPress[(int)rPad.LS_Y] = -1;
+        if (Input.GetKey(KeyCode.Keypad6)) m_PadPress[(int)rPad.LS_X] = 1;
+        if (Input.GetKey(KeyCode.Keypad4)) m_PadPress[(int)rPad.LS_X] = -1;
+        if (Input.GetKey(KeyCode.Keypad2)) m_PadPress[(int)rPad.LS_Y] = 1;
     }
 }

@@ -39,28 +39,28 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 						// below.
 						m_PadPress[ 1 ] = 1.0f;
 
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag	= true;
 					}
 					if ( gampad_data.dpad.right.isPressed )
 					{
 						m_PadPress[ 2 ] = 1.0f;
 
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag	= true;
 					}
 					if ( gampad_data.dpad.left.isPressed )
 					{
 						m_PadPress[ 0 ] = 1.0f;
 
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag	= true;
 					}
 					if ( gampad_data.dpad.down.isPressed )
 					{
 						m_PadPress[ 3 ] = 1.0f;
 
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag	= true;
 					}
 
@@ -68,68 +68,68 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 					if ( gampad_data.crossButton.isPressed )
 					{
 						m_PadPress[ 6 ] = 1.0f;//DOWN
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//O
 					if ( gampad_data.circleButton.isPressed )
 					{
 						m_PadPress[ 7 ] = 1.0f;//RIGHT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//□
 					if ( gampad_data.squareButton.isPressed )
 					{
 						m_PadPress[ 4 ] = 1.0f;//LEFT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//△
 					if ( gampad_data.triangleButton.isPressed )
 					{
 						m_PadPress[ 5 ] = 1.0f;//UP
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					if ( gampad_data.optionsButton.isPressed )
 					{
 						m_PadPress[ 9 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					if ( gampad_data.touchpadButton.isPressed )
 					{
 						m_PadPress[ 8 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//L1
 					if ( gampad_data.L1.isPressed )
 					{
 						m_PadPress[ 10 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//L2
 					if ( gampad_data.L2.isPressed )
 					{
 						m_PadPress[ 12 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//R1
 					if ( gampad_data.R1.isPressed )
 					{
 						m_PadPress[ 11 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//R2
 					if ( gampad_data.R2.isPressed )
 					{
 						m_PadPress[ 13 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						ps4_flag = true;
 					}
 					//L3
@@ -215,26 +215,26 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 
 					if ( gampad_data.dpad.up.isPressed )
 					{
-						m_PadPress[ ( int )rPad.UP ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.U ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag					= true;
 					}
 					if ( gampad_data.dpad.right.isPressed )
 					{
 						m_PadPress[ 2 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag					= true;
 					}
 					if ( gampad_data.dpad.left.isPressed )
 					{
 						m_PadPress[ 0 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag					= true;
 					}
 					if ( gampad_data.dpad.down.isPressed )
 					{
 						m_PadPress[ 3 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag					= true;
 					}
 
@@ -242,61 +242,61 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 					if ( gampad_data.aButton.isPressed )
 					{
 						m_PadPress[ 6 ] = 1.0f;//DOWN
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.bButton.isPressed )
 					{
 						m_PadPress[ 7 ] = 1.0f;//RIGHT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.xButton.isPressed )
 					{
 						m_PadPress[ 4 ] = 1.0f;//LEFT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.yButton.isPressed )
 					{
 						m_PadPress[ 5 ] = 1.0f;//UP
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.startButton.isPressed )
 					{
 						m_PadPress[ 9 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.selectButton.isPressed )
 					{
 						m_PadPress[ 8 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftShoulder.isPressed )
 					{
 						m_PadPress[ 10 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftTrigger.isPressed )
 					{
 						m_PadPress[ 12 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.rightShoulder.isPressed )
 					{
 						m_PadPress[ 11 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.rightTrigger.isPressed )
 					{
 						m_PadPress[ 13 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftStickButton.isPressed )
@@ -378,26 +378,26 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 				{
 					if ( gampad_data.dpad.up.isPressed )
 					{
-						m_PadPress[ ( int )rPad.UP ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.U ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.dpad.right.isPressed )
 					{
 						m_PadPress[ 2 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.dpad.left.isPressed )
 					{
 						m_PadPress[ 0 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.dpad.down.isPressed )
 					{
 						m_PadPress[ 3 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 
@@ -405,61 +405,61 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 					if ( gampad_data.aButton.isPressed )
 					{
 						m_PadPress[ 6 ] = 1.0f;//DOWN
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.bButton.isPressed )
 					{
 						m_PadPress[ 7 ] = 1.0f;//RIGHT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.xButton.isPressed )
 					{
 						m_PadPress[ 4 ] = 1.0f;//LEFT
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.yButton.isPressed )
 					{
 						m_PadPress[ 5 ] = 1.0f;//UP
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.startButton.isPressed )
 					{
 						m_PadPress[ 9 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.selectButton.isPressed )
 					{
 						m_PadPress[ 8 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftShoulder.isPressed )
 					{
 						m_PadPress[ 10 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftTrigger.isPressed )
 					{
 						m_PadPress[ 12 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.rightShoulder.isPressed )
 					{
 						m_PadPress[ 11 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.rightTrigger.isPressed )
 					{
 						m_PadPress[ 13 ] = 1.0f;
-						m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+						m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 						xbox_flag = true;
 					}
 					if ( gampad_data.leftStickButton.isPressed )
@@ -587,87 +587,87 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 									// continue moves on to the next control; for a released button
 									// it has the same effect as break.
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.I ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.Y ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 									flag = true;
 									break;
 								case "button2":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.X ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.A ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button3":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.O ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.B ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button4":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.V ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.X ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 									flag = true;
 									break;
 
 								case "button5":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.LB ] = 1.0f;
-									m_PadPress[ ( int )rPad.LS ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.L1 ] = 1.0f;
+									m_PadPress[ ( int )rPad.FULLSCREEN ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button6":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.RB ] = 1.0f;
-									m_PadPress[ ( int )rPad.RS ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.R1 ] = 1.0f;
+									m_PadPress[ ( int )rPad.END ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button7":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.LT ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.L2 ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button8":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.RT ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.R2 ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 
 								case "button10":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.START ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.Start ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button11":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.LSTICK ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.LS_P ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button12":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.RSTICK ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.RS_P ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
 								case "button14":
 									if ( !button.isPressed ) continue;
-									m_PadPress[ ( int )rPad.SELECT ] = 1.0f;
-									m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+									m_PadPress[ ( int )rPad.Select ] = 1.0f;
+									m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 
 									flag = true;
 									break;
@@ -723,27 +723,27 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 
 							if ( dpad.up.isPressed )
 							{
-								m_PadPress[ ( int )rPad.UP ] = 1.0f;
-								m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+								m_PadPress[ ( int )rPad.U ] = 1.0f;
+								m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 								flag = true;
 							}
 							if ( dpad.right.isPressed )
 							{
-								m_PadPress[ ( int )rPad.RIGHT ] = 1.0f;
-								m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+								m_PadPress[ ( int )rPad.R ] = 1.0f;
+								m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 								flag = true;
 							}
 							if ( dpad.left.isPressed )
 							{
-								m_PadPress[ ( int )rPad.LEFT ] = 1.0f;
-								m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+								m_PadPress[ ( int )rPad.L ] = 1.0f;
+								m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 								flag = true;
 							}
 
 							if ( dpad.down.isPressed )
 							{
-								m_PadPress[ ( int )rPad.DOWN ] = 1.0f;
-								m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+								m_PadPress[ ( int )rPad.D ] = 1.0f;
+								m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 								flag = true;
 							}
 							break;
@@ -792,7 +792,7 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 				  && code < KeyCode.Mouse0
 				  && Input.GetKey( code ) )
 				{
-					m_PadPress[ ( int )rPad.ANY ] = 1.0f;
+					m_PadPress[ ( int )rPad.ANY_KEY ] = 1.0f;
 					key_flag = true;
 					break;
 				}
@@ -803,75 +803,75 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 		// from the scan above.
 		if ( Input.GetKey( KeyCode.X ) )
 		{
-			m_PadPress[ ( int )rPad.V ] = 1.0f;//UP
+			m_PadPress[ ( int )rPad.X ] = 1.0f;//UP
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.C ) )
 		{
-			m_PadPress[ ( int )rPad.O ] = 1.0f;//RIGHT
+			m_PadPress[ ( int )rPad.B ] = 1.0f;//RIGHT
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Z ) )
 		{
-			m_PadPress[ ( int )rPad.I ] = 1.0f;//LEFT
+			m_PadPress[ ( int )rPad.Y ] = 1.0f;//LEFT
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Return ) )
 		{
-			m_PadPress[ ( int )rPad.X ] = 1.0f;//DOWN
+			m_PadPress[ ( int )rPad.A ] = 1.0f;//DOWN
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Q ) )
 		{
-			m_PadPress[ ( int )rPad.LB ] = 1.0f;
+			m_PadPress[ ( int )rPad.L1 ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Alpha1 ) )
 		{
-			m_PadPress[ ( int )rPad.LT ] = 1.0f;
+			m_PadPress[ ( int )rPad.L2 ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.E ) )
 		{
-			m_PadPress[ ( int )rPad.RB ] = 1.0f;
+			m_PadPress[ ( int )rPad.R1 ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Alpha3 ) )
 		{
-			m_PadPress[ ( int )rPad.RT ] = 1.0f;
+			m_PadPress[ ( int )rPad.R2 ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.LeftShift ) || Input.GetKey( KeyCode.RightShift ) )
 		{
-			m_PadPress[ ( int )rPad.START ] = 1.0f;
+			m_PadPress[ ( int )rPad.Start ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Space ) )
 		{
-			m_PadPress[ ( int )rPad.SELECT ] = 1.0f;
+			m_PadPress[ ( int )rPad.Select ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.W ) )
 		{
-			m_PadPress[ ( int )rPad.UP ] = 1.0f;
+			m_PadPress[ ( int )rPad.U ] = 1.0f;
 			key_flag = true;
 		}
 
 		if ( Input.GetKey( KeyCode.D ) )
 		{
-			m_PadPress[ ( int )rPad.RIGHT ] = 1.0f;
+			m_PadPress[ ( int )rPad.R ] = 1.0f;
 			key_flag = true;
 		}
 
 		if ( Input.GetKey( KeyCode.A ) )
 		{
-			m_PadPress[ ( int )rPad.LEFT ] = 1.0f;
+			m_PadPress[ ( int )rPad.L ] = 1.0f;
 			key_flag = true;
 		}
 
 		if ( Input.GetKey( KeyCode.S ) )
 		{
-			m_PadPress[ ( int )rPad.DOWN ] = 1.0f;
+			m_PadPress[ ( int )rPad.D ] = 1.0f;
 			key_flag = true;
 		}
 
@@ -889,7 +889,7 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 		}
 		if ( Input.GetKey( KeyCode.F ) )
 		{
-			m_PadPress[ ( int )rPad.RSTICK ] = -1.0f;
+			m_PadPress[ ( int )rPad.RS_P ] = -1.0f;
 			key_flag = true;
 		}
 
@@ -913,40 +913,40 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 		{
 			if ( Input.GetKey( KeyCode.UpArrow ) )
 			{
-				m_PadPress[ ( int )rPad.STICK_L_UP ] = 1.0f;
+				m_PadPress[ ( int )rPad.LS_Y ] = 1.0f;
 				key_flag = true;
 			}
 			if ( Input.GetKey( KeyCode.DownArrow ) )
 			{
-				m_PadPress[ ( int )rPad.STICK_L_UP ] = -1.0f;
+				m_PadPress[ ( int )rPad.LS_Y ] = -1.0f;
 				key_flag = true;
 			}
 			if ( Input.GetKey( KeyCode.RightArrow ) )
 			{
-				m_PadPress[ ( int )rPad.STICK_L_RIGHT ] = 1.0f;
+				m_PadPress[ ( int )rPad.LS_X ] = 1.0f;
 				key_flag = true;
 			}
 			if ( Input.GetKey( KeyCode.LeftArrow ) )
 			{
-				m_PadPress[ ( int )rPad.STICK_L_RIGHT ] = -1.0f;
+				m_PadPress[ ( int )rPad.LS_X ] = -1.0f;
 				key_flag = true;
 			}
 		}
 
 		if ( Input.GetKey( KeyCode.R ) )
 		{
-			m_PadPress[ ( int )rPad.LSTICK ] = -1.0f;
+			m_PadPress[ ( int )rPad.LS_P ] = -1.0f;
 			key_flag = true;
 		}
 		// Space is checked twice: it sets SELECT above and LS here.
 		if ( Input.GetKey( KeyCode.Space ) )
 		{
-			m_PadPress[ ( int )rPad.LS ] = 1.0f;
+			m_PadPress[ ( int )rPad.FULLSCREEN ] = 1.0f;
 			key_flag = true;
 		}
 		if ( Input.GetKey( KeyCode.Escape ) )
 		{
-			m_PadPress[ ( int )rPad.RS ] = 1.0f;
+			m_PadPress[ ( int )rPad.END ] = 1.0f;
 			key_flag = true;
 		}
 

@@ -862,7 +862,7 @@ public class SaveDataSyatem
 
 		// Only options still at -1 are filled, from the Excel table. Options whose default is -1
 		// or whose ViewIndex is 0 stay unset.
-		for( int ii=(int)OptionLabel.BGM_Main; ii<(int)OptionLabel.OPTION_MAX; ii++ )
+		for( int ii=(int)OptionLabel.OPTION_BGM; ii<(int)OptionLabel.Num; ii++ )
 		{
 			if( option[ii] == -1 )
 			{
@@ -877,10 +877,10 @@ public class SaveDataSyatem
 		}
 		// Language is taken from the platform setting rather than from the table, and is stored as
 		// the rLanguageSettings value.
-		if( option[(int)OptionLabel.Language] == -1 )
+		if( option[(int)OptionLabel.OPTION_LANGUAGE] == -1 )
 		{
 			Platform_GameData.Get().InitializeLanguage();
-			option[(int)OptionLabel.Language] = (int)rLanguageSettings.language;
+			option[(int)OptionLabel.OPTION_LANGUAGE] = (int)rLanguageSettings.language;
 		}
 		/*
 		パラメータ保存するときは

@@ -609,7 +609,7 @@ public class Scene_System_Behaviour : MonoBehaviour
     /// シーン開始時にこれを有効にする
     /// アセットバンドルや戦闘への遷移時に速くなる
     /// </summary>
-    public void SetLoadingMode( bool _flag, bool _set_view)
+    public void SetLoadingMode( bool _flag, bool _set_view = true)
     {
         if (_set_view)
         {

@@ -33,7 +33,7 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
         SetGameObjectActive(true);
         SetCanvasGroupAlpha(false);
         yield return null;
-        SG.I.laungageChange.UpdateObject();
+        GlobalParam.I.laungageChange.UpdateObject();
 
         GameSystem.I.ReleaseSpriteAtlasCache();
 
@@ -49,34 +49,34 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
 
         // Battle-map objects, events and points left from the previous scene are destroyed before
         // their lists are cleared, so nothing remains on entering the map.
-        for (int i = 0; i < SG.I.MapObjectList.Count; i++)
+        for (int i = 0; i < GlobalParam.I.MapObjectList.Count; i++)
         {
-            SG.I.MapObjectList[i].Destroy();
+            GlobalParam.I.MapObjectList[i].Destroy();
         }
-        SG.I.MapObjectList.Clear();
-        for (int i = 0; i < SG.I.MapEventList.Count; i++)
+        GlobalParam.I.MapObjectList.Clear();
+        for (int i = 0; i < GlobalParam.I.MapEventList.Count; i++)
         {
-            SG.I.MapEventList[i].Destroy();
+            GlobalParam.I.MapEventList[i].Destroy();
         }
-        SG.I.MapEventList.Clear();
-        SG.I.MapTrapList.Clear();
-        for (int i = 0; i < SG.I.MapPointList.Count; i++)
+        GlobalParam.I.MapEventList.Clear();
+        GlobalParam.I.MapTrapList.Clear();
+        for (int i = 0; i < GlobalParam.I.MapPointList.Count; i++)
         {
-            SG.I.MapPointList[i].Destroy();
+            GlobalParam.I.MapPointList[i].Destroy();
         }
-        SG.I.MapPointList.Clear();
-        SG.I.battleBackLogList.Clear();
-        SG.s.MapC = MapDataLabel.NONE;
-        SG.I.poolRes.Clear();
+        GlobalParam.I.MapPointList.Clear();
+        GlobalParam.I.battleBackLogList.Clear();
+        GlobalParam.I.s.MapC = MapDataLabel.NONE;
+        GlobalParam.I.poolRes.Clear();
         // Unloads resources only after the pools and lists above drop their references.
         yield return GameSystem.I.UnloadResource();
-        SG.s.BeastPower = 0;
+        GlobalParam.I.s.BeastPower = 0;
 
         // Every party member leaves battle state, faces down and is restored to full HP and MP;
         // null slots are skipped.
-        for (int i = 0; i < SG.I.PlayerList.Count; i++)
+        for (int i = 0; i < GlobalParam.I.PlayerList.Count; i++)
         {
-            CharaInfo ch = SG.I.PlayerList[i];
+            CharaInfo ch = GlobalParam.I.PlayerList[i];
             if (ch == null)
             {
                 continue;
@@ -98,8 +98,8 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
             WorldMap_Point data = null;
             // StageDB is used below even when StageNow is NONE, so the lookup must return a row
             // for NONE.
-            Stage StageDB = ExcelDBController.GetData(SG.I.s.StageNow);
-            if (SG.I.s.StageNow != StageLabel.NONE)
+            Stage StageDB = ExcelDBController.GetData(GlobalParam.I.s.StageNow);
+            if (GlobalParam.I.s.StageNow != StageLabel.NONE)
             {
                 // Picks the map point linked to the current stage; data stays null when none
                 // matches.
@@ -119,34 +119,34 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
             Vector3 cslPos = Vector3.zero;
             // For free battles or a loaded save, a saved three-value cursor position replaces the
             // stage point.
-            if (StageDB.Stype == eStageType.FREE_BATTLE || SG.I.worldMapLoad)
+            if (StageDB.Stype == eStageType.FREE_BATTLE || GlobalParam.I.worldMapLoad)
             {
-                if (SG.s.worldMapCslPos.Length == 3)
+                if (GlobalParam.I.s.worldMapCslPos.Length == 3)
                 {
-                    cslPos = new Vector3(SG.s.worldMapCslPos[0], SG.s.worldMapCslPos[1], SG.s.worldMapCslPos[2]);
+                    cslPos = new Vector3(GlobalParam.I.s.worldMapCslPos[0], GlobalParam.I.s.worldMapCslPos[1], GlobalParam.I.s.worldMapCslPos[2]);
                     data = null;
                 }
             }
 
             // Rotate, zoom and tilt are all driven by the same saved zoom value.
-            R.MAP.CameraSetRotate(SG.s.worldMapZoom);
-            R.MAP.CameraSetZoom(SG.s.worldMapZoom);
-            R.MAP.CameraSetTilt(SG.s.worldMapZoom);
+            R.MAP.CameraSetRotate(GlobalParam.I.s.worldMapZoom);
+            R.MAP.CameraSetZoom(GlobalParam.I.s.worldMapZoom);
+            R.MAP.CameraSetTilt(GlobalParam.I.s.worldMapZoom);
             if (data == null) R.MAP.SetCursolPos(Vector3.zero);
             if (data != null) R.MAP.SetCursolPos(data.gameObject.transform.position);
 
             // The camera starts centred on the cursor, so the cursor must be placed first.
             R.MAP.SetCameraPos(R.MAP.cursolObject.transform.position);
 
-            SG.I.ScpEndFunc = eScpEnd.NONE;
-            if (SG.I.GetStoryType() == eStoryType.DS)
+            GlobalParam.I.ScpEndFunc = eScpEnd.NONE;
+            if (GlobalParam.I.GetStoryType() == eStoryType.DS)
             {
                 ScpLabel scpLabel = ScpLabel.NONE;
                 scpLabel = ScpLabel.SCP_WORLD_MAP_INIT_DS;
                 
                 ScpManager.I.SetData(scpLabel, false);
             }
-            if (SG.I.GetStoryType() == eStoryType.CS)
+            if (GlobalParam.I.GetStoryType() == eStoryType.CS)
             {
                 ScpLabel scpLabel = ScpLabel.NONE;
                 scpLabel = ScpLabel.SCP_WORLD_MAP_INIT_CS;
@@ -163,7 +163,7 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
 
             // The saved cursor is reapplied after the script, since the script may have moved it;
             // a saved position of exactly zero is treated as unset.
-            if (StageDB.Stype == eStageType.FREE_BATTLE || SG.I.worldMapLoad)
+            if (StageDB.Stype == eStageType.FREE_BATTLE || GlobalParam.I.worldMapLoad)
             {
                 if (cslPos != Vector3.zero)
                 {

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using lorriMex;
-using RPGcal1;
-using static TableDefine;
 using TMPro;
 
 public class ScpFuncChara

@@ -23,7 +23,7 @@ public class ScpFuncFlag
 
         // ◆比較値
         eScpFunc cslType = SingletonMonoBehaviour<ScpManager>.I.CheckFuncType(line_pos);
-        if (cslType != eScpFunc.NONE)
+        if (cslType != eScpFunc.none)
         {
             target_param = SingletonMonoBehaviour<ScpManager>.I.UpdateFunc(cslType, line_pos);
         }

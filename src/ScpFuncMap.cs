@@ -83,8 +83,8 @@ public class ScpFuncMap
 					{
 						//マップ読み込み開始
 						GlobalParam.I.s.MapC = ExcelDBController.GetDataMapData(_name).MapDataLabel;
-						// An unknown name is only logged; the load still goes ahead with NON.
-						if (GlobalParam.I.s.MapC == eMapData.NON)
+						// An unknown name is only logged; the load still goes ahead with NONE.
+						if (GlobalParam.I.s.MapC == MapDataLabel.NONE)
 						{
 							Debug.LogError("不明なマップを読み込もうとしています >> " + _name);
 						}

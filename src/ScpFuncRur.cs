@@ -251,12 +251,12 @@ public class ScpFuncRur
 					Scp scenario = ExcelDBController.GetDataScp(scenario_label);
 					// A missing scenario is logged but execution continues, so scenario is still
 					// dereferenced below.
-					if (scenario == null || scenario.ScpLabel == eScp.NON) { Debug.LogError("存在しないScpです >> " + scenario_label); }
+					if (scenario == null || scenario.ScpLabel == ScpLabel.NONE) { Debug.LogError("存在しないScpです >> " + scenario_label); }
 
 					if (chara_type == "PLAYER")
 					{
 						Chara chara = ExcelDBController.GetDataChara(chara_label);
-						if (chara == null || chara.CharaLabel == eChara.NON) { Debug.LogError("存在しないプレイヤーです >> " + chara_label); }
+						if (chara == null || chara.CharaLabel == CharaLabel.NONE) { Debug.LogError("存在しないプレイヤーです >> " + chara_label); }
 
 						// A player and an enemy rule both go into one list, keyed by their own
 						// label types.
@@ -265,7 +265,7 @@ public class ScpFuncRur
 					else if (chara_type == "ENEMY")
 					{
 						Enemy enemy = ExcelDBController.GetDataEnemy(chara_label);
-						if (enemy == null || enemy.EnemyLabel == eEnemy.NON) { Debug.LogError("存在しない敵です >> " + chara_label); }
+						if (enemy == null || enemy.EnemyLabel == EnemyLabel.NONE) { Debug.LogError("存在しない敵です >> " + chara_label); }
 
 						RLib.AddEx<RurleDeadPlayInfo>(_rule.DeadPlayList, new RurleDeadPlayInfo(enemy.EnemyLabel, scenario.ScpLabel));
 					}

@@ -75,7 +75,7 @@ public class ScpManager : SingletonMonoBehaviour<ScpManager>
 	[HideInInspector]
 	public eScpPlaing PlaingFlag = eScpPlaing.NONE;
 
-	public eMsgSeq MessageSeq = eMsgSeq.NONE;
+	public eMsgSeq MessageSeq = eMsgSeq.INIT;
 
 	public rLanguageText MessageText;
 

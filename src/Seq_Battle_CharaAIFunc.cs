@@ -185,7 +185,7 @@ public class Seq_Battle_CharaAIFunc : SeqBase
             GlobalParam.I.BattleTargetCharaList.Clear();
             RLib.AddEx(GlobalParam.I.BattleTargetCharaList, tgtChara);
             GlobalParam.I.BattleFunc = eBattleFunc.ATK;
-            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Scene_Battle_Behaviour.eCharaProc.AIFuncAtkProc);
+            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
             return true;
         }
 
@@ -240,7 +240,7 @@ public class Seq_Battle_CharaAIFunc : SeqBase
             GlobalParam.I.BattleActiveChara = m_pChara;
             // The special move targets nothing on the map, so no target list is built. The action
             // and unit are set before the sequence change.
-            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Scene_Battle_Behaviour.eCharaProc.AIFuncAtkProc, false);
+            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func, false);
 
             //整合
             GlobalParam.I.aiFunc_ResultPos++;
@@ -624,7 +624,7 @@ public class Seq_Battle_CharaAIFunc : SeqBase
             GlobalParam.I.BattleFunc = eBattleFunc.SKILL;
 
             //シーケン遷移
-            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Scene_Battle_Behaviour.eCharaProc.AIFuncAtkProc);
+            Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
 
             //整合
             GlobalParam.I.aiFunc_ResultPos++;
@@ -764,13 +764,13 @@ public class Seq_Battle_CharaAIFunc : SeqBase
                 m_pChara.SubStateParam(StateLabel.OTH_MORTALCHAIN, 1);
                 m_pChara.s.FuncActv = true;
                 m_pChara.s.FuncMove = true;
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Scene_Battle_Behaviour.eCharaProc.AIFuncEnd);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAI);
                 return true;
             }
 
             //AIタイプalloutは自分の身体を見て判定するので起きる
             //プレイヤー行動では起きるが敵キャラだとAI入力を減らす対策
-            if (m_pChara.s.MmeAIType == eAIType.ALLOUT || m_pChara.s.UType == eUType.PLAYE)
+            if (m_pChara.s.MmeAIType == eAIType.ACTIVE || m_pChara.s.UType == eUType.PLAYE)
             {
                 //行動連鎖の維持と停止方向の設定
                 MBattle.SetAIDirect(m_pChara);

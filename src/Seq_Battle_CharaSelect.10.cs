@@ -269,28 +269,28 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		{
 			// The popup entries are added in enum order, so the selected position equals the sort
 			// value that SetSystemItemSortType expects.
-			for (Seq_Battle_CharaSelect.eSortTypeItem eSortTypeItem = Seq_Battle_CharaSelect.eSortTypeItem.ID_1; eSortTypeItem < Seq_Battle_CharaSelect.eSortTypeItem.NUM; eSortTypeItem++)
+			for (Seq_Battle_CharaSelect.eSortTypeItem eSortTypeItem = Seq_Battle_CharaSelect.eSortTypeItem.ID_1; eSortTypeItem < Seq_Battle_CharaSelect.eSortTypeItem.MAX; eSortTypeItem++)
 			{
 				this.m_SortList.AddSortText(this.GetSystemItemSortTextLabel(eSortTypeItem));
 			}
 		}
 		if (this.m_SystemItemCategory == Seq_Battle_CharaSelect.eCategoryType.EQUIP_1)
 		{
-			for (Seq_Battle_CharaSelect.eSortTypeEquip1 eSortTypeEquip = Seq_Battle_CharaSelect.eSortTypeEquip1.ID_1; eSortTypeEquip < Seq_Battle_CharaSelect.eSortTypeEquip1.NUM; eSortTypeEquip++)
+			for (Seq_Battle_CharaSelect.eSortTypeEquip1 eSortTypeEquip = Seq_Battle_CharaSelect.eSortTypeEquip1.ID_1; eSortTypeEquip < Seq_Battle_CharaSelect.eSortTypeEquip1.MAX; eSortTypeEquip++)
 			{
 				this.m_SortList.AddSortText(this.GetSystemItemSortTextLabel(eSortTypeEquip));
 			}
 		}
 		if (this.m_SystemItemCategory == Seq_Battle_CharaSelect.eCategoryType.EQUIP_2)
 		{
-			for (Seq_Battle_CharaSelect.eSortTypeEquip2 eSortTypeEquip2 = Seq_Battle_CharaSelect.eSortTypeEquip2.ID_1; eSortTypeEquip2 < Seq_Battle_CharaSelect.eSortTypeEquip2.NUM; eSortTypeEquip2++)
+			for (Seq_Battle_CharaSelect.eSortTypeEquip2 eSortTypeEquip2 = Seq_Battle_CharaSelect.eSortTypeEquip2.ID_1; eSortTypeEquip2 < Seq_Battle_CharaSelect.eSortTypeEquip2.MAX; eSortTypeEquip2++)
 			{
 				this.m_SortList.AddSortText(this.GetSystemItemSortTextLabel(eSortTypeEquip2));
 			}
 		}
 		if (this.m_SystemItemCategory == Seq_Battle_CharaSelect.eCategoryType.RUNE)
 		{
-			for (Seq_Battle_CharaSelect.eSortTypeRune eSortTypeRune = Seq_Battle_CharaSelect.eSortTypeRune.ID_1; eSortTypeRune < Seq_Battle_CharaSelect.eSortTypeRune.NUM; eSortTypeRune++)
+			for (Seq_Battle_CharaSelect.eSortTypeRune eSortTypeRune = Seq_Battle_CharaSelect.eSortTypeRune.ID_1; eSortTypeRune < Seq_Battle_CharaSelect.eSortTypeRune.MAX; eSortTypeRune++)
 			{
 				this.m_SortList.AddSortText(this.GetSystemItemSortTextLabel(eSortTypeRune));
 			}

@@ -2,11 +2,6 @@ using System;
 using System.Text;
 
 using UnityEngine;
-using Game;
-using Excel;
-using DefineUI;
-using DefineUISystem;
-using DefineUIScrollList;
 using lorriMex;
 
 public partial class Seq_Battle_CharaSelect : SeqBase
@@ -55,10 +50,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             Equip pData = ExcelDBController.GetData(pItemInfo.equip);
             if (m_SystemItemCategory == eCategoryType.EQUIP_1)
             {
-                // Weapons are the equipment entries with no slot (EquipSlot NONE). EQUIP_2 below
+                // Weapons are the equipment entries whose EquipSlot is WEAPON. EQUIP_2 below
                 // takes every entry that has a slot, so the two tabs split all equipment between
                 // them.
-                if (pData.EquipSlot != EquipSlotLabel.NONE) { return false; }
+                if (pData.EquipSlot != eEquipSlot.WEAPON) { return false; }
                 // A sub-category of 0 applies no type filter and every weapon passes. Values 1 to
                 // 9 each keep one weapon type. Any other value also lets everything through.
                 if (m_SystemItemListCategory[(int)m_SystemItemCategory] == 1
@@ -82,7 +77,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             }
             if (m_SystemItemCategory == eCategoryType.EQUIP_2)
             {
-                if (pData.EquipSlot == EquipSlotLabel.NONE) { return false; }
+                if (pData.EquipSlot == eEquipSlot.WEAPON) { return false; }
                 // As with weapons, sub-category 0 keeps all armour and 1 to 7 keep one armour or
                 // accessory type.
                 if (m_SystemItemListCategory[(int)m_SystemItemCategory] == 1
@@ -187,7 +182,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     }
     void PhaseKeyAnnounceUpdate_SystemItem()
     {
-        if (GetPhase() == (int)eSeq.SYSTEM_ITEM)
+        if (GetPhase() == (int)ePhase.SYSTEM_ITEM)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.X, KeyTextLabel.KEY_SORT);
@@ -206,7 +201,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_ITEM_RUNE);
             GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
         }
-        if (GetPhase() == (int)eSeq.SYSTEM_ITEM_SORT)
+        if (GetPhase() == (int)ePhase.SYSTEM_ITEM_SORT)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK);
@@ -238,7 +233,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         // its contents depend on the current phase.
         InitializeSystemItemList();
         // KeyAnnounceUpdate reads the phase, so the phase must be set before it runs.
-        SetPhase((int)eSeq.SYSTEM_ITEM);
+        SetPhase((int)ePhase.SYSTEM_ITEM);
         KeyAnnounceUpdate();
     }
     /// <summary>
@@ -265,7 +260,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         m_Item.runeInfo.EndAnimation();
         m_Item.equipInfo.EndAnimation();
         m_Item.systemBGAnimation.StartAnimation(eUIAnimation.ALPHA_OUT);
-        SetPhase((int)eSeq.SYSTEM);
+        SetPhase((int)ePhase.SYSTEM_COMMAND);
         KeyAnnounceUpdate();
     }
     /// <summary>
@@ -274,7 +269,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     /// </summary>
     bool PhaseUpdate_SystemItem()
     {
-        if (GetPhase() == (int)eSeq.SYSTEM_ITEM)
+        if (GetPhase() == (int)ePhase.SYSTEM_ITEM)
         {
             // Input is ignored until the list reports it can update, for example while it is still
             // animating in.
@@ -360,7 +355,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             {
                 SoundManager.I.PlaySE((int)DF.SE_OK);
                 InitializeSystemItemSortList();
-                SetPhase((int)eSeq.SYSTEM_ITEM_SORT);
+                SetPhase((int)ePhase.SYSTEM_ITEM_SORT);
                 KeyAnnounceUpdate();
                 return true;
             }
@@ -374,15 +369,15 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             return true;
         }
         //ソート画面
-        if (GetPhase() == (int)eSeq.SYSTEM_ITEM_SORT)
+        if (GetPhase() == (int)ePhase.SYSTEM_ITEM_SORT)
         {
             //言語切替
             if (GameSystem.I.FuncLaungageChange()) { return true; }
             // Confirming and cancelling the sort both go back to the list phase. The sort list
             // calls KeyAnnounceUpdate itself whenever it needs to.
             SystemItemSortListUpdate(KeyAnnounceUpdate,
-                () => { SetPhase((int)eSeq.SYSTEM_ITEM); },
-                () => { SetPhase((int)eSeq.SYSTEM_ITEM); }
+                () => { SetPhase((int)ePhase.SYSTEM_ITEM); },
+                () => { SetPhase((int)ePhase.SYSTEM_ITEM); }
             );
             return true;
         }
@@ -431,7 +426,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     }
     void PhaseKeyAnnounceUpdate_KeyConfig()
     {
-        if (GetPhase() == (int)eSeq.SYSTEM_KEY_CONFIG)
+        if (GetPhase() == (int)ePhase.SYSTEM_KEY_CONFIG)
         {
             m_UIMain.keyConfig.SetKeyAnnounce();
         }
@@ -448,7 +443,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         m_UIMain.moneyWindow.EndAnimation();
         m_UIMain.keyConfig.StartAnimation();
         m_UIMain.keyConfig.Initialize(StaticParam.system.Data.keyConfig);
-        SetPhase((int)eSeq.SYSTEM_KEY_CONFIG);
+        SetPhase((int)ePhase.SYSTEM_KEY_CONFIG);
         KeyAnnounceUpdate();
     }
     void EndKeyConfig()
@@ -468,18 +463,18 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         m_UIMain.moneyWindow.SetParam(GlobalParam.I.s.Mony);
         m_UIMain.moneyWindow.StartAnimation();
         m_UIMain.keyConfig.EndAnimation();
-        SetPhase((int)eSeq.SYSTEM_SUB);
+        SetPhase((int)ePhase.SYSTEM_COMMAND_SUB);
         KeyAnnounceUpdate();
     }
     bool PhaseUpdate_KeyConfig()
     {
-        if (GetPhase() == (int)eSeq.SYSTEM_KEY_CONFIG)
+        if (GetPhase() == (int)ePhase.SYSTEM_KEY_CONFIG)
         {
             m_UIMain.keyConfig.UpdateFunc(KeyAnnounceUpdate,
-                () => { SetPhase((int)eSeq.SYSTEM_KEY_CONFIG_SAVE_USER); });
+                () => { SetPhase((int)ePhase.SYSTEM_KEY_CONFIG_SAVE); });
             return true;
         }
-        if (GetPhase() == (int)eSeq.SYSTEM_KEY_CONFIG_SAVE_USER)
+        if (GetPhase() == (int)ePhase.SYSTEM_KEY_CONFIG_SAVE)
         {
             // Stays in this phase until the save finishes, so the menu is not restored while key
             // settings are still being written.
@@ -495,7 +490,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     }
     void PhaseKeyAnnounceUpdate_Load()
     {
-        if (GetPhase() == (int)eSeq.LOAD_ASK)
+        if (GetPhase() == (int)ePhase.SYSTEM_LOAD)
         {
             int n = m_UIMain.saveLoad.GetListSelect();
             // The slot header is indexed by the list cursor. Confirm is enabled only when that
@@ -509,7 +504,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             if (t == 1) { UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CONTINUE_LOAD); }
             GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
         }
-        if (GetPhase() == (int)eSeq.LOAD_END_ASK)
+        if (GetPhase() == (int)ePhase.SYSTEM_LOAD_DIALOG)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK);
@@ -533,7 +528,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         m_UIMain.moneyWindow.EndAnimation();
         m_UIMain.saveLoad.StartAnimation();
         m_UIMain.saveLoad.Initialize(SystemTextLabel.TXT_SCENE_LOAD, true, true);
-        SetPhase((int)eSeq.LOAD_ASK);
+        SetPhase((int)ePhase.SYSTEM_LOAD);
         KeyAnnounceUpdate();
     }
     /// <summary>
@@ -554,7 +549,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         m_UIMain.moneyWindow.SetParam(GlobalParam.I.s.Mony);
         m_UIMain.moneyWindow.StartAnimation();
         m_UIMain.saveLoad.EndAnimation();
-        SetPhase((int)eSeq.SYSTEM);
+        SetPhase((int)ePhase.SYSTEM_COMMAND);
         KeyAnnounceUpdate();
     }
 }

@@ -43,7 +43,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	bool PhaseUpdate_SystemMenu()
 	{
-		if (GetPhase() == (int)ePhase.UPDATE_MAIN_MENU)
+		if (GetPhase() == (int)ePhase.SYSTEM_COMMAND)
 		{
 			if (m_UIMain.saveLoad.IsAnimation()) return true;
 			if (m_UIMain.commandMenu.IsBusy()) return true;
@@ -82,7 +82,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_MISSION_SAVE);
 					UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
 					UIDialogCommon.I.StartDialog();
-					SetPhase(ePhase.DIALOG_SAVE);
+					SetPhase((int)ePhase.SYSTEM_COMMAND_DIALOG);
 
 					KeyAnnounceUpdate();
 				} else if (m_SystemCommandSelect == eSystemCommand.LOAD) {//ロード
@@ -92,7 +92,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					SoundManager.I.PlaySE(DF.SE_OK);
 					UpdateMainMenu(false);
 					UpdateSubMenu(true);
-					SetPhase(ePhase.UPDATE_SYSTEM);
+					SetPhase((int)ePhase.SYSTEM_COMMAND_SUB);
 					KeyAnnounceUpdate();
 				} else if (m_SystemCommandSelect == eSystemCommand.RETIRE) {
 					// With retire disabled the A press is swallowed and no dialog opens.
@@ -101,7 +101,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_RETRY);
 					UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
 					UIDialogCommon.I.StartDialog();
-					SetPhase(ePhase.DIALOG_RETIRE);
+					SetPhase((int)ePhase.SYSTEM_RETIRE_DIALOG);
 
 					KeyAnnounceUpdate();
 				}
@@ -116,7 +116,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 				SoundManager.I.PlaySE(DF.SE_CANCEL);
 				m_UIMain.commandMenu.EndMainAnimation(GetMainMenuMax());
-				SetPhase(ePhase.SELECT_CHARACTER);
+				SetPhase((int)ePhase.MAIN);
 				m_UIMain.aiButton.StartAnimation();
 
 				//ターン表示、クリア条件、敗北条件、所持金、スペシャルオーダー表示
@@ -149,7 +149,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			}
 			return true;
 		}
-		else if (GetPhase() == (int)ePhase.UPDATE_SYSTEM)
+		else if (GetPhase() == (int)ePhase.SYSTEM_COMMAND_SUB)
 		{
 			if (m_UIMain.commandMenu.IsBusy()) return true;
 			if (GameSystem.I.FuncLaungageChange()) return true;
@@ -196,7 +196,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_TITLE);
 					UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
 					UIDialogCommon.I.StartDialog();
-					SetPhase(ePhase.UPDATE_DIALOG_TITLE_BACK);
+					SetPhase((int)ePhase.SYSTEM_TITLE_DIALOG);
 
 					KeyAnnounceUpdate();
 				}
@@ -208,13 +208,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				SoundManager.I.PlaySE(DF.SE_CANCEL);
 				m_UIMain.commandMenu.EndSubAnimation(max);
 				UpdateMainMenu(true);
-				SetPhase(ePhase.UPDATE_MAIN_MENU);
+				SetPhase((int)ePhase.SYSTEM_COMMAND);
 				KeyAnnounceUpdate();
 				return true;
 			}
 			return true;
 		}
-		else if (GetPhase() == (int)ePhase.DIALOG_SAVE)
+		else if (GetPhase() == (int)ePhase.SYSTEM_COMMAND_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange()) return true;
 			// Wait until the dialog has closed; its select position is only read afterwards, 0
@@ -245,15 +245,15 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				// must agree.
 				StaticParam.system.Data.continueSlot = 99;
 				MSaveLoad.StartSave(99, true);
-				SetPhase(ePhase.UPDATE_MAIN_MENU);
+				SetPhase((int)ePhase.SYSTEM_COMMAND);
 				KeyAnnounceUpdate();
 			} else if (sel == 1) {
-				SetPhase(ePhase.UPDATE_MAIN_MENU);
+				SetPhase((int)ePhase.SYSTEM_COMMAND);
 				KeyAnnounceUpdate();
 			}
 			return true;
 		}
-		else if (GetPhase() == (int)ePhase.DIALOG_RETIRE)
+		else if (GetPhase() == (int)ePhase.SYSTEM_RETIRE_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange()) return true;
 			if (UIDialogCommon.I.GetActive()) return true;
@@ -273,16 +273,16 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				// load scene.
 				GlobalParam.I.s.BeastPower = 0;
 				Scene_System_Behaviour.R.StartFadeOut();
-				SetPhase(ePhase.CHANGE_SCENE);
+				SetPhase((int)ePhase.MAX);
 				GlobalParam.I.backWorldMap = true;
 				SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load);
 			} else if (sel == 1) {
-				SetPhase(ePhase.UPDATE_MAIN_MENU);
+				SetPhase((int)ePhase.SYSTEM_COMMAND);
 				KeyAnnounceUpdate();
 			}
 			return true;
 		}
-		else if (GetPhase() == (int)ePhase.UPDATE_DIALOG_TITLE_BACK)
+		else if (GetPhase() == (int)ePhase.SYSTEM_TITLE_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange()) return true;
 			if (UIDialogCommon.I.GetActive()) return true;
@@ -297,10 +297,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_UIMain.sceneName.EndAnimation(false);
 				m_UIMain.moneyWindow.EndAnimation();
 				m_UIMain.operationInfoFront.EndAnimation();
-				SetPhase(ePhase.CHANGE_SCENE);
+				SetPhase((int)ePhase.MAX);
 				SceneBehaviourManager.I.ChangeScene(eSceneLabel.Title);
 			} else if (sel == 1) {
-				SetPhase(ePhase.UPDATE_SYSTEM);
+				SetPhase((int)ePhase.SYSTEM_COMMAND_SUB);
 				KeyAnnounceUpdate();
 			}
 
@@ -346,7 +346,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	void PhaseKeyAnnounceUpdate()
 	{
-		if (GetPhase() == (int)ePhase.SELECT_CHARACTER)
+		if (GetPhase() == (int)ePhase.MAIN)
 		{
 			CharaInfo chara = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
 			// B is offered when the unit has left its back position or the cursor is away from the
@@ -398,13 +398,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	private void PhaseKeyAnnounceUpdate_UnitStatus()
 	{
-		if (GetPhase() == (int)ePhase.UPDATE_UNIT_STATUS)
+		if (GetPhase() == (int)ePhase.UNIT_STATUS)
 		{
 			UIKeyAnnounce.I.AddInfo(KeyIconLabel.RS_P, eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.Y, KeyTextLabel.KEY_INFO_CHANGE, true);
 			m_Battle.PhaseKeyAnnounceUpdate_Map();
 		}
-		else if (GetPhase() == (int)ePhase.UPDATE_UNIT_STATUS_INFO)
+		else if (GetPhase() == (int)ePhase.UNIT_STATUS_SELECT)
 		{
 			bool active = true;
 			// Only indices 6 to 9 are equip slots; the slot number is the index minus 6, so index
@@ -413,7 +413,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			else
 			{
 				CharaEquipInfo equip = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY).GetEquipData((eEquipSlot)(m_UnitStatusSelect - 6));
-				if (equip == null || equip.Label4 == EquipLabel4.NONE) active = false;
+				if (equip == null || equip.Label4 == EquipLabel.NONE) active = false;
 			}
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.Y, KeyTextLabel.KEY_INFO_CHANGE, active);
@@ -422,12 +422,12 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	private bool PhaseUpdate_UnitStatus()
 	{
-		if (GetPhase() == (int)ePhase.UPDATE_UNIT_STATUS)
+		if (GetPhase() == (int)ePhase.UNIT_STATUS)
 		{
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.Y))
 			{
 				SoundManager.I.PlaySE(DF.SE_OK);
-				SetPhase(ePhase.UPDATE_UNIT_STATUS_INFO);
+				SetPhase((int)ePhase.UNIT_STATUS_SELECT);
 				m_UnitStatusSelect = 0;
 				UpdateUnitStatusInfo();
 				UpdateSelectPassiveInfo_UnitStatus();
@@ -479,7 +479,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				return true;
 			}
 		}
-		else if (GetPhase() == (int)ePhase.UPDATE_UNIT_STATUS_INFO)
+		else if (GetPhase() == (int)ePhase.UNIT_STATUS_SELECT)
 		{
 			// The selection is 0 to 9 and wraps at both ends: 0 to 5 pick a passive slot, 6 to 9
 			// pick an equip slot, so -1 from 0 wraps to 9 and +1 from 9 wraps to 0.
@@ -508,7 +508,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				// for them.
 				if (m_UnitStatusSelect < 6) return true;
 				CharaEquipInfo equip = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY).GetEquipData((eEquipSlot)(m_UnitStatusSelect - 6));
-				if (equip == null || equip.Label4 == EquipLabel4.NONE) return true;
+				if (equip == null || equip.Label4 == EquipLabel.NONE) return true;
 				SoundManager.I.PlaySE(DF.SE_OK);
 				// The page toggles between 0 and 1, so pressing Y twice returns to the first page.
 				m_Equip_SelectPage = 1 - m_Equip_SelectPage;
@@ -519,7 +519,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			else if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE(DF.SE_CANCEL);
-				SetPhase(ePhase.UPDATE_UNIT_STATUS);
+				SetPhase((int)ePhase.UNIT_STATUS);
 				// -1 means no row is selected, which hides both the passive and the equip detail
 				// panels.
 				m_UnitStatusSelect = -1;
@@ -575,7 +575,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		}
 
 		CharaEquipInfo chara_equip = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY).GetEquipData((eEquipSlot)(m_UnitStatusSelect - 6));
-		if (chara_equip == null || chara_equip.Label4 == EquipLabel4.NONE)
+		if (chara_equip == null || chara_equip.Label4 == EquipLabel.NONE)
 		{
 			m_UIMain.unitEquipInfo.EndAnimation();
 			return;

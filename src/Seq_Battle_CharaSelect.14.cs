@@ -131,6 +131,27 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 		HAVE_2,
 		MAX,
 	};
+	/// <summary>
+	/// 〜のスキル確認サブメニュー
+	/// </summary>
+	public enum eMenuCommandSkill {
+		Active,
+		Passive,
+		MAX,
+	};
+	/// <summary>
+	/// 〜のスキル一覧の表示 : 0 はカテゴリ、1 はAI設定
+	/// </summary>
+	public enum eMenuSkillList {
+		SKILL_CATEGORY,
+		SKILL_AI,
+	};
+	/// <summary>
+	/// 〜の装備情報ページ : 0 は能力とルーン
+	/// </summary>
+	public enum eEquipWindow {
+		CHARA,
+	};
 
 	// ===============================================================================
 	// ================================ 基本処理 ======================================
@@ -250,7 +271,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 				}
 
 				// ターンの終了
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSeqList.InTurnStart1);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaStart);
 				return true;
 			}
 
@@ -523,7 +544,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 								// カーソル設定
 								CslSet_CharaSelect(true, true);
 								// スクリプトが設定されていないならば直接メニューへ
-								if (m.ScpLabel == ScpManager.eLabel.NONE) {
+								if (m.ScpLabel == ScpLabel.NONE) {
 									PhaseStart_Menu(
 										m_Active,
 										eCharaCommand.MAX

@@ -188,7 +188,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     {
         // Returns to the item list, then restores the cursor, the preview and the key hints, in
         // that order.
-        SetPhase((int)ePhase_Battle.ITEM_SELECT);    // メニューに戻る
+        SetPhase((int)ePhase.ITEM_LEN);    // メニューに戻る
 
         CslSet_Item();
         DrawPreviewWindow_Item();
@@ -228,7 +228,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
         // Sort names are added in enum order, so a list position matches the eItemSortType value.
         // ItemSortListUpdateOK relies on this when it casts the position back.
-        for (eItemSortType _type = eItemSortType.ID_1; _type < eItemSortType.NUM; _type++)
+        for (eItemSortType _type = eItemSortType.ID_1; _type < eItemSortType.MAX; _type++)
         {
             m_UIMain.sortList.AddSortText(GetSortTextLabel(_type));
         }
@@ -401,14 +401,14 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
         // Every item label is checked in enum order. The list keeps only items that can target
         // something and that the player has at least one of.
-        for (ItemLabel _label = ItemLabel.NONE; _label < ItemLabel.NUM; _label++)
+        for (ItemLabel _label = ItemLabel.NONE; _label < ItemLabel.Num; _label++)
         {
             if (_label == ItemLabel.NONE)
             {
                 continue;
             }
 
-            if (ExcelDBController.GetData(_label).SkillType == TargetType.NONE)
+            if (ExcelDBController.GetData(_label).SkillType == SkillTypeLabel.NONE)
             {
                 continue;
             }
@@ -442,7 +442,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     private void PhaseKeyAnnounceUpdate_Menu()
     {
         // メインメニュー
-        if (GetPhase() == (int)ePhase_Battle.MAIN_MENU)
+        if (GetPhase() == (int)ePhase.COMMAND)
         {
             bool _decide = true;
 
@@ -575,7 +575,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
         }
 
-        if (GetPhase() == (int)ePhase_Battle.CURSOL_ANIMATION)
+        if (GetPhase() == (int)ePhase.DIRECT)
         {
             CharaInfo _chara = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
 
@@ -647,7 +647,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
         m_Battle.SelectBlinkStop();
         m_Battle.HpBarDrawAll();
-        SetPhase((int)ePhase_Battle.MAIN_MENU);
+        SetPhase((int)ePhase.COMMAND);
         KeyAnnounceUpdate();
     }
 

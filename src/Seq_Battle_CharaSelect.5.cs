@@ -33,7 +33,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     }
     void PhaseKeyAnnounceUpdate_SkillBuffList()
     {
-        if (GetPhase() == eSeq.PHASE_36)
+        if (GetPhase() == (int)ePhase.SKILL_LEN)
         {
             CharaStatusInfo info = GetSkillBuffListSelect();
             // The confirm hint is greyed out using the same check that the A press applies, so the
@@ -88,7 +88,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
     void PhaseStart_SkillBuffList()
     {
-        SetPhase(eSeq.PHASE_36);
+        SetPhase((int)ePhase.SKILL_LEN);
 
         //時計の進退について
         m_SkillBuffDirect = 0;
@@ -110,7 +110,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     /// </summary>
     bool PhaseUpdate_SkillBuffList()
     {
-        if (GetPhase() == eSeq.PHASE_36)
+        if (GetPhase() == (int)ePhase.SKILL_LEN)
         {
             // No input is handled while the list is still animating. Returning true keeps this
             // phase in control.
@@ -201,10 +201,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 }
                 // The result-check sequence is queued before this sequence leaves through
                 // PHASE_53.
-                Scene_Battle_Behaviour.SEQ.ChangeSeq(eSceneEvent.RESULT_CHECK);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
 
                 //降りる
-                SetPhase(eSeq.PHASE_53);
+                SetPhase((int)ePhase.END);
 
                 return true;
             }
@@ -216,7 +216,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 m_UIMain.operationInfo_BuffList.EndAnimation();
                 // Cancel goes back to target selection (PHASE_35) rather than to the skill list,
                 // and it restores the skill cursor.
-                SetPhase(eSeq.PHASE_35);
+                SetPhase((int)ePhase.SKILL);
 
                 CslSet_Skill();
                 KeyAnnounceUpdate();
@@ -238,7 +238,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     void PhaseKeyAnnounceUpdate_Skill()
     {
         //スキル選択
-        if (GetPhase() == eSeq.PHASE_32)
+        if (GetPhase() == (int)ePhase.SKILL_LIST_INIT)
         {
             bool flag = true;
             SkillLabel label = GetSkillListSelect();
@@ -280,7 +280,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         }
 
         //スキルソート
-        if (GetPhase() == eSeq.PHASE_33)
+        if (GetPhase() == (int)ePhase.SKILL_LIST)
         {
             SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -288,7 +288,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
         }
         
-        if (GetPhase() == eSeq.PHASE_35 || GetPhase() == eSeq.PHASE_37)
+        if (GetPhase() == (int)ePhase.SKILL || GetPhase() == (int)ePhase.SKILL_LEN_TIME)
         {
             CharaInfo chara = m_Battle.GetMapChara(SingletonMonoBehaviour<GlobalParam>.I.s.CslX, SingletonMonoBehaviour<GlobalParam>.I.s.CslY);
             SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, CheckCursolOK_Skill_2nd());
@@ -319,7 +319,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             }
 
             //スキルの効果対象追加
-            if (GetPhase() == eSeq.PHASE_35) {
+            if (GetPhase() == (int)ePhase.SKILL) {
                 bool flagTargetChange = false;
                 // The target switch hint is enabled when there is more than one target, or when no
                 // target is chosen yet (index -1) and at least one target exists.

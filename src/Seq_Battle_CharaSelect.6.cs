@@ -9,7 +9,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 		m_DrawPreviewChara = null;
 		m_DrawPreviewPos = Vector2Int.zero;
 
-		bool bSecond = GetPhase() == (int)eMainPhase.CHARA_SELECT_SKILL2;
+		bool bSecond = GetPhase() == (int)ePhase.SKILL_LEN_2ND;
 
 		int cslx = GlobalParam.I.s.CslX;
 		int csly = GlobalParam.I.s.CslY;
@@ -64,7 +64,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 		// and ground while it stays null.
 		GlobalParam.I.BattleTarget2ndMap = null;
 
-		if (_skill != SkillLabel.SKILL_NONE) {
+		if (_skill != SkillLabel.NONE) {
 			Scene_Battle_Behaviour.R.mapChip.RegistChip(m_Active.GetLenSkillList(), MapChipColorLabel.ATTACK);
 			Scene_Battle_Behaviour.R.mapChip.RegistChip(m_Active.GetRangeSkillList(), MapChipColorLabel.RANGE);
 
@@ -716,13 +716,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 	/// mode.
 	/// </summary>
 	private void EndBuffList_Skill1() {
-		SetPhase((int)eMainPhase.CHARA_SELECT_SKILL);
+		SetPhase((int)ePhase.SKILL_LEN);
 		CslSet_Skill();
 		DrawPreviewWindow_Skill();
 		KeyAnnounceUpdate();
 	}
 	private void EndBuffList_Skill2() {
-		SetPhase((int)eMainPhase.CHARA_SELECT_SKILL2);
+		SetPhase((int)ePhase.SKILL_LEN_2ND);
 		CslSet_Skill();
 		DrawPreviewWindow_Skill();
 		KeyAnnounceUpdate();

@@ -8,7 +8,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 	//*******************************************
 	bool PhaseUpdate_Equip() {
 
-		if (GetPhase()==eBTLPhase.EQUIP_LIST) {
+		if (GetPhase()==(int)ePhase.STATUS_EQUIP) {
 			if (GameSystem.I.FuncLaungageChange()) {
 				return true;
 			}
@@ -84,7 +84,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 				m_UIMenu.unitInfo5.SetParam(m_StatusChara,-1,false);
 				m_UIMenu.equipInfo.EndAnimation();
 
-				SetPhase(eBTLPhase.STATUS_MAIN);
+				SetPhase((int)ePhase.STATUS);
 				m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_SCENE_STATUS);
 
 				UpdateMainMenu_Status(false);
@@ -92,7 +92,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 				return true;
 			}
 		}
-		else if (GetPhase()==eBTLPhase.EQUIP_SELECT) {
+		else if (GetPhase()==(int)ePhase.STATUS_EQUIP_LIST) {
 			// Input is ignored while the equip list is still animating.
 			if (!m_UIMenu.equipList.GetUpdateEnable()) {
 				return true;
@@ -171,7 +171,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 					chara_info.s.MpNow=chara_info.GetParam(eCharaParam.MP);
 				}
 
-				SetPhase(eBTLPhase.EQUIP_LIST);
+				SetPhase((int)ePhase.STATUS_EQUIP);
 				m_UIMenu.equipList.EndAnimation();
 				m_UIMenu.UpdateChara(m_StatusChara);
 
@@ -210,7 +210,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 			else if (GameSystem.I.GetPad_Trigger(eKeyConfig.B)) {
 				SoundManager.I.PlaySE(DF.SE_CANCEL);
 
-				SetPhase(eBTLPhase.EQUIP_LIST);
+				SetPhase((int)ePhase.STATUS_EQUIP);
 				m_UIMenu.equipList.EndAnimation();
 				m_UIMenu.UpdateChara(m_StatusChara);
 
@@ -256,7 +256,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 	}
 
 	void PhaseKeyAnnounceUpdate_Passive() {
-		if (GetPhase()==eBTLPhase.PASSIVE_MAIN) {
+		if (GetPhase()==(int)ePhase.STATUS_PASSIVE) {
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B,KeyTextLabel.KEY_BACK);
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_SKILL);
 
@@ -275,13 +275,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 		m_UIMenu.unitInfo4.SetParam(m_StatusChara,m_Skill_SelectSlot);
 		UpdateSelectPassiveInfo();
 
-		SetPhase(eBTLPhase.PASSIVE_MAIN);
+		SetPhase((int)ePhase.STATUS_PASSIVE);
 
 		KeyAnnounceUpdate();
 	}
 
 	bool PhaseUpdate_Passive() {
-		if (GetPhase()==eBTLPhase.PASSIVE_MAIN) {
+		if (GetPhase()==(int)ePhase.STATUS_PASSIVE) {
 			if (GameSystem.I.FuncLaungageChange()) {
 				return true;
 			}
@@ -342,8 +342,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 				m_UIMenu.unitInfo4.SetParam(m_StatusChara,-1);
 				m_UIMenu.passiveInfo.EndAnimation();
 
-				// Back from the passive view goes to SKILL_AI_LIST, not the status main menu.
-				SetPhase(eBTLPhase.SKILL_AI_LIST);
+				// Back from the passive view goes to STATUS_SUB, not the status main menu.
+				SetPhase((int)ePhase.STATUS_SUB);
 				m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_COMMAND_CHECK_SKILL);
 
 				UpdateMainMenu_Status(true);
@@ -694,7 +694,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 	}
 
 	void PhaseKeyAnnounceUpdate_SkillList() {
-		if (GetPhase()==eBTLPhase.SKILL_LIST) {
+		if (GetPhase()==(int)ePhase.STATUS_SKILL) {
 			if (m_SkillListType == 0) {
 				bool func_info=true;
 				SkillLabel skill_id=GetStatusSkillListSelect();
@@ -741,7 +741,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 		m_UIMenu.commandChara.EndMainAnimation(3);
 		m_UIMenu.commandChara.EndSubAnimation(2);
 
-		SetPhase(eBTLPhase.SKILL_LIST);
+		SetPhase((int)ePhase.STATUS_SKILL);
 
 		InitializeStatusSkillList(eSkillCategory.ALL,-1);
 		KeyAnnounceUpdate();

@@ -5,7 +5,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 {
     private bool PhaseUpdate_StatusSkill()
     {
-        if (GetPhase() != (int)ePhase.CSL_StatusSkillList)
+        if (GetPhase() != (int)ePhase.STATUS_SKILL)
         {
             return false;
         }
@@ -215,7 +215,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
                 {
                     m_UIMenu.skillList.EndAnimation();
                     m_UIMenu.skillInfo.EndAnimation();
-                    SetPhase((int)ePhase.CSL_StatusSkill);
+                    SetPhase((int)ePhase.STATUS_SUB);
                     m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_COMMAND_CHECK_SKILL);
                     UpdateMainMenu_Status(true);
                 }
@@ -239,26 +239,26 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     private void PhaseKeyAnnounceUpdate_Status()
     {
-        if (GetPhase() == (int)ePhase.CSL_Status)
+        if (GetPhase() == (int)ePhase.STATUS)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
-            if (m_SelectMenu == (int)eMenuCharaStatus.STATUS)
+            if (m_SelectMenu == (int)eStatusCommand.STATUS)
             {
                 UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_STATUS);
             }
-            if (m_SelectMenu == (int)eMenuCharaStatus.SKILL)
+            if (m_SelectMenu == (int)eStatusCommand.SKILL)
             {
                 UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_SKILL);
             }
-            if (m_SelectMenu == (int)eMenuCharaStatus.EQUIP)
+            if (m_SelectMenu == (int)eStatusCommand.EQUIP)
             {
                 UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_EQUIP);
             }
             GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
         }
 
-        if (GetPhase() == (int)ePhase.CSL_StatusSkill)
+        if (GetPhase() == (int)ePhase.STATUS_SUB)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -272,7 +272,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
     {
         m_UIMenu.StartFunc();
 
-        m_SelectMenu = (int)eMenuCharaStatus.STATUS;
+        m_SelectMenu = (int)eStatusCommand.STATUS;
         m_SelectSubMenu = (int)eMenuCommandSkill.Active;
         SetCharaInfo(pSelectChara);
 
@@ -297,7 +297,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
         UpdateMainMenu_Status(false);
         m_UIMenu.SetOrderListScrollPosition(GlobalParam.I.battleOrderListScrollPos);
 
-        SetPhase((int)ePhase.CSL_Status);
+        SetPhase((int)ePhase.STATUS);
         KeyAnnounceUpdate();
     }
     // キャラ情報を取得
@@ -327,10 +327,10 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
     }
     private void UpdateMainMenu_Status(bool sub_menu)
     {
-        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eMenuCharaStatus.STATUS, SystemTextLabel.TXT_COMMAND_CHECK_STATUS, true, !sub_menu, false, false, 0);
-        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eMenuCharaStatus.SKILL, SystemTextLabel.TXT_COMMAND_CHECK_SKILL, true, !sub_menu, false, false, 0);
-        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eMenuCharaStatus.EQUIP, SystemTextLabel.TXT_COMMAND_CHECK_EQUIP, true, !sub_menu, false, false, 0);
-        m_UIMenu.commandChara.StartMainAnimation((int)eMenuCharaStatus.MAX);
+        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eStatusCommand.STATUS, SystemTextLabel.TXT_COMMAND_CHECK_STATUS, true, !sub_menu, false, false, 0);
+        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eStatusCommand.SKILL, SystemTextLabel.TXT_COMMAND_CHECK_SKILL, true, !sub_menu, false, false, 0);
+        m_UIMenu.commandChara.SetMainParam(m_SelectMenu, (int)eStatusCommand.EQUIP, SystemTextLabel.TXT_COMMAND_CHECK_EQUIP, true, !sub_menu, false, false, 0);
+        m_UIMenu.commandChara.StartMainAnimation((int)eStatusCommand.MAX);
 
         if (sub_menu == true)
         {
@@ -344,7 +344,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     private bool PhaseUpdate_Status()
     {
-        if (GetPhase() == (int)ePhase.CSL_Status)
+        if (GetPhase() == (int)ePhase.STATUS)
         {
             if (m_UIMenu.IsAnimation() == true)
             {
@@ -358,7 +358,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
             // Menu choices wrap over the range 0 to MAX-1 in the eMenuCharaStatus order.
             int old = m_SelectMenu;
-            int max = (int)eMenuCharaStatus.MAX;
+            int max = (int)eStatusCommand.MAX;
             if (GameSystem.I.GetPad_Repeat(rPad.U) == true)
             {
                 m_SelectMenu--;
@@ -428,22 +428,22 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             {
                 SoundManager.I.PlaySE(DF.SE_OK);
 
-                if (m_SelectMenu == (int)eMenuCharaStatus.STATUS)
+                if (m_SelectMenu == (int)eStatusCommand.STATUS)
                 {
                     PhaseStart_StatusBuff();
                 }
 
-                if (m_SelectMenu == (int)eMenuCharaStatus.EQUIP)
+                if (m_SelectMenu == (int)eStatusCommand.EQUIP)
                 {
                     PhaseStart_Equip();
                 }
 
-                if (m_SelectMenu == (int)eMenuCharaStatus.SKILL)
+                if (m_SelectMenu == (int)eStatusCommand.SKILL)
                 {
                     m_SelectSubMenu = (int)eMenuCommandSkill.Active;
                     m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_COMMAND_CHECK_SKILL);
                     UpdateMainMenu_Status(true);
-                    SetPhase((int)ePhase.CSL_StatusSkill);
+                    SetPhase((int)ePhase.STATUS_SUB);
                     KeyAnnounceUpdate();
                 }
 
@@ -474,7 +474,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             }
             return true;
         }
-        else if (GetPhase() == (int)ePhase.CSL_StatusSkill)
+        else if (GetPhase() == (int)ePhase.STATUS_SUB)
         {
             if (GameSystem.I.FuncLaungageChange() == true)
             {
@@ -552,7 +552,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             {
                 SoundManager.I.PlaySE(DF.SE_CANCEL);
 
-                SetPhase((int)ePhase.CSL_Status);
+                SetPhase((int)ePhase.STATUS);
                 m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_SCENE_STATUS);
                 UpdateMainMenu_Status(false);
                 m_UIMenu.commandChara.EndSubAnimation((int)eMenuCommandSkill.MAX);
@@ -847,7 +847,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     private void PhaseKeyAnnounceUpdate_CharaList()
     {
-        if (GetPhase() == (int)ePhase.CSL_List)
+        if (GetPhase() == (int)ePhase.SYSTEM_CHARA_LIST)
         {
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -888,7 +888,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
         m_Battle.HpBarDrawAll();
 
         InitializeCharaList(eCharaCategory.ALL);
-        SetPhase((int)ePhase.CSL_List);
+        SetPhase((int)ePhase.SYSTEM_CHARA_LIST);
         KeyAnnounceUpdate();
     }
 }

@@ -15,7 +15,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
     private ItemFuncBase m_ItemFunc = null;
     private Vector2Int m_ItemTarget = new Vector2Int(0, 0);
 
-    private eItemSortType m_ItemSortType = eItemSortType.NAME;
+    private eItemSortType m_ItemSortType = eItemSortType.NAME_1;
     private System.Action m_OnItemSortOK = null;
 
     //メニュー中のキャラ
@@ -63,7 +63,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
     private int m_SkillPage;
 
     //スキルリストソート管理
-    private eSkillSortType m_SkillSortType = eSkillSortType.NAME;
+    private eSkillSortType m_SkillSortType = eSkillSortType.NAME_1;
     private System.Action m_OnSkillSortOK = null;
 
     private int m_Equip_SelectSlot = 0;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using lorriMex;
-using DataStructs;
 using System;
 using System.Collections.Generic;
 
@@ -281,7 +280,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				if(m_Active.s.PosX!=m_Active.s.BackX || m_Active.s.PosY!=m_Active.s.BackY) {
 					m_Active.s.FuncMove=false;
 				}
-				Scene_Battle_Behaviour.SEQ.ChangeSeq(Seq_Battle.eID.COMMAND_ACTION,false);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func,false);
 				SetPhase(54);
 				return true;
 			}

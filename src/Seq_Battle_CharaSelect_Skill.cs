@@ -582,7 +582,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                     }
 
                     //スキル開始へ
-                    Scene_Battle_Behaviour.SEQ.ChangeSeq(eSeq.Battle_BokeInConfirm);
+                    Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
                     SetPhase(54);
                 }
 
@@ -752,7 +752,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 m_Battle.SelectBlinkStop();
 
                 //スキル開始へ
-                Scene_Battle_Behaviour.SEQ.ChangeSeq(eSeq.Battle_BokeInConfirm);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
                 SetPhase(54);
 
                 return true;

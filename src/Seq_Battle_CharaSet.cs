@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Stage_Action;
 using UnityEngine;
 using UnityEngine.UI;
 using lorriMex;
@@ -191,7 +190,7 @@ public class Seq_Battle_CharaSet : SeqBase
 	{
 		OperationLabel type = OperationLabel.NONE;
 		m_OperationList.Clear();
-		for (type = OperationLabel.NONE + 1; type < OperationLabel.MAX; type++)
+		for (type = OperationLabel.NONE + 1; type < OperationLabel.Num; type++)
 		{
 			if (type == OperationLabel.NONE) { continue; }
 			if (SingletonMonoBehaviour<GlobalParam>.I.GetOperationLv(type) <= 0) { continue; }

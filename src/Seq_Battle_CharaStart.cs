@@ -87,7 +87,7 @@ public class Seq_Battle_CharaStart : SeqBase
                     if (m_Active == null)
                     {
                         //マップ選択画面へ
-                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Seq_Battle_Main.eBattleSeq.CENTER, false);
+                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Turn, false);
                         SetPhase((int)ePhase.END);
                         return true;
                     }
@@ -168,12 +168,12 @@ public class Seq_Battle_CharaStart : SeqBase
                     if (!m_Active.GetAIFunc())
                     {
                         //人間の操作
-                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Seq_Battle_Main.eBattleSeq.CHARA_MOVE_FRAME, false);
+                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect, false);
                     }
                     else
                     {
                         m_UIMain.charaInfoSub.SetKeyImageEnable(false);
-                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Seq_Battle_Main.eBattleSeq.CHARA_AI_THINKING, false);
+                        Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAI, false);
                     }
 
                     // MAX matches no case, so PhaseUpdate returns false from now on and this

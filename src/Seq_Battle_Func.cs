@@ -758,7 +758,7 @@ public class Seq_Battle_Func : SeqBase
             // AI.
             if (m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_AI);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAIFunc);
               return true;
             }
             else
@@ -769,7 +769,7 @@ public class Seq_Battle_Func : SeqBase
                 // 行動開始時点ではマップに配置してないので、実際に移動するときにのみ座標を保存する.
                 m_Active.s.BackX = m_Active.s.PosX;
                 m_Active.s.BackY = m_Active.s.PosY;
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
                 return true;
               }
 
@@ -843,7 +843,7 @@ public class Seq_Battle_Func : SeqBase
     // A 2x2 unit is checked on all eight tiles around its base tile. A 3x3 unit is checked only
     // one step left and right along X, and a 4x4 unit only one step along Y. Only these offsets
     // are tested.
-    if (chara_size == (int)eCharaSize.SIZE_2_2)
+    if (chara_size == (int)eCharaSize.S3x3)
     {
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX + 1, pActive.s.PosY - 1)) { result = true; } }
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX + 1, pActive.s.PosY    )) { result = true; } }
@@ -855,13 +855,13 @@ public class Seq_Battle_Func : SeqBase
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX - 1, pActive.s.PosY + 1)) { result = true; } }
     }
 
-    if (chara_size == (int)eCharaSize.SIZE_3_3)
+    if (chara_size == (int)eCharaSize.S3x1)
     {
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX + 1, pActive.s.PosY)) { result = true; } }
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX - 1, pActive.s.PosY)) { result = true; } }
     }
 
-    if (chara_size == (int)eCharaSize.SIZE_4_4)
+    if (chara_size == (int)eCharaSize.S1x3)
     {
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX, pActive.s.PosY + 1)) { result = true; } }
       if (!result) { if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX, pActive.s.PosY - 1)) { result = true; } }
@@ -1099,13 +1099,13 @@ public class Seq_Battle_Func : SeqBase
 
             if (!m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
             }
             else
             {
               //ブースト能力開放でAI誤作動対策.
               m_UIMain.charaInfoSub.SetKeyImageEnable(false);
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MAIN);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAI);
             }
             return true;
           }
@@ -1226,7 +1226,7 @@ public class Seq_Battle_Func : SeqBase
             // AI.
             if (m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_AI);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAIFunc);
               return true;
             }
             else
@@ -1237,7 +1237,7 @@ public class Seq_Battle_Func : SeqBase
                 Scene_Battle_Behaviour.R.mapCamera.SetAttach(m_Active.s.PosX, m_Active.s.PosY);
                 Seq.SetCslPos(m_Active.s.PosX, m_Active.s.PosY);
 
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
                 return true;
               }
 
@@ -1723,7 +1723,7 @@ public class Seq_Battle_Func : SeqBase
             // AI.
             if (m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_AI);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAIFunc);
               return true;
             }
             else
@@ -1744,7 +1744,7 @@ public class Seq_Battle_Func : SeqBase
                 // 行動開始時点ではマップに配置してないので、実際に移動するときにのみ座標を保存する.
                 m_Active.s.BackX = m_Active.s.PosX;
                 m_Active.s.BackY = m_Active.s.PosY;
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
                 return true;
               }
 
@@ -2057,7 +2057,7 @@ public class Seq_Battle_Func : SeqBase
           MapObject mapObjectInfo = ExcelDBController.GetData(m_TargetObject.label);
           // Traps fire only on locked openings. A chest opened by a key or unlock skill skips the
           // trap entirely.
-          if ((mapObjectInfo.TrapLabel == RepelLabel.NONE) || (SingletonMonoBehaviour<GlobalParam>.I.BattleTargetObjectUnLock))
+          if ((mapObjectInfo.TrapLabel == MapTrapLabel.NONE) || (SingletonMonoBehaviour<GlobalParam>.I.BattleTargetObjectUnLock))
           {
             SetPhase((int)ePhase.SEARCH_OPEN);
             return true;
@@ -2236,7 +2236,7 @@ public class Seq_Battle_Func : SeqBase
             // AI.
             if (m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_AI);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAIFunc);
               return true;
             }
             else
@@ -2244,7 +2244,7 @@ public class Seq_Battle_Func : SeqBase
               // 移動するなら移動シーケンスに行く.
               if ((m_Active.s.FuncMove) && (!MBattle.EndCheck(false)))
               {
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
                 return true;
               }
 
@@ -2892,7 +2892,7 @@ public class Seq_Battle_Func : SeqBase
             // AI.
             if (m_Active.GetAIFunc())
             {
-              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_AI);
+              Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaAIFunc);
               return true;
             }
             else
@@ -2913,7 +2913,7 @@ public class Seq_Battle_Func : SeqBase
                 // 行動開始時点ではマップに配置してないので、実際に移動するときにのみ座標を保存する.
                 m_Active.s.BackX = m_Active.s.PosX;
                 m_Active.s.BackY = m_Active.s.PosY;
-                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Battle_SeqLabel.TO_MOVE);
+                Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
                 return true;
               }
 
@@ -3837,7 +3837,7 @@ public class Seq_Battle_Func : SeqBase
             Scene_Battle_Behaviour.R.lvupEffect.SetParent(m_LvupList[no0]);
           }
 
-          SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlayJingle((int)JingleLabel.JIN_LVUP);
+          SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlayJingle((int)SEFileLabel.JIN_LVUP);
           SetPhase((int)ePhase.LVUP_EFFECT);
         }
         return true;
@@ -4286,7 +4286,7 @@ public class Seq_Battle_Func : SeqBase
           eDirect direct = Scene_Battle_Behaviour.R.mapCamera.CameraMoveDirect();
           // The camera-relative direction input turns the unit. The same direction again does
           // nothing.
-          if ((direct != eDirect.NULL) && (direct != m_Active.s.Direct))
+          if ((direct != eDirect.NONE) && (direct != m_Active.s.Direct))
           {
             // direct反映(カメラ相対→絶対へ).
             SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE((int)DF.SE_MAP_CSL, false, 0.0f);

@@ -129,7 +129,7 @@ public class Seq_Battle_Init		: SeqBase
 	{
 		if (GetPhase() == (int)ePhase.INIT)
 		{
-			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.StageStart);
+			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.StageStart);
 			SetPhase((int)ePhase.MAX);
 			return true;
 		}

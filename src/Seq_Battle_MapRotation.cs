@@ -285,9 +285,9 @@ public class Seq_Battle_MapRotation : SeqBase
 		yield return null;
 
 		//マップのカメラ位置を出力.
-		if (SingletonMonoBehaviour<GlobalParam>.I.s.MapC != MapLabel.TEST)
+		if (SingletonMonoBehaviour<GlobalParam>.I.s.MapC != MapDataLabel.NONE)
 		{
-			// The TEST map has no map data entry to read a center or zoom from, so the camera
+			// The NONE map has no map data entry to read a center or zoom from, so the camera
 			// keeps its earlier setting.
 			MapData stage = ExcelDBController.GetData(SingletonMonoBehaviour<GlobalParam>.I.s.MapC);
 
@@ -378,6 +378,6 @@ public class Seq_Battle_MapRotation : SeqBase
 		// AI control is turned off before the map sequence starts, with -1 as the unset parameter.
 		SingletonMonoBehaviour<GlobalParam>.I.aiFuncParam = -1.0f;
 
-		Scene_Battle_Behaviour.SEQ.ChangeSeq(Scene_Battle_Behaviour.eBattleSeq.MAP);
+		Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Rule);
 	}
 }

@@ -537,11 +537,11 @@ public class Seq_Battle_Result : SeqBase
 			Stage stage = ExcelDBController.GetData(SingletonMonoBehaviour<GlobalParam>.I.s.StageNow);
 			// A stage end script runs first and then leads to the world map; without one, the
 			// script play state is cleared and the world map loads directly.
-			if (stage.End != ScpFileLabel.NONE)
+			if (stage.End != ScpLabel.NONE)
 			{
 				SingletonMonoBehaviour<ScpManager>.I.SetData(stage.End, true);
 				SingletonMonoBehaviour<GlobalParam>.I.ScpEndFunc = eScpEnd.WORLD_MAP;
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)Scene_Battle_Behaviour.eSeq.SCP, false);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Scp, false);
 			}
 			else
 			{

@@ -74,7 +74,7 @@ public class Seq_Battle_Rule : SeqBase
 		Scene_Battle_Behaviour.R.mapCamera.SetPos(cstx, csty);
 
 		//マップのズームをセットする.
-		if (SingletonMonoBehaviour<GlobalParam>.I.s.MapC != MapLabel.TEST)
+		if (SingletonMonoBehaviour<GlobalParam>.I.s.MapC != MapDataLabel.NONE)
 		{
 			MapData mapDB = ExcelDBController.GetData(SingletonMonoBehaviour<GlobalParam>.I.s.MapC);
 			Scene_Battle_Behaviour.R.mapCamera.SetZoom(mapDB.ZoomSize[1]);
@@ -201,7 +201,7 @@ public class Seq_Battle_Rule : SeqBase
 			{
 				return true;
 			}
-			Scene_Battle_Behaviour.SEQ.ChangeSeq(Scene_Battle_Behaviour.eBattleSeq.COMMAND);
+			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSet);
 			// Moving to SKIP makes the next update call ChangeSeq for COMMAND a second time before
 			// reaching END, where no branch matches and the update returns false.
 			SetPhase((int)ePhase.SKIP);
@@ -211,7 +211,7 @@ public class Seq_Battle_Rule : SeqBase
 		else if (GetPhase() == (int)ePhase.SKIP)
 		{
 			// コマンドシーケンスへ移行.
-			Scene_Battle_Behaviour.SEQ.ChangeSeq(Scene_Battle_Behaviour.eBattleSeq.COMMAND);
+			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSet);
 			SetPhase((int)ePhase.END);
 
 			return true;

@@ -167,7 +167,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 			CharaInfo pInfo = new CharaInfo();
 
 			pData.NpcList[i].CreateCopy(pInfo.s);
-			pInfo.s.Status.Capacity = (int)eCharaStatus.MAX;
+			pInfo.s.Status.Capacity = (int)StateLabel.MAX;
 			GlobalParam.I.NpcList.AddEx(pInfo);
 		}
 
@@ -182,7 +182,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 			var pChara = new CharaInfo();
 
 			pData.PlayerList[i].CreateCopy(pChara.s);
-			pChara.s.Status.Capacity = (int)eCharaStatus.MAX;
+			pChara.s.Status.Capacity = (int)StateLabel.MAX;
 			// Only characters taking part in the battle get a map model; the others are still
 			// added to PlayerList without one.
 			if (pChara.s.BattleFlag != eBattleChara.OFF)
@@ -274,7 +274,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 		{
 			CharaInfo pInfo = new CharaInfo();
 			pData.ForceAddList[i].CreateCopy(pInfo.s);
-			pInfo.s.Status.Capacity = (int)eCharaStatus.MAX;
+			pInfo.s.Status.Capacity = (int)StateLabel.MAX;
 			GlobalParam.I.CharaAddList.AddEx(pInfo);
 		}
 		for (int i = 0; i < GlobalParam.I.CharaAddList.Count; ++i)
@@ -296,7 +296,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 		{
 			var pChara = new CharaInfo();
 			pData.EnemyList[i].CreateCopy(pChara.s);
-			pChara.s.Status.Capacity = (int)eCharaStatus.MAX;
+			pChara.s.Status.Capacity = (int)StateLabel.MAX;
 			yield return pChara.CreateMapModel(UnityEngine.Vector3.zero);
 
 			pChara.LoadEnemyData();
@@ -460,7 +460,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 		//------------------------
 		//	BGMの再生
 		pStageDB = ExcelDBController.GetData(GlobalParam.I.s.StageNow);
-		if (pStageDB.Bgm > eBgm.NONE)
+		if (pStageDB.Bgm > BGMFileLabel.NONE)
 		{
 			SingletonMonoBehaviour<SoundManager>.I.PlayBGM((int)pStageDB.Bgm, GlobalParam.I.s.StoryType == eStoryType.DS ? 0 : 1);
 		}
@@ -480,7 +480,7 @@ public class Seq_Battle_SaveLoad		: SeqBase
 		{
 			GlobalParam.I.autoSaveSkip = true;
 			GlobalParam.I.battleInitState = eBattleState.Turn;
-			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.Game);
+			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Turn);
 		}
 		else
 		{
@@ -491,12 +491,12 @@ public class Seq_Battle_SaveLoad		: SeqBase
 			// its turn at once with the key hint hidden.
 			if (GlobalParam.I.ActiveChara.GetAIFunc() == false)
 			{
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.BattleResultCheck);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);
 			}
 			else
 			{
 				Scene_Battle_Behaviour.R.uiMain.charaInfoSub.SetKeyImageEnable(false);
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.Turn);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaStart);
 			}
 		}
 	}

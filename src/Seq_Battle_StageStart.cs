@@ -182,11 +182,11 @@ public class Seq_Battle_StageStart		: SeqBase
 				SingletonMonoBehaviour<ScpManager>.I.SetData(pSScpDB, true);
 				pSScpDB = ScpLabel.NONE;
 
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.RuleScp);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Scp);
 			}
 			else
 			{
-				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.Unit);
+				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.MapRotation);
 			}
 			SetPhase((int)ePhase.END);
 			return true;
@@ -195,7 +195,7 @@ public class Seq_Battle_StageStart		: SeqBase
 		//	スキップ
 		else if (GetPhase() == (int)ePhase.SKIP)
 		{
-			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eSceneBattleSeq.Unit);
+			Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.MapRotation);
 			SetPhase((int)ePhase.END);
 			return true;
 		}

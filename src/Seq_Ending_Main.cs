@@ -99,7 +99,7 @@ public class Seq_Ending_Main : SeqBase
 		Scene_Ending_Behaviour.R.playableDirector.playableGraph.Play();
 
         // The BGM's second argument picks 0 for the DS story type and 1 for any other.
-        SoundManager.I.PlayBGM( (int)SOUND_BGM.BGM_ENDING, ( GlobalParam.I.s.StoryType == eStoryType.DS ) ? 0 : 1, 0.5f, 1.0f );
+        SoundManager.I.PlayBGM( (int)BGMFileLabel.BGM_ENDING, ( GlobalParam.I.s.StoryType == eStoryType.DS ) ? 0 : 1, 0.5f, 1.0f );
 
 		Scene_System_Behaviour.R.StartFadeIn();
 		yield return null;
@@ -227,13 +227,13 @@ public class Seq_Ending_Main : SeqBase
 				return true;
 			}
 
-			if(lorriMex.GameSystem.I.GetPad_Press( rPad.U ) || lorriMex.GameSystem.I.GetPad_Press( rPad.D ) )
+			if(GameSystem.I.GetPad_Press( rPad.U ) || GameSystem.I.GetPad_Press( rPad.D ) )
 			{
 				int	move	= 0;
 				// Press opens the branch, but movement happens only on repeat frames. Holding a
 				// direction still consumes input even when no step occurs.
-				if ( lorriMex.GameSystem.I.GetPad_Repeat( rPad.U ) )	{ move = -1; }
-				if ( lorriMex.GameSystem.I.GetPad_Repeat( rPad.D ) )	{ move = +1; }
+				if ( GameSystem.I.GetPad_Repeat( rPad.U ) )	{ move = -1; }
+				if ( GameSystem.I.GetPad_Repeat( rPad.D ) )	{ move = +1; }
 				if( move != 0 )
 				{
 					if(m_SaveLoad.AddSelectPos( move ))
@@ -245,11 +245,11 @@ public class Seq_Ending_Main : SeqBase
 				return true;
 			}
 
-			if(lorriMex.GameSystem.I.GetPad_Press( rPad.L ) || lorriMex.GameSystem.I.GetPad_Press( rPad.R ) )
+			if(GameSystem.I.GetPad_Press( rPad.L ) || GameSystem.I.GetPad_Press( rPad.R ) )
 			{
 				int	move	= 0;
-				if ( lorriMex.GameSystem.I.GetPad_Repeat( rPad.L ) )	{ move = -1; }
-				if ( lorriMex.GameSystem.I.GetPad_Repeat( rPad.R ) )	{ move = +1; }
+				if ( GameSystem.I.GetPad_Repeat( rPad.L ) )	{ move = -1; }
+				if ( GameSystem.I.GetPad_Repeat( rPad.R ) )	{ move = +1; }
 				if( move != 0 )
 				{
 					if(m_SaveLoad.AddPagePos( move ))
@@ -262,7 +262,7 @@ public class Seq_Ending_Main : SeqBase
 			}
 
 			// 決定
-			if ( lorriMex.GameSystem.I.GetPad_Trigger( eKeyConfig.A ) )	{
+			if ( GameSystem.I.GetPad_Trigger( eKeyConfig.A ) )	{
 				int	savePos	= m_SaveLoad.GetListSelect();
                 // An empty slot saves at once. An occupied slot asks first in SAVE_DIALOG.
                 if(StaticParam.system.Data.slotHeader[ savePos ].isSave == false)
@@ -307,7 +307,7 @@ public class Seq_Ending_Main : SeqBase
 			}
 			
 			// 戻る
-			if ( lorriMex.GameSystem.I.GetPad_Trigger( eKeyConfig.B ) )	{
+			if ( GameSystem.I.GetPad_Trigger( eKeyConfig.B ) )	{
 				SoundManager.I.PlaySE( (int)DF.SE_CANCEL );
 
 				// セーブを行っていない状態の場合はセーブ

@@ -171,7 +171,7 @@ public class Seq_Title_Main : SeqBase
 
         // Every opening of the load screen starts both categories at the top, not at the place
         // they had last time.
-        for (int i = 0; i < (int)eSaveLoadPrefabCategory.MAX; i++)
+        for (int i = 0; i < (int)eSaveCategory.MAX; i++)
         {
             m_SlotSelect[i] = 0;
             m_SlotScroll[i] = 0;
@@ -352,8 +352,8 @@ public class Seq_Title_Main : SeqBase
         return false;
     }
 
-    private int[] m_SlotSelect = new int[(int)eSaveLoadPrefabCategory.MAX];
-    private float[] m_SlotScroll = new float[(int)eSaveLoadPrefabCategory.MAX];
+    private int[] m_SlotSelect = new int[(int)eSaveCategory.MAX];
+    private float[] m_SlotScroll = new float[(int)eSaveCategory.MAX];
 
     private void SceneAwake_Option()
     {
@@ -781,7 +781,7 @@ public class Seq_Title_Main : SeqBase
         Scene_System_Behaviour.R.StartFadeOut();
 
         // New game goes to character select inside this scene, not through a scene change.
-        Scene_Title_Behaviour.SEQ.ChangeSeq((int)Scene_Title_Behaviour.eSeq.CHARACTER_SELECT);
+        Scene_Title_Behaviour.SEQ.ChangeSeq((int)eTitleSeq.ModeSelect);
     }
 
     protected override string GetPhaseName(int no)

@@ -240,13 +240,13 @@ public class Seq_WorldMap_Menu : SeqBase
 					if( m_Top.selectCommandMenu == 0 )
 					{
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.CHARACTER );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuChara );
 					}
 					//フォーメーション
 					else if( m_Top.selectCommandMenu == 1 )
 					{
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.FORMATION );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuForce );
 					}
 					//バトルクエスト
 					else if( m_Top.selectCommandMenu == 2 )
@@ -269,19 +269,19 @@ public class Seq_WorldMap_Menu : SeqBase
 						}
 						
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.QUEST );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuFreeBattle );
 					}
 					//アイテム
 					else if( m_Top.selectCommandMenu == 3 )
 					{
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.ITEM );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuItem );
 					}
 					//ショップ
 					else if( m_Top.selectCommandMenu == 4 )
 					{
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.STORE );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuShop );
 					}
 					//カスタマイズ
 					else if( m_Top.selectCommandMenu == 5 )
@@ -292,7 +292,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						}
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.CUSTOM );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuCustom );
 					}
 					//セーブ
 					else if( m_Top.selectCommandMenu == 6 )
@@ -305,7 +305,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.SAVE );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuSave );
 					}
 					//ロード
 					else if( m_Top.selectCommandMenu == 7 )
@@ -316,7 +316,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.LOAD );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuLoad );
 					}
 					//システム
 					else if( m_Top.selectCommandMenu == 8 )
@@ -383,7 +383,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.OPTION );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuOption );
 					}
 					//キーコンフィグ
 					else if( m_SelectSubMenu == 2 )
@@ -395,7 +395,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.KEYCONFIG );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuKeyConfig );
 					}
 					//マニュアル
 					else if( m_SelectSubMenu == 1 )
@@ -407,7 +407,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.MANUAL );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuManual );
 					}
 					//トロフィールーム
 					else if( m_SelectSubMenu == 3 )
@@ -419,7 +419,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						m_Top.operationInfo.EndAnimation();
 
 						lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( DF.SE_OK );
-						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.TROPHY );
+						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuTrophy );
 					}
 					//タイトル戻る
 					else if( m_SelectSubMenu == 4 )
@@ -568,6 +568,6 @@ public class Seq_WorldMap_Menu : SeqBase
 		yield return Scene_System_Behaviour.R.EndUIBlur();
 		
 		Scene_WorldMap_Behaviour.R.MAP.camera3D.enabled = true;
-		Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap.eChangeSeq.IDLE );
+		Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.Idle );
 	}
 }

@@ -1835,7 +1835,7 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 			if( change_job_type != m_JobType )
 			{
 				if( change_job_type < 0 ) { change_job_type = JobTypeLabel.TREE_WIZARD; }
-				if( change_job_type >= JobTypeLabel.MAX ) { change_job_type = JobTypeLabel.NONE; }
+				if( change_job_type >= JobTypeLabel.Num ) { change_job_type = JobTypeLabel.NONE; }
 
 				lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( ( int )DF.SE_LIST_CATE );
 				SetJobType( change_job_type );
@@ -2049,10 +2049,10 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 				// Link numbers are 1-based, with 0 meaning no neighbour in that direction. A link
 				// of 3 therefore selects index 2.
 				int old_select = m_SelectSkill;
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.U ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_TOP] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_TOP] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.D ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_BOT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_BOT] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.L ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_LEFT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_LEFT] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.R ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_RIGHT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_RIGHT] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.U ) && m_SkillTreeLink.no[( int )eDirect.U] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.U] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.D ) && m_SkillTreeLink.no[( int )eDirect.D] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.D] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.L ) && m_SkillTreeLink.no[( int )eDirect.L] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.L] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.R ) && m_SkillTreeLink.no[( int )eDirect.R] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.R] - 1; }
 				if( old_select != m_SelectSkill )
 				{
 					lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( ( int )DF.SE_UI_CSL );
@@ -3305,7 +3305,7 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 			if( change_job_type != m_JobType )
 			{
 				if( change_job_type < 0 ) { change_job_type = JobTypeLabel.TREE_WIZARD; }
-				if( change_job_type >= JobTypeLabel.MAX ) { change_job_type = JobTypeLabel.NONE; }
+				if( change_job_type >= JobTypeLabel.Num ) { change_job_type = JobTypeLabel.NONE; }
 				lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( ( int )DF.SE_LIST_CATE );
 				SetJobType( change_job_type );
 				KeyAnnounceUpdate();
@@ -3410,10 +3410,10 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 
 			if( m_SkillTreeLink != null )
 			{
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.U ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_TOP] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_TOP] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.D ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_BOT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_BOT] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.L ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_LEFT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_LEFT] - 1; }
-				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.R ) && m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_RIGHT] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eUISkillTreeBlockLink.LINK_RIGHT] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.U ) && m_SkillTreeLink.no[( int )eDirect.U] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.U] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.D ) && m_SkillTreeLink.no[( int )eDirect.D] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.D] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.L ) && m_SkillTreeLink.no[( int )eDirect.L] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.L] - 1; }
+				if( lorriMex.SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat( rPad.R ) && m_SkillTreeLink.no[( int )eDirect.R] > 0 ) { m_SelectSkill = m_SkillTreeLink.no[( int )eDirect.R] - 1; }
 				if( old_select != m_SelectSkill )
 				{
 					lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE( ( int )DF.SE_UI_CSL );
@@ -4385,7 +4385,7 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 		m_Top.operationInfo.StartAnimation();
 
 		//戻る.
-		Scene_WorldMap_Behaviour.SEQ.ChangeSeq( ( int )eSeq.MENU, false );
+		Scene_WorldMap_Behaviour.SEQ.ChangeSeq( ( int )eWorldMapSeq.Menu, false );
 	}
 
 	//

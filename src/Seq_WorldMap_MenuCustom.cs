@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using lorriMex;
 
 public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 {
@@ -417,7 +418,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Dismantle_Category == 0)
 		{
 			// 武器
-			if (equip.EquipSlot != EquipSlotLabel.NONE)
+			if (equip.EquipSlot != eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -465,7 +466,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Dismantle_Category == 1)
 		{
 			// 防具
-			if (equip.EquipSlot == EquipSlotLabel.NONE)
+			if (equip.EquipSlot == eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -1333,7 +1334,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Upgrade_EquipCategory == 0)
 		{
 			// 武器
-			if (equip.EquipSlot != EquipSlotLabel.NONE)
+			if (equip.EquipSlot != eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -1379,7 +1380,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Upgrade_EquipCategory == 1)
 		{
 			// 防具
-			if (equip.EquipSlot == EquipSlotLabel.NONE)
+			if (equip.EquipSlot == eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -2847,7 +2848,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		m_Custom.customButton.StartAnimation(m_Upgrade_StartAnimation);
 		m_Custom.customButton.SetMessage(SystemTextLabel.TXT_BUTTON_TRANSFER);
 		// The button is drawn in the emphasis colour when the transfer cannot run yet.
-		m_Custom.customButton.SetColor(CheckTransferOK() ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_EMPHASIS_02);
+		m_Custom.customButton.SetColor(CheckTransferOK() ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED);
 		m_Custom.customButton.SetSelect(m_Transfer_SelectSlot == eTransferSlot.BUTTON);
 
 		if (m_Transfer_SelectSlot == eTransferSlot.EQUIP1)
@@ -3165,7 +3166,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Upgrade_EquipCategory == 0)
 		{
 			// 武器
-			if (equip.EquipSlot != EquipSlotLabel.NONE)
+			if (equip.EquipSlot != eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -3211,7 +3212,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 		if (m_Upgrade_EquipCategory == 1)
 		{
 			// 防具
-			if (equip.EquipSlot == EquipSlotLabel.NONE)
+			if (equip.EquipSlot == eEquipSlot.WEAPON)
 			{
 				return false;
 			}
@@ -4509,7 +4510,7 @@ public class Seq_WorldMap_MenuCustom : lorriMex.SeqBase
 
 		m_Custom.customButton.StartAnimation(m_Upgrade_StartAnimation);
 		m_Custom.customButton.SetMessage(SystemTextLabel.TXT_BUTTON_UPGRADE);
-		m_Custom.customButton.SetColor(CheckUpgradeOK() ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_EMPHASIS_02);
+		m_Custom.customButton.SetColor(CheckUpgradeOK() ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED);
 		m_Custom.customButton.SetSelect(m_Upgrade_SelectSlot == eUpgradeSlot.BUTTON);
 
 		if (m_Upgrade_SelectSlot == eUpgradeSlot.EQUIP)

@@ -138,7 +138,7 @@ public class Seq_WorldMap_MenuDebug : SeqBase
             }
             
 
-            m_Top.commandMenu.StartMainAnimation((int)eWMMainLabel.MENU);
+            m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
             m_Top.sceneName.StartAnimation();
             // The money shown is reset from saved data, since the debug menu may have changed it.
             m_Top.moneyWindow.SetParam(GlobalParam.I.s.Mony);
@@ -148,7 +148,7 @@ public class Seq_WorldMap_MenuDebug : SeqBase
             // not reopened on return.
             m_Top.UpdateMainMenu(true);
             m_Top.startSubMenu = false;
-            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.eSequence.MENU_MAIN);
+            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
             return true;
         }
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using lorriMex;
-using DF = RY2025.RY2025_DF;
 
 /// <summary>
 /// ワールドマップメニュー[編成]
@@ -348,7 +347,7 @@ public class Seq_WorldMap_MenuForce : SeqBase
         var shieldData = charaInfo.GetEquipDB(eEquipSlot.SHIELD);
 		// 使用BPを取得
 		var use_mp = charaInfo.GetUseMP(skillLabel);
-		SetColorLabel wark_label = (isOperation == false) ?SetColorLabel.COLOR_GRAY : SetColorLabel.COLOR_DEFAULT;
+		SetColorLabel wark_label = (isOperation == false) ?SetColorLabel.COLOR_TXT_GRAY : SetColorLabel.COLOR_TXT_BASE;
         WrappingText.SetLanguageText(item.txtName, SingletonMonoBehaviour<GlobalParam>.I.GetSkillName(skillLabel), wark_label);
 		//属性にかかわらず、レベルは数字で表記する。
 		if (skill_lv >= 0)
@@ -1567,7 +1566,7 @@ public class Seq_WorldMap_MenuForce : SeqBase
 		m_Top.commandMenu.EndSubAnimation(4);
 		m_Top.UpdateMainMenu(true);
 		// Return to the main world map sequence.
-		Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Seq_WorldMap.eSeq.MAIN, false);
+		Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu, false);
 	}
 
 	// キーアナウンスの更新

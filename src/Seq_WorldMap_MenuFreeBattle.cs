@@ -96,7 +96,7 @@ public class Seq_WorldMap_MenuFreeBattle : lorriMex.SeqBase
         m_Top.sceneName.Initialize(SystemTextLabel.TXT_SCENE_FREE_BATTLE);
 
         //カーソル移動
-        m_Top.commandMenu.EndMainAnimation((int)WorldMap_Menu_Top.eCommand.FREE_BATTLE);
+        m_Top.commandMenu.EndMainAnimation((int)eWorldMapMenu.FREE_BATTLE);
 
         //ステージ情報を初期化
         m_FreeBattle.stageInfo.SetDisable();
@@ -118,9 +118,9 @@ public class Seq_WorldMap_MenuFreeBattle : lorriMex.SeqBase
 
         //メニューに戻る
         m_Top.UpdateMainMenu(true);
-        m_Top.commandMenu.StartMainAnimation((int)WorldMap_Menu_Top.eCommand.FREE_BATTLE);
+        m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.FREE_BATTLE);
 
-        Scene_WorldMap_Behaviour.SEQ.ChangeSeq(Scene_WorldMap_Behaviour.Seq.MENU);
+        Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
     }
     /** キー表示更新 */
     private void PhaseKeyAnnounceUpdate_Top()

@@ -404,7 +404,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
         }
 
         // アイテム
-        if (pIteminfo.item != Item.ePt.ZZZ_NOT_SET)
+        if (pIteminfo.item != ItemLabel.NONE)
         {
             m_Item.runeInfo.EndAnimation();
             m_Item.equipInfo.EndAnimation();
@@ -416,7 +416,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
             return;
         }
         // 装備
-        if (pIteminfo.equip != Equip.ePt.ZZZ_NOT_SET)
+        if (pIteminfo.equip != EquipLabel.NONE)
         {
             m_Item.itemInfo.EndAnimation();
             m_Item.operationInfo.EndAnimation();
@@ -427,7 +427,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
             return;
         }
         // ルーン
-        if (pIteminfo.rune != Rune.ePt.ZZZ_NOT_SET)
+        if (pIteminfo.rune != RuneLabel.NONE)
         {
             m_Item.itemInfo.EndAnimation();
             m_Item.operationInfo.EndAnimation();
@@ -471,7 +471,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
         {
             // Equipped counts are refreshed before the list is built, so the equipment column
             // shows current numbers.
-            if (GlobalParam.I.s.HaveList[i].equip != Equip.ePt.ZZZ_NOT_SET)
+            if (GlobalParam.I.s.HaveList[i].equip != EquipLabel.NONE)
             {
                 GlobalParam.I.SetEqipNum(GlobalParam.I.s.HaveList[i]);
             }
@@ -947,13 +947,13 @@ public class Seq_WorldMap_MenuItem : SeqBase
         {
             // Entries that are not equipment are filtered out before the data lookup, so GetData
             // is only called on a set id.
-            if (pItemInfo.equip == Equip.ePt.ZZZ_NOT_SET) { return false; }
+            if (pItemInfo.equip == EquipLabel.NONE) { return false; }
             Equip equip = ExcelDBController.GetData(pItemInfo.equip);
             if (m_Category == eCategoryType.EQUIP_1)
             {
                 // Weapons are told apart from armour by slot alone. Anything that is not in the
                 // WEAPON slot counts as armour.
-                if (equip.EquipSlot != Equip.eSlot.WEAPON) { return false; }
+                if (equip.EquipSlot != eEquipSlot.WEAPON) { return false; }
                 // Sub-tab 0 ("All") matches none of these checks, so every weapon passes.
                 if (m_ListCategory[(int)m_Category] == 1 && (equip.EquipType != EquipTypeLabel.NIFE)) { return false; }
                 if (m_ListCategory[(int)m_Category] == 2 && (equip.EquipType != EquipTypeLabel.SOWD)) { return false; }
@@ -967,7 +967,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
             }
             if (m_Category == eCategoryType.EQUIP_2)
             {
-                if (equip.EquipSlot == Equip.eSlot.WEAPON) { return false; }
+                if (equip.EquipSlot == eEquipSlot.WEAPON) { return false; }
                 if (m_ListCategory[(int)m_Category] == 1 && (equip.EquipType != EquipTypeLabel.SILD)) { return false; }
                 if (m_ListCategory[(int)m_Category] == 2 && (equip.EquipType != EquipTypeLabel.BODY_CLOTH)) { return false; }
                 if (m_ListCategory[(int)m_Category] == 3 && (equip.EquipType != EquipTypeLabel.BODY_LIGHT)) { return false; }
@@ -979,7 +979,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
         }
         if (m_Category == eCategoryType.RUNE)
         {
-            if (pItemInfo.rune == Rune.ePt.ZZZ_NOT_SET) { return false; }
+            if (pItemInfo.rune == RuneLabel.NONE) { return false; }
             Rune rune = ExcelDBController.GetData(pItemInfo.rune);
             // Rune sub-tabs 1 to 6 follow the order of the rune icons added in SetListCategory.
             if (m_ListCategory[(int)m_Category] == 1 && (rune.RuneType != RuneTypeLabel.RUNE_TYPE_PARAM)) { return false; }
@@ -993,7 +993,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
         {
             // The item tab keeps only entries whose item id is set. Equipment and runes are
             // dropped here.
-            if (pItemInfo.item == Item.ePt.ZZZ_NOT_SET) { return false; }
+            if (pItemInfo.item == ItemLabel.NONE) { return false; }
         }
         return true;
     }
@@ -1036,7 +1036,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
         }
 
         // アイテム
-        if (tempPointer.item != Item.ePt.ZZZ_NOT_SET)
+        if (tempPointer.item != ItemLabel.NONE)
         {
             Item item = ExcelDBController.GetData(tempPointer.item);
             WrappingText.SetLanguageText(childbase.txtName, item.ItemName, SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(tempPointer));
@@ -1045,11 +1045,11 @@ public class Seq_WorldMap_MenuItem : SeqBase
             childbase.objectItemTxtS.enabled = true;
             // The held count turns to the error colour once it reaches or passes the holding
             // limit. For example, 99 held with a limit of 99 shows in the error colour.
-            WrappingText.SetNum(childbase.objectItemTxtNum, tempPointer.num6, (tempPointer.num6 < max) ? SetColorLabel.COLOR_TXT_OWN_1 : SetColorLabel.COLOR_ERROR_1);
+            WrappingText.SetNum(childbase.objectItemTxtNum, tempPointer.num6, (tempPointer.num6 < max) ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED);
             WrappingText.SetNum(childbase.objectItemTxtMax, max);
         }
         // 装備
-        if (tempPointer.equip != Equip.ePt.ZZZ_NOT_SET)
+        if (tempPointer.equip != EquipLabel.NONE)
         {
             Equip equip = ExcelDBController.GetData(tempPointer.equip);
             WrappingText.SetLanguageText(childbase.txtName, equip.EquipName, SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(tempPointer));
@@ -1059,7 +1059,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
             WrappingText.SetNum(childbase.object01TxtNum, tempPointer.num6);
         }
         // ルーン
-        if (tempPointer.rune != Rune.ePt.ZZZ_NOT_SET)
+        if (tempPointer.rune != RuneLabel.NONE)
         {
             Rune rune = ExcelDBController.GetData(tempPointer.rune);
             WrappingText.SetLanguageText(childbase.txtName, rune.RuneName, SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(tempPointer));

@@ -87,7 +87,7 @@ public class Seq_WorldMap_MenuKeyConfig : SeqBase
             m_KeyConfig.EndAnimation();
             SetPhase((int)ePhase.END);
 
-            m_Top.commandMenu.StartMainAnimation((int)eWMMainLabel.MENU);
+            m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
             // Returns to sub menu entry 5 with the sub menu open, so the cursor comes back where
             // this screen was chosen.
             m_Top.commandMenu.StartSubAnimation(5);
@@ -95,7 +95,7 @@ public class Seq_WorldMap_MenuKeyConfig : SeqBase
             m_Top.moneyWindow.StartAnimation();
             m_Top.operationInfo.StartAnimation();
             m_Top.startSubMenu = true;
-            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.eSequence.MENU_MAIN);
+            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
             return true;
         }
 

@@ -166,7 +166,7 @@ public class Seq_WorldMap_MenuLoad : SeqBase
 
                 SetPhase((int)ePhase.DIALOG);
                 // The dialog is started with no sound, unlike the save screen.
-                UIDialogCommon.I.Initialize(SystemTextLabel.TXT_DIALOG_CONFIRM, (int)eDialog3Type_UD2.NONE, SEFileLabel.NONE, true);
+                UIDialogCommon.I.Initialize(SystemTextLabel.TXT_DIALOG_CONFIRM, 0, SEFileLabel.NONE, true);
                 UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_LOAD);
                 UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
                 UIDialogCommon.I.StartDialog();
@@ -177,11 +177,11 @@ public class Seq_WorldMap_MenuLoad : SeqBase
                 SoundManager.I.PlaySE((int)DF.SE_CANCEL);
                 SetPhase((int)ePhase.END);
                 m_SaveLoad.EndAnimation();
-                m_Top.commandMenu.StartMainAnimation((int)eWMMainLabel.MENU);
+                m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
                 m_Top.sceneName.StartAnimation();
                 m_Top.moneyWindow.StartAnimation();
                 m_Top.operationInfo.StartAnimation();
-                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.eSequence.MENU_MAIN);
+                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
                 return true;
             }
             return true;
@@ -199,7 +199,7 @@ public class Seq_WorldMap_MenuLoad : SeqBase
                 return true;
             }
             int select = UIDialogCommon.I.GetSelectPos();
-            if (select == (int)eDialog_YN.SELECT_0)
+            if (select == (int)UIDialogCommon.eSelect.YES)
             {
                 SoundManager.I.PlaySE((int)DF.SE_SAVELOAD);
                 SetPhase((int)ePhase.END);
@@ -216,7 +216,7 @@ public class Seq_WorldMap_MenuLoad : SeqBase
                 }
                 SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load,false,true);
             }
-            else if (select == (int)eDialog_YN.SELECT_1)
+            else if (select == (int)UIDialogCommon.eSelect.NO)
             {
                 SetPhase((int)ePhase.MAIN);
                 KeyAnnounceUpdate();

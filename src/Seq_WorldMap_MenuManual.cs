@@ -73,13 +73,13 @@ public class Seq_WorldMap_MenuManual : SeqBase
             {
                 SetPhase((int)ePhase.END);
 
-                m_Top.commandMenu.StartMainAnimation((int)eWMMainLabel.MENU);
+                m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
                 m_Top.commandMenu.StartSubAnimation(5);
                 m_Top.sceneName.StartAnimation();
                 m_Top.moneyWindow.StartAnimation();
                 m_Top.operationInfo.StartAnimation();
                 m_Top.startSubMenu = true;
-                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.eSequence.MENU_MAIN);
+                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
             });
             return true;
         }

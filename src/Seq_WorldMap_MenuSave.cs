@@ -187,7 +187,7 @@ public class Seq_WorldMap_MenuSave : SeqBase
                     SetPhase((int)ePhase.DIALOG);
                     KeyAnnounceUpdate();
                     // 確認ダイアログ
-                    UIDialogCommon.I.Initialize(SystemTextLabel.TXT_DIALOG_CONFIRM, (int)eDialog3Type_UD2.NONE, DF.SE_OK, true);
+                    UIDialogCommon.I.Initialize(SystemTextLabel.TXT_DIALOG_CONFIRM, 0, DF.SE_OK, true);
                     UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_SAVE);
                     UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
                     UIDialogCommon.I.StartDialog();
@@ -204,11 +204,11 @@ public class Seq_WorldMap_MenuSave : SeqBase
                 // menu panels.
                 SetPhase((int)ePhase.END);
                 m_SaveLoad.EndAnimation();
-                m_Top.commandMenu.StartMainAnimation((int)eWMMainLabel.MENU);
+                m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
                 m_Top.sceneName.StartAnimation();
                 m_Top.moneyWindow.StartAnimation();
                 m_Top.operationInfo.StartAnimation();
-                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.eSequence.MENU_MAIN);
+                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu);
                 return true;
             }
             return true;
@@ -229,7 +229,7 @@ public class Seq_WorldMap_MenuSave : SeqBase
             int select = UIDialogCommon.I.GetSelectPos();
             // Yes runs the same save steps as the empty-slot path, taking the slot from the list
             // cursor.
-            if (select == (int)eDialog_YN.SELECT_0)
+            if (select == (int)UIDialogCommon.eSelect.YES)
             {
                 GlobalParam.I.SlotData1.SetData();
                 GlobalParam.I.SlotData2.Initialize();
@@ -246,7 +246,7 @@ public class Seq_WorldMap_MenuSave : SeqBase
                 SetPhase((int)ePhase.MAIN);
                 KeyAnnounceUpdate();
             }
-            else if (select == (int)eDialog_YN.SELECT_1)
+            else if (select == (int)UIDialogCommon.eSelect.NO)
             {
                 SetPhase((int)ePhase.MAIN);
                 KeyAnnounceUpdate();

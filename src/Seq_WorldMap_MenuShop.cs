@@ -1,4 +1,3 @@
-using Field_Data;
 using lorriMex;
 using System;
 using System.Collections;
@@ -309,7 +308,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			// Items with a token price belong only on the rare tab, never on the money tabs.
 			if (GlobalParam.I.GetPuzzle(pItemInfo, false) > 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot != EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot != eEquipSlot.WEAPON) return false;
 			// List category indices follow the icon order in SetBuyListCategory: 0 is all, 1 to 9
 			// match the weapon icons from knife to gun.
 			if (m_ListCategory[(int)m_Category] == 1 && equipdb.EquipType != EquipTypeLabel.NIFE) return false;
@@ -328,7 +327,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GlobalParam.I.GetPrice(pItemInfo, false) <= 0) return false;
 			if (GlobalParam.I.GetPuzzle(pItemInfo, false) > 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot == EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot == eEquipSlot.WEAPON) return false;
 			if (m_ListCategory[(int)m_Category] == 1 && equipdb.EquipType != EquipTypeLabel.SILD) return false;
 			if (m_ListCategory[(int)m_Category] == 2 && equipdb.EquipType != EquipTypeLabel.BODY_CLOTH) return false;
 			if (m_ListCategory[(int)m_Category] == 3 && equipdb.EquipType != EquipTypeLabel.BODY_LIGHT) return false;
@@ -372,7 +371,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GlobalParam.I.GetPrice(pItemInfo, false) <= 0) return false;
 			if (GlobalParam.I.GetPuzzle(pItemInfo, false) > 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot != EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot != eEquipSlot.WEAPON) return false;
 		}
 		if (category_type == eCategoryType.EQUIP_2)
 		{
@@ -380,7 +379,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GlobalParam.I.GetPrice(pItemInfo, false) <= 0) return false;
 			if (GlobalParam.I.GetPuzzle(pItemInfo, false) > 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot == EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot == eEquipSlot.WEAPON) return false;
 		}
 		if (category_type == eCategoryType.RUNE)
 		{
@@ -1378,7 +1377,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (pItemInfo.GetSubEquipHave() <= 0) return false;
 			if (GlobalParam.I.GetPrice(pItemInfo, true) <= 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot != EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot != eEquipSlot.WEAPON) return false;
 			if (m_ListCategory[(int)m_Category] == 1 && equipdb.EquipType != EquipTypeLabel.NIFE) return false;
 			if (m_ListCategory[(int)m_Category] == 2 && equipdb.EquipType != EquipTypeLabel.SOWD) return false;
 			if (m_ListCategory[(int)m_Category] == 3 && equipdb.EquipType != EquipTypeLabel.WSWD) return false;
@@ -1396,7 +1395,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (pItemInfo.GetSubEquipHave() <= 0) return false;
 			if (GlobalParam.I.GetPrice(pItemInfo, true) <= 0) return false;
 			Equip equipdb = ExcelDBController.GetData(pItemInfo.equip);
-			if (equipdb.EquipSlot == EquipSlotLabel.WEAPON) return false;
+			if (equipdb.EquipSlot == eEquipSlot.WEAPON) return false;
 			if (m_ListCategory[(int)m_Category] == 1 && equipdb.EquipType != EquipTypeLabel.SILD) return false;
 			if (m_ListCategory[(int)m_Category] == 2 && equipdb.EquipType != EquipTypeLabel.BODY_CLOTH) return false;
 			if (m_ListCategory[(int)m_Category] == 3 && equipdb.EquipType != EquipTypeLabel.BODY_LIGHT) return false;

@@ -64,7 +64,7 @@ public class Seq_WorldMap_Popup : SeqBase
 		}
 
 		GlobalParam.I.s.ShopList.Clear();
-		for ( int i = 0; i < (int)ItemLabel.MAX; i++ )
+		for ( int i = 0; i < (int)ItemLabel.Num; i++ )
 		{
 			Item    data = ExcelDBController.GetData( (ItemLabel)i );
 			if ( (ItemLabel)data.ItemLabel != ItemLabel.NONE )
@@ -79,7 +79,7 @@ public class Seq_WorldMap_Popup : SeqBase
 				}
 			}
 		}
-		for ( int i = 0; i < (int)EquipLabel.MAX; i++ )
+		for ( int i = 0; i < (int)EquipLabel.Num; i++ )
 		{
 			Equip    data = ExcelDBController.GetData( (EquipLabel)i );
 			if ( (EquipLabel)data.EquipLabel != EquipLabel.NONE && (EquipLabel)data.EquipLabel != EquipLabel.EQUIP_NOWEAPON )
@@ -94,7 +94,7 @@ public class Seq_WorldMap_Popup : SeqBase
 				}
 			}
 		}
-		for ( int i = 0; i < (int)RuneLabel.MAX; i++ )
+		for ( int i = 0; i < (int)RuneLabel.Num; i++ )
 		{
 			Rune    data = ExcelDBController.GetData( (RuneLabel)i );
 			if ( (RuneLabel)data.RuneLabel != RuneLabel.NONE )
@@ -167,7 +167,7 @@ public class Seq_WorldMap_Popup : SeqBase
 		Scene_System_Behaviour.R.SetLoadingMode( false, true );
 		Scene_System_Behaviour.R.StartFadeIn();
 
-		SoundManager.I.PlayBGM( (int)lorriMex.eBGM.MAIN, ( GlobalParam.I.s.StoryType == eStoryType.DS )? 0 : 1 );
+		SoundManager.I.PlayBGM( (int)BGMFileLabel.BGM_WMAP, ( GlobalParam.I.s.StoryType == eStoryType.DS )? 0 : 1 );
 
 		while ( Scene_System_Behaviour.R.isFade() ){ yield return null; }
 
@@ -254,7 +254,7 @@ public class Seq_WorldMap_Popup : SeqBase
 			if ( GlobalParam.I.GetStoryType() == eStoryType.DS ){ ScpManager.I.SetData( ScpLabel.SCP_WORLD_MAP_START_DS, true ); }
 			if ( GlobalParam.I.GetStoryType() == eStoryType.CS ){ ScpManager.I.SetData( ScpLabel.SCP_WORLD_MAP_START_CS, true ); }
 
-			Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap_Behaviour.ePhase.SINARIO, false );
+			Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.Scp, false );
 
 			SetPhase( (int)ePhase.END );
 			return true;
@@ -438,7 +438,7 @@ public class Seq_WorldMap_Popup : SeqBase
 		}
 		//--------------------------
 
-		info.s.FaithGodLabel = (FaithLabel)RandomTableManager.I.GetRange( 1, (int)FaithLabel.MAX );
+		info.s.FaithGodLabel = (FaithLabel)RandomTableManager.I.GetRange( 1, (int)FaithLabel.Num );
 		info.SetEquipRuneList();
 
 		return info;
@@ -447,10 +447,10 @@ public class Seq_WorldMap_Popup : SeqBase
 	private void CreateRandomCharaList( CharaTribeLabel tribe, CharaTypeLabel ctype )
 	{
 		m_RandomCharaList.Clear();
-		for ( CharaLabel i = 0; i < CharaLabel.MAX; i++ )
+		for ( CharaLabel i = 0; i < CharaLabel.Num; i++ )
 		{
 			Chara data = ExcelDBController.GetData( i );
-			if ( data.CharaTribe == tribe && data.CharaType == ctype && data.Model == eUModel.Friend )
+			if ( data.CharaTribe == tribe && data.CharaType == ctype && data.Model == CharaModelLabel.NONE )
 			{
 				m_RandomCharaList.AddEx( i );
 			}
@@ -574,7 +574,7 @@ public class Seq_WorldMap_Scp : SeqBase
 				}
 			}
 
-			Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)Seq_WorldMap_Behaviour.ePhase.WAIT, false );
+			Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.Idle, false );
 		}
 
 		return true;

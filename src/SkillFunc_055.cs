@@ -42,7 +42,7 @@ public class SkillFunc_055 : SkillFuncBase
 		{
 			//ランダムで攻撃のアニメを切り替える
 			int random_index = SingletonMonoBehaviour<RandomTableManager>.I.GetRange( 0 , 4 );
-			pUse.SetAttackType( ( AnimeTypeLabel )( AnimeTypeLabel.Attack1 + random_index ) , true );
+			pUse.SetAttackType( ( AnimeTypeLabel )( AnimeTypeLabel.EQUIP_ATTACK1 + random_index ) , true );
 
 			pUse.SetAnime( eAnimatorTrigger.TriggerAttack );
 			// Half the weapon's wait keeps each strike shorter than a normal attack.

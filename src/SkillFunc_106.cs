@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TABLE;
-using ARRAYTYPE;
-using BATTLE;
-using TABLE_CHECK;
 
 /// <summary>
 /// Applies a hit-rate down and a wind-resist down, each rolled separately.

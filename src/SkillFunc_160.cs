@@ -1,4 +1,3 @@
-using rCommon;
 
 /// <summary>
 /// G_RM_ONE_CRITICAL系

@@ -1,5 +1,4 @@
 using System.Collections;
-using rCommon;
 
 /// <summary>
 /// G_RM_DBF_SPEED_DW系

@@ -1,4 +1,3 @@
-using rCommon;
 
 /// <summary>
 /// G_RM_ONE_MAG_UP_BAD系

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Spine.Unity;
 using lorriMex;
 using Debug = UnityEngine.Debug;
 
@@ -44,10 +43,10 @@ public class SkillFunc_220 : SkillFuncBase
         int bp_add = 0;
         for (int i = 0; i < attack_num; i++)
         {
-            // Picks one of four attack animations, offset from MULTI1.
+            // Picks one of four attack animations, offset from EQUIP_ATTACK1.
             int type = RandomTableManager.I.GetRange(0, 4);
 
-            pUse.SetAttackType((AnimeTypeLabel)((int)AnimeTypeLabel.MULTI1 + type), true);
+            pUse.SetAttackType((AnimeTypeLabel)((int)AnimeTypeLabel.EQUIP_ATTACK1 + type), true);
             pUse.SetAnime(eAnimatorTrigger.TriggerAttack);
             yield return WaitTime(pArmsDB.WaitTime / 2f);
 

@@ -39,7 +39,7 @@ public class SkillFunc_237 : SkillFuncBase
                 pTarget.s.HpNow = 0;
                 // Each nonzero heal entry is applied to HP or MP according to its own targetType,
                 // not by its index.
-                for (int ii = 0; ii < (int)eDamageTarget.MAX; ii++)
+                for (int ii = 0; ii < damage_info.Length; ii++)
                 {
                     if (!damage_info[ii].IsDamageZero())
                     {

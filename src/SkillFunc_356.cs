@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DB;
 
 /// <summary>
 /// Heal skill whose amounts come from GetHealSkillDamage. This class only decides AI use and shows

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DB;
 
 public class SkillFunc_369 : SkillFuncBase
 {

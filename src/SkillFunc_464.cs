@@ -23,7 +23,7 @@ public class SkillFunc_464 : SkillFuncBase
 		if(work_damageInfo[0].IsDamageZero())	return false;
 		// A target at half MP or more is never chosen, whatever the later thresholds say.
 		if(pTarget.s.MpNow >= pTarget.GetParam(eCharaParam.MP) / 2)	return false;
-		AIType work_aiType = ExcelDBController.GetData((AILabel)pUse.s.aiType);
+		AIType work_aiType = ExcelDBController.GetData((AITypeLabel)pUse.s.aiType);
 		// The HealBonus entry is chosen by whether the user is dying: index 1 when dying, 0
 		// otherwise.
 		if(!work_aiType.HealBonus[pUse.isDying(false) ? 1 : 0] && pTarget.s.MpNow < pTarget.GetParam(eCharaParam.MP) * DF.AI_HEAL_PAR2 / 100)	return true;

@@ -20,7 +20,7 @@ public class SkillFunc_477 : SkillFuncBase
 		GameMode work_gameMode = ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1));
 		DamageInfo[] work_damageInfo = GetHealSkillDamage(pUse, pTarget, m_SkillDB, work_gameMode.HealNG);
 		if(work_damageInfo[0].IsDamageZero())	return false;
-		AIType work_aiType = ExcelDBController.GetData((AILabel)pUse.s.aiType);
+		AIType work_aiType = ExcelDBController.GetData((AITypeLabel)pUse.s.aiType);
 		if(!work_aiType.HealBonus[pUse.isDying(false) ? 1 : 0] && pTarget.s.MpNow < pTarget.GetParam(eCharaParam.MP) * DF.AI_HEAL_PAR2 / 100)	return true;
 		if(work_aiType.HealBonus[pUse.isDying(false) ? 1 : 0] && pTarget.s.MpNow < pTarget.GetParam(eCharaParam.MP) * DF.AI_HEAL_PAR1 / 100)	return true;
 		// damage is negative for a heal, so this compares missing MP with the amount restored.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Applies the slow ailment for 4 turns on a hit. The chance is resisted against the target's
 /// BAD_SLOW value, scaled by ParamB.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Raises the target's evasion by ParamA for 4 turns. No hit check is made, so it always applies.
 /// </summary>

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Lowers defense and max HP by ParamC for 4 turns. Each is a separate roll against spirit
 /// resistance.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Grants four buffs at once for 4 turns: evasion (ParamA), speed (ParamB), move (ParamC) and
 /// perfect evasion of attacks.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Applies silence for 4 turns on a hit. The chance is resisted against the target's BAD_SILENCE
 /// value, scaled by ParamB.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Applies charm for 2 turns, which is shorter than the 4 used by the other debuffs here.
 /// </summary>

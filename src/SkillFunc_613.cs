@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Blocks HP healing on the target for 4 turns. This is a spirit-resisted debuff with no
 /// 200-resistance immunity check.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Drain. The user regains HP at ParamC percent and MP at ParamD percent of the first damage entry.
 /// </summary>

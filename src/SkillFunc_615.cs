@@ -1,5 +1,4 @@
 using UnityEngine;
-using MapDF = MapData.DF;
 /// <summary>
 /// Moves the user to the chosen tile before the skill resolves.
 /// </summary>

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Applies slow for 4 turns, resisted by BAD_SLOW scaled by ParamB.
 /// </summary>

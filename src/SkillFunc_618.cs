@@ -1,5 +1,4 @@
 using UnityEngine;
-using MapDF = MapData.DF;
 /// <summary>
 /// Lifts the target, drops it on a random valid tile, then rebuilds zones of control.
 /// </summary>

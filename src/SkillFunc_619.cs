@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Drain. The user regains HP at ParamB percent of the first damage entry, with a minimum of 1 when
 /// damage is at least 1.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Lowers defense and magic defense by ParamC for 4 turns. Each is a separate spirit-resisted roll.
 /// </summary>

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Paralysis for 2 turns (ParamC) and a death countdown (ParamD). Each uses its own magic resist
 /// value.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Knocks the target back by ParamB, up to 5 tiles, on a hit.
 /// </summary>

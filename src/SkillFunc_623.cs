@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// All stats are raised by ParamA, with HP regen of ParamB each turn, for 4 turns. This always
 /// applies.

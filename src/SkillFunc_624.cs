@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using lorriMex;
-using MapDF = MapData.DF;
 /// <summary>
 /// Enemy-only summon onto an empty ground tile. The monster is picked at random from ParamA.
 /// </summary>
@@ -101,10 +100,10 @@ public class SkillFunc_624 : SkillFuncBase
 
 		//Flag2 = 逃げれるか[false] クリア[false] NPC[true] マップ使用[true]
 		ene.Flag2 = new int[9];
-		ene.Flag2[(int)eMAP_ENEMY_FLAG2.USE_ESCAPE]		= 0 ;
-		ene.Flag2[(int)eMAP_ENEMY_FLAG2.SHOW_STAGE_CLEAR] = 0;
-		ene.Flag2[(int)eMAP_ENEMY_FLAG2.NPC]				= 1 ;
-		ene.Flag2[(int)eMAP_ENEMY_FLAG2.USE_MAP]			= 1 ;
+		ene.Flag2[(int)eCharaFlag.USE_ESCAPE]		= 0 ;
+		ene.Flag2[(int)eCharaFlag.SHOW_STAGE_CLEAR] = 0;
+		ene.Flag2[(int)eCharaFlag.NPC]				= 1 ;
+		ene.Flag2[(int)eCharaFlag.USE_MAP]			= 1 ;
 
 		CharaInfo pChara = new CharaInfo() ;
 		pChara.InitCharaData(ene, true) ;

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// All stats are raised by ParamB, with regen of ParamC and spirit resistance up by ParamD, for 4
 /// turns.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// On an ally it buffs hit (ParamA) and evasion (ParamB) for 2 turns. On a foe with Hate above 0 it
 /// resets that Hate.

@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 /// <summary>
 /// Grants guts (ParamA), fire, water and wind resistance (all ParamB) and magic reflect (ParamC)
 /// for 4 turns.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MapDF = MapData.DF;
 /// <summary>
 /// Moves the user to the target tile, then lowers the resistance of each target for a single
 /// action.

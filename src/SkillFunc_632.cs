@@ -1,4 +1,3 @@
-using MapDF = MapData.DF;
 public class SkillFunc_632 : SkillFuncBase
 {
 	//個別スキルの発動

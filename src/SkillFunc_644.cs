@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using lorriMex;
-using SkillInfo = CharaInfo.SkillData_Battle;
-using SkillDataEx = SkillDBEx.SkillDataEx;
 
 public class SkillFunc_644 : SkillFuncBase
 {

@@ -44,14 +44,14 @@ public class SkillFunc_688 : SkillFuncBase
 		var mobj = Scene_Battle_Behaviour.R.battle.GetMapObject(pTargetMap.x, pTargetMap.y);
 		if(mobj != null)
 		{
-			var map_data = mobj.label.GetData();
+			var map_data = ExcelDBController.GetData(mobj.label);
 			if(map_data != null)
 			{
 				if(map_data.MoveOk == false) return(false);
 			}
 		}
 
-		var info  = pUse.s.ELabel.GetData();
+		var info  = ExcelDBController.GetData(pUse.s.ELabel);
 		// Reachability is checked as a 1x1 body with the user's own move type.
 		return(pUse.CheckLenMoveStopCheckSet(pTargetMap.x, pTargetMap.y, eCharaSize.S1x1, info.MoveType));
 	}

@@ -19,13 +19,13 @@ public class SkillFunc_691 : SkillFuncBase
 	{
 		// GameMode is shifted by one to index the label; the mode decides whether healing is
 		// forbidden.
-		var info = ((GameModeLabel)(GlobalParam.I.s.GameMode + 1)).GetData();
+		var info = ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1));
 		var damage_list = GetHealSkillDamage(pUse, pTarget, m_SkillDB, info.HealNG);
 
 		//数値が足りないなら
 		if(damage_list[0].IsDamageZero() && damage_list[1].IsDamageZero()) return(false);
 
-		var ai = pUse.s.aiType.GetData();
+		var ai = ExcelDBController.GetData(pUse.s.aiType);
 		for(var i = 0; i < 2; i++)
 		{
 			if(damage_list[i].IsDamageZero() == false)

@@ -87,13 +87,13 @@ public class SkillTestManager : SingletonMonoBehaviour<SkillTestManager>
 	[Header("カーソル位置")]
 	public Vector2Int cursolPos = new Vector2Int();
 	public Vector2Int playerMapPos = new Vector2Int();
-	public eDirect playerDirect = eDirect.UP;
+	public eDirect playerDirect = eDirect.U;
 	public Vector2Int targetMap1Pos = new Vector2Int();
-	public eDirect target1Direct = eDirect.UP;
+	public eDirect target1Direct = eDirect.U;
 	public Vector2Int targetMap2Pos = new Vector2Int();
-	public eDirect target2Direct = eDirect.UP;
+	public eDirect target2Direct = eDirect.U;
 	public Vector2Int targetMap3Pos = new Vector2Int();
-	public eDirect target3Direct = eDirect.UP;
+	public eDirect target3Direct = eDirect.U;
 	/// <summary>
 	/// Always three entries, created in MapLoad. Update and the multi-target branch of OnSkillPlay
 	/// index all three without null checks, so they must run only after MapLoad has finished.
@@ -201,7 +201,7 @@ public class SkillTestManager : SingletonMonoBehaviour<SkillTestManager>
 		// Collect only skills a tester can trigger. NONE entries, untyped skills and passives are
 		// skipped. This relies on GetSkillFunc returning a usable object for every label from NONE
 		// up to NUM.
-		for(SkillLabel i = SkillLabel.NONE; i < SkillLabel.NUM; i++)
+		for(SkillLabel i = SkillLabel.NONE; i < SkillLabel.MAX; i++)
 		{
 			Skill skillDB = GlobalParam.I.GetSkillFunc(i).GetDB();
 
@@ -968,7 +968,7 @@ public class SkillTestManager : SingletonMonoBehaviour<SkillTestManager>
 		SoundManager.I.Initialize(ob,GlobalParam.I.audioMixer,GlobalParam.I.audioMixerGroup);
 
 		//登録が必要な音源情報をリスト化
-		for(int i = 0; i < (int)SEFileLabel.NUM; i++)
+		for(int i = 0; i < (int)SEFileLabel.MAX; i++)
 		{
 			if((SEFileLabel)i == SEFileLabel.NONE){continue;}
 

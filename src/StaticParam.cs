@@ -71,7 +71,7 @@ public class StaticParam
         // GetDebugEnable always returns false, so param stays 0 and the result is 1.0.
         if(GetDebugEnable() == true)
         {
-            param = system.Data.Dbg_Param[(int)eDebugSave.DEBUG_TIME_SCALE];
+            param = system.Data.Dbg_Param[(int)eDebugSave.TIME_SCALE];
         }
 
         if(param <= 0)
@@ -89,7 +89,7 @@ public class StaticParam
         int param = 0;
         if(GetDebugEnable() == true)
         {
-            param = system.Data.Dbg_Param[(int)eDebugSave.DEBUG_TIME_SCALE_AI];
+            param = system.Data.Dbg_Param[(int)eDebugSave.AI_TIME_SCALE];
         }
 
         // A value of zero or less falls back to a default of 2.0, so AI speed is doubled unless
@@ -115,7 +115,7 @@ public class StaticParam
 
         if(StaticParam.GetDebugEnable() == true)
         {
-            rate = (float)system.Data.Dbg_Param[(int)eDebugSave.DEBUG_ACCUMULATION_RECORDINGTIME] / 10;
+            rate = (float)system.Data.Dbg_Param[(int)eDebugSave.MAP_RENDER_RATE] / 10;
         }
         // The result is clamped to the range 0.1 to 1.0. For example, a debug value of 0 gives 0.1
         // and a value of 25 gives 1.0.
@@ -147,11 +147,11 @@ public class StaticParam
         int param = 3;
         if(GetDebugEnable() == true)
         {
-            param = system.Data.Dbg_Param[(int)eDebugSave.DEBUG_ANTIALIASING]; //デバッグ用
+            param = system.Data.Dbg_Param[(int)eDebugSave.ANTI_ALIASING]; //デバッグ用
         }
 
         //オプションで指定されている場合は強制的にOffになる
-        if(StaticParam.GetOption(OptionLabel.OPTION_SMAA) == (int)eOptionOnOff.ON)
+        if(StaticParam.GetOption(OptionLabel.OPTION_SMAA) == (int)OptionSwitchLabel.ON)
         {
             param = 0;
         }

@@ -42,6 +42,6 @@ public class Title_Diffculty : MonoBehaviour
     public void SetText( SystemTextLabel name_text_label, bool enable)
     {
         // Disabled entries stay visible but use the disabled text color.
-        m_TextName.SetLanguageText( name_text_label, enable ? SetColorLabel.MENU_01 : SetColorLabel.TITLE_DIFFICULTY_TEXT_DISABLE_TEXT);
+        m_TextName.SetLanguageText( name_text_label, enable ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_GRAY);
     }
 }

@@ -137,7 +137,7 @@ public class Title_Prefab : MonoBehaviour
 
         // Every language other than JP gets the English logo; the label and the atlas path must be
         // switched together.
-        if (lorriMex.rLanguageSettings.language != lorriMex.rLanguage.JP)
+        if (lorriMex.rLanguageSettings.language != lorriMex.rLanguageType.JP)
         {
             sprite_label = "UI_img_ttl_logo_en";
             sprite_key = "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/UIImage/UI_img_ttl_logo_en.png";

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using lorriMex;
-using WrappingText = ExcelDBExtention.WrappingText;
-using WrappingImage = ExcelDBExtention.WrappingImage;
 
 /// <summary>
 /// Battle-screen panel for one unit: hate, MP and HP gauges with a preview of pending change, three

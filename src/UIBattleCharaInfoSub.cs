@@ -117,7 +117,7 @@ public class UIBattleCharaInfoSub : MonoBehaviour
             for( int i = 0 ; i < pChara.s.EquipPassive.Length ;i++)
             {
                 // ロックなら
-                if( pChara.GetParam(eCharaParam.SUMMON_TYPE) == (int)SummonType.NONE && pChara.s.UType == eUType.PLAYE)
+                if( pChara.GetParam(eCharaParam.SUMMON_TYPE) == (int)eSummonType.NONE && pChara.s.UType == eUType.PLAYE)
                 {
                     // Slots 2 to 5 open at rising level thresholds; a locked slot shows its
                     // message instead of the skill.

@@ -313,19 +313,19 @@ public class UIBattleResultStage : MonoBehaviour
 			var				item		= item_list[i];
 			var				item_param	= m_ItemListParam[i];
 
-			if( item.item != ItemLabel.None )
+			if( item.item != ItemLabel.NONE )
 			{
 				WrappingText.SetLanguageText( item_param.txtName,				ExcelDBController.GetData( item.item ).ItemName, GlobalParam.I.GetNameColor( item, SetColorLabel.COLOR_TXT_BASE ) );
 				WrappingImage.SetIcon( item_param.iconImage,		ExcelDBController.GetData( item.item ).IconName );
 				WrappingText.SetNum( item_param.object01TxtNum,	item.num6 );
 			}
-			else if( item.equip != EquipLabel.None )
+			else if( item.equip != EquipLabel.NONE )
 			{
 				WrappingText.SetLanguageText( item_param.txtName,				ExcelDBController.GetData( item.equip ).EquipName, GlobalParam.I.GetNameColor( item, SetColorLabel.COLOR_TXT_BASE ) );
 				WrappingImage.SetIcon( item_param.iconImage,		ExcelDBController.GetData( item.equip ).IconName[ 0 ] );
 				WrappingText.SetNum( item_param.object01TxtNum,	item.num6 );
 			}
-			else if( item.rune != RuneLabel.None )
+			else if( item.rune != RuneLabel.NONE )
 			{
 				WrappingText.SetLanguageText( item_param.txtName,				ExcelDBController.GetData( item.rune ).RuneName, GlobalParam.I.GetNameColor( item, SetColorLabel.COLOR_TXT_BASE ) );
 				WrappingImage.SetIcon( item_param.iconImage,		ExcelDBController.GetData( item.rune ).IconName );

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using lorriMex;
 using System.Collections;
 using TMPro;
-using static SkillInfo.SkillSelectMapParam;
 
 // ﾋﾞｰｽﾄﾊﾟﾜｰウィンドウ
 public class UIBeastPower : MonoBehaviour

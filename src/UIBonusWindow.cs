@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using lorriMex;
 using TMPro;
-using static SkillInfo.SkillSelectMapParam;
 
 // ﾎﾞｰﾅｽｳｨﾝﾄﾞｳ
 public class UIBonusWindow : MonoBehaviour

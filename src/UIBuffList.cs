@@ -1,4 +1,3 @@
-using GameDataList;
 using lorriMex;
 using System.Collections.Generic;
 using TMPro;
@@ -261,7 +260,7 @@ public class UIBuffList : MonoBehaviour
 
 		// Fills the status name template with ParamA and ParamB before it is shown.
 		GameSystem.I.ParamReplace( m_BuffNameLanguageText, st.StatusName, busu_data.ParamA, busu_data.ParamB );
-		WrappingText.SetLanguageText( act.txtName, m_BuffNameLanguageText, (isActive == true) ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_LAEND );
+		WrappingText.SetLanguageText( act.txtName, m_BuffNameLanguageText, (isActive == true) ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_GRAY );
 
 		WrappingImage.SetIcon( act.iconImage, st.IconName, true );
 		lorriMex.RLib.SetAlpha( act.iconImage, ( isActive == true ) ? 1.0f : 0.5f );

@@ -2,7 +2,6 @@ using lorriMex;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.InputSystem;
 
 //******************************************************************************
 //		ボタン

@@ -141,7 +141,7 @@ public class UICommand_Button : MonoBehaviour
 			return ;
 		}
 
-		WrappingText.SetLanguageText(m_TextName, r_text,text_enable? SetColorLabel.COLOR_TXT_SELECT:SetColorLabel.COLOR_TXT_DISABLE);
+		WrappingText.SetLanguageText(m_TextName, r_text,text_enable? SetColorLabel.COLOR_TXT_BASE:SetColorLabel.COLOR_TXT_GRAY);
 		m_ImageDisableWindow.enabled = !menu_enable;
 
 		m_SelectWindow.SetActive(menu_enable && select);

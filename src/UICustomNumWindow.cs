@@ -50,7 +50,7 @@ public class UICustomNumWindow : MonoBehaviour
 		WrappingText.SetLanguageText(m_TextLabel, SystemTextLabel.TXT_DIALOG_NAME_UPGRADE_LIMIT);
 		// The current count turns to the warning colour only when it is strictly above the cap;
 		// equal to the cap stays yellow.
-		WrappingText.SetNum(m_TextNow, GlobalParam.I.GetHaveMagicNum(), GlobalParam.I.GetHaveMagicNum() > DF.ITEM_MAGI_MAX ? SetColorLabel.COLOR_TXT_REMOVE : SetColorLabel.COLOR_TXT_YELLOW);
+		WrappingText.SetNum(m_TextNow, GlobalParam.I.GetHaveMagicNum(), GlobalParam.I.GetHaveMagicNum() > DF.ITEM_MAGI_MAX ? SetColorLabel.COLOR_TXT_RED : SetColorLabel.COLOR_TXT_YELLOW);
 		WrappingText.SetNum(m_TextMax, DF.ITEM_MAGI_MAX);
 	}
 

@@ -420,12 +420,12 @@ public class UIDebug : MonoBehaviour
                 {
                     JobLabel  _job_to_label = m_JobList[i];
                     Job     _jdb = ExcelDBController.GetData( _job_to_label );
-                    if( _jdb.JobOpen[0] != GAME_FLAG.NONE && _jdb.JobOpenRank[0] > 0 )
+                    if( _jdb.JobOpen[0] != JobLabel.NONE && _jdb.JobOpenRank[0] > 0 )
                     {
                         // JobRankUp only raises a rank and never lowers one already higher.
                         JobRankUp( _jdb.JobOpen[0], _jdb.JobOpenRank[0] );
                     }
-                    if( _jdb.JobOpen[1] != GAME_FLAG.NONE && _jdb.JobOpenRank[1] > 0 )
+                    if( _jdb.JobOpen[1] != JobLabel.NONE && _jdb.JobOpenRank[1] > 0 )
                     {
                         JobRankUp( _jdb.JobOpen[1], _jdb.JobOpenRank[1] );
                     }
@@ -572,12 +572,12 @@ public class UIDebug : MonoBehaviour
             m_CharaList.AddEx( SingletonMonoBehaviour<GlobalParam>.I.PlayerList[i] );
         }
         // 未加入のキャラを追加
-        for( int i = ( int )CharaLabel.MC_YUU; i < ( int )CharaLabel.MAX; i++ )
+        for( int i = ( int )CharaLabel.CHARA_001; i < ( int )CharaLabel.Num; i++ )
         {
             if( GetCharaInfo( ( CharaLabel )i ) == null )
             {
                 Chara         _cdb = ExcelDBController.GetData( ( CharaLabel )i );
-                if( _cdb.BustupImage != ResourceLabel.NONE )
+                if( _cdb.BustupImage != BustupLabel.NONE )
                 {
                     CharaInfo       _chara_info = new CharaInfo();
                     _chara_info.InitCharaData( _cdb.CharaLabel, -1 );
@@ -766,7 +766,7 @@ public class UIDebug : MonoBehaviour
         for( int i = 0; i < _chara_info.s.JobList.Count; i++ )
         {
             Job       _jdb = ExcelDBController.GetData( _chara_info.s.JobList[i].JobLabel );
-            if( _jdb.JobRank != eJobRank.NONE && _chara_info.GetParam( eCharaParam.TRIBE ) == ( int )_jdb.CharaTribe )
+            if( _jdb.JobRank != JobRankLabel.NONE && _chara_info.GetParam( eCharaParam.TRIBE ) == ( int )_jdb.CharaTribe )
             {
                 m_JobList.AddEx( _jdb.JobLabel );
             }
@@ -992,8 +992,8 @@ public class UIDebug : MonoBehaviour
         if( m_FlagCategory == UIDebug.eFlagCategoryType.FLAG_000 )
         {
             // Each flag tab takes up to 100 labels counted from its start label, and stops at
-            // FlagLabel.MAX.
-            for( int i = ( int )FlagLabel.C1_001; i < ( int )FlagLabel.MAX; i++ )
+            // FlagLabel.Num.
+            for( int i = ( int )FlagLabel.FlagDS01; i < ( int )FlagLabel.Num; i++ )
             {
                 m_FlagList.AddEx( ( FlagLabel )i );
                 if( m_FlagList.Count >= 100 )
@@ -1004,7 +1004,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_FlagCategory == UIDebug.eFlagCategoryType.FLAG_100 )
         {
-            for( int i = ( int )FlagLabel.C1_101; i < ( int )FlagLabel.MAX; i++ )
+            for( int i = ( int )FlagLabel.WORLDMAP012; i < ( int )FlagLabel.Num; i++ )
             {
                 m_FlagList.AddEx( ( FlagLabel )i );
                 if( m_FlagList.Count >= 100 )
@@ -1015,7 +1015,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_FlagCategory == UIDebug.eFlagCategoryType.FLAG_200 )
         {
-            for( int i = ( int )FlagLabel.C1_201; i < ( int )FlagLabel.MAX; i++ )
+            for( int i = ( int )FlagLabel.WORLDMAPPATH049; i < ( int )FlagLabel.Num; i++ )
             {
                 m_FlagList.AddEx( ( FlagLabel )i );
                 if( m_FlagList.Count >= 100 )
@@ -1026,7 +1026,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_FlagCategory == UIDebug.eFlagCategoryType.FLAG_300 )
         {
-            for( int i = ( int )FlagLabel.C1_301; i < ( int )FlagLabel.MAX; i++ )
+            for( int i = ( int )FlagLabel.FlagDSTutorial10; i < ( int )FlagLabel.Num; i++ )
             {
                 m_FlagList.AddEx( ( FlagLabel )i );
                 if( m_FlagList.Count >= 100 )
@@ -1576,7 +1576,7 @@ public class UIDebug : MonoBehaviour
         {
             // Walks every label, not only owned ones. Unowned entries become zero-count
             // placeholders so they can be raised from 0 with A.
-            for( ItemLabel _il = ItemLabel.NONE; _il < ItemLabel.MAX; _il++ )
+            for( ItemLabel _il = ItemLabel.NONE; _il < ItemLabel.Num; _il++ )
             {
                 if( _il != ItemLabel.NONE )
                 {
@@ -1594,7 +1594,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_ItemCategory == eItemCategoryType.EQUIP_1 || m_ItemCategory == eItemCategoryType.EQUIP_2 )
         {
-            for( EquipLabel _el = EquipLabel.NONE; _el < EquipLabel.MAX; _el++ )
+            for( EquipLabel _el = EquipLabel.NONE; _el < EquipLabel.Num; _el++ )
             {
                 if( _el != EquipLabel.NONE )
                 {
@@ -1614,7 +1614,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_ItemCategory == eItemCategoryType.RUNE )
         {
-            for( RuneLabel _rl = RuneLabel.NONE; _rl < RuneLabel.MAX; _rl++ )
+            for( RuneLabel _rl = RuneLabel.NONE; _rl < RuneLabel.Num; _rl++ )
             {
                 if( _rl != RuneLabel.NONE )
                 {
@@ -1859,7 +1859,7 @@ public class UIDebug : MonoBehaviour
             int   _max = SingletonMonoBehaviour<GlobalParam>.I.GetHaveMax( _info );
             _cp.objectItemTxtS.enabled = true;
             // The count turns to the limit color once it reaches the holding cap.
-            WrappingText.SetNum( _cp.objectItemTxtNum, _info.num6, _info.num6 < _max ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_LIMIT );
+            WrappingText.SetNum( _cp.objectItemTxtNum, _info.num6, _info.num6 < _max ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED );
             WrappingText.SetNum( _cp.objectItemTxtMax, _max );
         }
         // 装備
@@ -2033,7 +2033,7 @@ public class UIDebug : MonoBehaviour
         WrappingImage.SetIcon ( _cp.iconImage, info.IconName );
         WrappingText.SetTextEx ( _cp.object00TxtName, flag ? "〇" : "×", true );
         // Unknown jobs are shown as × in the notice color.
-        WrappingText.SetColor ( _cp.object00TxtName, flag ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_NOTICE );
+        WrappingText.SetColor ( _cp.object00TxtName, flag ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED );
     }
     // SeqMapObject
 
@@ -2217,8 +2217,8 @@ public class UIDebug : MonoBehaviour
         if( m_MapObjectCategory == UIDebug.eMapObjectCategoryType.TYPE_000 )
         {
             // Each tab lists up to 100 consecutive labels from its start label and stops early at
-            // MAX. For example, GIMMICK_101 onward gives at most 100 entries.
-            for( int i = ( int )MapObjectLabel.GIMMICK_001; i < ( int )MapObjectLabel.MAX; i++ )
+            // Num. For example, DS24A_04_TRAP (101) onward gives at most 100 entries.
+            for( int i = ( int )MapObjectLabel.DS01_01_BOX_R; i < ( int )MapObjectLabel.Num; i++ )
             {
                 m_MapObjectList.AddEx( ( MapObjectLabel )i );
                 if( m_MapObjectList.Count >= 100 )
@@ -2229,7 +2229,7 @@ public class UIDebug : MonoBehaviour
         }
         if( m_MapObjectCategory == UIDebug.eMapObjectCategoryType.TYPE_100 )
         {
-            for( int i = ( int )MapObjectLabel.GIMMICK_101; i < ( int )MapObjectLabel.MAX; i++ )
+            for( int i = ( int )MapObjectLabel.DS24A_04_TRAP; i < ( int )MapObjectLabel.Num; i++ )
             {
                 m_MapObjectList.AddEx( ( MapObjectLabel )i );
                 if( m_MapObjectList.Count >= 100 )
@@ -2466,7 +2466,7 @@ public class UIDebug : MonoBehaviour
         }
         m_TrophyListCategoryMax[0] = 0;
         m_TrophyListCategoryMax[1] = 0;
-        for( int i = 0; i < ( int )TrophyTableLabel.MAX; i++ )
+        for( int i = 0; i < ( int )TrophyTableLabel.Num; i++ )
         {
             TrophyTable     _ttdb = ExcelDBController.GetData( ( TrophyTableLabel )i );
             int             _cate = 0;
@@ -2517,7 +2517,7 @@ public class UIDebug : MonoBehaviour
     private void CreateTrophyList()
     {
         m_TrophyList.Clear();
-        for( int i = 0; i < ( int )TrophyTableLabel.MAX; i++ )
+        for( int i = 0; i < ( int )TrophyTableLabel.Num; i++ )
         {
             TrophyTable     _ttdb = ExcelDBController.GetData( ( TrophyTableLabel )i );
             int             _cate = 0;
@@ -2602,7 +2602,7 @@ public class UIDebug : MonoBehaviour
         bool  _b = SingletonMonoBehaviour<GlobalParam>.I.Trophy_Check( tol, _no + 1 );
         WrappingText.SetTextEx( _cp.object00TxtName, _v.ToString() + "/" + _tpdb.TrophyVal.ToString() + " 受[" + _get.ToString() + "]", true );
         // The notice color marks steps for which Trophy_Check returns false.
-        WrappingText.SetColor ( _cp.object00TxtName, _b ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_NOTICE );
+        WrappingText.SetColor ( _cp.object00TxtName, _b ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED );
     }
     /// <summary>
     /// Returns the index of the first table slot holding this present, or -1 if no table has it.
@@ -2610,7 +2610,7 @@ public class UIDebug : MonoBehaviour
     /// </summary>
     private int GetTrophyPresentNo( TrophyPresentLabel present_label )
     {
-        for( int i = 0; i < ( int )TrophyTableLabel.MAX; i++ )
+        for( int i = 0; i < ( int )TrophyTableLabel.Num; i++ )
         {
             TrophyTable     _ttdb = ExcelDBController.GetData( ( TrophyTableLabel )i );
             for( int j = 0; j < _ttdb.TrophyPresent.Length; j++ )

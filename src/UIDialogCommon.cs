@@ -10,6 +10,11 @@ using lorriMex;
 /// </summary>
 public class UIDialogCommon : SingletonMonoBehaviour<UIDialogCommon>
 {
+   /// <summary>
+   /// GetSelectPos values: YES is the left/confirm button, NO the right/cancel button.
+   /// </summary>
+   public enum eSelect { YES, NO }
+
    eUIAnimation m_StartAnimation = eUIAnimation.SCALE_IN;
    eUIAnimation m_EndAnimation = eUIAnimation.SCALE_OUT;
    [SerializeField] CanvasGroup m_HideObject = null;
@@ -107,7 +112,7 @@ public class UIDialogCommon : SingletonMonoBehaviour<UIDialogCommon>
       if (m_Button1SetCanvas.alpha != 0f) {
          if (SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(eKeyConfig.A)== true||
              SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(eKeyConfig.B) == true) {
-            if (m_OKSeID != SEFileLabel.SE_NONE) {
+            if (m_OKSeID != SEFileLabel.NONE) {
                SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)m_OKSeID);
             }
             StartCoroutine(PushAButtonWait());
@@ -125,7 +130,7 @@ public class UIDialogCommon : SingletonMonoBehaviour<UIDialogCommon>
             return;
          }
          if (SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(eKeyConfig.A) == true) {
-            if (m_SelectPos == 0 && m_OKSeID != SEFileLabel.SE_NONE) {
+            if (m_SelectPos == 0 && m_OKSeID != SEFileLabel.NONE) {
                SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)m_OKSeID);
             }
             // A on the right button plays the cancel sound but still closes through the A path, so

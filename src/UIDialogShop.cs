@@ -58,11 +58,11 @@ public class UIDialogShop : SingletonMonoBehaviour<UIDialogShop>
       m_TypeSell = type_sell;
       // Main story uses money; other story types use the puzzle currency, with the price and
       // holdings read from it.
-      if (m_StoryType == eStoryType.MAIN) {
+      if (m_StoryType == eStoryType.NONE) {
          m_Price = SingletonMonoBehaviour<GlobalParam>.I.GetPrice(pItemInfo, m_TypeSell);
          m_Money = SingletonMonoBehaviour<GlobalParam>.I.s.Mony;
       }
-      if (m_StoryType != eStoryType.MAIN) {
+      if (m_StoryType != eStoryType.NONE) {
          m_Price = SingletonMonoBehaviour<GlobalParam>.I.GetPuzzle(pItemInfo, m_TypeSell);
          m_Money = SingletonMonoBehaviour<GlobalParam>.I.GetHavePuzzle();
       }
@@ -80,7 +80,7 @@ public class UIDialogShop : SingletonMonoBehaviour<UIDialogShop>
          int max_money = m_NumMax;
          // Selling is also capped by room left under the currency maximum, e.g. cap 1000, held
          // 900, price 30 gives (1000-900)/30 = 3. Price 0 would divide by zero.
-         if (m_StoryType == eStoryType.MAIN) { max_money = (DF.MAX_MONY - SingletonMonoBehaviour<GlobalParam>.I.s.Mony) / m_Price; }
+         if (m_StoryType == eStoryType.NONE) { max_money = (DF.MAX_MONY - SingletonMonoBehaviour<GlobalParam>.I.s.Mony) / m_Price; }
          else { max_money = (SingletonMonoBehaviour<GlobalParam>.I.GetPuzzleMax() - SingletonMonoBehaviour<GlobalParam>.I.GetHavePuzzle()) / m_Price; }
          if (m_NumMax > max_money) { m_NumMax = max_money; }
       } else {
@@ -97,7 +97,7 @@ public class UIDialogShop : SingletonMonoBehaviour<UIDialogShop>
 
       WrappingText.SetLanguageText(m_TextWindowLabel, SystemTextLabel.TXT_DIALOG_NAME_COUNT);
       WrappingText.SetLanguageText(m_TextNumLabel[1], SystemTextLabel.TXT_DIALOG_LABEL_OWN);
-      if (m_StoryType == eStoryType.MAIN) {
+      if (m_StoryType == eStoryType.NONE) {
          if (m_TypeSell == false) {
             WrappingText.SetLanguageText(m_TextNumLabel[0], SystemTextLabel.TXT_DIALOG_LABEL_BUY_NUM);
          } 
@@ -144,10 +144,10 @@ public class UIDialogShop : SingletonMonoBehaviour<UIDialogShop>
          WrappingText.SetLanguageText(m_TextName, l.RuneName, SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(m_ItemInfo));
       }
 
-      if (m_StoryType == eStoryType.MAIN) {
+      if (m_StoryType == eStoryType.NONE) {
          WrappingText.SetTextEx(m_TextParam[2], m_Price.ToString("N0") + DF.LIST_MONEY_G);
       }
-      if (m_StoryType != eStoryType.MAIN) {
+      if (m_StoryType != eStoryType.NONE) {
          WrappingText.SetNum(m_TextParam[2], m_Price);
       }
       WrappingText.SetNum(m_TextParam[1], m_NumHave);
@@ -156,7 +156,7 @@ public class UIDialogShop : SingletonMonoBehaviour<UIDialogShop>
    void SetParam()
    {
       WrappingText.SetNum(m_TextParam[0], m_SelectNum);
-      if (m_StoryType == eStoryType.MAIN) {
+      if (m_StoryType == eStoryType.NONE) {
          // The totals shown are price times count; selling adds to the held currency and buying
          // subtracts.
          m_Child[0].SetParamMoney(SystemTextLabel.TXT_DIALOG_LABEL_TOTAL, m_Price * m_SelectNum);

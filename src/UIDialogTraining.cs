@@ -152,7 +152,7 @@ public class UIDialogTraining : SingletonMonoBehaviour<UIDialogTraining>
         if (GameSystem.I.GetPad_Trigger(eKeyConfig.A))
         {
             // Passing NOT_PLAY as ok_se_id silences the confirm sound, but only on "yes".
-            if (m_SelectPos == 0 && m_OKSeID != SEFileLabel.NOT_PLAY)
+            if (m_SelectPos == 0 && m_OKSeID != SEFileLabel.NONE)
             {
                 SoundManager.I.PlaySE((int)m_OKSeID);
             }

@@ -58,12 +58,12 @@ public class UIEquipInfo_Page1 : MonoBehaviour
                 equip_data.LenMin, equip_data.LenMax,
                 SetColorLabel.COLOR_TXT_BASE);
             m_Property[3].SetParam(SystemTextLabel.TXT_INFO_LABEL_SHIELD,
-             equip_data.Sld ? SystemTextLabel.TXT_COMMON_BOOL_TRUE : SystemTextLabel.TXT_COMMON_BOOL_FALSE);
+             equip_data.Sld ? SystemTextLabel.TXT_INFO_LABEL_OK : SystemTextLabel.TXT_INFO_LABEL_NG);
             // Height is stored in tenths. For example, a stored 15 shows "±1.5".
             m_Property[4].SetParam(SystemTextLabel.TXT_INFO_LABEL_HEIGHT,
               new rLanguageText("±" + (equip_data.Height / 10f).ToString("f1")) );
             m_Property[5].SetParam(SystemTextLabel.TXT_INFO_LABEL_DOUBLE,
-             equip_data.DoubleWeapon? SystemTextLabel.TXT_COMMON_BOOL_TRUE : SystemTextLabel.TXT_COMMON_BOOL_FALSE);
+             equip_data.DoubleWeapon? SystemTextLabel.TXT_INFO_LABEL_OK : SystemTextLabel.TXT_INFO_LABEL_NG);
         }
         // 防具系
         else

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 
 [AddComponentMenu("UI/Effects/UI Gradient")]
 public class UIGradient : BaseMeshEffect

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class UIJobInfo_Page2 : MonoBehaviour
 {
 	[EnumListLabel(typeof(EquipTypeLabel))]
-	[SerializeField] private Image[] m_Param = new Image[(int)EquipTypeLabel.MAX];
+	[SerializeField] private Image[] m_Param = new Image[(int)EquipTypeLabel.Num];
 	[SerializeField] private CanvasGroup m_CanvasGroup = null;
 	[SerializeField] private UIWindowName m_WindowName = null;
 	[SerializeField] private UIChangePage_Button m_ChangePageButton = null;

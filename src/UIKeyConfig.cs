@@ -229,8 +229,8 @@ UIKeyConfig : MonoBehaviour
 		}
 
 
-		// A and B can be assigned only under the NORMAL assignment.
-		if ( Platform_GamePad.GetABAssign() == rPad_AB_ASSIGN.NORMAL ) {
+		// A and B can be assigned only under the OK assignment.
+		if ( Platform_GamePad.GetABAssign() == rPad_AB_ASSIGN.OK ) {
 			if ( GameSystem.I.GetPad_Trigger( rPad.A ) ) { SetKeyConfig( index, rPad.A ); }
 			if ( GameSystem.I.GetPad_Trigger( rPad.B ) ) { SetKeyConfig( index, rPad.B ); }
 		}

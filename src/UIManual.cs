@@ -196,7 +196,7 @@ public class UIManual : MonoBehaviour
     m_ManualList.Clear();
     // Looks at every ManualLabel and keeps those whose category is m_SelectCategory + 1. The
     // data's Category is 1-based, so for example Category 2 lands on tab 1.
-    for (var i = ManualLabel.NONE; i < ManualLabel.NUM; i++)
+    for (var i = ManualLabel.NONE; i < ManualLabel.Num; i++)
     {
       Manual data = ExcelDBController.GetData(i);
       if (data.Category - 1 == m_SelectCategory)

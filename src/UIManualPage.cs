@@ -180,7 +180,7 @@ public class UIManualPage : MonoBehaviour
     m_LanguageText.en = text.NameText.en;
 
     // 表示するキーを一覧から探して、キーの情報を置き換える
-    for (KeyIconLabel i = KeyIconLabel.NONE; i < KeyIconLabel.NUM; i++)
+    for (KeyIconLabel i = KeyIconLabel.NONE; i < KeyIconLabel.Num; i++)
     {
       KeyIcon data        = ExcelDBController.GetData(i);
       if (string.IsNullOrEmpty(data.KeySearch))

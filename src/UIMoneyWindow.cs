@@ -36,7 +36,7 @@ public class UIMoneyWindow : MonoBehaviour
   {
 
     // Turns to the attention color once the amount reaches DF.MAX_MONY.
-    m_TextMoney.SetColor(mony < DF.MAX_MONY ? SetColorLabel.NORMAL : SetColorLabel.ATTENTION);
+    m_TextMoney.SetColor(mony < DF.MAX_MONY ? SetColorLabel.COLOR_TXT_BASE : SetColorLabel.COLOR_TXT_RED);
 
     // "N0" adds group separators and no decimals, so 1234567 shows as "1,234,567" under an
     // invariant-style culture.

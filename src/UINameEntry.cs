@@ -529,8 +529,8 @@ public class UINameEntry : MonoBehaviour
 
 			// In the two categories that hide system buttons 0–2, a cursor left on one of them is
 			// moved up to row 4 so that it never rests on a hidden button.
-			if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-				|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+			if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+				|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 			{
 				if (m_SelectPosY == 5 && m_SelectPosX >= 0 && m_SelectPosX <= 2)
 				{
@@ -556,8 +556,8 @@ public class UINameEntry : MonoBehaviour
 
 			UpdateButtonText();
 
-			if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-				|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+			if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+				|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 			{
 				if (m_SelectPosY == 5 && m_SelectPosX >= 0 && m_SelectPosX <= 2)
 				{
@@ -585,8 +585,8 @@ public class UINameEntry : MonoBehaviour
 			{
 				m_SelectPosX = 6;
 			}
-			if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-				|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+			if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+				|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 			{
 				// In categories without conversion buttons, moving left into X 0–2 on the system
 				// row jumps to 5. This skips the space button at 3 as well as the hidden ones.
@@ -610,8 +610,8 @@ public class UINameEntry : MonoBehaviour
 			{
 				m_SelectPosX = 0;
 			}
-			if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-				|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+			if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+				|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 			{
 				if (m_SelectPosY == 5 && m_SelectPosX >= 0 && m_SelectPosX <= 2)
 				{
@@ -629,8 +629,8 @@ public class UINameEntry : MonoBehaviour
 			if ( m_SelectPosY < 0 )
 			{
 				m_SelectPosY = 5;
-				if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-					|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+				if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+					|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 				{
 					// Wrapping from the top row to the system row under a hidden button stops at
 					// row 4 instead.
@@ -692,8 +692,8 @@ public class UINameEntry : MonoBehaviour
 			m_SelectPosY++;
 			if ( m_SelectPosY == 5 )
 			{
-				if (m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 2 : 0)
-					|| m_SelectCategory == (rLanguageSettings.language == eLanguage.Japanese ? 3 : 1))
+				if (m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 2 : 0)
+					|| m_SelectCategory == (rLanguageSettings.language == rLanguageType.JP ? 3 : 1))
 				{
 					// Moving down from row 4 under a hidden button skips the system row and wraps
 					// to row 0.
@@ -1089,7 +1089,7 @@ public class UINameEntry : MonoBehaviour
 	public void SelectCategory()
 	{
 		// カテゴリ切り替え
-		if ( rLanguageSettings.language == eLanguage.Japanese )
+		if ( rLanguageSettings.language == rLanguageType.JP )
 		{
 			m_UICategory.Initialize( m_CategoryArray_jp.Length );
 			for ( var cnt = 0; cnt < m_CategoryArray_jp.Length; cnt++ )
@@ -1113,7 +1113,7 @@ public class UINameEntry : MonoBehaviour
 		// Each category index selects a different table depending on language. In Japanese, 0–3
 		// map to tables 1–4. In other languages, 0–3 map to tables 3, 4, 1, 2, which matches the
 		// order of m_CategoryArray_en. Keep this mapping, OnButton and m_CategoryArray_en in step.
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 0 : 2 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 0 : 2 ) )
 		{
 			for ( int i = 0; i < 10; ++i )
 			{
@@ -1130,7 +1130,7 @@ public class UINameEntry : MonoBehaviour
 			m_ButtonSetSystem[1].SetActive( true );
 			m_ButtonSetSystem[2].SetActive( true );
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 1 : 3 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 1 : 3 ) )
 		{
 			for ( int i = 0; i < 10; ++i )
 			{
@@ -1144,7 +1144,7 @@ public class UINameEntry : MonoBehaviour
 			m_ButtonSetSystem[1].SetActive( true );
 			m_ButtonSetSystem[2].SetActive( true );
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 2 : 0 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 2 : 0 ) )
 		{
 			for ( int i = 0; i < 10; ++i )
 			{
@@ -1161,7 +1161,7 @@ public class UINameEntry : MonoBehaviour
 			m_ButtonSetSystem[1].SetActive( false );
 			m_ButtonSetSystem[2].SetActive( false );
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 3 : 1 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 3 : 1 ) )
 		{
 			for ( int i = 0; i < 10; ++i )
 			{
@@ -1220,21 +1220,21 @@ public class UINameEntry : MonoBehaviour
 	{
 		SingletonMonoBehaviour<SoundManager>.I.PlaySE( ( int )DF.SE_OK );
 
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 0 : 2 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 0 : 2 ) )
 		{
 			// no is computed as X + Y*10, so no*4 picks the base label of the matching key group.
 			// Example: row 2, column 3 gives no = 23 and index 92.
 			m_SetNames[m_NowPos] = m_ButtonName1[no * 4];
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 1 : 3 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 1 : 3 ) )
 		{
 			m_SetNames[m_NowPos] = m_ButtonName2[no * 4];
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 2 : 0 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 2 : 0 ) )
 		{
 			m_SetNames[m_NowPos] = m_ButtonName3[no * 4];
 		}
-		if ( m_SelectCategory == ( rLanguageSettings.language == eLanguage.Japanese ? 3 : 1 ) )
+		if ( m_SelectCategory == ( rLanguageSettings.language == rLanguageType.JP ? 3 : 1 ) )
 		{
 			m_SetNames[m_NowPos] = m_ButtonName4[no * 4];
 		}

@@ -79,7 +79,7 @@ public class UIOption : MonoBehaviour
 		// データ設定
 		m_ParamIndex.Clear();
 		// Only options with a nonzero ViewIndex are listed; the AI turn option is always left out.
-		for( OptionLabel i = OptionLabel.NONE + 1; i < OptionLabel.NUM; i++ )
+		for( OptionLabel i = OptionLabel.NONE + 1; i < OptionLabel.Num; i++ )
 		{
 			switch( i )
 			{
@@ -96,7 +96,7 @@ public class UIOption : MonoBehaviour
 		m_ParamIndex.Sort( MCompare.OptionSort );
 
 		// configData 設定
-		m_SetParam = new int[(int)OptionLabel.NUM];
+		m_SetParam = new int[(int)OptionLabel.Num];
 		for( int i = 0; i < m_SetParam.Length; i++ )
 		{
 			m_SetParam[i] = set_param[i];
@@ -306,7 +306,7 @@ public class UIOption : MonoBehaviour
 			SoundManager.I.PlaySE( DF.SE_OK );
 
 			// 初期値
-			for( OptionLabel i = OptionLabel.NONE; i < OptionLabel.NUM; i++ )
+			for( OptionLabel i = OptionLabel.NONE; i < OptionLabel.Num; i++ )
 			{
 				Option option = ExcelDBController.GetData( i );
 				// An InitParam of -1 means the option has no default and keeps its current value.

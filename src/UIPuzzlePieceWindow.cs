@@ -51,7 +51,7 @@ public class UIPuzzlePieceWindow : MonoBehaviour
 
 		// MAXで色リセット
 		WrappingText.SetColor( m_TextNum, 
-			(GlobalParam.I.GetHavePuzzle() < GlobalParam.I.GetPuzzleMax() ? SetColorLabel.WHITE : SetColorLabel.PAZZLE_CLEAR ) );
+			(GlobalParam.I.GetHavePuzzle() < GlobalParam.I.GetPuzzleMax() ? SetColorLabel.COLOR_TXT_WHITE : SetColorLabel.COLOR_TXT_YELLOW ) );
 
 	}
 

@@ -85,8 +85,8 @@ public class UIRuneInfo : MonoBehaviour
 		m_SkillInfoChild.SetParam(
 			SystemTextLabel.TXT_INFO_LABEL_RUNE_DOUBLE_EFFECT, // 効果重複
 			enchantCategory.Duplication ? 
-			SystemTextLabel.TXT_INFO_RUNE_DOUBLE_YES : // 重複OK
-			SystemTextLabel.TXT_INFO_RUNE_DOUBLE_NO ); // 重複NG
+			SystemTextLabel.TXT_INFO_MES_OK : // 重複OK
+			SystemTextLabel.TXT_INFO_MES_NG ); // 重複NG
 
 		// 個別設定
 		m_WindowName.Initialize( SystemTextLabel.TXT_INFO_NAME_CUSTOM_LIMIT );
@@ -94,7 +94,7 @@ public class UIRuneInfo : MonoBehaviour
 		// 装備制限アイコン
 		for( int i = 0; i < pExcelRune.Equip.Length; i++ )
 		{
-			WrappingImage.SetIcon( m_Icons[i], ( BaseIconLabel )( BaseIconLabel.BATTLE_GUIDE_RUNE_WEAPON + i ) );
+			WrappingImage.SetIcon( m_Icons[i], ( BaseIconLabel )( BaseIconLabel.EQUIP_KNIFE + i ) );
 
 			// 装備できるかどうか
 			RLib.SetAlpha( m_Icons[i], pExcelRune.Equip[i] ? 1f : 0.5f );

@@ -38,7 +38,7 @@ public class UIScrollList : ScrollListBase_Behaviour
 	(
 		int list_max,
 		UpdateItemDelegate on_update,
-		bool redraw
+		bool redraw = true
 	)
 	{
 		// Every decoration starts hidden; callers re-enable only the ones they set afterwards.
@@ -106,7 +106,7 @@ public class UIScrollList : ScrollListBase_Behaviour
 	public void SetListMaxToInitPos
 	(
 		int list_max,
-		bool redraw
+		bool redraw = true
 	)
 	{
 		Initialize(list_max,false);
@@ -117,7 +117,7 @@ public class UIScrollList : ScrollListBase_Behaviour
 	public void SetListMax
 	(
 		int list_max,
-		bool redraw
+		bool redraw = true
 	)
 	{
 		// Same resize rules as the character list: the scroll position is kept and the selection
@@ -329,7 +329,7 @@ public class UIScrollList : ScrollListBase_Behaviour
 		if(m_Category != null)
 		{
 			// The category shows the job's icon by name.
-			JobData data = ExcelDBController.GetData(job_label);
+			Job data = ExcelDBController.GetData(job_label);
 			m_Category.AddCategory(data.IconName);
 		}
 	}

@@ -100,9 +100,9 @@ public class UIScrollOptionList_Child : ScrollListItemBase_Behaviour
             label = SetColorLabel.COLOR_TXT_GRAY;
         }
 
-        // END is the closing row of the key list, drawn with the second frame and only the end
+        // NONE is the exit row of the key list (row 0), drawn with the second frame and only the end
         // label; no name, icons or binding group are shown.
-        if (index == eKeyConfig.END)
+        if (index == eKeyConfig.NONE)
         {
             WrappingText.SetLanguageText(m_TxtConfigEnd, SystemTextLabel.TXT_CHILD_KEYCONFIG_END, true);
             m_ImageWindow[1].enabled = true;
@@ -130,7 +130,7 @@ public class UIScrollOptionList_Child : ScrollListItemBase_Behaviour
             m_GroupName.alpha = 1f;
             WrappingText.SetLanguageText(m_TxtName, name, label, true);
             // The alternate icon marks a binding that has been changed.
-            WrappingImage.SetIcon(m_IconName, change ? BaseIconLabel.COMMON_CONFIG_F : BaseIconLabel.COMMON_CONFIG, true);
+            WrappingImage.SetIcon(m_IconName, change ? BaseIconLabel.COMMON_CHANGE : BaseIconLabel.COMMON_OPERATION, true);
 
             m_GroupConfig.alpha = 1f;
 
@@ -230,8 +230,8 @@ public class UIScrollOptionList_Child : ScrollListItemBase_Behaviour
 
             m_GroupSelect.alpha = 1f;
             // A value with no matching case leaves the select text disabled from AllDisable.
-            if (param_now == (int)LanguageLabel.JP) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_CHILD_OPTION_JP, label, true); }
-            if (param_now == (int)LanguageLabel.EN) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_CHILD_OPTION_EN, label, true); }
+            if (param_now == (int)rLanguageType.JP) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_CHILD_OPTION_JP, label, true); }
+            if (param_now == (int)rLanguageType.EN) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_CHILD_OPTION_EN, label, true); }
 
             m_ImageSelectR.enabled = true;
             m_ImageSelectL.enabled = true;
@@ -416,10 +416,10 @@ public class UIScrollOptionList_Child : ScrollListItemBase_Behaviour
                 // In battle the difficulty is shown but grayed, and the arrows below hide because
                 // they follow the gray colour.
                 if (SceneBehaviourManager.I.GetNowSceneLabel() == eSceneLabel.Battle) { label = SetColorLabel.COLOR_TXT_GRAY; }
-                if (param_now == (int)GameModeLabel.EASY) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_EASY, label, true); }
-                if (param_now == (int)GameModeLabel.NORMAL) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_NORMAL, label, true); }
-                if (param_now == (int)GameModeLabel.HARD) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_HARD, label, true); }
-                if (param_now == (int)GameModeLabel.MANIAC) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_MANIAC, label, true); }
+                if (param_now == (int)GameModeLabel.Easy) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_EASY, label, true); }
+                if (param_now == (int)GameModeLabel.Normal) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_NORMAL, label, true); }
+                if (param_now == (int)GameModeLabel.Hard) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_HARD, label, true); }
+                if (param_now == (int)GameModeLabel.Maniac) { WrappingText.SetLanguageText(m_TxtSelect, SystemTextLabel.TXT_DIFFICULTY_MANIAC, label, true); }
     
                 m_ImageSelectR.enabled = (label != SetColorLabel.COLOR_TXT_GRAY);
                 m_ImageSelectL.enabled = (label != SetColorLabel.COLOR_TXT_GRAY);

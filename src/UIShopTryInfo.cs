@@ -64,7 +64,7 @@ public class UIShopTryInfo : MonoBehaviour
 	public void SetParamAll( int all_money )
 	{
 		m_Param[1].SetParamMoney( SystemTextLabel.TXT_INFO_LABEL_TOTAL, all_money );
-		m_Param[1].SetColor( all_money <= GlobalParam.I.s.Mony ? SetColorLabel.WHITE : SetColorLabel.RED );
+		m_Param[1].SetColor( all_money <= GlobalParam.I.s.Mony ? SetColorLabel.COLOR_TXT_WHITE : SetColorLabel.COLOR_TXT_RED );
 	}
 
 }

@@ -51,7 +51,7 @@ public class UISkillTree_Child : MonoBehaviour
     public void SetParam(SkillLabel skill_label, int now_lv, bool open_flag, bool money_check, int money_cost)
     {
         // スキルがないならなにもしない
-        if (skill_label == SkillLabel.NO_DATA) return;
+        if (skill_label == SkillLabel.NONE) return;
 
         // フレーム制御
         m_CanvasGroup.alpha = 1;

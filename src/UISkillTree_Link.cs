@@ -20,26 +20,26 @@ public class UISkillTree_Link : MonoBehaviour
     public void Initialize()
     {
         no = new int[5];
-        no[(int)eDirect.UP] = -1;
-        no[(int)eDirect.DOWN] = -1;
-        no[(int)eDirect.LEFT] = -1;
-        no[(int)eDirect.RIGHT] = -1;
+        no[(int)eDirect.U] = -1;
+        no[(int)eDirect.D] = -1;
+        no[(int)eDirect.L] = -1;
+        no[(int)eDirect.R] = -1;
 
         if (Up != null)
         {
-            no[(int)eDirect.UP] = int.Parse(Up.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
+            no[(int)eDirect.U] = int.Parse(Up.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
         if (Down != null)
         {
-            no[(int)eDirect.DOWN] = int.Parse(Down.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
+            no[(int)eDirect.D] = int.Parse(Down.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
         if (Left != null)
         {
-            no[(int)eDirect.LEFT] = int.Parse(Left.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
+            no[(int)eDirect.L] = int.Parse(Left.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
         if (Right != null)
         {
-            no[(int)eDirect.RIGHT] = int.Parse(Right.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
+            no[(int)eDirect.R] = int.Parse(Right.name.Replace("Skill_", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

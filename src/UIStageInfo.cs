@@ -103,14 +103,14 @@ public class UIStageInfo : MonoBehaviour
         int pos = 0;
 
         // アイテムの編集
-        if (workdata.RewardItem[flag] != ItemLabel.NO_DATA)
+        if (workdata.RewardItem[flag] != ItemLabel.NONE)
         {
             m_Child02[pos].Initialize(workdata.RewardItem[flag], workdata.RewardItemNum[flag]);
             pos++;
         }
 
         // 武器の編集
-        if (workdata.RewardEquip[flag] != EquipLabel.NO_DATA)
+        if (workdata.RewardEquip[flag] != EquipLabel.NONE)
         {
             m_Child02[pos].Initialize(workdata.RewardEquip[flag], workdata.RewardEquipNum[flag]);
             pos++;
@@ -129,7 +129,7 @@ public class UIStageInfo : MonoBehaviour
         for (int i = 0; i < workdata.MapObject.Length; i++)
         {
             MapObjectLabel wLabel = workdata.MapObject[i];
-            if (wLabel != MapObjectLabel.NO_DATA)
+            if (wLabel != MapObjectLabel.NONE)
             {
                 // 回収していないマップオブジェクトがある
                 if (GlobalParam.I.s.MapObjectOpen[(int)wLabel] != 1)
@@ -162,7 +162,7 @@ public class UIStageInfo : MonoBehaviour
     }
 
     // アニメーション表示終了
-    public void EndAnimation(bool skip_animation)
+    public void EndAnimation(bool skip_animation = false)
     {
         // Ending only runs while the start animation is current; skip jumps straight to the final
         // state.

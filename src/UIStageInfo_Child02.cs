@@ -1,8 +1,6 @@
-using GameDataList;
 using lorriMex;
 using TMPro;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 //******************************************************************************

@@ -130,19 +130,19 @@ public class UITrophy : MonoBehaviour
         {
         	int have_max;
             //名前
-            if(itemInfo.item != ItemTableLabel.NONE)
+            if(itemInfo.item != ItemLabel.NONE)
             {
                 Item ex = ExcelDBController.GetData(itemInfo.item);
                 WrappingText.SetLanguageText(itemParam.txtName, ex.ItemName, lorriMex.SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(itemInfo, SetColorLabel.COLOR_TXT_BASE), true);
                 WrappingImage.SetIcon(itemParam.iconImage, ex.IconName, true); //icon
             }
-            if(itemInfo.equip != EquipTableLabel.NONE)
+            if(itemInfo.equip != EquipLabel.NONE)
             {
                 Equip ex = ExcelDBController.GetData(itemInfo.equip);
                 WrappingText.SetLanguageText(itemParam.txtName, ex.EquipName, lorriMex.SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(itemInfo, SetColorLabel.COLOR_TXT_BASE), true);
                 WrappingImage.SetIcon(itemParam.iconImage, ex.IconName[0], true); //icon
             }
-            if(itemInfo.rune != RuneTableLabel.NONE)
+            if(itemInfo.rune != RuneLabel.NONE)
             {
                 Rune ex = ExcelDBController.GetData(itemInfo.rune);
                 WrappingText.SetLanguageText(itemParam.txtName, ex.RuneName, lorriMex.SingletonMonoBehaviour<GlobalParam>.I.GetNameColor(itemInfo, SetColorLabel.COLOR_TXT_BASE), true);
@@ -323,7 +323,7 @@ public class UITrophy : MonoBehaviour
 
 		// Walks every trophy label and keeps only the ones GlobalParam reports as enabled. The
 		// obtained and maximum totals here become the numerator and denominator of the percentage.
-		for (TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.MAX; i++)
+		for (TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.Num; i++)
 		{
 			if (lorriMex.SingletonMonoBehaviour<GlobalParam>.I.Trophy_IsTableEnable(i))
 			{
@@ -803,17 +803,17 @@ public class UITrophy : MonoBehaviour
 		{
 			TrophyPresent trophyPresent = ExcelDBController.GetData(trophyPresentLabel);
 			//アイテム
-			if(trophyPresent.TrophyItemNum > 0 && trophyPresent.TrophyItem != ItemTableLabel.NONE)
+			if(trophyPresent.TrophyItemNum > 0 && trophyPresent.TrophyItem != ItemLabel.NONE)
 			{
 				if(lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophyPresent.TrophyItem, trophyPresent.TrophyItemNum))OverCheck = true;
 			}
 			//しょうび
-			if(trophyPresent.TrophyEquipNum > 0 && trophyPresent.TrophyEquip != EquipTableLabel.NONE)
+			if(trophyPresent.TrophyEquipNum > 0 && trophyPresent.TrophyEquip != EquipLabel.NONE)
 			{
 				if(lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophyPresent.TrophyEquip, trophyPresent.TrophyEquipNum))OverCheck = true;
 			}
 			//ルーん
-			if(trophyPresent.TrophyRuneNum > 0 && trophyPresent.TrophyRune != RuneTableLabel.NONE)
+			if(trophyPresent.TrophyRuneNum > 0 && trophyPresent.TrophyRune != RuneLabel.NONE)
 			{
 				if(lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophyPresent.TrophyRune, trophyPresent.TrophyRuneNum))OverCheck = true;
 			}
@@ -859,19 +859,19 @@ public class UITrophy : MonoBehaviour
 		TrophyPresent trophyPresent = ExcelDBController.GetData(trophyPresentLabel);
 
 		//アイテム
-		if(trophyPresent.TrophyItemNum > 0 && trophyPresent.TrophyItem != ItemTableLabel.NONE)
+		if(trophyPresent.TrophyItemNum > 0 && trophyPresent.TrophyItem != ItemLabel.NONE)
 		{
 			addItem.item = trophyPresent.TrophyItem;
 			addItem.num6 = trophyPresent.TrophyItemNum;
 		}
 		//しょうび
-		else if(trophyPresent.TrophyEquipNum > 0 && trophyPresent.TrophyEquip != EquipTableLabel.NONE)
+		else if(trophyPresent.TrophyEquipNum > 0 && trophyPresent.TrophyEquip != EquipLabel.NONE)
 		{
 			addItem.equip = trophyPresent.TrophyEquip;
 			addItem.num6 = trophyPresent.TrophyEquipNum;
 		}
 		//ルーん
-		else if(trophyPresent.TrophyRuneNum > 0 && trophyPresent.TrophyRune != RuneTableLabel.NONE)
+		else if(trophyPresent.TrophyRuneNum > 0 && trophyPresent.TrophyRune != RuneLabel.NONE)
 		{
 			addItem.rune = trophyPresent.TrophyRune;
 			addItem.num6 = trophyPresent.TrophyRuneNum;
@@ -896,7 +896,7 @@ public class UITrophy : MonoBehaviour
 	public bool CheckGetItem()
 	{
 		//条件を満たしているか確認
-		for(TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.MAX; i++)
+		for(TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.Num; i++)
 		{
 			TrophyTable table = ExcelDBController.GetData(i);	
 			// Ranks run from 1 to TrophyMaxRank. The first rank that is not yet unlocked ends the
@@ -917,9 +917,9 @@ public class UITrophy : MonoBehaviour
 					int stack = _GetStackNum(trophy);//加算数
 
 					//どれかにオーバーしたらつぎのデータを確認
-					if(	(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyItem, trophy.TrophyItemNum+stack)) ||
-						(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyEquip, trophy.TrophyEquipNum+stack)) ||
-						(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyRune, trophy.TrophyRuneNum+stack)) ||
+					if(	(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyItem, trophy.TrophyItemNum+stack)) ||
+						(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyEquip, trophy.TrophyEquipNum+stack)) ||
+						(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyRune, trophy.TrophyRuneNum+stack)) ||
 						(trophy.TrophyMoney > 0 && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.s.Mony + trophy.TrophyMoney + stack > DF.MAX_MONY)
 						)
 					{
@@ -947,7 +947,7 @@ public class UITrophy : MonoBehaviour
 		m_OrverCheck = false;
 
 		//条件を満たしているか確認
-		for(TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.MAX; i++)
+		for(TrophyTableLabel i = TrophyTableLabel.NONE; i < TrophyTableLabel.Num; i++)
 		{
 			TrophyTable table = ExcelDBController.GetData(i);	
 			for(int j = 1; j < (table.TrophyMaxRank+1); j++)
@@ -966,9 +966,9 @@ public class UITrophy : MonoBehaviour
 					int stack = _GetStackNum(trophy);//加算数
 
 					//どれかにオーバーしたらつぎのデータを確認
-					if(	(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyItem, trophy.TrophyItemNum+stack)) ||
-						(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyEquip, trophy.TrophyEquipNum+stack)) ||
-						(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneTableLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyRune, trophy.TrophyRuneNum+stack)) ||
+					if(	(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyItem, trophy.TrophyItemNum+stack)) ||
+						(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyEquip, trophy.TrophyEquipNum+stack)) ||
+						(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneLabel.NONE && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.OverCheck(trophy.TrophyRune, trophy.TrophyRuneNum+stack)) ||
 						(trophy.TrophyMoney > 0 && lorriMex.SingletonMonoBehaviour<GlobalParam>.I.s.Mony + trophy.TrophyMoney + stack > DF.MAX_MONY)
 						)
 					{
@@ -982,19 +982,19 @@ public class UITrophy : MonoBehaviour
 					ItemInfo addItem = new ItemInfo();
 
 					//あいてむ
-					if(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemTableLabel.NONE)
+					if(trophy.TrophyItemNum > 0 && trophy.TrophyItem != ItemLabel.NONE)
 					{
 						addItem.item = trophy.TrophyItem;
 						addItem.num6 = trophy.TrophyItemNum;
 					}
 					//ぞうび
-					else if(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipTableLabel.NONE)
+					else if(trophy.TrophyEquipNum > 0 && trophy.TrophyEquip != EquipLabel.NONE)
 					{
 						addItem.equip = trophy.TrophyEquip;
 						addItem.num6 = trophy.TrophyEquipNum;
 					}
 					//ルーん
-					else if(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneTableLabel.NONE)
+					else if(trophy.TrophyRuneNum > 0 && trophy.TrophyRune != RuneLabel.NONE)
 					{
 						addItem.rune = trophy.TrophyRune;
 						addItem.num6 = trophy.TrophyRuneNum;
@@ -1034,15 +1034,15 @@ public class UITrophy : MonoBehaviour
 		int num = 0;
 		for(int i = 0; i < m_AlltemList.Count; i++)
 		{
-			if(pTrophyPresent.TrophyItemNum > 0 && m_AlltemList[i].item != ItemTableLabel.NONE && pTrophyPresent.TrophyItem == m_AlltemList[i].item)
+			if(pTrophyPresent.TrophyItemNum > 0 && m_AlltemList[i].item != ItemLabel.NONE && pTrophyPresent.TrophyItem == m_AlltemList[i].item)
 			{
 				num += m_AlltemList[i].num6;
 			}
-			if(pTrophyPresent.TrophyEquipNum > 0 && m_AlltemList[i].equip != EquipTableLabel.NONE && pTrophyPresent.TrophyEquip == m_AlltemList[i].equip)
+			if(pTrophyPresent.TrophyEquipNum > 0 && m_AlltemList[i].equip != EquipLabel.NONE && pTrophyPresent.TrophyEquip == m_AlltemList[i].equip)
 			{
 				num += m_AlltemList[i].num6;
 			}
-			if(pTrophyPresent.TrophyRuneNum > 0 && m_AlltemList[i].rune != RuneTableLabel.NONE && pTrophyPresent.TrophyRune == m_AlltemList[i].rune)
+			if(pTrophyPresent.TrophyRuneNum > 0 && m_AlltemList[i].rune != RuneLabel.NONE && pTrophyPresent.TrophyRune == m_AlltemList[i].rune)
 			{
 				num += m_AlltemList[i].num6;
 			}

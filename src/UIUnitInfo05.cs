@@ -187,13 +187,13 @@ public class UIUnitInfo05 : MonoBehaviour
             Equip pWeaponCheck = pChara.GetEquipDB( eEquipSlot.WEAPON );
             Equip pSheldCheck = pChara.GetEquipDB( eEquipSlot.SHIELD );
 
-            if( !pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.EMPTY && pSheldCheck.EquipType != EquipTypeLabel.SILD )
+            if( !pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.NONE && pSheldCheck.EquipType != EquipTypeLabel.SILD )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;
             }
 
-            if( pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.EMPTY && pSheldCheck.EquipType != EquipTypeLabel.SILD && !pSheldCheck.DoubleWeapon )
+            if( pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.NONE && pSheldCheck.EquipType != EquipTypeLabel.SILD && !pSheldCheck.DoubleWeapon )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;
@@ -319,13 +319,13 @@ public class UIUnitInfo05 : MonoBehaviour
 
         if( pChara.IsPassiveSkillToEquip( SkillLabel.SKILL_205_NINJA_DOUBLEWEAPON ) || pChara.IsPassiveSkillToEquip( SkillLabel.SKILL_568_ENEMY_PASSIVERASHID ) )
         {
-            if( !pChangeWeapon.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.EMPTY && pChangeShield.EquipType != EquipTypeLabel.SILD )
+            if( !pChangeWeapon.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.NONE && pChangeShield.EquipType != EquipTypeLabel.SILD )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;
             }
 
-            if( pChangeWeapon.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.EMPTY && pChangeShield.EquipType != EquipTypeLabel.SILD && !pChangeShield.DoubleWeapon )
+            if( pChangeWeapon.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.NONE && pChangeShield.EquipType != EquipTypeLabel.SILD && !pChangeShield.DoubleWeapon )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;
@@ -386,13 +386,13 @@ public class UIUnitInfo05 : MonoBehaviour
             {
                 // With dual wield, a non-shield left-hand item that the new weapon cannot pair
                 // with is shown as not wearable.
-                if( !pChangeEquip.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.EMPTY && pChangeShield.EquipType != EquipTypeLabel.SILD )
+                if( !pChangeEquip.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.NONE && pChangeShield.EquipType != EquipTypeLabel.SILD )
                 {
                     // 装備では盾を試着できるようにする
                     m_InfoChild[1].SetParam5( iTag2, EquipInfoShield, select_no == 1, false, false );
                 }
 
-                if( pChangeEquip.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.EMPTY && pChangeShield.EquipType != EquipTypeLabel.SILD && !pChangeShield.DoubleWeapon )
+                if( pChangeEquip.DoubleWeapon && pChangeShield != null && pChangeShield.EquipLabel != EquipLabel.NONE && pChangeShield.EquipType != EquipTypeLabel.SILD && !pChangeShield.DoubleWeapon )
                 {
                     // 装備では盾を試着できるようにする
                     m_InfoChild[1].SetParam5( iTag2, EquipInfoShield, select_no == 1, false, false );
@@ -442,13 +442,13 @@ public class UIUnitInfo05 : MonoBehaviour
             Equip pWeaponCheck = pChara.GetEquipDB( eEquipSlot.WEAPON );
             Equip pSheldCheck = pChara.GetEquipDB( eEquipSlot.SHIELD );
 
-            if( !pWeaponCheck.DoubleWeapon && pSheldCheck!=null && pSheldCheck.EquipLabel != EquipLabel.EMPTY && pSheldCheck.EquipType != EquipTypeLabel.SILD )
+            if( !pWeaponCheck.DoubleWeapon && pSheldCheck!=null && pSheldCheck.EquipLabel != EquipLabel.NONE && pSheldCheck.EquipType != EquipTypeLabel.SILD )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;
             }
 
-            if( pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.EMPTY && pSheldCheck.EquipType != EquipTypeLabel.SILD && !pSheldCheck.DoubleWeapon )
+            if( pWeaponCheck.DoubleWeapon && pSheldCheck != null && pSheldCheck.EquipLabel != EquipLabel.NONE && pSheldCheck.EquipType != EquipTypeLabel.SILD && !pSheldCheck.DoubleWeapon )
             {
                 // 装備では盾を試着できるようにする
                 bCheckShield = false;

@@ -186,9 +186,9 @@ public class UIUnitInfo_Child : MonoBehaviour
 	{
 		SetEnable(true);
 		// The skill DB is fetched before the null check, so GetSkillFunc must also accept
-		// SKILL_NULL.
+		// NONE.
 		Skill db = GlobalParam.I.GetSkillFunc(skill_label).GetDB();
-		if (skill_label == SkillLabel.SKILL_NULL)
+		if (skill_label == SkillLabel.NONE)
 		{
 			WrappingImage.SetIcon(m_ImageIcon, BaseIconLabel.ICON_NONE, true);
 			WrappingText.SetLanguageText(m_TextParam3Label, SystemTextLabel.TXT_COMMON_NONE_LONG, SetColorLabel.COLOR_TXT_GRAY, true);
@@ -199,7 +199,7 @@ public class UIUnitInfo_Child : MonoBehaviour
 			WrappingText.SetLanguageText(m_TextParam3Label, GlobalParam.I.GetSkillName(skill_label), SetColorLabel.COLOR_TXT_BASE, true);
 		}
 		m_TextIconNum.enabled = false;
-		if (slv >= 0 && skill_label != SkillLabel.SKILL_NULL)
+		if (slv >= 0 && skill_label != SkillLabel.NONE)
 		{
 			// Below the skill's Master level the number is shown, e.g. slv 2 with Master 5 shows
 			// "3". At or above Master a star is shown instead.
@@ -217,7 +217,7 @@ public class UIUnitInfo_Child : MonoBehaviour
 	}
 
 	/// <summary>
-	/// COLOR_NULL means "no gauge": the gauge is hidden instead of coloured and filled. Nothing in
+	/// NONE means "no gauge": the gauge is hidden instead of coloured and filled. Nothing in
 	/// this method turns it back on.
 	/// </summary>
 	public void SetParam4(BaseIconLabel icon_label, SystemTextLabel label, int now_param, int max_param, int add_param, SetColorLabel color_label)
@@ -225,7 +225,7 @@ public class UIUnitInfo_Child : MonoBehaviour
 		SetEnable(true);
 		WrappingImage.SetIcon(m_ImageIcon, icon_label, true);
 		WrappingText.SetLanguageText(m_TextParam4Label, label, true);
-		if (color_label != SetColorLabel.COLOR_NULL)
+		if (color_label != SetColorLabel.NONE)
 		{
 			m_GuageParam4.SetColor(color_label);
 			m_GuageParam4.SetGauge(now_param, max_param);
@@ -288,7 +288,7 @@ public class UIUnitInfo_Child : MonoBehaviour
 		SetEnable(true);
 		WrappingImage.SetIcon(m_ImageParam5SlotIcon, icon_slot, true);
 
-		if (pCharaEquipInfo == null || pCharaEquipInfo.Label4 == ExcelEquipLabel.NONE)
+		if (pCharaEquipInfo == null || pCharaEquipInfo.Label4 == EquipLabel.NONE)
 		{
 			WrappingImage.SetIcon(m_ImageIcon, BaseIconLabel.ICON_NONE, true);
 			WrappingText.SetLanguageText(m_TextParam5Name, SystemTextLabel.TXT_COMMON_NONE_LONG, SetColorLabel.COLOR_TXT_GRAY, true);

@@ -41,7 +41,7 @@ public class WorldMap_PointPath : MonoBehaviour
         bool isFlag = full_open;
         if (full_open == false)
         {
-            isFlag = SG.s.worldMapPath[(int)m_WorldMapPath.WorldMapPathLabel];
+            isFlag = GlobalParam.I.s.worldMapPath[(int)m_WorldMapPath.WorldMapPathLabel];
         }
 
         RLib.SetSelfActive(this.transform.parent.gameObject, isFlag);
@@ -61,8 +61,8 @@ public class WorldMap_PointPath : MonoBehaviour
 
         // Evaluates the route's unlock condition now and writes it into the save state, so a later
         // Initialize(false) shows the same result.
-        bool isFlag = SG.I.CheckFlag(m_WorldMapPath.FlagLabel, m_WorldMapPath.Operation, m_WorldMapPath.OperationParam);
-        SG.s.worldMapPath[(int)m_WorldMapPath.WorldMapPathLabel] = isFlag;
+        bool isFlag = GlobalParam.I.CheckFlag(m_WorldMapPath.FlagLabel, m_WorldMapPath.Operation, m_WorldMapPath.OperationParam);
+        GlobalParam.I.s.worldMapPath[(int)m_WorldMapPath.WorldMapPathLabel] = isFlag;
 
         RLib.SetSelfActive(this.transform.parent.gameObject, isFlag);
     }

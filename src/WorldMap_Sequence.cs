@@ -90,8 +90,8 @@ public class Seq_WorldMap_MenuOption : SeqBase
             m_Option.EndAnimation();
 
             SetPhase((int)ePhase.END);
-            m_Top.commandMenu.StartMainAnimation(Page_CommandMenu.MenuID.WorldMap);
-            m_Top.commandMenu.StartSubAnimation(Page_CommandMenu.MenuID.WorldMap_Option);
+            m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
+            m_Top.commandMenu.StartSubAnimation((int)eWorldMapSystemMenu.MAX);
             m_Top.sceneName.StartAnimation();
             m_Top.moneyWindow.StartAnimation();
             m_Top.operationInfo.StartAnimation();
@@ -99,7 +99,7 @@ public class Seq_WorldMap_MenuOption : SeqBase
             // Set before ChangeSeq so the sub-menu sequence opens on the sub menu rather than the
             // top menu.
             m_Top.startSubMenu = true;
-            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.Seq.MENU_OPERATION_SUB, false);
+            Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu, false);
 
             return true;
         }
@@ -204,8 +204,8 @@ public class Seq_WorldMap_MenuTrophy : SeqBase
                 SetPhase((int)ePhase.END);
 
                 m_Trophy.EndAnimation();
-                m_Top.commandMenu.StartMainAnimation(Page_CommandMenu.MenuID.WorldMap);
-                m_Top.commandMenu.StartSubAnimation(Page_CommandMenu.MenuID.WorldMap_Option);
+                m_Top.commandMenu.StartMainAnimation((int)eWorldMapMenu.MAX);
+                m_Top.commandMenu.StartSubAnimation((int)eWorldMapSystemMenu.MAX);
                 m_Top.sceneName.StartAnimation();
                 // Operation and money are re-read from GlobalParam before the windows animate back
                 // in.
@@ -216,7 +216,7 @@ public class Seq_WorldMap_MenuTrophy : SeqBase
                 m_Top.UpdateMainMenu(false);
 
                 m_Top.startSubMenu = true;
-                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)Scene_WorldMap_Behaviour.Seq.MENU_OPERATION_SUB, false);
+                Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.Menu, false);
             });
 
             return true;

@@ -32,8 +32,8 @@ namespace lorriMex
 		private PrefabPoolController m_Bustup = new PrefabPoolController();
 		public void Setup_Bustup()
 		{
-			// Covers every label from NONE up to, but not including, MAX_NONE.
-			for (BustupLabel label = BustupLabel.NONE; label < BustupLabel.MAX_NONE; ++label)
+			// Covers every label from NONE up to, but not including, Num.
+			for (BustupLabel label = BustupLabel.NONE; label < BustupLabel.Num; ++label)
 			{
 				Bustup dat = ExcelDBController.GetData(label);
 				// Portraits and cut-ins share m_Bustup, so Rental_Bustup and Rental_CutIn draw
@@ -202,7 +202,7 @@ namespace lorriMex
 
 		private GameObject ObjectInstantiate(Object create_object)
 		{
-			GameObject obj = LorriMex.Instantiate(create_object, m_ParentObject, false) as GameObject;
+			GameObject obj = RLib.Instantiate(create_object, m_ParentObject, false) as GameObject;
 			// The instance takes exactly its source's name.
 			obj.name = create_object.name;
 			return obj;

@@ -39,7 +39,7 @@ namespace lorriMex
     /// <summary>
     /// Each delegate is added once only; calling this again for a phase does not add duplicates.
     /// </summary>
-    protected void RegistPhase(Delegate_Action seq_start, Action key_announce, Delegate_Update update, Delegate_Action seq_end)
+    protected void RegistPhase(Delegate_Action seq_start, Action key_announce, Delegate_Update update, Delegate_Action seq_end = null)
     {
       if (key_announce != null && !m_KeyAnnounceUpdateList.Contains(key_announce))
       {

@@ -27,7 +27,7 @@ namespace lorriMex
 		{
 			if (I != null && I != this) {
 				Debug.LogError(typeof(T) + " は既に static instance が存在しています");
-				lorriMex.LorriMex.Destroy(this, 0);
+				lorriMex.RLib.Destroy(this, 0);
 				return;
 			}
 			if (I == null) {

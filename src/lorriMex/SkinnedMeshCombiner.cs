@@ -116,7 +116,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 				m_CombineInstances.Add(combineInstance);
 
 				// 事後処理のために、使い終わった GameObject を破棄しておく
-				lorriMex.LorriMex.Destroy(skinnedMeshRenderer.gameObject, 0f);
+				lorriMex.RLib.Destroy(skinnedMeshRenderer.gameObject, 0f);
 			}
 		}
 
@@ -146,7 +146,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 		{
 			if (m_PartsObjectList[nPartsNo] != null)
 			{
-				lorriMex.LorriMex.Destroy(m_PartsObjectList[nPartsNo], 0f);
+				lorriMex.RLib.Destroy(m_PartsObjectList[nPartsNo], 0f);
 				m_PartsObjectList[nPartsNo] = null;
 			}
 		}
@@ -184,7 +184,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 		{
 			if (m_PartsObjectList[nPartsNo] != null)
 			{
-				lorriMex.LorriMex.Destroy(m_PartsObjectList[nPartsNo], 0f);
+				lorriMex.RLib.Destroy(m_PartsObjectList[nPartsNo], 0f);
 				m_PartsObjectList[nPartsNo] = null;
 			}
 		}

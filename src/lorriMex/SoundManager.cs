@@ -83,7 +83,7 @@ public void AddSESoundInfo(SoundInfo info)
 
 public SoundObject CreateSoundObject(string set_name)
 {
-	GameObject obj= LorriMex.Instantiate(m_SoundObjectPrefab, transform, false) as GameObject;
+	GameObject obj= RLib.Instantiate(m_SoundObjectPrefab, transform, false) as GameObject;
 	SoundObject so=  obj.GetComponent<SoundObject>();
 	return so;
 }
@@ -186,7 +186,7 @@ public void StopBGM(float inFadeTime)
 	}
 	m_BGMManager.Stop(inFadeTime);
 }
-public void FadeOutBGM(float inFadeTime,float inEndVolume,bool end_stop)
+public void FadeOutBGM(float inFadeTime,float inEndVolume = 0.0f,bool end_stop = false)
 {
 	if(m_Initialized == false)
 	{
@@ -205,6 +205,10 @@ public SoundObject PlaySE(int inSEID,bool usePitchCon=false, float fDelay = 0.0f
 	}
 
 	return m_SEManager.Play(inSEID,usePitchCon,fDelay,inVolume);
+}
+public SoundObject PlaySE(SEFileLabel inSEID,bool usePitchCon=false, float fDelay = 0.0f,float inVolume = 1.0f)
+{
+	return PlaySE((int)inSEID,usePitchCon,fDelay,inVolume);
 }
 
 

@@ -65,7 +65,7 @@ public void UpdateBGM()
 		// then.
 		if(!CurrentBGM.IsPlaying() && GameScript.IsApplicationFocus)
 		{
-			lorriMex.LorriMex.Destroy(CurrentBGM.gameObject,0);
+			lorriMex.RLib.Destroy(CurrentBGM.gameObject,0);
 		}
 	}
 }

@@ -55,7 +55,7 @@ public void UpdateSE()
 		{
 			m_PlayList.Remove(so);
 			so.ClipisNull();
-			LorriMex.SetSelfActive(so.gameObject, false);
+			RLib.SetSelfActive(so.gameObject, false);
 			i--;
 		}
 	}
@@ -70,7 +70,7 @@ private SoundObject CreateObject()
 	}
 
 	SoundObject so = lorriMex.SingletonMonoBehaviour<SoundManager>.I.CreateSoundObject((Sbt.i +"SEObject_"+ m_ObjectList.Count));
-	LorriMex.SetSelfActive(so.gameObject, false);
+	RLib.SetSelfActive(so.gameObject, false);
 	m_ObjectList.Add(so);
 	return so;
 }
@@ -97,7 +97,7 @@ private SoundObject RentalObject(SoundInfo inSoundInfo)
 
 	if(so != null)
 	{
-		LorriMex.SetSelfActive(so.gameObject, true);
+		RLib.SetSelfActive(so.gameObject, true);
 	}
 	
 	return so;

@@ -5,7 +5,7 @@ using TMPro;
 
 namespace lorriMex
 {
-    public static class LorriMex
+    public static class RLib
     {   
         //色を変更
         public static Color SetAlpha(Color color, float alpha)
@@ -387,6 +387,9 @@ namespace lorriMex
         //色を変更
         public static void SetAlpha(this Image self, float alpha)
         {
+            if(alpha<0.0f){ alpha = 0.0f; }
+            if(alpha>1.0f){ alpha = 1.0f; }
+
             var col     = self.color;
             col.a       = alpha;
             self.color  = col;
@@ -807,7 +810,7 @@ namespace lorriMex
             // the text first; Destroy is deferred to the end of the frame.
             if(sub_mesh_destroy && self.transform.childCount==1)
             {
-                LorriMex.Destroy(self.transform.GetChild(0).gameObject);
+                RLib.Destroy(self.transform.GetChild(0).gameObject);
                 WrappingText.SetTextEx(self, "", self.enabled);
             }
             WrappingText.SetTextEx(self, str, self.enabled);

@@ -1,0 +1,14 @@
+/// <summary>
+/// Event script labels, numbered implicitly from NONE = 0.
+/// </summary>
+public enum ScpLabel
+{
+	NONE,
+	SCP_NEWGAME_DS01,
+	SCP_NEWGAME_CS01,
+	SCP_WORLD_MAP_INIT_DS,
+	SCP_WORLD_MAP_INIT_CS,
+	SCP_WORLD_MAP_START_DS,
+	SCP_WORLD_MAP_START_CS,
+	Num
+}

@@ -1,0 +1,182 @@
+// Stand-in for UnityEngine.Playables.PlayableDirector (the engine's timeline runtime): builds the
+// graph of its asset, and while it plays advances its time on the frame loop and calls the clips'
+// PlayableBehaviour callbacks. At the end of the asset it stops and destroys the graph.
+namespace UnityEngine.Playables
+{
+    public class PlayableDirector : Behaviour
+    {
+        private PlayableAsset m_Asset;
+        private PlayableGraphData m_Graph;
+        private bool m_GraphStarted;
+        private bool m_EvaluatePending;
+
+        public PlayableAsset playableAsset
+        {
+            get { return m_Asset; }
+            set
+            {
+                if (m_Asset != value)
+                {
+                    Stop();
+                }
+                m_Asset = value;
+            }
+        }
+
+        public PlayableGraph playableGraph
+        {
+            get { return new PlayableGraph(m_Graph); }
+        }
+
+        public PlayState state { get; private set; } = PlayState.Paused;
+
+        public double time { get; set; }
+
+        public double duration
+        {
+            get { return m_Asset != null ? m_Asset.duration : 0.0; }
+        }
+
+        public void Play()
+        {
+            BuildGraph();
+            StartGraph();
+            state = PlayState.Playing;
+        }
+
+        public void Pause()
+        {
+            state = PlayState.Paused;
+            if (m_Graph == null)
+            {
+                return;
+            }
+            foreach (PlayableNode node in m_Graph.nodes)
+            {
+                PauseNode(node);
+            }
+        }
+
+        // Ends the graph: the playing clips pause, the graph stops and every clip is destroyed.
+        public void Stop()
+        {
+            m_EvaluatePending = false;
+            if (m_Graph != null)
+            {
+                foreach (PlayableNode node in m_Graph.nodes)
+                {
+                    PauseNode(node);
+                }
+                if (m_GraphStarted)
+                {
+                    foreach (PlayableNode node in m_Graph.nodes)
+                    {
+                        node.behaviour.OnGraphStop(new Playable(node));
+                    }
+                }
+                foreach (PlayableNode node in m_Graph.nodes)
+                {
+                    node.behaviour.OnPlayableDestroy(new Playable(node));
+                }
+                m_Graph.valid = false;
+                m_Graph = null;
+            }
+            m_GraphStarted = false;
+            state = PlayState.Paused;
+            time = 0.0;
+        }
+
+        // Runs the graph once at the current time.
+        public void Evaluate()
+        {
+            BuildGraph();
+            StartGraph();
+            ProcessFrame();
+        }
+
+        // Evaluates on the next frame.
+        public void DeferredEvaluate()
+        {
+            m_EvaluatePending = true;
+        }
+
+        private void Update()
+        {
+            if (m_EvaluatePending)
+            {
+                m_EvaluatePending = false;
+                Evaluate();
+            }
+            if (state != PlayState.Playing)
+            {
+                return;
+            }
+            time += Time.deltaTime;
+            if (time >= duration)
+            {
+                Stop();
+                return;
+            }
+            ProcessFrame();
+        }
+
+        private void BuildGraph()
+        {
+            if (m_Graph != null || m_Asset == null)
+            {
+                return;
+            }
+            m_Graph = new PlayableGraphData();
+            m_Graph.director = this;
+            m_Asset.CreatePlayable(new PlayableGraph(m_Graph), gameObject);
+        }
+
+        private void StartGraph()
+        {
+            if (m_Graph == null || m_GraphStarted)
+            {
+                return;
+            }
+            m_GraphStarted = true;
+            foreach (PlayableNode node in m_Graph.nodes)
+            {
+                node.behaviour.OnGraphStart(new Playable(node));
+            }
+        }
+
+        // A clip is active from its start until its end; it plays while it is active and the
+        // director plays, and is paused when it leaves.
+        private void ProcessFrame()
+        {
+            if (m_Graph == null)
+            {
+                return;
+            }
+            foreach (PlayableNode node in m_Graph.nodes)
+            {
+                bool active = time >= node.start && time < node.start + node.duration;
+                if (!active)
+                {
+                    PauseNode(node);
+                    continue;
+                }
+                node.time = time - node.start;
+                if (state == PlayState.Playing && !node.playing)
+                {
+                    node.playing = true;
+                    node.behaviour.OnBehaviourPlay(new Playable(node), new FrameData());
+                }
+                node.behaviour.PrepareFrame(new Playable(node), new FrameData());
+            }
+        }
+
+        private static void PauseNode(PlayableNode node)
+        {
+            if (node.playing)
+            {
+                node.playing = false;
+                node.behaviour.OnBehaviourPause(new Playable(node), new FrameData());
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.U2D.SpriteAtlas (the engine's sprite atlases): the sprites packed in an
+// atlas, found by name.
+using System.Collections.Generic;
+
+namespace UnityEngine.U2D
+{
+    public class SpriteAtlas : Object
+    {
+        // Filled by whoever loads the atlas.
+        public List<Sprite> sprites = new List<Sprite>();
+
+        public Sprite GetSprite(string name)
+        {
+            foreach (Sprite sprite in sprites)
+            {
+                if (sprite != null && sprite.name == name)
+                {
+                    return sprite;
+                }
+            }
+            return null;
+        }
+    }
+}
