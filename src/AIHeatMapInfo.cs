@@ -331,7 +331,7 @@ public class AIHeatMapInfo
     private int[] m_HeatScore;
     private int[] m_HeatScorePar;
 
-    public void Initialize(int map_size_x, int map_size_y, int list_max)
+    public void Initialize(int map_size_x, int map_size_y, int list_max = 10)
     {
         // Only a size change rebuilds the list, so a new list_max at the same size is ignored and
         // m_ListMax keeps its old value.
@@ -370,7 +370,7 @@ public class AIHeatMapInfo
     /// <summary>
     /// par is a percentage weight; a map left at 0 adds nothing to the blend.
     /// </summary>
-    public void SetDijkstraParam(int list_no, int par, bool inverse)
+    public void SetDijkstraParam(int list_no, int par, bool inverse = false)
     {
         if (list_no < 0 || list_no >= m_DijkstraList.Count)
             return;

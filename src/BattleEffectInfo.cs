@@ -127,7 +127,7 @@ public class BattleEffectInfo
 	}
 
 	// 座標操作
-	public void SetPos( Transform parent, Vector3 local_position, Vector3 init_position )
+	public void SetPos( Transform parent, Vector3 local_position = default(Vector3), Vector3 init_position = default(Vector3) )
 	{
 		if( go == null ){ Debug.LogError( "GameObject が null です" ); }
 
@@ -173,8 +173,8 @@ public class BattleEffectInfo
 	// 再生（gameObject も destroy する）
 	public void Play
 	(
-		bool	auto_destroy,
-		bool	play_se,		// SE再生
+		bool	auto_destroy = false,
+		bool	play_se = false,		// SE再生
 
 		float	_QuakeDelay			= 0.0f,	// 振動開始までの待機時間（.5f = 0.5秒待つ）
 		float	_QuakeTime			= 0.0f,	// 振動する時間（.5f = 0.5秒間振動する）

@@ -102,7 +102,7 @@ public class Battle_ArrowPath
     /// <param name="add_height">飛翔体の経路高さを加算するか</param>
     /// <param name="move_speed">飛翔速度</param>
     /// <param name="height_max">飛翔体の経路最大高さ</param>
-    public void SetTarget(Vector3 start_pos, Vector3 target_pos, bool add_height, float move_speed, float height_max)
+    public void SetTarget(Vector3 start_pos, Vector3 target_pos, bool add_height, float move_speed, float height_max = 10.0f)
     {
         _InitTarget(start_pos, target_pos, add_height, height_max);
 

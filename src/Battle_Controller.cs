@@ -53,7 +53,7 @@ public class Battle_Controller : MonoBehaviour
     //------------------------------------------------------------
     // 配置キャラセット初期化
     //------------------------------------------------------------
-    public void InitBattleChipAll(CharaInfo pIgnore)
+    public void InitBattleChipAll(CharaInfo pIgnore = null)
     {
         //==========================
         // プレイヤー
@@ -542,7 +542,7 @@ public class Battle_Controller : MonoBehaviour
         if (m_MapFileLoad == true)
         {
             // 3Dモデル破棄
-            m_MapController.gameObject.Destroy();
+            Destroy(m_MapController.gameObject);
         }
         m_MapController = null;
 
@@ -1653,7 +1653,7 @@ public class Battle_Controller : MonoBehaviour
     //------------------------------------------------------------
     // マップにキャラを登録（グリッドを確保する）
     //------------------------------------------------------------
-    public void SetMapChara(CharaInfo pChara, int x, int y, bool set_view)
+    public void SetMapChara(CharaInfo pChara, int x, int y, bool set_view = true)
     {
         if (pChara == null)
         {
@@ -1903,7 +1903,7 @@ public class Battle_Controller : MonoBehaviour
     //------------------------------------------------------------
     // スキル使用時に相性等のＵＩを事前表示
     //------------------------------------------------------------
-    public void SetCharaCanvasFont(CharaInfo pActive, SkillLabel skill_label, ItemLabel item_label)
+    public void SetCharaCanvasFont(CharaInfo pActive, SkillLabel skill_label = SkillLabel.NONE, ItemLabel item_label = ItemLabel.NONE)
     {
         //------------------
         // チェック対象の勢力取得
@@ -2523,7 +2523,7 @@ public class Battle_Controller : MonoBehaviour
     //------------------------------------------------------------
     // キーアナウンス表示
     //------------------------------------------------------------
-    public void PhaseKeyAnnounceUpdate_Stick(bool use_buff_list, bool use_unit_status)
+    public void PhaseKeyAnnounceUpdate_Stick(bool use_buff_list, bool use_unit_status = false)
     {
         //-------------------
         // ユニットステータスは起動確立高い
@@ -2578,7 +2578,7 @@ public class Battle_Controller : MonoBehaviour
     //------------------------------------------------------------
     // 右スティック処理
     //------------------------------------------------------------
-    public bool Update_RightStick(Action OnStartUnitStatus)
+    public bool Update_RightStick(Action OnStartUnitStatus = null)
     {
         var pChara = Scene_Battle_Behaviour.R.battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
 

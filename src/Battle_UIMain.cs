@@ -206,7 +206,7 @@ public class Battle_UIMain : MonoBehaviour
 	/// select_pos must be a valid index when the list is not empty, because it is read directly
 	/// here with no bounds check.
 	/// </summary>
-	public void InitializeOrderList(int select_pos)
+	public void InitializeOrderList(int select_pos = 0)
 	{
 		SingletonMonoBehaviour<GlobalParam>.I.battleOrderListSelect = select_pos;
 		orderList.Setup(SingletonMonoBehaviour<GlobalParam>.I.battleOrderList.Count, OnOrderListUpdate, false);

@@ -677,7 +677,7 @@ public partial class CharaInfo
     /// <summary>
     /// キャラステータスのダメージの発動テスト（魔法反射が発動するか発動した時の反射確立）戻り(-1:発動しない　0:発動するがダメージは０　1以上:ダメージ)
     /// </summary>
-    public int DmgTest_RefMagic(int damage, eUType utype, SkillLabel skill_label, ItemLabel item_label)
+    public int DmgTest_RefMagic(int damage, eUType utype, SkillLabel skill_label = SkillLabel.NONE, ItemLabel item_label = ItemLabel.NONE)
     {
         if(this.s.UType != utype)
         {
@@ -821,7 +821,7 @@ public partial class CharaInfo
     /// <summary>
     /// キャラステータスのダメージの発動テスト（パリィが発動するか）戻り(-1:発動しない 0:発動するが効果範囲外 1～100:発動確立)
     /// </summary>
-    public int DmgTest_Parry(eUType utype, SkillLabel skill_label, ItemLabel item_label)
+    public int DmgTest_Parry(eUType utype, SkillLabel skill_label = SkillLabel.NONE, ItemLabel item_label = ItemLabel.NONE)
     {
         if(this.s.UType != utype)
         {
@@ -878,7 +878,7 @@ public partial class CharaInfo
     /// <summary>
     /// キャラステータスのダメージの発動テスト（シールドガードが発動するか）戻り(-1:発動しない 0:発動するが効果範囲外 1～100:発動確立)
     /// </summary>
-    public int DmgTest_ShieldGrd(CharaInfo pAtk, eUType utype, SkillLabel skill_label, ItemLabel item_label)
+    public int DmgTest_ShieldGrd(CharaInfo pAtk, eUType utype, SkillLabel skill_label = SkillLabel.NONE, ItemLabel item_label = ItemLabel.NONE)
     {
         if(this.s.UType != utype)
         {
@@ -989,7 +989,7 @@ public partial class CharaInfo
     /// <summary>
     /// キャラステータスのダメージの発動テスト（ガッツが発動するか）戻り(-1:発動しない 0:発動するが対象外 / 1～100:効果値)
     /// </summary>
-    public int DmgTest_Gats(eUType utype, SkillLabel skill_label, ItemLabel item_label)
+    public int DmgTest_Gats(eUType utype, SkillLabel skill_label = SkillLabel.NONE, ItemLabel item_label = ItemLabel.NONE)
     {
         if(this.s.UType != utype)
         {

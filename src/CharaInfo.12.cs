@@ -97,7 +97,7 @@ public partial class CharaInfo
     #region ▼ ターン AI
 
     /// <summary>状態異常更新関数</summary>
-    public System.Collections.IEnumerator UpdateStateTuenSub(eTurnType turn_type, int direct)
+    public System.Collections.IEnumerator UpdateStateTuenSub(eTurnType turn_type, int direct = -1)
     {
         for (int i = 0; i < s.Status.Count; i++)
         {
@@ -268,13 +268,13 @@ public partial class CharaInfo
 
     //------------------------------------------------------------------------------------------------------
 
-    public void SetStateParam(StateLabel label, int param_a, eTurnType ttype, int turn, CharaInfo pUse = null, bool view = true)
+    public void SetStateParam(StateLabel label, int param_a, eTurnType ttype = eTurnType.ALL, int turn = 1, CharaInfo pUse = null, bool view = true)
     {
         SetStateParam(label, param_a, 0, ttype, turn, pUse, view);
     }
 
     /// <summary/>
-    public void SetStateParam(StateLabel label, int param_a, int param_b, eTurnType ttype, int turn, CharaInfo pUse = null, bool view = true)
+    public void SetStateParam(StateLabel label, int param_a, int param_b, eTurnType ttype = eTurnType.ALL, int turn = 1, CharaInfo pUse = null, bool view = true)
     {
         State pState = ExcelDBController.GetData(label);
 
@@ -626,7 +626,7 @@ public partial class CharaInfo
     #region ▼ 初期化
 
     /// <summary>キャラクターデータ初期化 味方データ用</summary>
-    public void InitCharaData(CharaLabel chara_label, int lv, bool set_flag, int set_skill_lv = -1, RandomNameLabel random_label = RandomNameLabel.NONE, JobLabel job1 = JobLabel.NONE, JobLabel job2 = JobLabel.NONE)
+    public void InitCharaData(CharaLabel chara_label, int lv = -1, bool set_flag = false, int set_skill_lv = -1, RandomNameLabel random_label = RandomNameLabel.NONE, JobLabel job1 = JobLabel.NONE, JobLabel job2 = JobLabel.NONE)
     {
         s.Initialize();
 
@@ -727,7 +727,7 @@ public partial class CharaInfo
     }
 
     /// <summary>キャラクターデータ初期化 敵データ用</summary>
-    public void InitCharaData(MAP_ENEMY pMapEnemy, bool initialize)
+    public void InitCharaData(MAP_ENEMY pMapEnemy, bool initialize = true)
     {
 
         //マスター情報取得
@@ -759,7 +759,7 @@ public partial class CharaInfo
             s.MmeAIType = (eAIType)pMapEnemy.AIType;
 
             s.RandomName = RandomNameLabel.NONE;
-            if (pEnemy.RandomName != RandomNameLabel.NONE)
+            if (pEnemy.RandomName != CharaTribeLabel.NONE)
             {
                 s.RandomName = SingletonMonoBehaviour<GlobalParam>.I.GetRandomName(pEnemy.RandomName);
             }
@@ -1315,7 +1315,7 @@ public partial class CharaInfo
     }
 
     /// <summary>経験値を増やす</summary>
-    public void AddExp(int add, bool LvUp, bool not_bonus)
+    public void AddExp(int add, bool LvUp = true, bool not_bonus = false)
     {
         if (s.UType == eUType.ENEMY)
         {

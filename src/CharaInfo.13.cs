@@ -487,7 +487,7 @@ public partial class CharaInfo
 	/// Clears every state from 0 to 211 except 144 through 147, which keep their values. The Gats
 	/// argument is not read.
 	/// </summary>
-	public void ResetStatus(bool Gats)
+	public void ResetStatus(bool Gats = false)
 	{
 		for (int i = 0; i < 212; i++)
 		{
@@ -901,12 +901,12 @@ public partial class CharaInfo
 	/// m_IsLoad stays true across the yield so that GetLoadEnd keeps reporting false until the
 	/// model is created and posed.
 	/// </summary>
-	public IEnumerator LoadPlayer(Vector3 model_pos, bool view_update)
+	public IEnumerator LoadPlayer(Vector3 model_pos, bool view_update = true)
 	{
 		m_IsLoad = true;
 		yield return CreateMapModel(model_pos);
-		SetAttackType(AnimeTypeLabel.EQUIP_ATTACK1, loop: true);
-		SetDirect(s.Direct, force: true);
+		SetAttackType(AnimeTypeLabel.EQUIP_ATTACK1, hit_effect: true);
+		SetDirect(s.Direct, model_rotation: true);
 		SetAnime(eAnimatorTrigger.TriggerAnimChange, 0, 0);
 		if (view_update)
 		{
@@ -1008,7 +1008,7 @@ public partial class CharaInfo
 		MapInfo mapInfo = SodeCheck(pTarget);
 		if (mapInfo != null)
 		{
-			Scene_Battle_Behaviour.R.battle.SetMapChara(this, mapInfo.x, mapInfo.y, new_set: true);
+			Scene_Battle_Behaviour.R.battle.SetMapChara(this, mapInfo.x, mapInfo.y, set_view: true);
 		}
 	}
 

@@ -300,7 +300,7 @@ public partial class CharaInfo
 	}
 	
 	// MMScpRuleDataからデットプレイフックを取りこぼしなく探すためのメソッド
-	public RurleDeadPlayInfo GetDeadPlayScpInfo( bool player_map_out ){
+	public RurleDeadPlayInfo GetDeadPlayScpInfo( bool player_map_out = false ){
 		SCP_RULE_DATA scp_rule_data = SingletonMonoBehaviour<GlobalParam>.I.ScpRule;
 		for( int idx = 0; idx < scp_rule_data.DeadPlayList.Count; idx ++ ){
 			RurleDeadPlayInfo info = scp_rule_data.DeadPlayList[idx];

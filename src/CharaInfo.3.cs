@@ -448,7 +448,7 @@ public partial class CharaInfo
 	/// ジョブランクセット
 	/// set_rank は1からのジョブランク 0は未習得
 	/// </summary>
-	public void SetJobRank(JobLabel job_label, int set_rank, bool set_flag)
+	public void SetJobRank(JobLabel job_label, int set_rank, bool set_flag = false)
 	{
 		CharaJobInfo job = GetJobInfo(job_label);
 		// The error is only logged. The method keeps running, so job below would be null and fail
@@ -489,7 +489,7 @@ public partial class CharaInfo
 	/// <summary>
 	/// 持てるジョブの初期化
 	/// </summary>
-	public void InitializeJob(CharaLabel chara_label, bool set_flag)
+	public void InitializeJob(CharaLabel chara_label, bool set_flag = false)
 	{
 		// 習得ジョブリストを初期化
 		s.JobList.Clear();
@@ -885,7 +885,7 @@ public partial class CharaInfo
 	/// </summary>
 	public bool KnockBackBlock()
 	{
-		// Any one of these blocks knockback. STATIC movers can never be pushed.
+		// Any one of these blocks knockback. OBJECT movers can never be pushed.
 		if (IsPassiveSkillToEquip(SkillLabel.SKILL_111_PALADIN_NOKNOCKBACK)) return true;
 		if (IsState(StateLabel.BUF_KNOCKBACK_INVALID)) return true;
 		if (GetEquipEnchantParam(0, EnchantCategoryLabel.ENCHANT_INVALID_KNOCKBACK) > 0) return true;

@@ -772,7 +772,7 @@ public partial class CharaInfo
 	 *	@param	set_outside	移動領域内から外に出る場所を検出するか
 	 */
 	//-----------------------------------------------------------------------------
-	public	bool	SetLenMove( int sx, int sy, int set_move, bool set_outside )
+	public	bool	SetLenMove( int sx, int sy, int set_move = -1, bool set_outside = false )
 	{
 		// If m_LenMoveList already has entries, this returns false and neither list is touched.
 		// InitLenMove() must come first to recompute.

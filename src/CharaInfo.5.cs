@@ -241,7 +241,7 @@ public partial class CharaInfo
     }
 
     // 移動チェック列挙が可能かどうか
-    public bool CheckLenMoveEnable(MapInfo pMap, bool move_through)
+    public bool CheckLenMoveEnable(MapInfo pMap, bool move_through = false)
     {
         if (pMap == null)
         {

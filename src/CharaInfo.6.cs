@@ -4,7 +4,7 @@ using System;
 
 public partial class CharaInfo
 {
-	public void HpBarDrawMap( int max_hate ) // Battle_Behaviourのみから.
+	public void HpBarDrawMap( int max_hate = -1 ) // Battle_Behaviourのみから.
 	{
 		if( Model == null )								{ return; }
 		if( Model.hpBarController == null )				{ return; }
@@ -169,7 +169,7 @@ public partial class CharaInfo
 		m_AnimationSpeed					= animation_speed;
 	}
 
-	public Vector3 FindPosition( eEffecPos posLabel )
+	public Vector3 FindPosition( eEffecPos posLabel = eEffecPos.BASE )
 	{
 		if( posLabel == eEffecPos.R_HAND ||
 			posLabel == eEffecPos.L_HAND ||
@@ -341,7 +341,7 @@ public partial class CharaInfo
 		m_HitEffect						= EffectLabel.NONE;
 	}
 
-	public void SetAttackType( AnimeTypeLabel def_type, bool hit_effect )
+	public void SetAttackType( AnimeTypeLabel def_type, bool hit_effect = true )
 	{
 		Equip equip				= GetEquipDB( eEquipSlot.WEAPON );
 		Equip shield			= GetEquipDB( eEquipSlot.SHIELD );

@@ -409,7 +409,7 @@ public partial class CharaInfo
     }
 
     //
-    public bool MovePosUpdate( float delta_time, bool scp_chara )
+    public bool MovePosUpdate( float delta_time, bool scp_chara = false )
     {
         // 移動シーケンスが何もない
         if ( m_MoveSeq == CharaInfo.eMoveSeq.NONE || m_MoveSeq == eMoveSeq.MAX )

@@ -194,7 +194,7 @@ public partial class CharaInfo
 	/// Tiles off the map are ignored. Both endpoints are raised by the same offset, so the arc runs
 	/// above the tiles.
 	/// </summary>
-	public void SetArrowTarget( int sx, int sy, bool use_hit_effect ) {
+	public void SetArrowTarget( int sx, int sy, bool use_hit_effect = true ) {
 		if( Scene_Battle_Behaviour.R.battle.GetMapData( sx, sy ) == null ) {
 			return;
 		}

@@ -108,7 +108,7 @@ public class CharaMotionTestManager : SingletonMonoBehaviour<CharaMotionTestMana
             yield return null;
         }
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_DamageNum();
-        SingletonMonoBehaviour<PrefabPoolManager>.I.Create();
+        SingletonMonoBehaviour<PrefabPoolManager>.I.Create(null);
         while( SingletonMonoBehaviour<PrefabPoolManager>.I.isInitialized() == false ){
             yield return null;
         }

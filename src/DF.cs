@@ -354,7 +354,7 @@ public static class DF
     }
 
     //かなりの弊害
-    public static int GetDeBuffRegist(CharaInfo pUse, CharaInfo pTarget, int param, eCharaParam regi_type)
+    public static int GetDeBuffRegist(CharaInfo pUse, CharaInfo pTarget, int param, eCharaParam regi_type = eCharaParam.REGI_SPIRIT)
     {
         if (param > 0 && pTarget.s.UType == eUType.ENEMY && StaticParam.GetDebugEnable(eDebugSave.BATTLE_SET))
         {

@@ -124,7 +124,7 @@ public class EffectTestManager : SingletonMonoBehaviour<EffectTestManager>
         }
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_MapChip();
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_DamageNum();
-        SingletonMonoBehaviour<PrefabPoolManager>.I.Create();
+        SingletonMonoBehaviour<PrefabPoolManager>.I.Create(null);
         while( SingletonMonoBehaviour<PrefabPoolManager>.I.isInitialized() == false ){
             yield return null;
         }

@@ -325,7 +325,7 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 			yield return null;
 		}
 
-		yield return ExcelDBController.LoadExcelData();
+		yield return ExcelDBController.LoadExcelData(null);
 
 		if (IEnumerator_FrameWaitCheck())
 		{

@@ -480,7 +480,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	/// </summary>
 	public ItemInfo AddHave(
 		ItemInfo pInfo,
-		int		num
+		int		num = 1
 	)
 	{
 		if( pInfo == null )				return ( null );
@@ -492,7 +492,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 
 	public ItemInfo AddHave(
 		EquipLabel	id,
-		int			num,
+		int			num = 1,
 		RuneLabel	rune1 = RuneLabel.NONE,
 		RuneLabel	rune2 = RuneLabel.NONE
 	)
@@ -563,7 +563,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 
 	public ItemInfo AddHave(
 		RuneLabel id,
-		int num
+		int num = 1
 	)
 	{
 		if( id == RuneLabel.NONE )		return ( null );
@@ -2257,7 +2257,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 	// プレイヤーの情報を返す
 	public CharaInfo GetPlayerInfo(
 		CharaLabel		chara_label,
-		RandomNameLabel	random_label
+		RandomNameLabel	random_label = RandomNameLabel.NONE
 		)
 	{
 		for( int cnt=0; cnt<PlayerList.Count; cnt++ )
@@ -2435,7 +2435,7 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 		return ( 0 );
 	}
 
-	public int GetOperationParam( OperationLabel label, int no )
+	public int GetOperationParam( OperationLabel label, int no = 0 )
 	{
 		int		lv = GetOperationLv( label );
 		if( lv == 0 )

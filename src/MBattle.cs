@@ -331,7 +331,8 @@ public static class MBattle
 
 	/// <summary>
 	/// Both damage slots of an item, by the same rule as skills, with the item's figures for this
-	/// user (ItemFunc GetDamageParam and GetSkillDamage).
+	/// user (ItemFunc GetDamageParam and GetSkillDamage). Those figures have no roll, so the
+	/// estimate and the real use agree and Rand changes nothing.
 	/// </summary>
 	public static DamageInfo[] GetDamageItem(CharaInfo pAtk, CharaInfo pDef, ItemLabel item_label, bool Rand = true)
 	{

@@ -575,7 +575,7 @@ public class MapTestManager : SingletonMonoBehaviour<MapTestManager>
         {
             Scene_Battle_Behaviour.R.battle.SetCharaSetAll();
             Scene_Battle_Behaviour.R.battle.InitCharaSet();
-            StaticParam.m_GlobalPosition CharaPosition;
+            RurlePosData CharaPosition;
             for (int i = 0; i < GlobalParam.I.ScpRule.StartPos.Count; i++)
             {
                 CharaPosition = GlobalParam.I.ScpRule.StartPos[i];

@@ -17,6 +17,8 @@ public enum SEFileLabel
 	SE_SYS_12,
 	SE_SYS_13,
 	SE_SYS_14,
+	ME_13_START_BATTLE,
+	ME_14_START_TURN,
 	JIN_LVUP,
 	EOL,
 	/// <summary>

@@ -38,7 +38,7 @@ public class Scene_Battle_Prefab : lorriMex.ScenePrefab
 	}
 	// 3Dカメラ有効化
 	// カメラのEnabled操作、CanvasのEnabled操作
-	public void Set3DCameraEnabled( bool camera_flag , bool canvas_flag )
+	public void Set3DCameraEnabled( bool camera_flag , bool canvas_flag = true )
 	{
 		// The camera is fetched lazily and cached; Initialize and EndPrefab clear the cache so
 		// each battle gets it again.

@@ -632,7 +632,7 @@ public class ScpFuncChara
 					JobLabel SubJob = JobLabel.NONE;
 
 					Chara pChara = ExcelDBController.GetDataChara(chara_label);
-					RandomName pRandomName = ExcelDBController.GetData<RandomName>(RandomNameLabel.NONE);
+					RandomName pRandomName = ExcelDBController.GetData(RandomNameLabel.NONE);
 
 					// テンプレキャラの場合
 					if (pChara.Model == 0)

@@ -205,7 +205,7 @@ public class ScpFuncEft
 
                     // Both arguments are in milliseconds. For example, 2000 and 50 give a 2 s
                     // shake with a 0.05 s interval.
-                    Scene_Battle_Behaviour.R.mapCamera.SetQuake(time_sec / 1000f, term_sec / 1000f);
+                    Scene_Battle_Behaviour.R.mapCamera.SetQuake(time_sec / 1000f, term_sec / 1000f, true);
                     break;
                 }
 

@@ -103,7 +103,7 @@ public class ScpFuncObj
 						// change together.
 						if (_at.label.ToString() == name)
 						{
-							_at.SetOpen(bFlag);
+							_at.SetOpen(bFlag, true);
 						}
 					}
 				}
@@ -121,7 +121,7 @@ public class ScpFuncObj
 					MapObjectController controller = Scene_Battle_Behaviour.R.battle.GetMapObjectController(name);
 					if (controller != null)
 					{
-						controller.SetOpen(flag == "TRUE");
+						controller.SetOpen(flag == "TRUE", true);
 					}
 				}
 				break;

@@ -410,7 +410,7 @@ public class ScpManager : SingletonMonoBehaviour<ScpManager>
 		SingletonMonoBehaviour<ScpMessageWindowManager>.I.ClosePrologue();
 	}
 
-	public void SetData(ScpLabel label, bool use_update, System.Action callback = null)
+	public void SetData(ScpLabel label, bool use_update = true, System.Action callback = null)
 	{
 		Scp data = ExcelDBController.GetData(label);
 		SingletonMonoBehaviour<ScpMessageWindowManager>.I.TapWaitEnd();

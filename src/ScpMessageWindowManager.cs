@@ -109,7 +109,7 @@ public class ScpMessageWindowManager : SingletonMonoBehaviour<ScpMessageWindowMa
         m_MessageCon.SetMessageText(label_name, message, name_text);
     }
 
-    public void CloseMessage(bool animation_skip)
+    public void CloseMessage(bool animation_skip = false)
     {
         m_MessageCon.CloseMessage(animation_skip);
     }
@@ -124,7 +124,7 @@ public class ScpMessageWindowManager : SingletonMonoBehaviour<ScpMessageWindowMa
         m_PrologueCon.SetPrologue(label_name, message);
     }
 
-    public void ClosePrologue(bool animation_skip)
+    public void ClosePrologue(bool animation_skip = false)
     {
         m_PrologueCon.ClosePrologue(animation_skip);
     }
@@ -149,7 +149,7 @@ public class ScpMessageWindowManager : SingletonMonoBehaviour<ScpMessageWindowMa
         m_BustupCon.SetBustup(direct, bustupLabel, faceNo, animation_skip);
     }
 
-    public void SetEndAnimation(eScpBustupDirect direct, bool animation_skip)
+    public void SetEndAnimation(eScpBustupDirect direct, bool animation_skip = false)
     {
         m_BustupCon.SetEndAnimation(direct, animation_skip);
     }

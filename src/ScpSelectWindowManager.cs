@@ -64,7 +64,7 @@ public class ScpSelectWindowManager : SingletonMonoBehaviour<ScpSelectWindowMana
     /// ボタンの初期化
     /// </summary>
     /// <param name="label_string_list">表示するボタンの文字列</param>
-    public void Initialize(List<string> label_string_list, List<bool> enable_list, int select)
+    public void Initialize(List<string> label_string_list, List<bool> enable_list, int select = 0)
     {
         // Old buttons are removed even when the new list is invalid.
         ListDestroy();

@@ -240,11 +240,11 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		this.m_SystemItemListCategoryMax[2] = 8;
 		this.m_SystemItemListCategoryMax[3] = 7;
 		// Equip counts are refreshed for every owned equipment entry before the list is built, so
-		// that the count column shows current numbers. Entries whose equip type is NONE are
+		// that the count column shows current numbers. Entries whose equip is NONE are
 		// skipped.
 		for (int k = 0; k < SingletonMonoBehaviour<GlobalParam>.I.s.HaveList.Count; k++)
 		{
-			if (SingletonMonoBehaviour<GlobalParam>.I.s.HaveList[k].equip != EquipTypeLabel.NONE)
+			if (SingletonMonoBehaviour<GlobalParam>.I.s.HaveList[k].equip != EquipLabel.NONE)
 			{
 				SingletonMonoBehaviour<GlobalParam>.I.SetEqipNum(SingletonMonoBehaviour<GlobalParam>.I.s.HaveList[k]);
 			}

@@ -641,7 +641,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 	/// 経路ポイントの設定込みで、カーソル選択時の経路探索情報
 	/// </summary>
 	/// <param name="active_flag"></param>
-	void CslSet_CharaSelect(bool active_flag, bool updateOrderList) {
+	void CslSet_CharaSelect(bool active_flag, bool updateOrderList = true) {
 		// カーソルの移動
 		Scene_Battle_Behaviour.R.mapCursor.SetEnable(true);
 		Scene_Battle_Behaviour.R.mapCursor.SetPosition(

@@ -199,8 +199,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 if (m_Active.s.PosX != m_Active.s.BackX || m_Active.s.PosY != m_Active.s.BackY) {
                     m_Active.s.FuncMove = false;
                 }
-                // The result-check sequence is queued before this sequence leaves through
-                // PHASE_53.
+                // The action sequence is queued before this sequence leaves through
+                // END.
                 Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
 
                 //降りる
@@ -214,7 +214,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_CANCEL);	//キャンセル音
                 m_UIMain.scrollList2.EndAnimation();
                 m_UIMain.operationInfo_BuffList.EndAnimation();
-                // Cancel goes back to target selection (PHASE_35) rather than to the skill list,
+                // Cancel goes back to target selection (SKILL) rather than to the skill list,
                 // and it restores the skill cursor.
                 SetPhase((int)ePhase.SKILL);
 

@@ -872,7 +872,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
         m_UIMain.moneyWindow.EndAnimation();
 
         Scene_System_Behaviour.R.SetBlur(1.0f);
-        Scene_System_Behaviour.R.StartBlur();
+        Scene_System_Behaviour.R.StartBlur(0f);
         Scene_Battle_Behaviour.R.Set3DCameraEnabled(true);
         // The time scale is reset to the base rate so that list animations are not affected by any
         // earlier speed change.

@@ -431,10 +431,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				List<Vector2Int> pRangeList=m_Active.GetRangeItemList();
 				m_ItemFunc=GlobalParam.I.GetItemFunc(pID,m_Active);
 				for(int j=0;j<pRangeList.Count;j++) {
-					MapInfo pMap=m_Battle.GetMapData(pRangeList[j].x,pRangeList[j].y);
-					if( pMap.SkillRangeTargetEnable ) {
-						if( m_ItemFunc.TargetCheck(m_Active,pMap) ) {
-							GlobalParam.I.BattleTargetMapList.AddEx(pMap);
+					MapInfo pRangeMap=m_Battle.GetMapData(pRangeList[j].x,pRangeList[j].y);
+					if( pRangeMap.SkillRangeTargetEnable ) {
+						if( m_ItemFunc.TargetCheck(m_Active,pRangeMap) ) {
+							GlobalParam.I.BattleTargetMapList.AddEx(pRangeMap);
 						}
 					}
 				}

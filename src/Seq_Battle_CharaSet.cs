@@ -560,7 +560,7 @@ public class Seq_Battle_CharaSet : SeqBase
 		for (set = 0; set < rule_data.StartPos.Count; set++)
 		{
 			MapPointInfo point = new MapPointInfo();
-			point.CreateObject(Scene_Battle_Behaviour.R.mapChara.transform);
+			point.CreateObject(Scene_Battle_Behaviour.R.mapChara.transform, true);
 			point.SetPosition(rule_data.StartPos[set].x, rule_data.StartPos[set].y);
 			SingletonMonoBehaviour<GlobalParam>.I.MapPointList.AddEx(point);
 		}

@@ -840,8 +840,8 @@ public class Seq_Battle_Func : SeqBase
 
     if (_CheckRefChara_Arrow(pTarget, pActive.s.PosX, pActive.s.PosY)) { result = true; }
 
-    // A 2x2 unit is checked on all eight tiles around its base tile. A 3x3 unit is checked only
-    // one step left and right along X, and a 4x4 unit only one step along Y. Only these offsets
+    // A 3x3 unit is checked on all eight tiles around its base tile. A 3x1 unit is checked only
+    // one step left and right along X, and a 1x3 unit only one step along Y. Only these offsets
     // are tested.
     if (chara_size == (int)eCharaSize.S3x3)
     {
@@ -2102,7 +2102,7 @@ public class Seq_Battle_Func : SeqBase
           
           SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE(21, false, 0.0f);
 
-          m_TargetObject.SetOpen(true);
+          m_TargetObject.SetOpen(true, true);
           
           m_WaitTime = 0.083f;
           SetPhase((int)ePhase.SEARCH_OPEN_WAIT);

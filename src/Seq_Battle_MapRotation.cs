@@ -371,7 +371,7 @@ public class Seq_Battle_MapRotation : SeqBase
 		while (Scene_System_Behaviour.R.isFade()) { yield return null; }
 
 		//カメラ自動回転を終了.
-		Scene_Battle_Behaviour.R.mapCamera.SetAutoRotation(false, anim_time: 0.5f);
+		Scene_Battle_Behaviour.R.mapCamera.SetAutoRotation(false, speed: 0.5f);
 
 		//AI操作なし.
 		SingletonMonoBehaviour<GlobalParam>.I.aiFunc = false;

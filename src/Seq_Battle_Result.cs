@@ -150,7 +150,7 @@ public class Seq_Battle_Result : SeqBase
 			{
 				m_ItemList.AddEx(new ItemInfo(stage.RewardItem[minus], stage.RewardItemNum[minus]));
 			}
-			if (stage.RewardEquip[minus] != ItemLabel.NONE)
+			if (stage.RewardEquip[minus] != EquipLabel.NONE)
 			{
 				m_ItemList.AddEx(new ItemInfo(stage.RewardEquip[minus], stage.RewardEquipNum[minus]));
 			}
@@ -503,7 +503,7 @@ public class Seq_Battle_Result : SeqBase
 				{
 					SingletonMonoBehaviour<GlobalParam>.I.AddHave(m_ItemList[i].item, m_ItemList[i].num6);
 				}
-				if (m_ItemList[i].equip != ItemLabel.NONE)
+				if (m_ItemList[i].equip != EquipLabel.NONE)
 				{
 					SingletonMonoBehaviour<GlobalParam>.I.AddHave(m_ItemList[i].equip, m_ItemList[i].num6);
 				}

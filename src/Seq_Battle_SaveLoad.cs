@@ -3,7 +3,7 @@ using lorriMex;
 
 /// <summary>
 /// Rebuilds a battle from save slot 1: map, characters, objects, events, traps, UI and random
-/// state, then hands off to the game, turn or result-check sequence.
+/// state, then hands off to the turn, unit-start or command sequence.
 /// </summary>
 public class Seq_Battle_SaveLoad		: SeqBase
 {
@@ -248,11 +248,11 @@ public class Seq_Battle_SaveLoad		: SeqBase
 					//	HP-MPの調整
 					if (pChara.s.HpNow > (uint)(pChara.GetParam(eCharaParam.HP)))
 					{
-						pChara.s.HpNow = (uint)pChara.GetParam(eCharaParam.HP);
+						pChara.s.HpNow = pChara.GetParam(eCharaParam.HP);
 					}
 					if (pChara.s.MpNow > (uint)(pChara.GetParam(eCharaParam.MP)))
 					{
-						pChara.s.MpNow = (uint)pChara.GetParam(eCharaParam.MP);
+						pChara.s.MpNow = pChara.GetParam(eCharaParam.MP);
 					}
 
 					//	バトルリストに追加
@@ -335,11 +335,11 @@ public class Seq_Battle_SaveLoad		: SeqBase
 			//	HP-MPの調整
 			if (pChara.s.HpNow > (uint)(pChara.GetParam(eCharaParam.HP)))
 			{
-				pChara.s.HpNow = (uint)pChara.GetParam(eCharaParam.HP);
+				pChara.s.HpNow = pChara.GetParam(eCharaParam.HP);
 			}
 			if (pChara.s.MpNow > (uint)(pChara.GetParam(eCharaParam.MP)))
 			{
-				pChara.s.MpNow = (uint)pChara.GetParam(eCharaParam.MP);
+				pChara.s.MpNow = pChara.GetParam(eCharaParam.MP);
 			}
 
 			GlobalParam.I.EnemyList.AddEx(pChara);
@@ -487,8 +487,8 @@ public class Seq_Battle_SaveLoad		: SeqBase
 			GlobalParam.I.ActiveChara = GlobalParam.I.GetFastChara();
 			GlobalParam.I.aiFunc = false;
 			GlobalParam.I.aiFuncParam = -1.0f;
-			// A character not under AI control goes to the result check; an AI character starts
-			// its turn at once with the key hint hidden.
+			// A character not under AI control goes back to its command selection; an AI character
+			// starts its turn at once with the key hint hidden.
 			if (GlobalParam.I.ActiveChara.GetAIFunc() == false)
 			{
 				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.CharaSelect);

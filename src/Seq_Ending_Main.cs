@@ -187,7 +187,7 @@ public class Seq_Ending_Main : SeqBase
 			// Whatever the dialog result, the save list opens next. The dialog only has a YES
 			// button.
 			m_SaveLoad.StartAnimation();
-			m_SaveLoad.Initialize( SystemTextLabel.TXT_SCENE_SAVE );
+			m_SaveLoad.Initialize( SystemTextLabel.TXT_SCENE_SAVE, false, false );
 			SetPhase( (int)ePhase.SAVE );
             KeyAnnounceUpdate();
 			return true;
@@ -201,7 +201,7 @@ public class Seq_Ending_Main : SeqBase
 			}
 
 			m_SaveLoad.StartAnimation();
-			m_SaveLoad.Initialize( SystemTextLabel.TXT_SCENE_SAVE );
+			m_SaveLoad.Initialize( SystemTextLabel.TXT_SCENE_SAVE, false, false );
 			SetPhase( (int)ePhase.SAVE );
 
 			Scene_System_Behaviour.R.StartFadeIn();

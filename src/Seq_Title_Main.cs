@@ -336,7 +336,7 @@ public class Seq_Title_Main : SeqBase
                     StaticParam.system.Data.lastSaveLoadScroll = Scene_Title_Behaviour.R.top.saveLoad.GetScrollPos();
                 }
 
-                SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load, changeUiScene : true);
+                SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load, loading_view : true);
             }
             else if (select == 1)
             {
@@ -760,7 +760,7 @@ public class Seq_Title_Main : SeqBase
         // in that case.
         GlobalParam.I.loadSlot = (SAVE_SLOT)StaticParam.system.Data.continueSlot;
 
-        SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load, changeUiScene: true);
+        SceneBehaviourManager.I.ChangeScene(eSceneLabel.Load, loading_view : true);
     }
 
     public void OnNewGame()

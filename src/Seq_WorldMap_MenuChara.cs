@@ -502,7 +502,7 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 				SetPhase( ( int )ePhase.EQUIP_AUTO );
 
 				CharaInfo pChara = m_Chara.GetOrderListChara( m_SelectChara );
-				for( int i = 0; i < (int)eEquipSlot.MAX; i++ )
+				for( int i = 0; i < (int)eEquipSlot.Num; i++ )
 				{
 					// A fresh CharaEquipInfo is created per slot and filled with Copy, so the
 					// snapshot does not share objects with s.EquipInfo.
@@ -777,7 +777,7 @@ public class Seq_WorldMap_MenuChara : lorriMex.SeqBase
 				SetPhase( ( int )ePhase.EQUIP_SLOT );
 				//元の装備に戻す.
 				CharaInfo pChara = m_Chara.GetOrderListChara( m_SelectChara );
-				for( int i = 0; i < (int)eEquipSlot.MAX; i++ )
+				for( int i = 0; i < (int)eEquipSlot.Num; i++ )
 				{
 					pChara.s.EquipInfo[i].Copy( pChara.TmpEquipInfo[i] );
 				}

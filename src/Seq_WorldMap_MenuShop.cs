@@ -645,7 +645,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SetPhase(3);
 				// eStoryType.NONE marks a money purchase; the story type is passed only for token
 				// purchases.
-				UIDialogShop.I.Initialize(m_Category != eCategoryType.PUZZLE ? eStoryType.NONE : m_Story, info);
+				UIDialogShop.I.Initialize(m_Category != eCategoryType.PUZZLE ? eStoryType.NONE : m_Story, info, false);
 				UIDialogShop.I.StartDialog(KeyAnnounceUpdate);
 				KeyAnnounceUpdate();
 				return true;
@@ -1010,7 +1010,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_Equip_SelectSlot;
-			int max = (int)eEquipSlot.MAX;
+			int max = (int)eEquipSlot.Num;
 			if (GameSystem.I.GetPad_Repeat(rPad.U)) m_Equip_SelectSlot--;
 			if (GameSystem.I.GetPad_Repeat(rPad.D)) m_Equip_SelectSlot++;
 			if (m_Equip_SelectSlot < 0) m_Equip_SelectSlot = max - 1;
@@ -1054,7 +1054,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SoundManager.I.PlaySE((int)DF.SE_OK);
 				SetPhase(16);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					// Snapshot for cancelling auto-equip. B in phase 16 copies it back; A keeps
 					// the new equipment.
@@ -1232,7 +1232,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
 				SetPhase(14);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					chara.s.EquipInfo[i].Copy(chara.TmpEquipInfo[i]);
 				}
@@ -1939,7 +1939,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			ItemInfo item = GlobalParam.I.s.ShopList[i];
 			if (item != null
 				&& item.equip != EquipLabel.NONE
-				&& GlobalParam.I.GetPuzzle(item) <= 0
+				&& GlobalParam.I.GetPuzzle(item, false) <= 0
 				&& GetTryEquipNo(item) == -1
 				)
 			{
@@ -2059,7 +2059,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				// Snapshot of each regular member's equipment taken on entry; it is the state
 				// restored on exit and the baseline that GetTryEquipChange and IsTryChange compare
 				// against.
-				for (int j = 0; j < (int)eEquipSlot.MAX; j++)
+				for (int j = 0; j < (int)eEquipSlot.Num; j++)
 				{
 					info.TmpEquipInfo[j] = new CharaEquipInfo();
 					info.TmpEquipInfo[j].Copy(info.s.EquipInfo[j]);
@@ -2094,7 +2094,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			CharaInfo info = GlobalParam.I.PlayerList[i];
 			if (info != null && info.s.NpcFlag == false && info.s.GuestFlag == false)
 			{
-				for (int j = 0; j < (int)eEquipSlot.MAX; j++)
+				for (int j = 0; j < (int)eEquipSlot.Num; j++)
 				{
 					// Leaving the try-on menu copies the snapshot back into every regular party
 					// member, so any unpaid try-on equipment is discarded. NPCs and guests were
@@ -2261,7 +2261,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_Equip_SelectSlot;
-			int max = (int)eEquipSlot.MAX;
+			int max = (int)eEquipSlot.Num;
 			if (GameSystem.I.GetPad_Repeat(rPad.U)) m_Equip_SelectSlot--;
 			if (GameSystem.I.GetPad_Repeat(rPad.D)) m_Equip_SelectSlot++;
 			if (m_Equip_SelectSlot < 0) m_Equip_SelectSlot = max - 1;
@@ -2317,7 +2317,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SoundManager.I.PlaySE((int)DF.SE_OK);
 				SetPhase(12);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					// TmpEquipInfo is borrowed for the auto-equip preview, so the try-on snapshot
 					// is parked in TmpEquipInfo2 first and TmpEquipInfo then holds the equipment
@@ -2345,7 +2345,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				if (IsTryChange(chara) == false) return true;
 				SoundManager.I.PlaySE((int)DF.SE_OK);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					// Applying the snapshot: for each slot whose snapshotted piece differs from
 					// what is worn now, that piece may already be worn by another member.
@@ -2532,7 +2532,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SoundManager.I.PlaySE(22);
 				SetPhase(10);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					// Confirming auto-equip keeps the new equipment and puts the try-on snapshot
 					// back from TmpEquipInfo2.
@@ -2552,7 +2552,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
 				SetPhase(10);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
-				for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
 					// Cancelling auto-equip restores the pre-auto-equip equipment from
 					// TmpEquipInfo, then puts the try-on snapshot back from TmpEquipInfo2. The two
@@ -2599,7 +2599,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 					CharaInfo info = GlobalParam.I.PlayerList[i];
 					if (info != null && info.s.NpcFlag == false && info.s.GuestFlag == false)
 					{
-						for (int j = 0; j < (int)eEquipSlot.MAX; j++)
+						for (int j = 0; j < (int)eEquipSlot.Num; j++)
 						{
 							if (info.s.EquipInfo[j].buy == true)
 							{
@@ -2678,7 +2678,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			CharaInfo info = GlobalParam.I.PlayerList[i];
 			if (info != null && info.s.NpcFlag == false && info.s.GuestFlag == false)
 			{
-				for (int j = 0; j < (int)eEquipSlot.MAX; j++)
+				for (int j = 0; j < (int)eEquipSlot.Num; j++)
 				{
 					// Slot-by-slot comparison of the try-on snapshot against current equipment;
 					// any difference other than the weapon swap between NONE and EQUIP_NOWEAPON
@@ -2721,7 +2721,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			CharaInfo info = GlobalParam.I.PlayerList[i];
 			if (info != null && info.s.NpcFlag == false && info.s.GuestFlag == false)
 			{
-				for (int j = 0; j < (int)eEquipSlot.MAX; j++)
+				for (int j = 0; j < (int)eEquipSlot.Num; j++)
 				{
 					if (info.s.EquipInfo[j].buy == true)
 					{
@@ -2761,7 +2761,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			ItemInfo item = GlobalParam.I.s.ShopList[i];
 			if (item != null
 				&& item.equip != EquipLabel.NONE
-				&& GlobalParam.I.GetPuzzle(item) <= 0
+				&& GlobalParam.I.GetPuzzle(item, false) <= 0
 				&& GetTryAutoEquipNo(item) == -1
 				)
 			{
@@ -2792,7 +2792,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		if (pChara == null) return false;
 		if (pChara.s.NpcFlag == true) return false;
 		if (pChara.s.GuestFlag == true) return false;
-		for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+		for (int i = 0; i < (int)eEquipSlot.Num; i++)
 		{
 			if (pChara.TmpEquipInfo[i].Equals(pChara.s.EquipInfo[i]) == false) return true;
 		}
@@ -2807,7 +2807,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	private bool EquipRemove(CharaInfo pChara, ItemInfo pItemInfo)
 	{
 		if (pChara == null || pItemInfo == null || pItemInfo.equip == EquipLabel.NONE) return false;
-		for (int i = 0; i < (int)eEquipSlot.MAX; i++)
+		for (int i = 0; i < (int)eEquipSlot.Num; i++)
 		{
 			if (pChara.s.EquipInfo[i].Label4 != EquipLabel.NONE)
 			{

@@ -71,7 +71,7 @@ public class Seq_WorldMap_Popup : SeqBase
 			{
 				if ( GlobalParam.I.CheckFlag( data.FlagLabel, data.Operation, data.OperationParam ) )
 				{
-					ItemInfo work = new ItemInfo( data.ItemLabel );
+					ItemInfo work = new ItemInfo( data.ItemLabel, 0 );
 					// The new flag is set against the old shop list before the entry is added to
 					// the current one.
 					work.new_flag = IsShopBuyNew( work );
@@ -88,7 +88,7 @@ public class Seq_WorldMap_Popup : SeqBase
 				// its flag condition.
 				if ( ( data.ListOpen )? GlobalParam.I.s.EquipKnow[(int)data.EquipLabel] != 0 : GlobalParam.I.CheckFlag( data.FlagLabel, data.Operation, data.OperationParam ) )
 				{
-					ItemInfo work = new ItemInfo( data.EquipLabel );
+					ItemInfo work = new ItemInfo( data.EquipLabel, 0 );
 					work.new_flag = IsShopBuyNew( work );
 					GlobalParam.I.s.ShopList.AddEx( work );
 				}
@@ -101,7 +101,7 @@ public class Seq_WorldMap_Popup : SeqBase
 			{
 				if ( GlobalParam.I.CheckFlag( data.FlagLabel, data.Operation, data.OperationParam ) )
 				{
-					ItemInfo work = new ItemInfo( data.RuneLabel );
+					ItemInfo work = new ItemInfo( data.RuneLabel, 0 );
 					work.new_flag = IsShopBuyNew( work );
 					GlobalParam.I.s.ShopList.AddEx( work );
 				}
@@ -420,7 +420,7 @@ public class Seq_WorldMap_Popup : SeqBase
 		}
 
 		//--------------------------
-		for ( int i = 0; i < (int)eEquipSlot.MAX; i++ )
+		for ( int i = 0; i < (int)eEquipSlot.Num; i++ )
 		{
 			info.s.EquipInfo[i].Initialize();
 			// Equipment comes from the main job's defaults, so the main job must be set first.

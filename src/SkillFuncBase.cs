@@ -36,8 +36,10 @@ public class SkillFuncBase
     public    void SetLv(int skill_lv){ m_SkillLv = skill_lv; m_ParamA = GetParamA(skill_lv); m_ParamB = GetParamB(skill_lv); m_ParamC = GetParamC(skill_lv); m_ParamD = GetParamD(skill_lv); }
     public    void SetSimpleMode(bool simple_mode){ m_SimpleMode = simple_mode; }
     public    Skill GetDB(){ return m_SkillDB; }
+    public    int GetParamA(){ return m_ParamA; }
     public    int GetParamA(int skill_lv){ return m_SkillDB.ParamA[skill_lv]; }
     public    int GetParamA(CharaSkillInfo pCharaSkill){ return m_SkillDB.ParamA[pCharaSkill.GetLv()]; }
+    public    int GetParamB(){ return m_ParamB; }
     public    int GetParamB(int skill_lv){ return m_SkillDB.ParamB[skill_lv]; }
     public    int GetParamB(CharaSkillInfo pCharaSkill){ return m_SkillDB.ParamB[pCharaSkill.GetLv()]; }
     public    int GetParamC(int skill_lv){ return m_SkillDB.ParamC[skill_lv]; }

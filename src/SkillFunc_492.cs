@@ -61,7 +61,7 @@ public class SkillFunc_492 : SkillFuncBase
 
         CharaInfo pChara = new CharaInfo();
         // Skill level is passed one-based, e.g. m_SkillLv 2 gives level 3.
-        pChara.InitCharaData(pCharaDB.CharaLabel, pUse.s.Lv, is_boss: false, m_SkillLv + 1);
+        pChara.InitCharaData(pCharaDB.CharaLabel, pUse.s.Lv, set_flag: false, m_SkillLv + 1);
         pChara.isLoad = true;
         yield return CreateCharaModel(pChara, pTargetMap, pUse.s.Direct);
 

@@ -57,7 +57,7 @@ public class SkillFunc_499 : SkillFuncBase
     public override System.Collections.IEnumerator SetSkillParam(CharaInfo pUse, CharaInfo pTarget, MapInfo pTargetMap)
     {
         Scene_Battle_Behaviour.R.mapCamera.SetAttach(pTarget);
-        yield return CharaMove_Template(pTarget, pTargetMap.x, pTargetMap.y, 40f, is_jump_animation: true);
+        yield return CharaMove_Template(pTarget, pTargetMap.x, pTargetMap.y, 40f, add_height: true);
         // The map position is set only after the move animation ends; tiles and ZOC are then
         // refreshed for the new spot.
         Scene_Battle_Behaviour.R.battle.SetMapChara(pTarget, pTargetMap.x, pTargetMap.y);

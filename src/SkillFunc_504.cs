@@ -56,7 +56,7 @@ public class SkillFunc_504 : SkillFuncBase
         DeleteSummonChara(pUse.s.CLabel, StateLabel.OTH_SUMMON_CHARA, pCharaDB.CharaLabel);
 
         CharaInfo pChara = new CharaInfo();
-        pChara.InitCharaData(pCharaDB.CharaLabel, pUse.s.Lv, is_boss: false, m_SkillLv + 1);
+        pChara.InitCharaData(pCharaDB.CharaLabel, pUse.s.Lv, set_flag: false, m_SkillLv + 1);
         pChara.isLoad = true;
         yield return CreateCharaModel(pChara, pTargetMap, pUse.s.Direct);
 

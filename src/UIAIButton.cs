@@ -106,7 +106,7 @@ public class UIAIButton : MonoBehaviour
 	/// flag true means auto-battle is on: the gauge is shown full and the text offers cancel.
 	/// Otherwise guage_param is a 0..1 charge ratio.
 	/// </summary>
-	public void	SetParam( bool flag, float guage_param )
+	public void	SetParam( bool flag, float guage_param = 0 )
 	{
 		m_CanvasOnGroup.alpha = ( flag == true ) ? 1.0f : 0.0f;
 

@@ -48,7 +48,7 @@ public class UIBattleCharaInfoSub : MonoBehaviour
         if( m_UIAnimation.GetAnimationType() == m_StartAnimation) {m_UIAnimation.StartAnimation(m_EndAnimation,   1.0f, 1.0f, 1.0f );}
     }
 
-    public void SetParam( int page,CharaInfo pChara, bool key_image_enable)
+    public void SetParam( int page,CharaInfo pChara, bool key_image_enable = true)
     {
         // A negative page, like a null chara, hides the panel.
         if( page < 0 || pChara == null)

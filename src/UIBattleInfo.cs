@@ -100,7 +100,7 @@ public class UIBattleInfo : MonoBehaviour
 		}
 	}
 
-	public void SetParam( int csl_x, int csl_y, int turn, int limit, OperationLabel operation_label, bool key_image )
+	public void SetParam( int csl_x, int csl_y, int turn, int limit, OperationLabel operation_label, bool key_image = false )
 	{
 		MapInfo	map_info	= Scene_Battle_Behaviour.R.battle.GetMapData( csl_x, csl_y );
 

@@ -71,7 +71,7 @@ public class UIBonusWindow : MonoBehaviour
     }
 
     // パラメーターセット
-    public void SetParam(CharaInfo pAtk, CharaInfo pDef, SkillLabel skill_label, ItemLabel item_label)
+    public void SetParam(CharaInfo pAtk, CharaInfo pDef, SkillLabel skill_label, ItemLabel item_label = ItemLabel.NONE)
     {
         // The window is hidden when the bonus view setting is 1, when a unit targets itself, or
         // when there is no defender.

@@ -134,7 +134,7 @@ public class UIBuffList : MonoBehaviour
 	/// Buffリスト作成
 	/// </summary>
 	//********************************************************************************
-	public void Initialize( CharaInfo pChara, UIBattleCharaInfoSub charaInfoSub, bool enable_info, System.Action OnKeyAnnounceUpdate, System.Action OnEnd, System.Action<int> OnCharaChange )
+	public void Initialize( CharaInfo pChara, UIBattleCharaInfoSub charaInfoSub, bool enable_info, System.Action OnKeyAnnounceUpdate, System.Action OnEnd, System.Action<int> OnCharaChange = null )
 	{
 		m_pChara					= pChara;
 		m_OnKeyAnnounceUpdate		= OnKeyAnnounceUpdate;

@@ -272,7 +272,7 @@ public class UICommand : MonoBehaviour
 
 #region その他設定
 
-	public void	SetMainParam(int select_id,int no,SystemTextLabel text,bool text_enable,bool menu_enable, bool keyicon_enable = false,bool new_pop_icon = false,int badge_num = 0)
+	public void	SetMainParam(int select_id,int no,SystemTextLabel text,bool text_enable = true,bool menu_enable = true, bool keyicon_enable = false,bool new_pop_icon = false,int badge_num = 0)
 	{
 		// The button shows as selected only when its index equals select_id.
 		m_MainComannd[no].SetParam(text,(select_id == no),text_enable,menu_enable,keyicon_enable,new_pop_icon,badge_num);
@@ -283,7 +283,7 @@ public class UICommand : MonoBehaviour
 		m_MainComannd[no].SetParam(text,(select_id == no),text_enable,menu_enable,keyicon_enable,new_pop_icon, 0);
 	}
 
-	public void	SetSubParam(int select_id,int no,SystemTextLabel text,bool text_enable,bool menu_enable, bool keyicon_enable = false,bool new_pop_icon = false,int badge_num = 0)
+	public void	SetSubParam(int select_id,int no,SystemTextLabel text,bool text_enable = true,bool menu_enable = true, bool keyicon_enable = false,bool new_pop_icon = false,int badge_num = 0)
 	{
 		m_SubCommand[no].SetParam(text,(select_id == no),text_enable,menu_enable,keyicon_enable,new_pop_icon,badge_num);
 	}

@@ -48,7 +48,7 @@ public class UIDialogCommon : SingletonMonoBehaviour<UIDialogCommon>
    }
    public int GetSelectPos() { return m_SelectPos; } 
    public bool GetActive() { return m_Active; } 
-   public void Initialize(SystemTextLabel label_text, int init_pos, SEFileLabel ok_se_id, bool bg_use = true, System.Action ng_callback = null)
+   public void Initialize(SystemTextLabel label_text, int init_pos = 0, SEFileLabel ok_se_id = SEFileLabel.NONE, bool bg_use = true, System.Action ng_callback = null)
    {
       WrappingText.SetLanguageText(m_TextLabel, label_text);
       m_SelectPos = init_pos;

@@ -60,7 +60,7 @@ public class UIDialogTraining : SingletonMonoBehaviour<UIDialogTraining>
     }
 
     //---------------------------
-    public void Initialize(SystemTextLabel label_text, int init_pos, SEFileLabel ok_se_id)
+    public void Initialize(SystemTextLabel label_text, int init_pos = 0, SEFileLabel ok_se_id = SEFileLabel.NONE)
     {
         WrappingText.SetLanguageText(m_TextLabel, label_text, true);
         m_SelectPos = init_pos;

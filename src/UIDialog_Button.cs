@@ -34,7 +34,7 @@ public class UIDialog_Button : MonoBehaviour
         this.StartAnimation(m_StartAnimation, animation_skip);
     }
 
-    public void StartAnimation(eUIAnimation start_animation, bool animation_skip)
+    public void StartAnimation(eUIAnimation start_animation, bool animation_skip = false)
     {
         // Running the start animation again while it is already the current one is skipped, so
         // repeated calls do not restart the fade.
@@ -57,7 +57,7 @@ public class UIDialog_Button : MonoBehaviour
         this.EndAnimation(m_StartAnimation, m_EndAnimation, animation_skip);
     }
 
-    public void EndAnimation(eUIAnimation start_animation, eUIAnimation end_animation, bool animation_skip)
+    public void EndAnimation(eUIAnimation start_animation, eUIAnimation end_animation, bool animation_skip = false)
     {
         if (m_UIAnimation.GetAnimationType() == start_animation)
         {

@@ -47,7 +47,7 @@ public class UIEquipInfo_Page1 : MonoBehaviour
         m_ChangePageButton.SetEnable(true);
 
         // 武器系
-        if (equip_data.EquipSlot == eEquipSlot.BODY_0)
+        if (equip_data.EquipSlot == eEquipSlot.WEAPON)
         {
             m_Property[0].SetParam(SystemTextLabel.TXT_INFO_LABEL_TYPE,
                 ExcelDBController.GetData(equip_data.EquipType).TypeName);

@@ -51,7 +51,7 @@ public class UIJobInfo : MonoBehaviour
     }
 
     // 情報設定（キャラ）
-    public void SetParam(CharaInfo pCharaInfo, JobLabel job_label, int page, bool lock_view)
+    public void SetParam(CharaInfo pCharaInfo, JobLabel job_label, int page, bool lock_view = false)
     {
         // The character's unique job has no info page, so the panel is slid out instead.
         if (pCharaInfo.GetUniqueJob() == job_label)

@@ -142,7 +142,7 @@ UIKeyAnnounce : lorriMex.SingletonMonoBehaviour< UIKeyAnnounce >
 	}
 
 
-	public void AddInfo( KeyIconLabel icon, lorriMex.rLanguageText message, bool text_enable, bool save_setting = true )
+	public void AddInfo( KeyIconLabel icon, lorriMex.rLanguageText message, bool text_enable = true, bool save_setting = true )
 	{
 		AddInfo( icon, KeyIconLabel.NONE, message, text_enable, save_setting );
 	}

@@ -73,7 +73,7 @@ UIKeyConfig : MonoBehaviour
 	/**
 	 *	@brief	初期化
 	 */
-	public void Initialize( int[] set_param, bool use_bg )
+	public void Initialize( int[] set_param, bool use_bg = true )
 	{
 		m_ParamIndex.Clear();
 

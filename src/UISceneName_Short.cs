@@ -18,7 +18,7 @@ public class UISceneName_Short : MonoBehaviour
 	/// </summary>
 	public void Initialize( SystemTextLabel label )
 	{
-		Excel excel = ExcelDBController.GetData( label );
+		SystemText excel = ExcelDBController.GetData( label );
 
 		WrappingText.SetLanguageText( m_TextName, excel.text, true );
 	}

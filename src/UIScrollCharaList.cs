@@ -66,7 +66,7 @@ public class UIScrollCharaList : ScrollListBase_Behaviour
 	public void SetListMax
 	(
 		int list_max,
-		bool redraw
+		bool redraw = true
 	)
 	{
 		// Count and scroll position are captured before Initialize, which may reset them.

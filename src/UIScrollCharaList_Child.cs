@@ -59,7 +59,7 @@ public class UIScrollCharaList_Child : ScrollListItemBase_Behaviour
 		bool select,
 		bool scale,
 		bool func_active,
-		UIScrollCharaList_ChildLine pChildLine
+		UIScrollCharaList_ChildLine pChildLine = null
 	)
 	{
 		m_CharaInfo = pChara;

@@ -49,7 +49,7 @@ public class UISkillInfoSub : MonoBehaviour
 	/// <summary>
 	/// A NONE skill closes the panel instead of filling it.
 	/// </summary>
-	public void SetParam( CharaInfo pCharaInfo , SkillLabel skill_label , int page , int select_lv = -1 )
+	public void SetParam( CharaInfo pCharaInfo , SkillLabel skill_label , int page = 0 , int select_lv = -1 )
 	{
 		if ( skill_label == SkillLabel.NONE )
 		{

@@ -48,7 +48,7 @@ public class UISkillInfo_Child : MonoBehaviour
     // ******************************************
     // 編集用
     // ******************************************
-    public void SetParamLen(SystemTextLabel label, ExtentTypeLabel extent_label, int param_min, int param_max, SetColorLabel set_color)
+    public void SetParamLen(SystemTextLabel label, ExtentTypeLabel extent_label, int param_min, int param_max, SetColorLabel set_color = SetColorLabel.COLOR_TXT_BASE)
     {
         // フレーム制御
         SetActive(true);
@@ -71,7 +71,7 @@ public class UISkillInfo_Child : MonoBehaviour
     // ******************************************
     // 編集用
     // ******************************************
-    public void SetParamRng(SystemTextLabel label, ExtentTypeLabel extent_label, int param_rnd, SetColorLabel set_color)
+    public void SetParamRng(SystemTextLabel label, ExtentTypeLabel extent_label, int param_rnd, SetColorLabel set_color = SetColorLabel.COLOR_TXT_BASE)
     {
         // フレーム制御
         SetActive(true);
@@ -92,7 +92,7 @@ public class UISkillInfo_Child : MonoBehaviour
     // ******************************************
     // 編集用
     // ******************************************
-    public void SetParam(SystemTextLabel label, string text, SetColorLabel set_color)
+    public void SetParam(SystemTextLabel label, string text, SetColorLabel set_color = SetColorLabel.COLOR_TXT_BASE)
     {
         // フレーム制御
         SetActive(true);

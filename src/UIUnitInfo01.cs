@@ -99,11 +99,9 @@ public class UIUnitInfo01 : MonoBehaviour
 		_SetParam( pChara );
 
 		int nowHp = pChara.s.HpNow;
-		// With pool_flag false, the max used for the HP and MP gauges is read this way. The
-		// preview code uses pool_flag true instead.
-		int maxHp = pChara.GetParam( eCharaParam.HP, pool_flag: false );
+		int maxHp = pChara.GetParam( eCharaParam.HP );
 		int nowMp = pChara.s.MpNow;
-		int maxMp = pChara.GetParam( eCharaParam.MP, pool_flag: false );
+		int maxMp = pChara.GetParam( eCharaParam.MP );
 		if( use_now_param == false ){
 			nowHp = maxHp;
 			nowMp = maxMp;
@@ -182,16 +180,16 @@ public class UIUnitInfo01 : MonoBehaviour
 	/// baseline for the differences.
 	/// </summary>
 	public void _SetBeforeParam( CharaInfo pChara ){
-		m_HpMax1 = pChara.GetParam( eCharaParam.HP, pool_flag: true );
-		m_MpMax1 = pChara.GetParam( eCharaParam.MP, pool_flag: true );
+		m_HpMax1 = pChara.GetParam( eCharaParam.HP );
+		m_MpMax1 = pChara.GetParam( eCharaParam.MP );
 	}
 	/// <summary>
 	/// Both current and max show the previewed value, and the third argument is the change. For
 	/// example, a max going from 120 to 150 shows as 150/150 with +30.
 	/// </summary>
 	public void _SetAfterParam( CharaInfo pChara ){
-		int nowHp2 = pChara.GetParam( eCharaParam.HP, pool_flag: true );
-		int nowMp2 = pChara.GetParam( eCharaParam.MP, pool_flag: true );
+		int nowHp2 = pChara.GetParam( eCharaParam.HP );
+		int nowMp2 = pChara.GetParam( eCharaParam.MP );
 		SetColorLabel set = SetColorLabel.COLOR_GAUGE_BLUE;
 		if( pChara.s.UType == eUType.ENEMY ){
 			set = SetColorLabel.COLOR_GAUGE_RED;
@@ -336,7 +334,7 @@ public class UIUnitInfo01 : MonoBehaviour
 
 	//─────────────────────────────────────────────────
 
-	public void JobSelect( int select ){
+	public void JobSelect( int select = -1 ){
 		// Only the slot that matches select is highlighted. A value outside 0-2 clears all three.
 		m_InfoChildJob[0].SetSelect( select == 0 );
 		m_InfoChildJob[1].SetSelect( select == 1 );

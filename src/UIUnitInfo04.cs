@@ -60,7 +60,7 @@ public class UIUnitInfo04 : MonoBehaviour
     /// Lists the passive slots and highlights the one at select_no. m_InfoChild must have at least
     /// as many entries as EquipPassive.
     /// </summary>
-    public void SetParam( CharaInfo pChara, int select_no )
+    public void SetParam( CharaInfo pChara, int select_no = -1 )
     {
         // ウインドウ名表示
         m_WindowName.Initialize( SystemTextLabel.TXT_INFO_NAME_PASSIVE );

@@ -167,7 +167,7 @@ public class UIUnitInfo_Child : MonoBehaviour
 	/// <summary>
 	/// Locked skill slot: lock icon, grey label and no level number.
 	/// </summary>
-	public void SetLockParam3(SystemTextLabel label, bool selected)
+	public void SetLockParam3(SystemTextLabel label, bool selected = false)
 	{
 		SetEnable(true);
 		WrappingImage.SetIcon(m_ImageIcon, BaseIconLabel.COMMON_LOCK, true);

@@ -36,7 +36,7 @@ public class WorldMap_AutoEquip
 		m_EquipList1.Clear();
 		for (int i = 0; i < pBaseList.Count; i++) {
 			ItemInfo pInfo = pBaseList[i];
-			if (pInfo.equip != EquipTypeLabel.NONE) {
+			if (pInfo.equip != EquipLabel.NONE) {
 				m_EquipList1.AddEx(pInfo);
 			}
 		}
@@ -58,11 +58,11 @@ public class WorldMap_AutoEquip
 	}
 	/// <summary>
 	/// True when any slot differs from the TmpEquipInfo snapshot. Slots are compared in order up to
-	/// eEquipSlot.NUM.
+	/// eEquipSlot.Num.
 	/// </summary>
 	public bool GetChange()
 	{
-		for (int i = 0; i < (int)eEquipSlot.NUM;i++) {
+		for (int i = 0; i < (int)eEquipSlot.Num;i++) {
 			if (m_pChara.TmpEquipInfo[i].Equals(m_pChara.s.EquipInfo[i]) == false) {
 				return true;
 			}
@@ -78,7 +78,7 @@ public class WorldMap_AutoEquip
 	{
 		bool flag;
 		//装備を外す
-		for (int i = 0; i < (int)eEquipSlot.NUM; i++) {
+		for (int i = 0; i < (int)eEquipSlot.Num; i++) {
 			m_pChara.s.EquipInfo[i].Initialize();
 		}
 		//ここから装備選択

@@ -39,7 +39,7 @@ public class WorldMap_Menu_Top : MonoBehaviour
         operationInfo.SetDisable();
     }
 
-    public void UpdateMainMenu(bool menu_enable)
+    public void UpdateMainMenu(bool menu_enable = true)
     {
         // 改造
         bool custom_flag = true;
@@ -81,16 +81,16 @@ public class WorldMap_Menu_Top : MonoBehaviour
         }
         
         // メニュー
-        commandMenu.SetMainParam(selectCommandMenu, 0, SystemTextLabel.TXT_COMMAND_MENU_CHARA,    enable: true,       active: menu_enable);
-        commandMenu.SetMainParam(selectCommandMenu, 1, SystemTextLabel.TXT_COMMAND_MENU_FORMATION, enable: true,       active: menu_enable);
-        commandMenu.SetMainParam(selectCommandMenu, 2, SystemTextLabel.TXT_COMMAND_MENU_FREE_BATTLE, enable: force_flag, active: menu_enable, newItem: IsFreeBattleNew());
-        commandMenu.SetMainParam(selectCommandMenu, 3, SystemTextLabel.TXT_COMMAND_MENU_ITEM,     enable: true,       active: menu_enable);
-        commandMenu.SetMainParam(selectCommandMenu, 4, SystemTextLabel.TXT_COMMAND_MENU_SHOP,     enable: true,       active: menu_enable, newItem: shop_flag);
-        commandMenu.SetMainParam(selectCommandMenu, 5, SystemTextLabel.TXT_COMMAND_MENU_CUSTOM,   enable: custom_flag,  active: menu_enable);
-        commandMenu.SetMainParam(selectCommandMenu, 6, SystemTextLabel.TXT_COMMAND_MENU_SAVE,     enable: true,       active: menu_enable);
-        commandMenu.SetMainParam(selectCommandMenu, 7, SystemTextLabel.TXT_COMMAND_MENU_LOAD,     enable: true,       active: menu_enable);
-        // present_num is passed as the variation of the system entry.
-        commandMenu.SetMainParam(selectCommandMenu, 8, SystemTextLabel.TXT_COMMAND_MENU_SYSTEM,   enable: true,       active: menu_enable, variation: present_num);
+        commandMenu.SetMainParam(selectCommandMenu, 0, SystemTextLabel.TXT_COMMAND_MENU_CHARA,    text_enable: true,       menu_enable: menu_enable);
+        commandMenu.SetMainParam(selectCommandMenu, 1, SystemTextLabel.TXT_COMMAND_MENU_FORMATION, text_enable: true,       menu_enable: menu_enable);
+        commandMenu.SetMainParam(selectCommandMenu, 2, SystemTextLabel.TXT_COMMAND_MENU_FREE_BATTLE, text_enable: force_flag, menu_enable: menu_enable, new_pop_icon: IsFreeBattleNew());
+        commandMenu.SetMainParam(selectCommandMenu, 3, SystemTextLabel.TXT_COMMAND_MENU_ITEM,     text_enable: true,       menu_enable: menu_enable);
+        commandMenu.SetMainParam(selectCommandMenu, 4, SystemTextLabel.TXT_COMMAND_MENU_SHOP,     text_enable: true,       menu_enable: menu_enable, new_pop_icon: shop_flag);
+        commandMenu.SetMainParam(selectCommandMenu, 5, SystemTextLabel.TXT_COMMAND_MENU_CUSTOM,   text_enable: custom_flag,  menu_enable: menu_enable);
+        commandMenu.SetMainParam(selectCommandMenu, 6, SystemTextLabel.TXT_COMMAND_MENU_SAVE,     text_enable: true,       menu_enable: menu_enable);
+        commandMenu.SetMainParam(selectCommandMenu, 7, SystemTextLabel.TXT_COMMAND_MENU_LOAD,     text_enable: true,       menu_enable: menu_enable);
+        // present_num is passed as the badge number of the system entry.
+        commandMenu.SetMainParam(selectCommandMenu, 8, SystemTextLabel.TXT_COMMAND_MENU_SYSTEM,   text_enable: true,       menu_enable: menu_enable, badge_num: present_num);
 	}
     
     public bool IsShopBuyNew()

@@ -65,12 +65,13 @@ namespace lorriMex
 			m_Info = new AssetBundleInfo();
 			if( Directory.Exists( AssetBundlePath ) )
 			{
-				string[] files = Directory.GetFiles( AssetBundlePath );
+				// A bundle is a file, or a folder of asset files (as the stand-in engine reads them).
+				string[] files = Directory.GetFileSystemEntries( AssetBundlePath );
 				// Sorted, so the load order is the same on every machine.
 				Array.Sort( files, StringComparer.Ordinal );
 				for( int i = 0; i < files.Length; i++ )
 				{
-					m_Info.AddRecord( Path.GetFileName( files[i] ), 0, 0, new FileInfo( files[i] ).Length );
+					m_Info.AddRecord( Path.GetFileName( files[i] ), 0, 0, File.Exists( files[i] ) ? new FileInfo( files[i] ).Length : 0 );
 				}
 			}
 

@@ -229,7 +229,7 @@ namespace lorriMex
 		/// </summary>
 		/// <param name="timescale_enable">タイムスケールの影響を受けるかどうか</param>
 		/// <returns>現在の補完値</returns>
-		public float Lerp(bool timescale_enable, bool reverse = false)
+		public float Lerp(bool timescale_enable = true, bool reverse = false)
 		{
 			return _Lerp( LerpTime( timescale_enable ), reverse );
 		}
@@ -304,7 +304,7 @@ namespace lorriMex
 			return timeLife > 0.0f && startParam != endParam;
 		}
 		
-		public Vector2 Lerp(bool timescale_enable, bool reverse = false)
+		public Vector2 Lerp(bool timescale_enable = true, bool reverse = false)
 		{
 			return _Lerp( LerpTime( timescale_enable ), reverse );
 		}
@@ -374,7 +374,7 @@ namespace lorriMex
 			return timeLife > 0.0f && startParam != endParam;
 		}
 		
-		public Vector3 Lerp(bool timescale_enable, bool reverse = false)
+		public Vector3 Lerp(bool timescale_enable = true, bool reverse = false)
 		{
 			return _Lerp( LerpTime( timescale_enable ), reverse );
 		}

@@ -184,7 +184,7 @@ namespace lorriMex
 		/// <summary>
 		/// With no handlers, the callback is never invoked.
 		/// </summary>
-		public void Create(System.Action<string> callback)
+		public void Create(System.Action<string> callback = null)
 		{
 			if (createHandler != null)
 			{

@@ -197,7 +197,7 @@ namespace lorriMex
 		/// <summary>
 		/// スクロール位置の設定. 0 から GetMaxScrollSize の間に収める.
 		/// </summary>
-		public void SetScrollPosition( float scroll_pos, bool redraw )
+		public void SetScrollPosition( float scroll_pos, bool redraw = true )
 		{
 			float max = GetMaxScrollSize();
 			if( scroll_pos > max )	scroll_pos = max;

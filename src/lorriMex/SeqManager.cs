@@ -29,7 +29,7 @@ namespace lorriMex
 
     private SceneBehaviour m_SceneBehaviour = null;
 
-    public SeqManager(string class_name, SeqInfo[] _seq_array)
+    public SeqManager(string class_name, params SeqInfo[] _seq_array)
     {
       m_SeqList = _seq_array;
       m_ClassName = class_name;

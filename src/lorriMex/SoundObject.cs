@@ -130,7 +130,7 @@ namespace lorriMex
 		/// <summary>
 		/// Any running fade is stopped first, so only one fade coroutine ever drives the volume.
 		/// </summary>
-		public void FadeIn(float inFadeTime, float Delay)
+		public void FadeIn(float inFadeTime, float Delay = 0.0f)
 		{
 			if (m_IEnumerator != null)
 			{

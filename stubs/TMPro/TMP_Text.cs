@@ -16,6 +16,10 @@ namespace TMPro
         private const float FontSize = 36f;
 
         private string m_Text = "";
+        private Material m_FontMaterial;
+        private TMP_ColorGradient m_ColorGradientPreset;
+        private TMP_SpriteAsset m_SpriteAsset;
+        private int m_MaxVisibleCharacters = 99999;
 
         public virtual string text
         {
@@ -23,11 +27,37 @@ namespace TMPro
             set { m_Text = value ?? ""; SetVerticesDirty(); }
         }
 
-        public TMP_ColorGradient colorGradientPreset { get; set; }
+        // This text's own copy of its material, made on first use.
+        public Material fontMaterial
+        {
+            get
+            {
+                if (m_FontMaterial == null)
+                {
+                    m_FontMaterial = new Material(material);
+                }
+                return m_FontMaterial;
+            }
+            set { m_FontMaterial = value; }
+        }
 
-        public TMP_SpriteAsset spriteAsset { get; set; }
+        public TMP_ColorGradient colorGradientPreset
+        {
+            get { return m_ColorGradientPreset; }
+            set { m_ColorGradientPreset = value; SetVerticesDirty(); }
+        }
 
-        public int maxVisibleCharacters { get; set; } = 99999;
+        public TMP_SpriteAsset spriteAsset
+        {
+            get { return m_SpriteAsset; }
+            set { m_SpriteAsset = value; SetVerticesDirty(); }
+        }
+
+        public int maxVisibleCharacters
+        {
+            get { return m_MaxVisibleCharacters; }
+            set { m_MaxVisibleCharacters = value; SetVerticesDirty(); }
+        }
 
         public float preferredWidth
         {
@@ -69,10 +99,15 @@ namespace TMPro
             return GetPreferredValues(text, float.PositiveInfinity, float.PositiveInfinity);
         }
 
-        // Lines break at '\n' and wherever the next character would pass the width.
+        // Lines break at '\n' and wherever the next character would pass the width; an empty text
+        // takes no room.
         public Vector2 GetPreferredValues(string text, float width, float height)
         {
             string parsed = s_Tag.Replace(text ?? "", "");
+            if (parsed.Length == 0)
+            {
+                return new Vector2(0f, 0f);
+            }
             float widest = 0f;
             float line = 0f;
             int lines = 1;

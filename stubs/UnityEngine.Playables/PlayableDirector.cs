@@ -1,14 +1,18 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector (the engine's timeline runtime): builds the
 // graph of its asset, and while it plays advances its time on the frame loop and calls the clips'
 // PlayableBehaviour callbacks. At the end of the asset it stops and destroys the graph.
+using System;
+
 namespace UnityEngine.Playables
 {
     public class PlayableDirector : Behaviour
     {
         private PlayableAsset m_Asset;
-        private PlayableGraphData m_Graph;
-        private bool m_GraphStarted;
-        private bool m_EvaluatePending;
+        [NonSerialized] private PlayableGraphData m_Graph;
+        [NonSerialized] private bool m_GraphStarted;
+        [NonSerialized] private bool m_EvaluatePending;
+        [NonSerialized] private PlayState m_State = PlayState.Paused;
+        [NonSerialized] private double m_Time;
 
         public PlayableAsset playableAsset
         {
@@ -28,9 +32,16 @@ namespace UnityEngine.Playables
             get { return new PlayableGraph(m_Graph); }
         }
 
-        public PlayState state { get; private set; } = PlayState.Paused;
+        public PlayState state
+        {
+            get { return m_State; }
+        }
 
-        public double time { get; set; }
+        public double time
+        {
+            get { return m_Time; }
+            set { m_Time = value; }
+        }
 
         public double duration
         {
@@ -41,12 +52,12 @@ namespace UnityEngine.Playables
         {
             BuildGraph();
             StartGraph();
-            state = PlayState.Playing;
+            m_State = PlayState.Playing;
         }
 
         public void Pause()
         {
-            state = PlayState.Paused;
+            m_State = PlayState.Paused;
             if (m_Graph == null)
             {
                 return;
@@ -82,7 +93,7 @@ namespace UnityEngine.Playables
                 m_Graph = null;
             }
             m_GraphStarted = false;
-            state = PlayState.Paused;
+            m_State = PlayState.Paused;
             time = 0.0;
         }
 
@@ -107,7 +118,7 @@ namespace UnityEngine.Playables
                 m_EvaluatePending = false;
                 Evaluate();
             }
-            if (state != PlayState.Playing)
+            if (m_State != PlayState.Playing)
             {
                 return;
             }
@@ -118,6 +129,12 @@ namespace UnityEngine.Playables
                 return;
             }
             ProcessFrame();
+        }
+
+        // The graph goes with the director.
+        private void OnDestroy()
+        {
+            Stop();
         }
 
         private void BuildGraph()
@@ -161,7 +178,7 @@ namespace UnityEngine.Playables
                     continue;
                 }
                 node.time = time - node.start;
-                if (state == PlayState.Playing && !node.playing)
+                if (m_State == PlayState.Playing && !node.playing)
                 {
                     node.playing = true;
                     node.behaviour.OnBehaviourPlay(new Playable(node), new FrameData());

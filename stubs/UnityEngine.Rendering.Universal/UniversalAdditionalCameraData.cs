@@ -21,13 +21,33 @@ namespace UnityEngine.Rendering.Universal
 
     public class UniversalAdditionalCameraData : MonoBehaviour
     {
-        public bool renderPostProcessing { get; set; }
+        private bool m_RenderPostProcessing;
+        private AntialiasingMode m_Antialiasing = AntialiasingMode.None;
+        private AntialiasingQuality m_AntialiasingQuality = AntialiasingQuality.High;
+        private List<Camera> m_Cameras = new List<Camera>();
 
-        public AntialiasingMode antialiasing { get; set; }
+        public bool renderPostProcessing
+        {
+            get { return m_RenderPostProcessing; }
+            set { m_RenderPostProcessing = value; }
+        }
 
-        public AntialiasingQuality antialiasingQuality { get; set; } = AntialiasingQuality.High;
+        public AntialiasingMode antialiasing
+        {
+            get { return m_Antialiasing; }
+            set { m_Antialiasing = value; }
+        }
+
+        public AntialiasingQuality antialiasingQuality
+        {
+            get { return m_AntialiasingQuality; }
+            set { m_AntialiasingQuality = value; }
+        }
 
         // The overlay cameras drawn over this base camera, in order.
-        public List<Camera> cameraStack { get; } = new List<Camera>();
+        public List<Camera> cameraStack
+        {
+            get { return m_Cameras; }
+        }
     }
 }

@@ -4,6 +4,12 @@ namespace UnityEngine.Rendering.Universal
 {
     public class UniversalRenderPipelineAsset : ScriptableObject
     {
-        public float renderScale { get; set; } = 1f;
+        private float m_RenderScale = 1f;
+
+        public float renderScale
+        {
+            get { return m_RenderScale; }
+            set { m_RenderScale = value; }
+        }
     }
 }

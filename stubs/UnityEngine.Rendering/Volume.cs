@@ -1,13 +1,20 @@
 // Stand-in for UnityEngine.Rendering.Volume, VolumeProfile, VolumeComponent and VolumeParameter<T>
 // (the render pipeline's post-process volumes): a volume's profile holds its components, whose
 // parameters keep the values callers set. Nothing is rendered.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
     public class Volume : MonoBehaviour
     {
-        public VolumeProfile profile { get; set; } = new VolumeProfile();
+        private VolumeProfile m_Profile = new VolumeProfile();
+
+        public VolumeProfile profile
+        {
+            get { return m_Profile; }
+            set { m_Profile = value; }
+        }
     }
 
     public class VolumeProfile : ScriptableObject
@@ -35,6 +42,7 @@ namespace UnityEngine.Rendering
         public bool active = true;
     }
 
+    [Serializable]
     public class VolumeParameter<T>
     {
         public T value;

@@ -1,11 +1,13 @@
 // Stand-in for UnityEngine.Timeline.TimelineAsset and TimelineClip (the engine's timeline package):
 // the asset a PlayableDirector plays, holding clips that each place a PlayableAsset on the timeline.
 // src/ names neither; the host or a test builds the ending's timeline from them.
+using System;
 using System.Collections.Generic;
 using UnityEngine.Playables;
 
 namespace UnityEngine.Timeline
 {
+    [Serializable]
     public class TimelineClip
     {
         public double start;

@@ -6,12 +6,12 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        // Filled by whoever loads the atlas.
-        public List<Sprite> sprites = new List<Sprite>();
+        // Filled by the loader of the atlas.
+        private List<Sprite> m_PackedSprites = new List<Sprite>();
 
         public Sprite GetSprite(string name)
         {
-            foreach (Sprite sprite in sprites)
+            foreach (Sprite sprite in m_PackedSprites)
             {
                 if (sprite != null && sprite.name == name)
                 {

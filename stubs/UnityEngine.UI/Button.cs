@@ -1,15 +1,23 @@
 // Stand-in for UnityEngine.UI.Button (the engine's UI package): its click event, which callers
 // invoke; nothing is clicked by a pointer.
+using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Button : Selectable
     {
+        [Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
     }
 }

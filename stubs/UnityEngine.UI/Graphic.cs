@@ -13,7 +13,7 @@ namespace UnityEngine.UI
         private bool m_VerticesDirty = true;
         private readonly List<UIVertex> m_Vertices = new List<UIVertex>();
 
-        public static Material defaultGraphicMaterial
+        private static Material defaultGraphicMaterial
         {
             get
             {

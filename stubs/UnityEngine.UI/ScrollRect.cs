@@ -4,12 +4,33 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : MonoBehaviour
     {
-        public RectTransform content { get; set; }
+        private RectTransform m_Content;
+        private RectTransform m_Viewport;
+        private bool m_Horizontal = true;
+        private bool m_Vertical = true;
 
-        public RectTransform viewport { get; set; }
+        public RectTransform content
+        {
+            get { return m_Content; }
+            set { m_Content = value; }
+        }
 
-        public bool horizontal { get; set; } = true;
+        public RectTransform viewport
+        {
+            get { return m_Viewport; }
+            set { m_Viewport = value; }
+        }
 
-        public bool vertical { get; set; } = true;
+        public bool horizontal
+        {
+            get { return m_Horizontal; }
+            set { m_Horizontal = value; }
+        }
+
+        public bool vertical
+        {
+            get { return m_Vertical; }
+            set { m_Vertical = value; }
+        }
     }
 }

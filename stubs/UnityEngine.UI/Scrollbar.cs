@@ -7,16 +7,21 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         private float m_Value;
+        private int m_NumberOfSteps;
 
-        public int numberOfSteps { get; set; }
+        public int numberOfSteps
+        {
+            get { return m_NumberOfSteps; }
+            set { m_NumberOfSteps = value; }
+        }
 
         public float value
         {
             get
             {
-                if (numberOfSteps > 1)
+                if (m_NumberOfSteps > 1)
                 {
-                    return MathF.Round(m_Value * (numberOfSteps - 1)) / (numberOfSteps - 1);
+                    return MathF.Round(m_Value * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
                 }
                 return m_Value;
             }

@@ -169,6 +169,9 @@ namespace UnityEngine
                 }
             }
             co.m_Done = true;
+            // A coroutine waiting on this one goes on in the same frame.
+            foreach (var waiting in s_Running.ToArray())
+                if (!waiting.m_Done && waiting.m_Wait == co) Step(waiting);
         }
     }
 }

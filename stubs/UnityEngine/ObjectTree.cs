@@ -235,10 +235,15 @@ namespace UnityEngine
                 parent.m_Children.Add(rt);
                 if (worldStays)
                 {
-                    var st = srcGo.transform;
-                    rt.position = st.position;
-                    rt.rotation = st.rotation;
+                    rt.position = srcGo.transform.position;
+                    rt.rotation = srcGo.transform.rotation;
                 }
+            }
+            else
+            {
+                // Without a parent the copy stands where the original stands in the world.
+                rt.m_LocalPosition = srcGo.transform.position;
+                rt.m_LocalRotation = srcGo.transform.rotation;
             }
 
             var all = new List<GameObject>();

@@ -326,8 +326,8 @@ namespace UnityEngine
         public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public RenderTexture targetTexture { get => m_TargetTexture; set => m_TargetTexture = value; }
-        public int pixelWidth => m_TargetTexture != null ? m_TargetTexture.width : Screen.width;
-        public int pixelHeight => m_TargetTexture != null ? m_TargetTexture.height : Screen.height;
+        internal int pixelWidth => m_TargetTexture != null ? m_TargetTexture.width : Screen.width;
+        internal int pixelHeight => m_TargetTexture != null ? m_TargetTexture.height : Screen.height;
 
         /// <summary>Viewport position (0..1 across the view) of a world point; z is the distance in front of the camera.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)

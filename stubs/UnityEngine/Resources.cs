@@ -162,7 +162,7 @@ namespace UnityEngine
             if (key == null) return null;
             if (s_Loaded.TryGetValue((src.Id, key, type), out var cached) && cached != null) return cached;
             Object asset;
-            try { asset = Read(src, key, type); }
+            try { asset = Read(src, key, type, a => s_Loaded[(src.Id, key, type)] = a); }
             catch (Exception ex) when (ex is IOException || ex is System.Text.Json.JsonException || ex is InvalidOperationException || ex is FormatException || ex is ArgumentException)
             {
                 Debug.LogError("Cannot read asset " + key + " of " + src.Id + ": " + ex.Message);
@@ -170,6 +170,7 @@ namespace UnityEngine
             }
             if (asset != null && !type.IsInstanceOfType(asset)) asset = null;
             if (asset != null) s_Loaded[(src.Id, key, type)] = asset;
+            else s_Loaded.Remove((src.Id, key, type));
             return asset;
         }
 
@@ -181,7 +182,8 @@ namespace UnityEngine
             return Path.GetFileNameWithoutExtension(n);
         }
 
-        static Object Read(AssetSource src, string key, Type type)
+        /// <summary>Reads the asset; it is registered before its fields are filled, so references back to it resolve.</summary>
+        static Object Read(AssetSource src, string key, Type type, Action<Object> register)
         {
             var filler = new JsonFiller((n, t) => Load(src, n, t));
             var lower = key.ToLowerInvariant();
@@ -190,13 +192,14 @@ namespace UnityEngine
                 var json = JsonNode.Parse(Encoding.UTF8.GetString(src.Read(key))).AsObject();
                 if (lower.EndsWith(".prefab.json") || typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
                 {
-                    var root = ReadPrefab(json, filler);
+                    var root = ReadPrefab(json, filler, register);
                     return typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) : root;
                 }
                 var t = json["$type"] != null ? FindType((string)json["$type"]) : type;
                 if (t == null || t.IsAbstract || t == typeof(Object) || !typeof(Object).IsAssignableFrom(t)) return null;
                 var obj = (Object)SerializedFields.New(t);
                 obj.name = AssetName(key);
+                register(obj);
                 filler.Fill(obj, json);
                 filler.ResolveDeferred();
                 if (obj is ScriptableObject)
@@ -225,9 +228,10 @@ namespace UnityEngine
 
         /// <summary>Builds the prefab's objects as stored; they stay assets, outside the scene (no messages),
         /// until instantiated, when the copy is filled first and then activated.</summary>
-        static GameObject ReadPrefab(JsonObject json, JsonFiller filler)
+        static GameObject ReadPrefab(JsonObject json, JsonFiller filler, Action<Object> register)
         {
             var root = BuildObject(json, null, filler, out var fills);
+            register(root);
             filler.m_PrefabRoot = root;
             foreach (var f in fills) f();
             filler.ResolveDeferred();
