@@ -42,6 +42,7 @@ namespace UnityEngine
         [SerializeField] Vector2 m_MainTextureOffset;
         Dictionary<int, object> m_Props = new Dictionary<int, object>();
 
+        public Material() : this((Shader)null) { }
         public Material(Shader shader) { m_Shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {

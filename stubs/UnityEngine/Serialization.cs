@@ -185,14 +185,31 @@ namespace UnityEngine
                 var arr = node.AsArray();
                 var et = type.GetElementType();
                 var a = Array.CreateInstance(et, arr.Count);
-                for (int i = 0; i < arr.Count; i++) a.SetValue(Read(arr[i], et, null), i);
+                for (int i = 0; i < arr.Count; i++)
+                {
+                    if (typeof(Object).IsAssignableFrom(et) && arr[i] is JsonObject pr && pr["path"] != null)
+                    {
+                        int n = i; var path = (string)pr["path"];
+                        m_Deferred.Add(() => a.SetValue(FindInPrefab(path, et), n));
+                    }
+                    else a.SetValue(Read(arr[i], et, null), i);
+                }
                 return a;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var et = type.GetGenericArguments()[0];
                 var l = (IList)Activator.CreateInstance(type);
-                foreach (var e in node.AsArray()) l.Add(Read(e, et, null));
+                foreach (var e in node.AsArray())
+                {
+                    if (typeof(Object).IsAssignableFrom(et) && e is JsonObject pr && pr["path"] != null)
+                    {
+                        int n = l.Count; var path = (string)pr["path"];
+                        m_Deferred.Add(() => l[n] = FindInPrefab(path, et));
+                        l.Add(null);
+                    }
+                    else l.Add(Read(e, et, null));
+                }
                 return l;
             }
             var obj = existing ?? SerializedFields.New(type);

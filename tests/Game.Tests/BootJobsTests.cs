@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 1, the boot: the start program's boot scene runs SystemInit (logos, asset bundles, the
+/// common scene, the data tables, the trial notice) into the title; the trial notice is shown until the
+/// system save records it.</summary>
+[Collection("Game")]
+public class BootJobsTests
+{
+    [Fact]
+    public void BootReachesTitleAndShowsTheTrialNoticeOnlyUntilSaved()
+    {
+        string save = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+        var output = Console.Out;
+        try
+        {
+            Host.Reset();
+            Host.PersistentDataPath = save;
+            var first = new StringWriter();
+            Console.SetOut(first);
+            Assert.Equal(0, Program.Boot(3600));
+            Assert.Contains("a dialog waits", first.ToString());
+            Assert.True(File.Exists(Path.Combine(save, "save", "system")));
+
+            Host.Reset();
+            Host.PersistentDataPath = save;
+            var second = new StringWriter();
+            Console.SetOut(second);
+            Assert.Equal(0, Program.Boot(3600));
+            Assert.DoesNotContain("a dialog waits", second.ToString());
+            Assert.Contains("scene Title", second.ToString());
+        }
+        finally
+        {
+            Console.SetOut(output);
+            Host.Reset();
+        }
+    }
+}
