@@ -55,14 +55,14 @@ public class Platform_SaveLoad_Steam : Platform_SaveLoadBase
 		{
 			return "";
 		}
-		System.IO.FileStream fileStream = System.IO.File.Open(path + file_name, System.IO.FileMode.Open);
+		using System.IO.FileStream fileStream = System.IO.File.Open(path + file_name, System.IO.FileMode.Open);
 		// A zero-length file is treated as no save instead of letting Deserialize throw.
 		if (fileStream.Length == 0)
 		{
 			fileStream.Close();
 			return "";
 		}
-		// A file whose content is not a serialized string throws here and leaves the stream open.
+		// A file whose content is not a serialized string throws here; the using closes the stream.
 		string obj = (string)binaryFormatter.Deserialize(fileStream);
 		fileStream.Close();
 

@@ -386,7 +386,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuOption );
 					}
 					//キーコンフィグ
-					else if( m_SelectSubMenu == 2 )
+					else if( m_SelectSubMenu == 1 )
 					{
 						m_Top.commandMenu.EndMainAnimation(9);
 						m_Top.commandMenu.EndSubAnimation( 5 );
@@ -398,7 +398,7 @@ public class Seq_WorldMap_Menu : SeqBase
 						Scene_WorldMap_Behaviour.SEQ.ChangeSeq( (int)eWorldMapSeq.MenuKeyConfig );
 					}
 					//マニュアル
-					else if( m_SelectSubMenu == 1 )
+					else if( m_SelectSubMenu == 2 )
 					{
 						m_Top.commandMenu.EndMainAnimation(9);
 						m_Top.commandMenu.EndSubAnimation( 5 );

@@ -46,6 +46,12 @@ namespace lorriMex
 		// 選択中の番号
 		protected int m_SelectPos = 0;
 
+		// Lists are used in menus that stop game time, so their animation runs on unscaled time.
+		private void Awake()
+		{
+			m_UIAnimation.SetTimeScaleEnable( false );
+		}
+
 		//=============================================================
 		// 初期化
 		//=============================================================

@@ -93,6 +93,18 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
+    public static class ImageConversion
+    {
+        /// <summary>Takes the texture's size from the PNG header; the pixels are not decoded, since nothing is drawn.</summary>
+        public static bool LoadImage(this Texture2D tex, byte[] data)
+        {
+            if (data == null || data.Length < 24) return false;
+            tex.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            tex.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            return true;
+        }
+    }
+
     public class RenderTexture : Texture
     {
         public RenderTexture(RenderTexture textureToCopy)

@@ -211,9 +211,8 @@ namespace UnityEngine
             }
             if (lower.EndsWith(".png"))
             {
-                var b = src.Read(key);
-                if (b.Length < 24) return null;
-                var tex = new Texture2D((b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19], (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23]);
+                var tex = new Texture2D(0, 0);
+                if (!tex.LoadImage(src.Read(key))) return null;
                 tex.name = AssetName(key);
                 return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f)) : tex;
             }

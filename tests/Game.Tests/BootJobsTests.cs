@@ -20,7 +20,7 @@ public class BootJobsTests
             Host.PersistentDataPath = save;
             var first = new StringWriter();
             Console.SetOut(first);
-            Assert.Equal(0, Program.Boot(3600));
+            Assert.True(Program.Boot(3600) == 0, first.ToString());
             Assert.Contains("a dialog waits", first.ToString());
             Assert.True(File.Exists(Path.Combine(save, "save", "system")));
 
@@ -28,7 +28,7 @@ public class BootJobsTests
             Host.PersistentDataPath = save;
             var second = new StringWriter();
             Console.SetOut(second);
-            Assert.Equal(0, Program.Boot(3600));
+            Assert.True(Program.Boot(3600) == 0, second.ToString());
             Assert.DoesNotContain("a dialog waits", second.ToString());
             Assert.Contains("scene Title", second.ToString());
         }

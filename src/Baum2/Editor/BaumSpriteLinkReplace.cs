@@ -35,8 +35,22 @@ namespace Baum2.Editor
         /// スプライトを差し替え
         public bool SetSpritePath(int no)
         {
+            // 番号で探索するパスを選ぶ(0:Baum2SpritePath 1:SystemAtlasPath)
+            string[] path_list = { Baum2SpritePath, SystemAtlasPath };
+            m_PathFileList.Clear();
+            AddPathFile(path_list[no]);
 
-            return false;
+            return ReplaceSprite(path_list[no], new List<Image>(replaceObject.GetComponentsInChildren<Image>(true)));
+        }
+
+        /// <summary>
+        /// パス以下のスプライトファイルを探索リストに追加(無いパスは飛ばす)
+        private void AddPathFile(string path)
+        {
+            if (Directory.Exists(path))
+            {
+                m_PathFileList.AddRange(Directory.GetFiles(path, "*.png", SearchOption.AllDirectories));
+            }
         }
 
         /// <summary>
@@ -68,14 +82,52 @@ namespace Baum2.Editor
         /// スプライト交換
         private bool ReplaceSprite(string messege, List<Image> imageList)
         {
-            return false;
+            int replace_count = 0;
+            for (int no = 0; no < imageList.Count; no++)
+            {
+                // 命名則: イメージのオブジェクト名と同じファイル名のスプライト
+                string sprite_path = GetSpritePath(imageList[no].name);
+                Sprite sprite = null;
+                if (sprite_path != null)
+                {
+                    Texture2D texture = new Texture2D(2, 2);
+                    if (texture.LoadImage(File.ReadAllBytes(sprite_path)))
+                    {
+                        sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    }
+                }
+
+                if (sprite == null)
+                {
+                    imageList[no].color = m_NoneColor;
+                    continue;
+                }
+                imageList[no].sprite = sprite;
+                imageList[no].color = m_ActiveColor;
+                replace_count++;
+            }
+
+            Debug.Log(messege + " : " + replace_count + "/" + imageList.Count);
+            return replace_count > 0;
         }
 
         /// <summary>
         /// スプライトを差し替え
         public bool SetSpriteAllPath(int no)
         {
-            return false;
+            // 番号のパスを優先し、残りのパスを順に探索
+            string[] path_list = { Baum2SpritePath, SystemAtlasPath };
+            m_PathFileList.Clear();
+            AddPathFile(path_list[no]);
+            for (int i = 0; i < path_list.Length; i++)
+            {
+                if (i != no)
+                {
+                    AddPathFile(path_list[i]);
+                }
+            }
+
+            return ReplaceSprite(path_list[no], new List<Image>(replaceObject.GetComponentsInChildren<Image>(true)));
         }
 
     }

@@ -1,0 +1,452 @@
+// Tests of job 16: the debug menu and the developer test scenes (motion, effect, map and skill tests,
+// the damage preview).
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using lorriMex;
+
+[Collection("Game")]
+public class DebugJobsTests : IDisposable
+{
+    static readonly FieldInfo[] s_Tables = typeof(ExcelDBController)
+        .GetFields(BindingFlags.Static | BindingFlags.NonPublic)
+        .Where(f => f.FieldType.Name.EndsWith("_DataObject")).ToArray();
+
+    static readonly IDictionary s_Bundles = (IDictionary)typeof(AssetBundleSystemManager).GetField("m_AssetBundleList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+    static readonly IList s_Resident = (IList)typeof(AssetBundleSystemManager).GetField("m_ResidentList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+
+    // The tables, loaded bundles, data folder and battle scene are static: each test starts
+    // without them and puts back what it found.
+    readonly object[] m_Tables = s_Tables.Select(f => f.GetValue(null)).ToArray();
+    readonly DictionaryEntry[] m_Bundles = s_Bundles.Cast<DictionaryEntry>().ToArray();
+    readonly object[] m_Resident = s_Resident.Cast<object>().ToArray();
+    readonly string m_DataPath = Host.DataPath;
+    readonly Scene_Battle_Prefab m_Battle = Scene_Battle_Behaviour.R;
+
+    // This test's own folder: the save folder and the data folder live below it.
+    static string s_Root;
+
+    public DebugJobsTests()
+    {
+        Host.Reset();
+        s_Root = Directory.CreateTempSubdirectory("debugjobs").FullName;
+        Host.PersistentDataPath = Path.Combine(s_Root, "save");
+        foreach (var f in s_Tables) f.SetValue(null, null);
+        s_Bundles.Clear();
+        s_Resident.Clear();
+        Scene_Battle_Behaviour.R = null;
+    }
+
+    public void Dispose()
+    {
+        for (int i = 0; i < s_Tables.Length; i++) s_Tables[i].SetValue(null, m_Tables[i]);
+        s_Bundles.Clear();
+        foreach (var e in m_Bundles) s_Bundles.Add(e.Key, e.Value);
+        s_Resident.Clear();
+        foreach (var r in m_Resident) s_Resident.Add(r);
+        Host.DataPath = m_DataPath;
+        Scene_Battle_Behaviour.R = m_Battle;
+        Directory.Delete(s_Root, true);
+    }
+
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+
+    // Every table with empty rows, one per label value, as the scenes' loaders index them.
+    static void BlankTables()
+    {
+        foreach (var f in s_Tables)
+        {
+            var dataF = f.FieldType.GetField("Data");
+            var listF = dataF.FieldType.GetField("ListArray");
+            var labels = listF.GetCustomAttribute<EnumListLabelAttribute>().m_enumType;
+            int n = Enum.GetValues(labels).Cast<object>().Max(v => Convert.ToInt32(v)) + 1;
+            var rowType = listF.FieldType.GetElementType();
+            var rows = Array.CreateInstance(rowType, n);
+            for (int i = 0; i < n; i++) rows.SetValue(Activator.CreateInstance(rowType), i);
+            var data = Activator.CreateInstance(dataF.FieldType);
+            listF.SetValue(data, rows);
+            var obj = ScriptableObject.CreateInstance(f.FieldType);
+            dataF.SetValue(obj, data);
+            f.SetValue(null, obj);
+        }
+    }
+
+    static T Row<T>(Enum label) where T : class
+    {
+        var f = s_Tables.First(t => t.FieldType.Name == typeof(T).Name + "_DataObject");
+        var data = f.FieldType.GetField("Data").GetValue(f.GetValue(null));
+        return (T)((Array)data.GetType().GetField("ListArray").GetValue(data)).GetValue(Convert.ToInt32(label));
+    }
+
+    static T Add<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
+
+    // The shipped data, with two asset bundles (an effect and the sound object) and blank tables.
+    static void GameData()
+    {
+        string data = Path.Combine(s_Root, "data");
+        Directory.CreateDirectory(Path.Combine(data, "Resources"));
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Resources", "SystemDefine.json"), Path.Combine(data, "Resources", "SystemDefine.json"));
+        foreach (var (bundle, name, type) in new[] { ("effect", "hit_fx", "UnityEngine.ParticleSystem"), ("sound", "SoundObject", "lorriMex.SoundObject") })
+        {
+            Directory.CreateDirectory(Path.Combine(data, "AssetBundle", bundle));
+            File.WriteAllText(Path.Combine(data, "AssetBundle", bundle, name + ".prefab.json"),
+                "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"" + type + "\"}]}");
+        }
+        Host.DataPath = data;
+        BlankTables();
+        foreach (var label in new[] { EffectLabel.BTL_011_HIT_XCROSS, EffectLabel.BTL_252_PARRY })
+        {
+            var effect = Row<Effect>(label);
+            effect.FileName = "hit_fx";
+            effect.SE = new SEFileLabel[3];
+            effect.SEDelay = new float[3];
+        }
+    }
+
+    static GlobalParam AddGlobalParam()
+    {
+        var param = Add<GlobalParam>();
+        param.templateRenderTexture = new RenderTexture(16, 16, 0);
+        return param;
+    }
+
+    // The motion test scene: it boots the game's systems and builds the model; key 1 plays the
+    // attack and, waitTime later, the hit effect, unless another motion (key 2) comes first.
+    [Theory]
+    [InlineData(KeyCode.None, true)]
+    [InlineData(KeyCode.Alpha2, false)]
+    public void MotionTest_Key1_PlaysAttack_ThenHitEffectAfterWaitTime(KeyCode then, bool hit)
+    {
+        GameData();
+        AddGlobalParam();
+        Add<GameSystem>();
+        Add<SoundManager>();
+        Add<PrefabPoolManager>();
+        var model = new GameObject("model");
+        model.AddComponent<MapCharaModelController>().animator = model.AddComponent<Animator>();
+        var test = Add<CharaMotionTestManager>();
+        test.Chara_Prefab = model;
+        test.mapCharaModelController = Add<MapChara_Behaviour>();
+        test.animSpeed = 0.5f;
+        Host.RunFrames(10);
+
+        Host.SetKey(KeyCode.Alpha1, true);
+        Host.RunFrame();
+        var animator = test.mapCharaModelController.GetComponentInChildren<MapCharaModelController>().animator;
+        Assert.True(animator.GetBool("TriggerAttack"));
+        Assert.Equal(0.5f, animator.speed);
+        Host.RunFrames(20);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ParticleSystem>());
+        Host.SetKey(then, true);
+        Host.RunFrames(10);
+        Assert.Equal(hit, UnityEngine.Object.FindObjectOfType<ParticleSystem>() != null);
+        Assert.Equal(hit, animator.GetBool("TriggerAttack"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DebugManager_StartsHidden_InitShowsTheMenu()
+    {
+        Add<DebugList_Controller>();
+        var manager = Add<DebugManager>();
+        manager.hideObject = new GameObject("menu");
+        Host.RunFrame();
+        Assert.False(manager.isActive());
+        manager.Init();
+        Assert.True(manager.isActive());
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory]
+    [InlineData("BTL_164_WEAPON_SWORD_NORMAL", EffectLabel.BTL_164_WEAPON_SWORD_NORMAL)]
+    [InlineData("", EffectLabel.NONE)]
+    [InlineData("BTL_164", EffectLabel.NONE)]
+    [InlineData("EOL", EffectLabel.NONE)]
+    public void MotionTest_EffectNames_FindTheirLabel(string name, EffectLabel expected)
+    {
+        var test = Add<CharaMotionTestManager>();
+        test.attackEffectName = name;
+        test.hitEffectName = name;
+        test.SetAttackEffect();
+        test.SetHitEffect();
+        Assert.Equal(expected, test.attackEffect);
+        Assert.Equal(expected, test.hitEffect);
+    }
+
+    [Theory]
+    [InlineData(EffectLabel.NONE, -1, EffectLabel.EOL - 1)]
+    [InlineData(EffectLabel.EOL - 1, 1, EffectLabel.BTL_001_WEAPON)]
+    [InlineData(EffectLabel.BTL_001_WEAPON, 1, EffectLabel.BTL_011_HIT_XCROSS)]
+    [InlineData(EffectLabel.BTL_001_WEAPON, -1, EffectLabel.EOL - 1)]
+    public void EffectTest_EffectSelect_WrapsWithinTheEffects(EffectLabel from, int add, EffectLabel expected)
+    {
+        BlankTables();
+        Row<Effect>(expected).FileName = "fx";
+        var test = Add<EffectTestManager>();
+        test.sliderBar = Add<Slider>();
+        test.sliderBar.maxValue = 372;
+        test.effectNameCText = Add<Text>();
+        test.sliderBar.value = (int)from;
+        test.OnChangeSliderParam();
+
+        test.OnEffectSelect(add);
+        Assert.Equal((int)expected, (int)test.sliderBar.value);
+        Assert.Equal("エフェクト\n[" + expected + "]", test.effectNameCText.text);
+        test.OnEffectSelect(-add);
+        Assert.EndsWith("ファイルパス null!!", test.effectNameCText.text);
+    }
+
+    [Theory]
+    [InlineData(1, -1, 141)]
+    [InlineData(141, 1, 1)]
+    [InlineData(1, 1, 2)]
+    public void MapTest_MapSelect_WrapsWithin1To141(int from, int add, int expected)
+    {
+        var test = Add<MapTestManager>();
+        test.sliderBar = Add<Slider>();
+        test.sliderBar.maxValue = 141;
+        test.mapNameCText = Add<Text>();
+        test.sliderBar.value = from;
+        test.OnChangeSliderParam();
+
+        test.OnMapSelect(add);
+        Assert.Equal(expected, (int)test.sliderBar.value);
+        Assert.StartsWith("マップ [" + (MapDataLabel)expected + "]", test.mapNameCText.text);
+    }
+
+    static SkillTestManager SkillTest(SkillTypeLabel type, bool guard_flag)
+    {
+        GameData();
+        var param = AddGlobalParam();
+        param.StartCoroutine(AssetBundleSystemManager.IUpdate());
+        Host.RunFrames(3);
+        StaticParam.InitializeSave();
+        param.Initialize();
+        var skill = Row<Skill>(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
+        skill.SkillType = type;
+        skill.GuardFlag = guard_flag;
+        skill.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
+        skill.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.PARAM_B };
+        skill.ParamA = new[] { 0, 40 };
+        skill.ParamB = new[] { 0, 7 };
+        skill.ParamC = new int[2];
+        skill.ParamD = new int[2];
+        var func = new SkillFuncBase();
+        func.Initialize(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
+        func.SetLv(1);
+        var test = Add<SkillTestManager>();
+        Set(test, "m_SkillFunc", func);
+        test.m_Damage = 999;
+        return test;
+    }
+
+    // The tester's damage stands in for the table's figure for the skills that deal it.
+    [Theory]
+    [InlineData(SkillTypeLabel.PHYSICE, 999)]
+    [InlineData(SkillTypeLabel.MULTIHIT, 999)]
+    [InlineData(SkillTypeLabel.MAGIC, 999)]
+    [InlineData(SkillTypeLabel.HEAL, 999)]
+    [InlineData(SkillTypeLabel.DEBUFF, 40)]
+    public void SkillTest_DamageOfTheSkill(SkillTypeLabel type, int expected)
+    {
+        var damage = SkillTest(type, false).GetDamageSkill();
+        Assert.Equal(expected, damage[0].damage);
+        Assert.Equal(eDamageTarget.HP, damage[0].targetType);
+        Assert.Equal(eDamageTarget.NONE, damage[1].targetType);
+    }
+
+    // Defending halves the blow from the other side only; a parry takes it all, for guardable
+    // skills only; a miss shows no damage.
+    [Theory]
+    [InlineData(true, false, false, eUType.ENEMY, true, 499)]
+    [InlineData(true, false, false, eUType.PLAYE, true, 999)]
+    [InlineData(false, true, false, eUType.ENEMY, true, -9999999)]
+    [InlineData(false, true, false, eUType.ENEMY, false, 999)]
+    [InlineData(false, false, true, eUType.ENEMY, true, 0)]
+    public void SkillTest_DefenceParryAndMiss(bool defence, bool parry, bool miss, eUType target_side, bool guard_flag, int expected)
+    {
+        var test = SkillTest(SkillTypeLabel.PHYSICE, guard_flag);
+        test.m_Deffence = defence;
+        test.m_Pary = parry;
+        test.m_Miss = miss;
+        var user = new CharaInfo();
+        user.s.UType = eUType.PLAYE;
+        var target = new CharaInfo();
+        target.s.Initialize();
+        target.s.UType = target_side;
+        target.Model = Add<MapChara_Behaviour>();
+        target.Model.ModelPrefabCreate(target, new GameObject("model").AddComponent<MapCharaModelController>().gameObject, eEquipIdle.NORMAL, null, null, null, null);
+        var map = new MapInfo { pUnit = target };
+        var damage = test.GetDamageSkill();
+        damage[0].damage = 0;
+
+        for (var run = test._SetDamage(user, map); run.MoveNext();) { }
+        Assert.Equal(expected, damage[0].damage);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    static UIAnimation Animation(GameObject go)
+    {
+        var animation = go.AddComponent<UIAnimation>();
+        Set(animation, "m_RectTransform", go.AddComponent<RectTransform>());
+        Set(animation, "m_CanvasGroup", go.AddComponent<CanvasGroup>());
+        return animation;
+    }
+
+    // The debug menu closes only once it has been opened, and opening twice does not restart it.
+    [Fact]
+    public void DebugMenu_ClosesOnlyAfterOpening()
+    {
+        var go = new GameObject("debug");
+        go.SetActive(false);
+        var menu = go.AddComponent<UIDebug>();
+        var animation = Animation(go);
+        Set(menu, "m_UIAnimation", animation);
+        var name_go = new GameObject("name");
+        name_go.SetActive(false);
+        var name = name_go.AddComponent<UISceneName_Short>();
+        Set(name, "m_UIAnimation", Animation(name_go));
+        name_go.SetActive(true);
+        Set(menu, "m_UISceneName", name);
+        go.SetActive(true);
+
+        menu.EndAnimation();
+        Assert.Equal(eUIAnimation.NONE, animation.GetAnimationType());
+        menu.StartAnimation();
+        Host.RunFrames(10);
+        Assert.True(menu.IsAnimation());
+        menu.StartAnimation();
+        Host.RunFrames(6);
+        Assert.False(menu.IsAnimation());
+        menu.EndAnimation();
+        Assert.Equal(eUIAnimation.ALPHA_OUT, animation.GetAnimationType());
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Markers (no damage, "???", in either sign) read as 0 where a number is needed.
+    [Theory]
+    [InlineData(-9999999, 0)]
+    [InlineData(9999999, 0)]
+    [InlineData(-9999998, 0)]
+    [InlineData(9999998, 0)]
+    [InlineData(37, 37)]
+    [InlineData(-12, -12)]
+    public void DamagePreview_MarkersReadAsZero(int stored, int expected)
+    {
+        var preview = new CharaDamageTest();
+        preview.Initialize();
+        preview.damage_hp = stored;
+        preview.damage_mp = stored;
+        Assert.Equal(expected, preview.GetDamageHP());
+        Assert.Equal(expected, preview.GetDamageMP());
+    }
+
+    // Two units a tile apart in a battle scene; the defender at (0,0) faces `facing`, the attacker
+    // stands north of it.
+    static (CharaInfo atk, CharaInfo def) Duel(eDirect facing)
+    {
+        GameData();
+        var param = AddGlobalParam();
+        StaticParam.InitializeSave();
+        param.Initialize();
+        for (var run = param.InitializeSkillFunc(); run.MoveNext();) { }
+        var scene = Add<Scene_Battle_Prefab>();
+        scene.battle = Add<Battle_Controller>();
+        Scene_Battle_Behaviour.R = scene;
+        var atk = new CharaInfo();
+        atk.s.Initialize();
+        atk.s.UType = eUType.PLAYE;
+        atk.s.PosY = 1;
+        var def = new CharaInfo();
+        def.s.Initialize();
+        def.s.UType = eUType.ENEMY;
+        def.s.Direct = facing;
+        return (atk, def);
+    }
+
+    // Blows from behind or the side are flagged and gain hit; a perfect avoid shows 0 hit, the
+    // battle aura at most 1 damage.
+    [Theory]
+    [InlineData(eDirect.U, StateLabel.NONE, false, false, 0, 3)]
+    [InlineData(eDirect.D, StateLabel.NONE, true, false, 25, 3)]
+    [InlineData(eDirect.R, StateLabel.NONE, false, true, 15, 3)]
+    [InlineData(eDirect.D, StateLabel.BUF_PERFECT_ATK_AVD, true, false, 0, 3)]
+    [InlineData(eDirect.U, StateLabel.BUF_BATTLE_AURA, false, false, 0, 1)]
+    public void DamagePreview_Attack(eDirect facing, StateLabel state, bool back, bool side, int hit, int damage)
+    {
+        var (atk, def) = Duel(facing);
+        if (state != StateLabel.NONE) def.SetStateParam(state, 0, view: false);
+        var preview = new CharaDamageTest();
+        preview.Initialize();
+        preview.SetParamAtk(atk, def, 300);
+        Assert.Equal((back, side, hit, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
+        Assert.Equal(DF.DAMAGE_NONE, preview.damage_mp);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory]
+    [InlineData(SkillTypeLabel.PHYSICE, true, true, 25, 0)]
+    [InlineData(SkillTypeLabel.PHYSICE, false, true, 25, -1)]
+    [InlineData(SkillTypeLabel.MAGIC, true, false, 0, 0)]
+    [InlineData(SkillTypeLabel.DEBUFF, true, false, -9999999, -9999999)]
+    public void DamagePreview_Skill(SkillTypeLabel type, bool critical, bool back, int hit, int cri)
+    {
+        var (atk, def) = Duel(eDirect.D);
+        var skill = Row<Skill>(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
+        skill.SkillType = type;
+        skill.CriticalFlag = critical;
+        skill.SkillHit = type == SkillTypeLabel.MAGIC ? eSkillHit.MAGIC : eSkillHit.PHYSICS;
+        skill.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
+        skill.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.PARAM_B };
+        skill.ParamA = new[] { 0, 40 };
+        skill.ParamB = skill.ParamC = skill.ParamD = new int[2];
+        var preview = new CharaDamageTest();
+        preview.Initialize();
+        preview.SetParamSkill(atk, def, new CharaSkillInfo(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP) { Lv4 = 2 });
+        Assert.Equal((back, hit, cri), (preview.backAttack, preview.hit, preview.cri));
+        Assert.Equal(40, preview.damage_hp);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Items take no position bonus: from behind the flags stay off; hit and damage are the item's.
+    [Theory]
+    [InlineData(StateLabel.NONE, 80)]
+    [InlineData(StateLabel.BUF_BATTLE_AURA, 1)]
+    public void DamagePreview_Item(StateLabel state, int damage)
+    {
+        var (atk, def) = Duel(eDirect.D);
+        if (state != StateLabel.NONE) def.SetStateParam(state, 0, view: false);
+        var item = Row<Item>(ItemLabel.ITEM_001_HP_01);
+        item.SkillType = SkillTypeLabel.PHYSICE;
+        item.SkillHit = eSkillHit.PARAM_A;
+        item.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
+        item.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.NONE };
+        item.ParamA = 80;
+        for (var run = GlobalParam.I.InitializeItemFunc(); run.MoveNext();) { }
+        var preview = new CharaDamageTest();
+        preview.Initialize();
+        preview.SetParamItem(atk, def, ItemLabel.ITEM_001_HP_01);
+        Assert.Equal((false, false, 80, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Debug values are kept in the system save, but a release build never applies them.
+    [Fact]
+    public void DebugValues_AreStored_ButNotAppliedInRelease()
+    {
+        StaticParam.InitializeSave();
+        StaticParam.SetDebug(eDebugSave.TIME_SCALE, 15);
+        StaticParam.SetDebug(eDebugSave.AI_TIME_SCALE, 30);
+        Assert.Equal(15, StaticParam.GetDebugParam(eDebugSave.TIME_SCALE));
+        Assert.Equal(1.0f, StaticParam.GetBaseTimeScale());
+        Assert.Equal(2.0f, StaticParam.GetAITimeScale());
+        Assert.True(StaticParam.GetDebugEnable(eDebugSave.DEBUG_VIEW_DISABLE));
+        Assert.False(StaticParam.GetDebugEnable(eDebugSave.TIME_SCALE));
+    }
+}

@@ -1,0 +1,165 @@
+// Jobs 3 (save and load) and 15 (data tables).
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using lorriMex;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class SystemJobsSaveTests : IDisposable
+{
+    public SystemJobsSaveTests() => Sys.Begin();
+    public void Dispose() => Sys.End();
+
+    static string SaveFile(string name) => Path.Combine(Sys.Saves, "save", name);
+
+    // Job 15: the tables come out of the "exceldb" bundle at boot and answer by label and by name.
+    [Fact]
+    public void Tables_LoadFromTheExceldbBundle_AndAnswerByLabelAndByName()
+    {
+        Sys.Table<Option>("Option", (int)OptionLabel.Num, (i, r) => { r.InitParam = i * 2; r.MaxParam = 9; });
+        Sys.Table<SystemText>("SystemText", 3, (i, r) => r.text = new rLanguageText("ja" + i, "en" + i));
+        Sys.System();
+        Sys.Boot();
+
+        Assert.True(ExcelDBController.IsLoaded());
+        Assert.Equal(4, ExcelDBController.GetData(OptionLabel.OPTION_SE).InitParam);
+        Assert.Same(ExcelDBController.GetData(OptionLabel.OPTION_SE), ExcelDBController.GetDataOption("OPTION_SE"));
+        Assert.Equal("en2", ExcelDBController.GetDataSystemText(((SystemTextLabel)2).ToString()).text.en);
+        Assert.Null(ExcelDBController.GetDataOption("OPTION_NOT_THERE"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Bundles loaded for a scene go when the scene's resources are released; the boot's stay.
+    [Fact]
+    public void SceneBundles_AreReleased_BootBundlesStay()
+    {
+        Sys.System();
+        Sys.Boot();
+        Sys.Bundle("map01");
+        Sys.Run(AssetBundleSystemManager.ILoadAssetBundle("map01", false));
+        Assert.NotNull(AssetBundleSystemManager.GetAssetBundle("map01"));
+        Sys.Run(GameSystem.I.UnloadResource());
+        Assert.Null(AssetBundleSystemManager.GetAssetBundle("map01"));
+        Assert.NotNull(AssetBundleSystemManager.GetAssetBundle("exceldb"));
+    }
+
+    // Job 3: a slot saved through MSaveLoad lands in the Steam store's file and loads back into a fresh game.
+    [Fact]
+    public void SavedSlot_IsAFileUnderThePersistentFolder_AndLoadsBackAfterARestart()
+    {
+        Sys.System();
+        Sys.Boot();
+        GlobalParam.I.s.Mony = 1234;
+        GlobalParam.I.s.PlayTime = 3725f;
+        GlobalParam.I.s.Scp_EventFlag4[5] = 7;
+        GlobalParam.I.SlotData1.SetData();
+        bool ended = false;
+        MSaveLoad.StartSave(3, false, () => ended = true);
+        // The slot copy runs on a worker thread: frames run until it is done, bounded in wall time.
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (MSaveLoad.IsBusy() && watch.ElapsedMilliseconds < 30000) Host.RunFrame();
+
+        Assert.True(ended);
+        Assert.True(File.Exists(SaveFile("slot004")));
+        Assert.True(File.Exists(SaveFile("system")));
+
+        Sys.Restart();
+        Sys.System();
+        Sys.Boot();
+        SaveSlotHeader header = StaticParam.system.Data.slotHeader[3];
+        Assert.True(header.isSave && header.useCompress);
+        Assert.Equal((1, 2), (header.TimeH, header.TimeM));
+        MSaveLoad.StartLoad(3);
+        Assert.Equal(1234, GlobalParam.I.SlotData1.SaveData.Mony);
+        Assert.Equal(7, GlobalParam.I.SlotData1.SaveData.Scp_EventFlag4[5]);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The store's text is Base64 of GZip data when compressed; a missing or empty file reads as "".
+    [Theory]
+    [InlineData(false, false)]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void MissingOrEmptySave_ReadsAsEmpty_AndGivesFreshData(bool compress, bool emptyFile)
+    {
+        StaticParam.InitializeSave();
+        if (emptyFile)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile("slot001")));
+            File.WriteAllBytes(SaveFile("slot001"), new byte[0]);
+        }
+        Assert.Equal("", Platform_SaveLoad.Load("slot001", compress));
+        StaticParam.slot[0].Load(compress);
+        Assert.Null(StaticParam.slot[0].Data.Data);
+    }
+
+    [Fact]
+    public void CompressedSave_IsBase64OfGZip_AndReadsBackAsItsJson()
+    {
+        StaticParam.InitializeSave();
+        StaticParam.system.Data.continueSlot = 42;
+        StaticParam.system.Save(true);
+
+        byte[] stored = Convert.FromBase64String(Platform_SaveLoad.Load("system", false));
+        Assert.Equal(new byte[] { 0x1f, 0x8b }, stored[..2]);
+        Assert.Contains("\"continueSlot\":42", Platform_SaveLoad.Load("system", true));
+        StaticParam.system.Load(true);
+        Assert.Equal(42, StaticParam.system.Data.continueSlot);
+    }
+
+    // The binder lets only a string through; any other serialized type is refused, and the slot
+    // can be saved over afterwards.
+    [Fact]
+    public void SaveFileHoldingAnotherType_IsRefused_AndCanBeSavedOver()
+    {
+        Platform_SaveLoad.Save("slot001", "x", false);
+#pragma warning disable SYSLIB0011
+        using (var f = File.Create(SaveFile("slot001"))) new BinaryFormatter().Serialize(f, new System.Collections.Generic.List<string> { "x" });
+#pragma warning restore SYSLIB0011
+        Assert.Throws<SerializationException>(() => Platform_SaveLoad.Load("slot001", false));
+        Platform_SaveLoad.Save("slot001", "ok", false);
+        Assert.Equal("ok", Platform_SaveLoad.Load("slot001", false));
+    }
+
+    // The slot header shows play time as hours and minutes, pinned at 99:99 past 99 hours.
+    [Theory]
+    [InlineData(59f, 0, 0)]
+    [InlineData(3725f, 1, 2)]
+    [InlineData(99f * 3600f + 59f * 60f, 99, 59)]
+    [InlineData(100f * 3600f, 99, 99)]
+    public void SlotHeader_PlayTime(float seconds, int hours, int minutes)
+    {
+        var header = new SaveSlotHeader();
+        header.SetData(new SaveData { PlayTime = seconds, isSave = true });
+        Assert.Equal((hours, minutes), (header.TimeH, header.TimeM));
+        Assert.True(header.isSave);
+    }
+
+    // A save from an older build has shorter tables: loading keeps its values and grows them to size.
+    [Fact]
+    public void OldSaveArrays_AreGrownKeepingTheirValues()
+    {
+        var data = new SaveData { Scp_EventFlag4 = new int[300], trophyParam = null, MapObjectOpen = new int[400] };
+        data.Scp_EventFlag4[299] = 5;
+        data.MapObjectOpen[10] = 1;
+        data.DataArrayCheck();
+        Assert.Equal((362, 5, 0), (data.Scp_EventFlag4.Length, data.Scp_EventFlag4[299], data.Scp_EventFlag4[300]));
+        Assert.Equal((294, 1), (data.MapObjectOpen.Length, data.MapObjectOpen[10]));
+        Assert.Equal(31, data.trophyParam.Length);
+    }
+
+    // Loading a slot the header marks unsaved gives blank slot data, not an error.
+    [Fact]
+    public void LoadOfAnUnsavedSlot_GivesBlankSlots()
+    {
+        Sys.System();
+        Sys.Boot();
+        GlobalParam.I.SlotData1.SaveData.Mony = 5;
+        MSaveLoad.StartLoad(7);
+        Assert.Equal(0, GlobalParam.I.SlotData1.SaveData.Mony);
+        Assert.False(GlobalParam.I.SlotData2.SaveData.isSave);
+    }
+}
