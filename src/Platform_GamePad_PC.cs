@@ -371,7 +371,7 @@ public class Platform_GamePad_PC : Platform_GamePadBase
 
 				}
 			}
-			else if ( Gamepad.current == device )
+			else
 			{
 				//Xbox 360
 				var gampad_data = device;

@@ -40,13 +40,12 @@ static class BattleJobsWorld
 		lorriMex.SystemDefine.I.IsTrialVersion();
 		StaticParam.InitializeSave();
 		Host.DataPath = DataDir();
-		BuildTables();
+		GameWorld.Tables(t => Blank(t, 0));	// every table: one blank row per label value
 		Scene_Battle_Behaviour.R = null;
 		new GameObject("GlobalParam").AddComponent<GlobalParam>();
 		GlobalParam.I.InitializeEditorPath();
 		lorriMex.ColorList colors = new GameObject("Colors").AddComponent<lorriMex.ColorList>();
-		typeof(lorriMex.ColorList).GetField("m_ColorList", BindingFlags.NonPublic | BindingFlags.Instance)
-			.SetValue(colors, new System.Collections.Generic.List<TMPro.TMP_ColorGradient> { ScriptableObject.CreateInstance<TMPro.TMP_ColorGradient>() });
+		GameWorld.Set(colors, "m_ColorList", new System.Collections.Generic.List<TMPro.TMP_ColorGradient> { ScriptableObject.CreateInstance<TMPro.TMP_ColorGradient>() });
 		GlobalParam.I.InitializeColor(colors);	// every colour row names the one blank gradient
 		Run(GlobalParam.I.InitializeSkillFunc());
 		Run(GlobalParam.I.InitializeItemFunc());
@@ -66,35 +65,7 @@ static class BattleJobsWorld
 		while (e.MoveNext()) { if (e.Current is IEnumerator inner) Run(inner); }
 	}
 
-	// Every ExcelDBController table: one blank row per label value, arrays of 16, strings empty.
-	static void BuildTables()
-	{
-		foreach (FieldInfo f in typeof(ExcelDBController).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-		{
-			if (!typeof(ScriptableObject).IsAssignableFrom(f.FieldType)) continue;
-			ScriptableObject table = ScriptableObject.CreateInstance(f.FieldType);
-			FieldInfo dataField = f.FieldType.GetField("Data");
-			object data = Activator.CreateInstance(dataField.FieldType);
-			FieldInfo list = dataField.FieldType.GetField("ListArray");
-			Type rowType = list.FieldType.GetElementType();
-			FieldInfo labelField = rowType.GetFields()[0];
-			int n = 1;
-			foreach (object v in Enum.GetValues(labelField.FieldType)) n = Math.Max(n, Convert.ToInt32(v) + 1);
-			Array rows = Array.CreateInstance(rowType, n);
-			for (int i = 0; i < n; i++)
-			{
-				object row = Blank(rowType, 0);
-				labelField.SetValue(row, Enum.ToObject(labelField.FieldType, i));
-				FieldInfo name = rowType.GetField(labelField.Name + "_string");
-				if (name != null) name.SetValue(row, Enum.GetName(labelField.FieldType, i) ?? "");
-				rows.SetValue(row, i);
-			}
-			list.SetValue(data, rows);
-			dataField.SetValue(table, data);
-			f.SetValue(null, table);
-		}
-	}
-
+	// A blank table row: arrays of 16, strings empty.
 	static object Blank(Type t, int depth)
 	{
 		if (t == typeof(string)) return "";
@@ -158,9 +129,8 @@ static class BattleJobsWorld
 
 	public static T Child<T>(GameObject parent, string name, bool active = true) where T : Component
 	{
-		GameObject go = new GameObject(name);
+		GameObject go = Program.Child(parent, name);
 		go.SetActive(active);
-		go.transform.SetParent(parent.transform);
 		return go.AddComponent<T>();
 	}
 

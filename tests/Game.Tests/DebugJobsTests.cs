@@ -17,8 +17,8 @@ public class DebugJobsTests : IDisposable
         .GetFields(BindingFlags.Static | BindingFlags.NonPublic)
         .Where(f => f.FieldType.Name.EndsWith("_DataObject")).ToArray();
 
-    static readonly IDictionary s_Bundles = (IDictionary)typeof(AssetBundleSystemManager).GetField("m_AssetBundleList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-    static readonly IList s_Resident = (IList)typeof(AssetBundleSystemManager).GetField("m_ResidentList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+    static readonly IDictionary s_Bundles = (IDictionary)GameWorld.Get(typeof(AssetBundleSystemManager), "m_AssetBundleList");
+    static readonly IList s_Resident = (IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_ResidentList");
 
     // The tables, loaded bundles, data folder and battle scene are static: each test starts
     // without them and puts back what it found.
@@ -54,36 +54,6 @@ public class DebugJobsTests : IDisposable
         Directory.Delete(s_Root, true);
     }
 
-    static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
-    // Every table with empty rows, one per label value, as the scenes' loaders index them.
-    static void BlankTables()
-    {
-        foreach (var f in s_Tables)
-        {
-            var dataF = f.FieldType.GetField("Data");
-            var listF = dataF.FieldType.GetField("ListArray");
-            var labels = listF.GetCustomAttribute<EnumListLabelAttribute>().m_enumType;
-            int n = Enum.GetValues(labels).Cast<object>().Max(v => Convert.ToInt32(v)) + 1;
-            var rowType = listF.FieldType.GetElementType();
-            var rows = Array.CreateInstance(rowType, n);
-            for (int i = 0; i < n; i++) rows.SetValue(Activator.CreateInstance(rowType), i);
-            var data = Activator.CreateInstance(dataF.FieldType);
-            listF.SetValue(data, rows);
-            var obj = ScriptableObject.CreateInstance(f.FieldType);
-            dataF.SetValue(obj, data);
-            f.SetValue(null, obj);
-        }
-    }
-
-    static T Row<T>(Enum label) where T : class
-    {
-        var f = s_Tables.First(t => t.FieldType.Name == typeof(T).Name + "_DataObject");
-        var data = f.FieldType.GetField("Data").GetValue(f.GetValue(null));
-        return (T)((Array)data.GetType().GetField("ListArray").GetValue(data)).GetValue(Convert.ToInt32(label));
-    }
-
     static T Add<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
     // The shipped data, with two asset bundles (an effect and the sound object) and blank tables.
@@ -99,10 +69,10 @@ public class DebugJobsTests : IDisposable
                 "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"" + type + "\"}]}");
         }
         Host.DataPath = data;
-        BlankTables();
+        GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);   // every table with empty rows, one per label value
         foreach (var label in new[] { EffectLabel.BTL_011_HIT_XCROSS, EffectLabel.BTL_252_PARRY })
         {
-            var effect = Row<Effect>(label);
+            var effect = ExcelDBController.GetData(label);
             effect.FileName = "hit_fx";
             effect.SE = new SEFileLabel[3];
             effect.SEDelay = new float[3];
@@ -186,8 +156,8 @@ public class DebugJobsTests : IDisposable
     [InlineData(EffectLabel.BTL_001_WEAPON, -1, EffectLabel.EOL - 1)]
     public void EffectTest_EffectSelect_WrapsWithinTheEffects(EffectLabel from, int add, EffectLabel expected)
     {
-        BlankTables();
-        Row<Effect>(expected).FileName = "fx";
+        GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);   // every table with empty rows, one per label value
+        ExcelDBController.GetData(expected).FileName = "fx";
         var test = Add<EffectTestManager>();
         test.sliderBar = Add<Slider>();
         test.sliderBar.maxValue = 372;
@@ -228,7 +198,7 @@ public class DebugJobsTests : IDisposable
         Host.RunFrames(3);
         StaticParam.InitializeSave();
         param.Initialize();
-        var skill = Row<Skill>(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
+        var skill = ExcelDBController.GetData(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
         skill.SkillType = type;
         skill.GuardFlag = guard_flag;
         skill.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
@@ -241,7 +211,7 @@ public class DebugJobsTests : IDisposable
         func.Initialize(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
         func.SetLv(1);
         var test = Add<SkillTestManager>();
-        Set(test, "m_SkillFunc", func);
+        GameWorld.Set(test, "m_SkillFunc", func);
         test.m_Damage = 999;
         return test;
     }
@@ -294,8 +264,8 @@ public class DebugJobsTests : IDisposable
     static UIAnimation Animation(GameObject go)
     {
         var animation = go.AddComponent<UIAnimation>();
-        Set(animation, "m_RectTransform", go.AddComponent<RectTransform>());
-        Set(animation, "m_CanvasGroup", go.AddComponent<CanvasGroup>());
+        GameWorld.Set(animation, "m_RectTransform", go.AddComponent<RectTransform>());
+        GameWorld.Set(animation, "m_CanvasGroup", go.AddComponent<CanvasGroup>());
         return animation;
     }
 
@@ -307,13 +277,13 @@ public class DebugJobsTests : IDisposable
         go.SetActive(false);
         var menu = go.AddComponent<UIDebug>();
         var animation = Animation(go);
-        Set(menu, "m_UIAnimation", animation);
+        GameWorld.Set(menu, "m_UIAnimation", animation);
         var name_go = new GameObject("name");
         name_go.SetActive(false);
         var name = name_go.AddComponent<UISceneName_Short>();
-        Set(name, "m_UIAnimation", Animation(name_go));
+        GameWorld.Set(name, "m_UIAnimation", Animation(name_go));
         name_go.SetActive(true);
-        Set(menu, "m_UISceneName", name);
+        GameWorld.Set(menu, "m_UISceneName", name);
         go.SetActive(true);
 
         menu.EndAnimation();
@@ -398,7 +368,7 @@ public class DebugJobsTests : IDisposable
     public void DamagePreview_Skill(SkillTypeLabel type, bool critical, bool back, int hit, int cri)
     {
         var (atk, def) = Duel(eDirect.D);
-        var skill = Row<Skill>(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
+        var skill = ExcelDBController.GetData(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
         skill.SkillType = type;
         skill.CriticalFlag = critical;
         skill.SkillHit = type == SkillTypeLabel.MAGIC ? eSkillHit.MAGIC : eSkillHit.PHYSICS;
@@ -422,7 +392,7 @@ public class DebugJobsTests : IDisposable
     {
         var (atk, def) = Duel(eDirect.D);
         if (state != StateLabel.NONE) def.SetStateParam(state, 0, view: false);
-        var item = Row<Item>(ItemLabel.ITEM_001_HP_01);
+        var item = ExcelDBController.GetData(ItemLabel.ITEM_001_HP_01);
         item.SkillType = SkillTypeLabel.PHYSICE;
         item.SkillHit = eSkillHit.PARAM_A;
         item.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };

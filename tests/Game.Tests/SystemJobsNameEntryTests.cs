@@ -34,10 +34,10 @@ public class SystemJobsNameEntryTests : IDisposable
             var set = new UINameEntryButton[n];
             for (int i = 0; i < n; i++)
             {
-                set[i] = Sys.Fill(Sys.Child(go, field + i).AddComponent<UINameEntryButton>());
-                ((UnityEngine.UI.Image)Sys.Get(set[i], "m_DisableImage")).enabled = false;
+                set[i] = Sys.Fill(Program.Child(go, field + i).AddComponent<UINameEntryButton>());
+                ((UnityEngine.UI.Image)GameWorld.Get(set[i], "m_DisableImage")).enabled = false;
             }
-            Sys.Set(m_Entry, field, set);
+            GameWorld.Set(m_Entry, field, set);
         }
         go.SetActive(true);
         m_Entry.StartAnimation();
@@ -49,7 +49,7 @@ public class SystemJobsNameEntryTests : IDisposable
 
     void Update() => m_Entry.FrameUpdate(out m_Cancel, out m_Ok);
     void Tap(KeyCode key) => Sys.Tap(key, Update);
-    string Shown => ((TextMeshProUGUI)Sys.Get(m_Entry, "m_NameText")).text;
+    string Shown => ((TextMeshProUGUI)GameWorld.Get(m_Entry, "m_NameText")).text;
 
     [Fact]
     public void NameEntry_StartsFromTheRandomName_AndTakesKeys()
@@ -108,7 +108,7 @@ public class SystemJobsNameEntryTests : IDisposable
     public void Cursor_WrapsAndMapsBetweenRows(KeyCode[] keys, int x, int y)
     {
         foreach (var k in keys) Tap(k);
-        Assert.Equal((x, y), ((int)Sys.Get(m_Entry, "m_SelectPosX"), (int)Sys.Get(m_Entry, "m_SelectPosY")));
+        Assert.Equal((x, y), ((int)GameWorld.Get(m_Entry, "m_SelectPosX"), (int)GameWorld.Get(m_Entry, "m_SelectPosY")));
     }
 
     // A random name is one of the tribe's names that nobody uses yet.

@@ -144,7 +144,7 @@ public class SystemJobsSoundTests : IDisposable
         var go = new GameObject("so");
         var source = go.AddComponent<AudioSource>();
         var so = go.AddComponent<SoundObject>();
-        Sys.Set(so, "m_AudioSource", source);
+        GameWorld.Set(so, "m_AudioSource", source);
         so.SetVolume(level);
         Assert.Equal(heard, source.volume, 3);
     }

@@ -21,10 +21,10 @@ public class SystemJobsTitleTests : IDisposable
         Sys.Table<Flag>("Flag", Math.Max(362, Sys.Count<FlagLabel>()), (i, r) => r.Val = i % 3);
         var system = Sys.System();
         system.SetActive(false);
-        Sys.Fill(Sys.Child(system, "KeyAnnounce").AddComponent<UIKeyAnnounce>());
-        Sys.Fill(Sys.Child(system, "Dialog").AddComponent<UIDialogCommon>());
-        var scene = Sys.Fill(Sys.Child(system, "SystemScene").AddComponent<Scene_System_Behaviour>());
-        Sys.Set(scene, "volume", null);
+        Sys.Fill(Program.Child(system, "KeyAnnounce").AddComponent<UIKeyAnnounce>());
+        Sys.Fill(Program.Child(system, "Dialog").AddComponent<UIDialogCommon>());
+        var scene = Sys.Fill(Program.Child(system, "SystemScene").AddComponent<Scene_System_Behaviour>());
+        GameWorld.Set(scene, "volume", null);
         system.SetActive(true);
         Sys.Boot();
         Sys.Palette();
@@ -35,31 +35,31 @@ public class SystemJobsTitleTests : IDisposable
         go.SetActive(false);
         m_Prefab = Sys.Fill(go.AddComponent<Scene_Title_Prefab>(), 4);
         // The backdrop map is left empty: a map with no renderers and no lightmapped renderer.
-        UnityEngine.Object.DestroyImmediate(((MapController)Sys.Get(m_Prefab.top.titlePrefab, "m_MapController")).gameObject);
-        var map = Sys.Child(go, "Map").AddComponent<MapController>();
-        ((SettingProperty)Sys.Get(map, "m_LightmapSetting")).RendererInfos = new RendererInfo[0];
-        Sys.Set(m_Prefab.top.titlePrefab, "m_MapController", map);
-        foreach (var b in (Title_PrefabButton[])Sys.Get(m_Prefab.top.titlePrefab, "m_Buttons"))
-            ((UnityEngine.UI.Button)Sys.Get(b, "m_Button")).gameObject.AddComponent<Animator>();
+        UnityEngine.Object.DestroyImmediate(((MapController)GameWorld.Get(m_Prefab.top.titlePrefab, "m_MapController")).gameObject);
+        var map = Program.Child(go, "Map").AddComponent<MapController>();
+        ((SettingProperty)GameWorld.Get(map, "m_LightmapSetting")).RendererInfos = new RendererInfo[0];
+        GameWorld.Set(m_Prefab.top.titlePrefab, "m_MapController", map);
+        foreach (var b in (Title_PrefabButton[])GameWorld.Get(m_Prefab.top.titlePrefab, "m_Buttons"))
+            ((UnityEngine.UI.Button)GameWorld.Get(b, "m_Button")).gameObject.AddComponent<Animator>();
         Sys.Rows(m_Prefab.top.option);
         Sys.Rows(m_Prefab.top.saveLoad, typeof(UIScrollSaveLoadList_Child));
         Sys.Rows(m_Prefab.top.keyConfig);
         go.SetActive(true);
 
-        var title = Sys.Fill(Sys.Child(system, "Title").AddComponent<Scene_Title_Behaviour>(), 0);
-        Sys.Set(title, "m_ScenePrefab", m_Prefab);
-        Sys.Set(title, "m_IsCreateScenePrefab", true);
+        var title = Sys.Fill(Program.Child(system, "Title").AddComponent<Scene_Title_Behaviour>(), 0);
+        GameWorld.Set(title, "m_ScenePrefab", m_Prefab);
+        GameWorld.Set(title, "m_IsCreateScenePrefab", true);
         Scene_Title_Behaviour.R = m_Prefab;
         m_Scenes[(int)eSceneLabel.Title] = title;
-        var load = Sys.Fill(Sys.Child(system, "Load").AddComponent<Scene_Load_Behaviour>(), 0);
+        var load = Sys.Fill(Program.Child(system, "Load").AddComponent<Scene_Load_Behaviour>(), 0);
         var loadPrefab = Sys.Fill(new GameObject("Scene_Load").AddComponent<Scene_Load_Prefab>(), 2);
-        Sys.Set(load, "m_ScenePrefab", loadPrefab);
-        Sys.Set(load, "m_IsCreateScenePrefab", true);
+        GameWorld.Set(load, "m_ScenePrefab", loadPrefab);
+        GameWorld.Set(load, "m_IsCreateScenePrefab", true);
         Scene_Load_Behaviour.R = loadPrefab;
         loadPrefab.Initialize();
         m_Scenes[(int)eSceneLabel.Load] = load;
         SceneBehaviourManager.I.Initialize(m_Scenes);
-        Sys.Set(scene, "m_Initialized", true);
+        GameWorld.Set(scene, "m_Initialized", true);
     }
 
     public void Dispose() => Sys.End();

@@ -53,7 +53,7 @@ public class SystemJobsTrophyTests : IDisposable
         var go = new GameObject("Trophy");
         go.SetActive(false);
         var screen = Sys.Rows(Sys.Fill(go.AddComponent<UITrophy>(), 3), typeof(UIScrollList_ChildBase), "m_PresentList");
-        Sys.Set(screen, "m_ListParam", ((UITrophyList_Param[])Sys.Get(screen, "m_ListParam"))[..5]);
+        GameWorld.Set(screen, "m_ListParam", ((UITrophyList_Param[])GameWorld.Get(screen, "m_ListParam"))[..5]);
         go.SetActive(true);
         screen.StartAnimation();
         screen.Initialize(true);

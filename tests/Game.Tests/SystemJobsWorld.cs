@@ -60,20 +60,20 @@ static class Sys
     {
         foreach (var f in typeof(ExcelDBController).GetFields(All))
             if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-        Set(typeof(ExcelDBController), "m_Loaded", false);
-        ((IDictionary)Get(typeof(AssetBundleSystemManager), "m_AssetBundleList")).Clear();
-        ((IList)Get(typeof(AssetBundleSystemManager), "m_ResidentList")).Clear();
-        ((IList)Get(typeof(AssetBundleSystemManager), "m_LoadingList")).Clear();
-        Set(typeof(AssetBundleSystemManager), "m_Busy", false);
+        GameWorld.Set(typeof(ExcelDBController), "m_Loaded", false);
+        ((IDictionary)GameWorld.Get(typeof(AssetBundleSystemManager), "m_AssetBundleList")).Clear();
+        ((IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_ResidentList")).Clear();
+        ((IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_LoadingList")).Clear();
+        GameWorld.Set(typeof(AssetBundleSystemManager), "m_Busy", false);
         StaticParam.system = null;
         StaticParam.slot = null;
         StaticParam.define = null;
-        Set(typeof(TrophyManager), "m_Initialized", false);
-        Set(typeof(TrophyManager), "m_TrophyTestFlg", null);
-        ((IList)Get(typeof(TrophyManager), "m_CodeList")).Clear();
-        ((HashSet<string>)Get(GalaxyManager.Instance.StatsAndAchievements, "m_Achieved")).Clear();
-        Set(typeof(MSaveLoad), "m_Busy", false);
-        Set(typeof(Platform_GamePad), "m_Steam", new Platform_GamePad_PC());
+        GameWorld.Set(typeof(TrophyManager), "m_Initialized", false);
+        GameWorld.Set(typeof(TrophyManager), "m_TrophyTestFlg", null);
+        ((IList)GameWorld.Get(typeof(TrophyManager), "m_CodeList")).Clear();
+        ((HashSet<string>)GameWorld.Get(GalaxyManager.Instance.StatsAndAchievements, "m_Achieved")).Clear();
+        GameWorld.Set(typeof(MSaveLoad), "m_Busy", false);
+        GameWorld.Set(typeof(Platform_GamePad), "m_Steam", new Platform_GamePad_PC());
         rLanguageSettings.language = rLanguageType.JP;
         GamePadTypeManager.gamePadType = GamePadType.KeyBoard;
         InControl.InputManager.ActiveDevice = InControl.InputDevice.Null;
@@ -81,7 +81,7 @@ static class Sys
         UnityEngine.InputSystem.Gamepad.current = null;
         UnityEngine.InputSystem.DualShock.DualShockGamepad.current = null;
         UnityEngine.InputSystem.Joystick.all.Clear();
-        Set(typeof(SystemDefine), "m_SystemDefine", null);
+        GameWorld.Set(typeof(SystemDefine), "m_SystemDefine", null);
     }
 
     // ---- data tables: <Name>_DB in the exceldb bundle, one row per label value, label fields filled ----
@@ -132,7 +132,7 @@ static class Sys
     public static void Palette()
     {
         var colors = new GameObject("Colors").AddComponent<ColorList>();
-        var list = (List<TMP_ColorGradient>)Get(colors, "m_ColorList");
+        var list = (List<TMP_ColorGradient>)GameWorld.Get(colors, "m_ColorList");
         for (int i = 0; i < Count<SetColorLabel>(); i++)
         {
             var g = ScriptableObject.CreateInstance<TMP_ColorGradient>();
@@ -157,23 +157,23 @@ static class Sys
     {
         var templates = new GameObject("Templates");
         templates.SetActive(false);
-        var row = Child(templates, "Row");
+        var row = Program.Child(templates, "Row");
         row.AddComponent<RectTransform>();
-        var list = (ScrollListBase_Behaviour)Get(panel, field);
-        var rect = (ScrollRect)Get(list, "m_ScrollRect");
-        rect.content = (RectTransform)Child(rect.gameObject, "Content").AddComponent<RectTransform>();
-        Set(list, "m_ItemPrefab", Fill((MonoBehaviour)row.AddComponent(rowType ?? typeof(UIScrollOptionList_Child))));
+        var list = (ScrollListBase_Behaviour)GameWorld.Get(panel, field);
+        var rect = (ScrollRect)GameWorld.Get(list, "m_ScrollRect");
+        rect.content = (RectTransform)Program.Child(rect.gameObject, "Content").AddComponent<RectTransform>();
+        GameWorld.Set(list, "m_ItemPrefab", Fill((MonoBehaviour)row.AddComponent(rowType ?? typeof(UIScrollOptionList_Child))));
         return panel;
     }
 
     /// <summary>The prefab pool of the common scene, holding the category bar's buttons.</summary>
     public static void CategoryPool(GameObject system)
     {
-        var pool = Fill(Child(system, "Pool").AddComponent<PrefabPoolManager>());
+        var pool = Fill(Program.Child(system, "Pool").AddComponent<PrefabPoolManager>());
         var templates = new GameObject("Templates");
         templates.SetActive(false);
-        var button = Fill(Child(templates, "UICategory_Button").AddComponent<UICategory_Button>());
-        ((PrefabPoolController)Get(pool, "m_CategoryButton")).AddObjectInfo(button.gameObject, 4);
+        var button = Fill(Program.Child(templates, "UICategory_Button").AddComponent<UICategory_Button>());
+        ((PrefabPoolController)GameWorld.Get(pool, "m_CategoryButton")).AddObjectInfo(button.gameObject, 4);
         pool.Setup_CategoryButton();
     }
 
@@ -206,7 +206,7 @@ static class Sys
         go.AddComponent<SoundManager>();
         go.AddComponent<RandomTableManager>();
         go.AddComponent<SceneBehaviourManager>();
-        Fill(Child(go, "UISave").AddComponent<UISave>());
+        Fill(Program.Child(go, "UISave").AddComponent<UISave>());
         go.SetActive(true);
         return go;
     }
@@ -237,13 +237,6 @@ static class Sys
     }
 
     // ---- scene objects as a scene file gives them: every empty engine-object field points at a blank ----
-    public static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     public static T Fill<T>(T owner, int depth = 2) where T : Component
     {
         for (var t = owner.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
@@ -263,7 +256,7 @@ static class Sys
                 }
                 else if ((UnityEngine.Object)f.GetValue(owner) == null)
                 {
-                    if (type == typeof(GameObject)) f.SetValue(owner, Child(owner.gameObject, f.Name));
+                    if (type == typeof(GameObject)) f.SetValue(owner, Program.Child(owner.gameObject, f.Name));
                     else if (typeof(Component).IsAssignableFrom(type)) f.SetValue(owner, Blank(owner, f.Name, type, depth));
                 }
             }
@@ -272,30 +265,14 @@ static class Sys
 
     static Component Blank(Component owner, string name, Type type, int depth)
     {
-        var go = Child(owner.gameObject, name);
+        var go = Program.Child(owner.gameObject, name);
         go.AddComponent<RectTransform>();
         var c = go.GetComponent(type) ?? go.AddComponent(type);
         if (depth > 0 && c is MonoBehaviour mb) Fill(mb, depth - 1);
         return c;
     }
 
-    // ---- the game's private members ----
-    static FieldInfo Field(Type t, string name)
-    {
-        for (; t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(name);
-    }
-
-    public static object Get(object target, string name) => target is Type t ? Field(t, name).GetValue(null) : Field(target.GetType(), name).GetValue(target);
-    public static void Set(object target, string name, object value)
-    {
-        if (target is Type t) Field(t, name).SetValue(null, value);
-        else Field(target.GetType(), name).SetValue(target, value);
-    }
+    // ---- the game's private methods ----
     public static object Call(object target, string name, params object[] args)
     {
         var t = target as Type ?? target.GetType();

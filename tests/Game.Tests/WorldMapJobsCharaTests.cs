@@ -148,7 +148,7 @@ public class WorldMapJobsCharaTests
 
         Assert.Empty(Host.Exceptions);
         Assert.Equal(sort, GlobalParam.I.s.Sort_ItemItem);
-        var list = (List<ItemInfo>)W.Get(Scene_WorldMap_Behaviour.SEQ.GetSeq((int)eWorldMapSeq.MenuItem), "m_ItemInfoList");
+        var list = (List<ItemInfo>)GameWorld.Get(Scene_WorldMap_Behaviour.SEQ.GetSeq((int)eWorldMapSeq.MenuItem), "m_ItemInfoList");
         Assert.Equal(order, list.ConvertAll(x => x.item).ToArray());
     }
 

@@ -14,7 +14,7 @@ public class WorldMapJobsMenuTests
         W.Press(KeyCode.X, 30);
     }
 
-    static UIKeyAnnounce_Button[] Bar => (UIKeyAnnounce_Button[])W.Get(UIKeyAnnounce.I, "m_KeyButton");
+    static UIKeyAnnounce_Button[] Bar => (UIKeyAnnounce_Button[])GameWorld.Get(UIKeyAnnounce.I, "m_KeyButton");
 
     [Fact]
     public void XOpensTheMenuWithItsKeyHintsAndBGoesBackToTheMap()
@@ -26,12 +26,12 @@ public class WorldMapJobsMenuTests
         Assert.Equal(Color.white, Bar[0].textObject.color);
         Assert.Equal("KEY_BACK", Bar[1].textObject.text);
         Assert.False(Bar[2].textObject.enabled);
-        Assert.Equal("TXT_ANNOUNCE_MENU_CHARA", ((TMPro.TMP_Text)W.Get(UIKeyAnnounce.I, "m_MessageText")).text);
+        Assert.Equal("TXT_ANNOUNCE_MENU_CHARA", ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
 
         W.Press(KeyCode.S, 2);
         W.Press(KeyCode.S, 2);   // battle quest, which the trial refuses: confirm is greyed and does nothing
         Assert.Equal(Color.gray, Bar[0].textObject.color);
-        Assert.Equal("TXT_ANNOUNCE_MENU_FREE_BATTLE", ((TMPro.TMP_Text)W.Get(UIKeyAnnounce.I, "m_MessageText")).text);
+        Assert.Equal("TXT_ANNOUNCE_MENU_FREE_BATTLE", ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
         W.Press(KeyCode.Return, 10);
         Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
         for (int i = 0; i < 3; i++) W.Press(KeyCode.S, 2);   // customize, shut until its flag is set
@@ -76,22 +76,22 @@ public class WorldMapJobsMenuTests
         W.Press(KeyCode.W, 2);        // up from the first command wraps to system
         W.Press(KeyCode.Return, 10);
         for (int i = 0; i < row; i++) W.Press(KeyCode.S, 2);
-        Assert.Equal(hint, ((TMPro.TMP_Text)W.Get(UIKeyAnnounce.I, "m_MessageText")).text);
+        Assert.Equal(hint, ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
         W.Press(KeyCode.Return, 30);
         Assert.Equal((int)expected, W.ActiveSeq);
 
         W.Press(KeyCode.C, 30);
         Assert.Empty(Host.Exceptions);
         Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        Assert.Equal(hint, ((TMPro.TMP_Text)W.Get(UIKeyAnnounce.I, "m_MessageText")).text);   // back on the same system row
+        Assert.Equal(hint, ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);   // back on the same system row
     }
 
     [Fact]
     public void ReturningToTheTitleAsksFirstThenTearsTheMapDown()
     {
         OpenMenu();
-        var title = W.Child(W.Scene.transform.parent.gameObject, "Title").AddComponent<TitleStandIn>();
-        var scenes = (lorriMex.SceneBehaviour[])W.Get(Scene_System_Behaviour.R, "m_SceneList");
+        var title = Program.Child(W.Scene.transform.parent.gameObject, "Title").AddComponent<TitleStandIn>();
+        var scenes = (lorriMex.SceneBehaviour[])GameWorld.Get(Scene_System_Behaviour.R, "m_SceneList");
         scenes[(int)eSceneLabel.Title] = title;
         W.Press(KeyCode.W, 2);
         W.Press(KeyCode.Return, 10);
@@ -181,6 +181,6 @@ public class WorldMapJobsMenuTests
 
         Assert.Empty(Host.Exceptions);
         Assert.Equal((int)eWorldMapSeq.MenuDebug, W.ActiveSeq);
-        Assert.True(W.R.MENU.debugMenu.IsAnimation() || ((lorriMex.UIAnimation)W.Get(W.R.MENU.debugMenu, "m_UIAnimation")).GetAnimationType() == lorriMex.eUIAnimation.ALPHA_IN);
+        Assert.True(W.R.MENU.debugMenu.IsAnimation() || ((lorriMex.UIAnimation)GameWorld.Get(W.R.MENU.debugMenu, "m_UIAnimation")).GetAnimationType() == lorriMex.eUIAnimation.ALPHA_IN);
     }
 }

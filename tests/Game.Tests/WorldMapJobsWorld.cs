@@ -25,8 +25,7 @@ static class WorldMapJobsWorld
         Host.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
         if (Directory.Exists(s_Saves)) Directory.Delete(s_Saves, true);
         Host.PersistentDataPath = Directory.CreateDirectory(s_Saves).FullName;
-        foreach (var f in typeof(ExcelDBController).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-            if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType)) f.SetValue(null, Table(f.FieldType));
+        GameWorld.Tables(New, 64, texts: true);   // label enums that list only their bounds still have rows past them
         typeof(Scene_WorldMap_Behaviour).TypeInitializer.Invoke(null, null);
         WorldMap_PointPath.paths.Clear();
         s_Shared.Clear();
@@ -41,11 +40,11 @@ static class WorldMapJobsWorld
         system.AddComponent<ScpManager>();
         system.AddComponent<RandomTableManager>();
         foreach (var t in new[] { typeof(PrefabPoolManager), typeof(ScpMessageWindowManager), typeof(UIKeyAnnounce), typeof(UIDialogCommon), typeof(UIDialogShop), typeof(UIDialogTraining), typeof(UIDialogDismantle), typeof(UISave) })
-            Child(system, t.Name).AddComponent(t);
-        var volume = Child(system, "Volume").AddComponent<Volume>();
+            Program.Child(system, t.Name).AddComponent(t);
+        var volume = Program.Child(system, "Volume").AddComponent<Volume>();
         volume.profile.components.Add(ScriptableObject.CreateInstance<KawaseBlurVolume>());
         volume.profile.components.Add(ScriptableObject.CreateInstance<RadialBlurVolume>());
-        Set(boot, "volume", volume);
+        GameWorld.Set(boot, "volume", volume);
 
         foreach (var c in system.GetComponentsInChildren<MonoBehaviour>(true)) Fill(c, 0);
         system.SetActive(true);
@@ -55,39 +54,39 @@ static class WorldMapJobsWorld
         GlobalParam.I.Initialize();
         GameSystem.I.StartCoroutine(GameSystem.I.LoadStart(false));   // the tables are in, so this sets up the rest
         while (GameSystem.I.isLoad) Host.RunFrame();
-        ((PrefabPoolController)Get(PrefabPoolManager.I, "m_CategoryButton")).AddObjectInfo(Template<UICategory_Button>(system, "UICategory_Button"), 0);
+        ((PrefabPoolController)GameWorld.Get(PrefabPoolManager.I, "m_CategoryButton")).AddObjectInfo(Template<UICategory_Button>(system, "UICategory_Button"), 0);
         PrefabPoolManager.I.Setup_CategoryButton();
 
         // The scene prefabs, loaded later by the scenes (built inactive, filled, then woken).
-        var prefabs = Child(system, "Prefabs");
+        var prefabs = Program.Child(system, "Prefabs");
         prefabs.SetActive(false);
-        Scene_Common_Behaviour.R = Child(prefabs, "Scene_Common").AddComponent<Scene_Common_Prefab>();
-        Scene_Battle_Behaviour.R = Child(prefabs, "Scene_Battle").AddComponent<Scene_Battle_Prefab>();
-        Scene_Battle_Behaviour.R.battle = Child(Scene_Battle_Behaviour.R.gameObject, "battle").AddComponent<Battle_Controller>();
-        Scene_Battle_Behaviour.R.m_RenderImage = Child(Scene_Battle_Behaviour.R.gameObject, "render").AddComponent<UnityEngine.UI.RawImage>();
-        Scene = Child(prefabs, "WorldMap").AddComponent<Scene_WorldMap_Behaviour>();
-        var prefab = Child(Scene.gameObject, "Scene_WorldMap").AddComponent<Scene_WorldMap_Prefab>();
+        Scene_Common_Behaviour.R = Program.Child(prefabs, "Scene_Common").AddComponent<Scene_Common_Prefab>();
+        Scene_Battle_Behaviour.R = Program.Child(prefabs, "Scene_Battle").AddComponent<Scene_Battle_Prefab>();
+        Scene_Battle_Behaviour.R.battle = Program.Child(Scene_Battle_Behaviour.R.gameObject, "battle").AddComponent<Battle_Controller>();
+        Scene_Battle_Behaviour.R.m_RenderImage = Program.Child(Scene_Battle_Behaviour.R.gameObject, "render").AddComponent<UnityEngine.UI.RawImage>();
+        Scene = Program.Child(prefabs, "WorldMap").AddComponent<Scene_WorldMap_Behaviour>();
+        var prefab = Program.Child(Scene.gameObject, "Scene_WorldMap").AddComponent<Scene_WorldMap_Prefab>();
         Fill(Scene_Common_Behaviour.R, 0);
         var gradient = ScriptableObject.CreateInstance<TMPro.TMP_ColorGradient>();
         gradient.name = "";   // the colour every SetColor row names
-        ((List<TMPro.TMP_ColorGradient>)Get(Scene_Common_Behaviour.R.colorList, "m_ColorList")).Add(gradient);
+        ((List<TMPro.TMP_ColorGradient>)GameWorld.Get(Scene_Common_Behaviour.R.colorList, "m_ColorList")).Add(gradient);
         GlobalParam.I.InitializeColor(Scene_Common_Behaviour.R.colorList);
         GlobalParam.I.InitializeSkillFunc().MoveNext();
         GlobalParam.I.InitializeItemFunc().MoveNext();   // as GameSystem.LoadStart does
         Fill(Scene, 0);
         Fill(prefab, 0);
-        prefab.MAP.nextEpisode.transform.SetParent(Child(prefab.MAP.gameObject, "NextEpisodeRoot").transform, false);
+        prefab.MAP.nextEpisode.transform.SetParent(Program.Child(prefab.MAP.gameObject, "NextEpisodeRoot").transform, false);
         // The scene prefab counts as loaded (as SceneBehaviour._CreateScenePrefab leaves it).
-        Set(Scene, "m_ScenePrefab", prefab);
-        Set(Scene, "m_IsCreateScenePrefab", true);
+        GameWorld.Set(Scene, "m_ScenePrefab", prefab);
+        GameWorld.Set(Scene, "m_IsCreateScenePrefab", true);
         Scene_WorldMap_Behaviour.R = prefab;
         prefabs.SetActive(true);
 
         var scenes = new SceneBehaviour[(int)eSceneLabel.Max];
         scenes[(int)eSceneLabel.WorldMap] = Scene;
-        Set(boot, "m_SceneList", scenes);
+        GameWorld.Set(boot, "m_SceneList", scenes);
         SceneBehaviourManager.I.Initialize(scenes);
-        Set(boot, "m_Initialized", true);
+        GameWorld.Set(boot, "m_Initialized", true);
         // Rows every visit needs: a recruit name, and an option for the options screen to list.
         ExcelDBController.GetData(RandomNameLabel.NONE).CharaTribe = CharaTribeLabel.DOG;
         ExcelDBController.GetData(OptionLabel.OPTION_GRID_VIEW).ViewIndex = 1;
@@ -97,7 +96,7 @@ static class WorldMapJobsWorld
     /// <summary>An asset as the pool keeps it once loaded from its bundle (kept through Clear).</summary>
     public static void Pool(string bundle, string file, UnityEngine.Object asset)
     {
-        var list = (List<PoolList>)Get(GlobalParam.I.poolRes, "m_PoolInfoList");
+        var list = (List<PoolList>)GameWorld.Get(GlobalParam.I.poolRes, "m_PoolInfoList");
         var pool = list.Find(p => p.AssetBundleName == bundle);
         if (pool == null) list.Add(pool = new PoolList { AssetBundleName = bundle });
         pool.List.Add(new PoolInfo { filePath = file, pData = asset, dontDestroy = true });
@@ -124,9 +123,9 @@ static class WorldMapJobsWorld
     /// <summary>A map point under a parent named after its WorldMap row, as the map prefab holds them.</summary>
     public static WorldMap_Point Point(WorldMapLabel label, Vector3 pos)
     {
-        var parent = Child(R.MAP.gameObject, label.ToString());
+        var parent = Program.Child(R.MAP.gameObject, label.ToString());
         parent.transform.position = pos;
-        var point = Child(parent, "point").AddComponent<WorldMap_Point>();
+        var point = Program.Child(parent, "point").AddComponent<WorldMap_Point>();
         Fill(point, 0);
         R.MAP.pointList.Add(point);
         return point;
@@ -139,8 +138,8 @@ static class WorldMapJobsWorld
         row.FlagLabel = flag;
         row.Operation = eComparisonOperation.EQUAL;
         row.OperationParam = value;
-        var parent = Child(R.MAP.gameObject, label.ToString());
-        var path = Child(parent, "path").AddComponent<WorldMap_PointPath>();
+        var parent = Program.Child(R.MAP.gameObject, label.ToString());
+        var path = Program.Child(parent, "path").AddComponent<WorldMap_PointPath>();
         Fill(path, 0);
         R.MAP.pointPathList.Add(path);
         return parent;
@@ -183,35 +182,7 @@ static class WorldMapJobsWorld
         return c;
     }
 
-    // ---- tables ----
-    static ScriptableObject Table(Type objType)
-    {
-        var so = ScriptableObject.CreateInstance(objType);
-        var dataF = objType.GetField("Data");
-        var data = Activator.CreateInstance(dataF.FieldType);
-        var listF = dataF.FieldType.GetField("ListArray");
-        var rowT = listF.FieldType.GetElementType();
-        Type label = listF.GetCustomAttribute<EnumListLabelAttribute>()?.m_enumType;
-        int n = 64;   // label enums that list only their bounds still have rows past them
-        if (label != null && label.IsEnum)
-            foreach (var v in Enum.GetValues(label)) n = Math.Max(n, Convert.ToInt32(v) + 1);
-        var rows = Array.CreateInstance(rowT, n);
-        for (int i = 0; i < n; i++)
-        {
-            var row = New(rowT);
-            foreach (var f in rowT.GetFields())
-            {
-                if (label != null && f.FieldType == label) f.SetValue(row, Enum.ToObject(label, i));
-                else if (label != null && f.Name == label.Name + "_string") f.SetValue(row, Enum.GetName(label, i) ?? "");
-                else if (label != null && f.Name == "text" && f.FieldType == typeof(rLanguageText)) f.SetValue(row, new rLanguageText(Enum.GetName(label, i) ?? ""));
-            }
-            rows.SetValue(row, i);
-        }
-        listF.SetValue(data, rows);
-        dataF.SetValue(so, data);
-        return so;
-    }
-
+    // ---- tables: a blank row ----
     static object New(Type t)
     {
         if (t == typeof(string)) return "";
@@ -231,34 +202,14 @@ static class WorldMapJobsWorld
     }
 
     // ---- objects ----
-    public static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     /// <summary>A prefab asset: an inactive object whose component is filled in.</summary>
     public static GameObject Template<T>(GameObject parent, string name) where T : MonoBehaviour
     {
-        var go = Child(parent, name);
+        var go = Program.Child(parent, name);
         go.SetActive(false);
         go.AddComponent<RectTransform>();
         Fill(go.AddComponent<T>(), 0);
         return go;
-    }
-
-    public static void Set(object target, string field, object value) => FieldOf(target.GetType(), field).SetValue(target, value);
-    public static object Get(object target, string field) => FieldOf(target.GetType(), field).GetValue(target);
-
-    static FieldInfo FieldOf(Type type, string field)
-    {
-        for (var t = type; t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, Any | BindingFlags.Static | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(type.Name, field);
     }
 
     /// <summary>Each serialized engine-object field still empty points at a blank object of its type (a
@@ -300,20 +251,20 @@ static class WorldMapJobsWorld
 
     static UnityEngine.Object Blank(Type type, string name, MonoBehaviour owner, int depth)
     {
-        if (type == typeof(GameObject)) return Child(owner.gameObject, name);
+        if (type == typeof(GameObject)) return Program.Child(owner.gameObject, name);
         if (typeof(Component).IsAssignableFrom(type))
         {
             if (depth > 6) return null;
             // The unit windows are one set, shown by the character and the formation screens alike.
             if (type.Name.StartsWith("UIUnitInfo0") && s_Shared.TryGetValue(type, out var shared)) return shared;
-            var go = Child(owner.gameObject, name);
+            var go = Program.Child(owner.gameObject, name);
             go.AddComponent<RectTransform>();
             var c = go.GetComponent(type) ?? go.AddComponent(type);
             if (c is UnityEngine.UI.ScrollRect sr)
             {
                 sr.viewport = go.AddComponent<RectTransform>();
                 sr.viewport.sizeDelta = new Vector2(400, 400);
-                sr.content = Child(go, "content").AddComponent<RectTransform>();
+                sr.content = Program.Child(go, "content").AddComponent<RectTransform>();
             }
             if (c is MonoBehaviour mb && type.Assembly != typeof(Vector3).Assembly) Fill(mb, depth + 1);
             if (type.Name.StartsWith("UIUnitInfo0")) s_Shared[type] = c;
