@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps a windowed screen at the 16:9 the game is laid out for: when the window is resized, the
-/// height follows the width. A full screen is left as it is.
+/// Keeps a windowed screen at the 16:9 the game is laid out for (the ratio WindowsScript keeps for
+/// a full screen): when the window is resized, the height follows the width. A full screen is left
+/// as it is.
 /// </summary>
 public class AspectRatioController : MonoBehaviour
 {

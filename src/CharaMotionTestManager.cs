@@ -108,7 +108,7 @@ public class CharaMotionTestManager : SingletonMonoBehaviour<CharaMotionTestMana
             yield return null;
         }
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_DamageNum();
-        SingletonMonoBehaviour<PrefabPoolManager>.I.Create(null);
+        SingletonMonoBehaviour<PrefabPoolManager>.I.Create();
         while( SingletonMonoBehaviour<PrefabPoolManager>.I.isInitialized() == false ){
             yield return null;
         }

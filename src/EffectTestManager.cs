@@ -124,7 +124,7 @@ public class EffectTestManager : SingletonMonoBehaviour<EffectTestManager>
         }
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_MapChip();
         SingletonMonoBehaviour<PrefabPoolManager>.I.Setup_DamageNum();
-        SingletonMonoBehaviour<PrefabPoolManager>.I.Create(null);
+        SingletonMonoBehaviour<PrefabPoolManager>.I.Create();
         while( SingletonMonoBehaviour<PrefabPoolManager>.I.isInitialized() == false ){
             yield return null;
         }

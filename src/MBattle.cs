@@ -68,9 +68,7 @@ public static class MBattle
 		for (int i = 0; i < list.Count; i++)
 		{
 			CharaInfo pTarget = list[i];
-			if (pTarget == null || pTarget == pChara) { continue; }
-			if (pTarget.s.UType == pChara.s.UType) { continue; }
-			if (pTarget.s.BattleFlag != eBattleChara.MAP || pTarget.s.HpNow <= 0) { continue; }
+			if (!_IsAlive(pTarget) || pTarget == pChara || pTarget.s.UType == pChara.s.UType) { continue; }
 
 			int len = Mathf.Abs(pTarget.s.PosX - pChara.s.PosX) + Mathf.Abs(pTarget.s.PosY - pChara.s.PosY);
 			if (len < near_len || (len == near_len && pNear != null && pTarget.s.Hate > pNear.s.Hate))
@@ -228,9 +226,10 @@ public static class MBattle
 
 	/// <summary>
 	/// Damage of one blow, before crits, guards and parries (those are rolled in DamageMath).
-	/// power is a percentage (100 = a plain attack). The damage is the attack stat squared over
-	/// the defence stat, which is why GetParam keeps both at 1 or more; each side's position
-	/// bonus scales its stat. The element then scales it by (200 - resistance) percent, the rule
+	/// power is a percentage (100 = a plain attack). The code gives no damage formula, so this one
+	/// is chosen: the attack stat squared over the defence stat, which is why GetParam keeps both
+	/// at 1 or more; each side's position bonus scales its stat. The element then scales it by
+	/// (200 - resistance) percent, the rule
 	/// DF uses for state resistance, so 100 is neutral and above 200 heals. aiRegi is set for
 	/// the enemy AI's estimates, which do not read the target's resistance. The estimate and the
 	/// real blow give the same figure, so Rand changes nothing here. A perfect physical defence
@@ -259,8 +258,8 @@ public static class MBattle
 		long damage = atk * atk / def * power / 100;
 		if (power > 0 && damage < 1) { damage = 1; }
 
-		int regi = aiRegi ? 100 : pDef.GetParam(regi_type, pAtk);
-		damage = damage * (200 - regi) / 100;
+		int regi = aiRegi ? rLibValue.COMMON_100 : pDef.GetParam(regi_type, pAtk);
+		damage = damage * (rLibValue.COMMON_200 - regi) / rLibValue.COMMON_100;
 
 		pInfo.damage = (int)damage;
 		return pInfo;
@@ -292,10 +291,7 @@ public static class MBattle
 
 		if (pSkillDB.SkillType == SkillTypeLabel.HEAL)
 		{
-			GameMode pGameMode = ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1));
-			DamageInfo[] heal = pSkillFunc.GetHealSkillDamage(pAtk, pDef, pSkillDB, pGameMode.HealNG);
-			for (int i = 0; i < 2; i++) { ret[i].Copy(heal[i]); }
-			return ret;
+			return _CopyHeal(ret, pSkillFunc.GetHealSkillDamage(pAtk, pDef, pSkillDB, _HealNG()));
 		}
 
 		bool magic = pSkillDB.SkillType == SkillTypeLabel.MAGIC;
@@ -344,10 +340,7 @@ public static class MBattle
 
 		if (pItemDB.SkillType == SkillTypeLabel.HEAL)
 		{
-			GameMode pGameMode = ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1));
-			DamageInfo[] heal = pItemFunc.GetHealSkillDamage(pAtk, pDef, pItemDB, pGameMode.HealNG);
-			for (int i = 0; i < 2; i++) { ret[i].Copy(heal[i]); }
-			return ret;
+			return _CopyHeal(ret, pItemFunc.GetHealSkillDamage(pAtk, pDef, pItemDB, _HealNG()));
 		}
 
 		bool magic = pItemDB.SkillType == SkillTypeLabel.MAGIC;
@@ -377,6 +370,19 @@ public static class MBattle
 		}
 
 		for (int i = 0; i < 2; i++) { _PerfectDef(pDef, pItemDB.SkillType, ret[i]); }
+		return ret;
+	}
+
+	// HealNG of the game mode in play (its row is GameMode + 1, as in the skill funcs).
+	private static bool _HealNG()
+	{
+		return ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1)).HealNG;
+	}
+
+	// GetHealSkillDamage fills the func's own shared buffer, so its two slots are copied out.
+	private static DamageInfo[] _CopyHeal(DamageInfo[] ret, DamageInfo[] heal)
+	{
+		for (int i = 0; i < 2; i++) { ret[i].Copy(heal[i]); }
 		return ret;
 	}
 
@@ -452,7 +458,7 @@ public static class MBattle
 			}
 		}
 
-		// 防御
+		// 防御: the code gives no figure for the stance, so half is taken.
 		if (pDef.isGuard())
 		{
 			rate = rate / 2;
@@ -506,9 +512,7 @@ public static class MBattle
 		for (int i = 0; i < list.Count; i++)
 		{
 			CharaInfo pChara = list[i];
-			if (pChara == null) { continue; }
-			if (pChara.s.BattleFlag != eBattleChara.MAP || pChara.s.HpNow <= 0) { continue; }
-			if (!pChara.IsPassiveSkillToEquip(skill_label)) { continue; }
+			if (!_IsAlive(pChara) || !pChara.IsPassiveSkillToEquip(skill_label)) { continue; }
 			param += pChara.GetSkillParamA(skill_label);
 		}
 		return param;

@@ -13,14 +13,14 @@ public class ProfilingUI : SingletonMonoBehaviour<ProfilingUI>
     [SerializeField] private TextMeshProUGUI m_Text = null;
 
     /// <summary>
-    /// Length of one measuring interval in seconds.
+    /// Length of one measuring interval in seconds. The code gives no figure; half a second is
+    /// chosen.
     /// </summary>
     private const float INTERVAL = 0.5f;
 
     private bool  m_View       = false;
     private int   m_FrameCount = 0;
     private float m_Time       = 0f;
-    private float m_Fps        = 0f;
 
     public void SetView( bool _flag)
     {
@@ -40,13 +40,13 @@ public class ProfilingUI : SingletonMonoBehaviour<ProfilingUI>
             return;
         }
 
-        m_Fps        = m_FrameCount / m_Time;
+        float fps    = m_FrameCount / m_Time;
         m_FrameCount = 0;
         m_Time       = 0f;
 
         if (m_View)
         {
-            m_Text.text = m_Fps.ToString("F1") + " FPS";
+            m_Text.text = fps.ToString("F1") + " FPS";
         }
     }
 }

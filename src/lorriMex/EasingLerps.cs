@@ -30,7 +30,8 @@ namespace lorriMex
 			EaseInOut,
 		}
 
-		// Back の戻り量
+		// Back の戻り量. The code gives no figure; 1.70158 (the common choice, about a 10 %
+		// overshoot) is taken.
 		private const float BACK_S = 1.70158f;
 
 		/// <summary>
@@ -81,7 +82,8 @@ namespace lorriMex
 			return _start + ( _end - _start ) * rate;
 		}
 
-		// イーズイン (0 から 1)
+		// イーズイン (0 から 1). The code has no curves of its own; each is the usual one its name
+		// gives.
 		private static float EaseIn( EasingLerpsType _lerps, float t )
 		{
 			switch( _lerps )

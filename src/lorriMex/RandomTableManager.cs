@@ -9,7 +9,7 @@ namespace lorriMex
 	/// </summary>
 	public class RandomTableManager : SingletonMonoBehaviour<RandomTableManager>
 	{
-		// テーブルの大きさ
+		// テーブルの大きさ. The code gives no size; 65536 entries are chosen here.
 		private const int TABLE_MAX = 65536;
 
 		private int[]	m_Table		= new int[TABLE_MAX];
@@ -18,7 +18,8 @@ namespace lorriMex
 
 		protected override void OnSelfAwake()
 		{
-			// A table exists from the start; the game sets its own seed later.
+			// A table exists from the start; the game sets its own seed later. The seed range is
+			// the one Seq_Battle_SaveLoad draws a new seed from.
 			Initialize( Random.Range( 0, 65535 ) );
 		}
 

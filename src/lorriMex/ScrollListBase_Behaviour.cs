@@ -205,9 +205,7 @@ namespace lorriMex
 		/// </summary>
 		public void SetScrollPosition( float scroll_pos, bool redraw = true )
 		{
-			float max = GetMaxScrollSize();
-			if( scroll_pos > max )	scroll_pos = max;
-			if( scroll_pos < 0.0f )	scroll_pos = 0.0f;
+			scroll_pos = Mathf.Clamp( scroll_pos, 0.0f, GetMaxScrollSize() );
 
 			Vector2 pos = m_ScrollRect.content.anchoredPosition;
 			if( IsHorizontal() )	pos.x = -scroll_pos;

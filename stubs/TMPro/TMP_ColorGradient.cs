@@ -1,5 +1,5 @@
-// Stand-in for TMPro.TMP_ColorGradient (TextMeshPro): a named asset holding the four corner colors of
-// a text gradient.
+// Stand-in for TMPro.TMP_ColorGradient (TextMeshPro): a named asset holding the corner colors of a
+// text gradient that callers read (the top two).
 using UnityEngine;
 
 namespace TMPro
@@ -8,7 +8,5 @@ namespace TMPro
     {
         public Color topLeft = Color.white;
         public Color topRight = Color.white;
-        public Color bottomLeft = Color.white;
-        public Color bottomRight = Color.white;
     }
 }

@@ -38,7 +38,6 @@ namespace TMPro
                 }
                 return m_FontMaterial;
             }
-            set { m_FontMaterial = value; }
         }
 
         public TMP_ColorGradient colorGradientPreset

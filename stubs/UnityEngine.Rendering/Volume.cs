@@ -13,7 +13,6 @@ namespace UnityEngine.Rendering
         public VolumeProfile profile
         {
             get { return m_Profile; }
-            set { m_Profile = value; }
         }
     }
 

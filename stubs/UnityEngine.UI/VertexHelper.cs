@@ -8,11 +8,6 @@ namespace UnityEngine.UI
     {
         private readonly List<UIVertex> m_Vertices;
 
-        public VertexHelper()
-        {
-            m_Vertices = new List<UIVertex>();
-        }
-
         internal VertexHelper(List<UIVertex> vertices)
         {
             m_Vertices = vertices;

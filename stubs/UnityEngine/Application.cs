@@ -96,9 +96,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random s_Rng = new System.Random();
-
-        public static void InitState(int seed) => s_Rng = new System.Random(seed);
+        static readonly System.Random s_Rng = new System.Random();
 
         /// <summary>An int in [min, max): the top is excluded.</summary>
         public static int Range(int minInclusive, int maxExclusive)

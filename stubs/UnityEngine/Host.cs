@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the host's frame loop, used by the start program and by tests.
-// Each frame: Start before a behaviour's first Update, then Update, coroutines, LateUpdate, end-of-frame
-// coroutines, and the frame's Destroys. Also the key state that Input answers from, and the data folders.
+// Each frame: Start before a behaviour's first Update, then Update, coroutines, LateUpdate, and the frame's
+// Destroys. Also the key state that Input answers from, and the data folders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,21 +49,20 @@ namespace UnityEngine
 
             foreach (var b in ObjectTree.ActiveBehaviours())
             {
-                if (b.m_Started || !b.enabled || b.m_Destroyed || !b.m_GameObject.activeInHierarchy) continue;
+                if (b.m_Started || !b.Runs) continue;
                 b.m_Started = true;
                 Messages.Call(b, "Start");
             }
             Call("Update");
             Coroutines.RunFrame();
             Call("LateUpdate");
-            Coroutines.RunEndOfFrame();
             ObjectTree.ProcessDestroys();
         }
 
         static void Call(string message)
         {
             foreach (var b in ObjectTree.ActiveBehaviours())
-                if (b.m_Started && b.enabled && !b.m_Destroyed && b.m_GameObject.activeInHierarchy) Messages.Call(b, message);
+                if (b.m_Started && b.Runs) Messages.Call(b, message);
         }
 
         public static void RunFrames(int n)

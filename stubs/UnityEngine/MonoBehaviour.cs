@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: MonoBehaviour and coroutines (nested IEnumerators, yield null, WaitForSeconds on
-// scaled time, WaitForEndOfFrame, WaitUntil, WaitWhile, waiting on a Coroutine or an AsyncOperation).
+// scaled time, waiting on a Coroutine or an AsyncOperation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) routine.Finish(); }
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
     }
 
     public class YieldInstruction { }
@@ -45,30 +43,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-
     /// <summary>The scheduler of all running coroutines, driven by Host.RunFrame.</summary>
     internal static class Coroutines
     {
@@ -85,13 +59,13 @@ namespace UnityEngine
 
         internal static void Stop(MonoBehaviour owner, IEnumerator routine)
         {
-            foreach (var co in s_Running.ToArray())
+            foreach (var co in s_Running)
                 if (co.m_Owner == owner && co.m_Routine == routine) co.Finish();
         }
 
         internal static void StopAll(MonoBehaviour owner)
         {
-            foreach (var co in s_Running.ToArray())
+            foreach (var co in s_Running)
                 if (ReferenceEquals(co.m_Owner, owner)) co.Finish();
         }
 
@@ -102,18 +76,12 @@ namespace UnityEngine
         }
 
         /// <summary>Resumes the coroutines whose wait is over (the frame's coroutine phase).</summary>
-        internal static void RunFrame() => Run(false);
-
-        /// <summary>Resumes the coroutines waiting for the end of the frame.</summary>
-        internal static void RunEndOfFrame() => Run(true);
-
-        static void Run(bool endOfFrame)
+        internal static void RunFrame()
         {
             foreach (var co in s_Running.ToArray())
             {
                 if (co.m_Done) continue;
                 if (co.m_Owner.m_Destroyed) { co.Finish(); continue; }
-                if (endOfFrame != co.m_Wait is WaitForEndOfFrame) continue;
                 if (Ready(co)) Step(co);
             }
             s_Running.RemoveAll(c => c.m_Done);
@@ -123,7 +91,6 @@ namespace UnityEngine
         {
             switch (co.m_Wait)
             {
-                case WaitForEndOfFrame _: return true;
                 case WaitForSeconds _: return Time.time >= co.m_WaitUntilTime;
                 case Coroutine other: return other.m_Done;
                 case AsyncOperation op: return op.isDone && Time.frameCount > co.m_WaitFrame;

@@ -35,15 +35,12 @@ namespace UnityEngine
         // ---- Instantiate ----
         public static Object Instantiate(Object original) => Instantiate(original, null, false);
         public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, (position, rotation));
+        static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? place)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            return ObjectTree.Clone(original, parent, instantiateInWorldSpace, null);
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            return ObjectTree.Clone(original, null, false, (position, rotation));
+            return ObjectTree.Clone(original, parent, worldStays, place);
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
@@ -71,11 +68,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             ObjectTree.DestroyNow(obj);
         }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
-        }
+        /// <summary>The stand-in never unloads a scene (the game switches scenes through its own manager), so every object already stays.</summary>
+        public static void DontDestroyOnLoad(Object target) { }
 
         // ---- Find ----
         public static Object FindObjectOfType(Type type)
@@ -100,11 +94,9 @@ namespace UnityEngine
         public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -113,6 +105,9 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Awoken;
         [NonSerialized] internal bool m_Started;
         [NonSerialized] internal bool m_EnableCalled;
+
+        /// <summary>Enabled, not destroyed and on an object active in the hierarchy: the behaviour gets its messages.</summary>
+        internal bool Runs => m_Enabled && !m_Destroyed && m_GameObject.activeInHierarchy;
 
         public bool enabled
         {
@@ -147,7 +142,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
         [NonSerialized] internal bool m_ActiveSelf = true;
         [NonSerialized] internal bool m_IsAsset;
-        [NonSerialized] internal bool m_DontDestroyOnLoad;
         [NonSerialized] internal bool m_Registered;
         [NonSerialized] Transform m_Transform;
         [NonSerialized] string m_Tag = "Untagged";
@@ -245,16 +239,6 @@ namespace UnityEngine
             if (!includeInactive && !t.m_GameObject.activeInHierarchy) return;
             foreach (var c in t.m_GameObject.m_Components) if (c is T x) list.Add(x);
             foreach (var child in t.m_Children) Collect(child, includeInactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy) continue;
-                var c = t.m_GameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
     }
 }

@@ -26,8 +26,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(Object target, string name) => Find(target.GetType(), name) != null;
-
         /// <summary>Calls the message; an IEnumerator result of Start runs as a coroutine. Exceptions are logged, as the engine does.</summary>
         internal static void Call(Object target, string name)
         {
@@ -72,7 +70,7 @@ namespace UnityEngine
         {
             if (activeOnly && !t.m_GameObject.m_ActiveSelf) return;
             list.Add(t.m_GameObject);
-            foreach (var c in t.m_Children.ToArray()) Subtree(c, list, activeOnly);
+            foreach (var c in t.m_Children) Subtree(c, list, activeOnly);
         }
 
         // ---- activation ----
@@ -98,7 +96,7 @@ namespace UnityEngine
                 b.m_Awoken = true;
                 Messages.Call(b, "Awake");
             }
-            if (b.enabled && !b.m_Destroyed && b.m_GameObject.activeInHierarchy) CallEnable(b);
+            if (b.Runs) CallEnable(b);
         }
 
         /// <summary>The object has just become active in the hierarchy: Awake (once) and OnEnable down the tree.</summary>

@@ -65,16 +65,12 @@ namespace UnityEngine
         public Color color { get => GetColor(s_Color); set => SetColor(s_Color, value); }
         public Vector2 mainTextureOffset { get => m_MainTextureOffset; set => m_MainTextureOffset = value; }
 
-        public bool HasProperty(string name) => HasProperty(Shader.PropertyToID(name));
         public bool HasProperty(int nameID) => m_Props.ContainsKey(nameID);
 
-        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int nameID) => m_Props.TryGetValue(nameID, out var v) && v is float f ? f : 0f;
         public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
         public void SetFloat(int nameID, float value) => m_Props[nameID] = value;
-        public void SetInt(string name, int value) => SetFloat(name, value);
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
-        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
         public Color GetColor(int nameID) => m_Props.TryGetValue(nameID, out var v) && v is Color c ? c : default;
         public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
         public void SetColor(int nameID, Color value) => m_Props[nameID] = value;
@@ -127,7 +123,6 @@ namespace UnityEngine
 
         public Texture2D texture => m_Texture;
         public Rect rect => m_Rect;
-        public Vector2 pivot => m_Pivot;
         /// <summary>The sprite's extent in world units (100 pixels per unit), around its pivot.</summary>
         public Bounds bounds
         {
@@ -293,17 +288,14 @@ namespace UnityEngine
         public bool isPlaying => m_Playing && (m_Loop || time < m_Duration);
         public bool isEmitting => isPlaying;
 
-        public void Play() => Play(true);
         public void Play(bool withChildren)
         {
             foreach (var ps in Systems(withChildren)) { ps.m_Playing = true; ps.m_StartTime = Time.time; }
         }
-        public void Stop() => Stop(true);
         public void Stop(bool withChildren)
         {
             foreach (var ps in Systems(withChildren)) ps.m_Playing = false;
         }
-        public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren)
         {
             foreach (var ps in Systems(withChildren)) if (ps.isPlaying) return true;
@@ -341,13 +333,13 @@ namespace UnityEngine
         public RenderTexture targetTexture { get => m_TargetTexture; set => m_TargetTexture = value; }
         internal int pixelWidth => m_TargetTexture != null ? m_TargetTexture.width : Screen.width;
         internal int pixelHeight => m_TargetTexture != null ? m_TargetTexture.height : Screen.height;
+        internal float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
         /// <summary>Viewport position (0..1 across the view) of a world point; z is the distance in front of the camera.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var t = transform;
             var local = Quaternion.Inverse(t.rotation) * (position - t.position);
-            float aspect = pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
             float halfH = m_Orthographic ? m_OrthographicSize : local.z * MathF.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
             if (halfH == 0f) return new Vector3(0.5f, 0.5f, local.z);
             float nx = local.x / (halfH * aspect), ny = local.y / halfH;
@@ -400,7 +392,7 @@ namespace UnityEngine
             worldPoint = Vector2.zero;
             if (cam == null) { worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z); return true; }
             var ct = cam.transform;
-            float aspect = cam.pixelHeight > 0 ? (float)cam.pixelWidth / cam.pixelHeight : 1f;
+            float aspect = cam.aspect;
             float nx = screenPoint.x / cam.pixelWidth * 2f - 1f, ny = screenPoint.y / cam.pixelHeight * 2f - 1f;
             Vector3 origin, dir;
             if (cam.orthographic)
