@@ -43,13 +43,15 @@ namespace UnityEngine
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && IsElement(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsElement(t.GetGenericArguments()[0]);
+            if (IsList(t)) return IsElement(t.GetGenericArguments()[0]);
             if (IsEngineType(t) && t.IsValueType) return true;
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             return t.IsDefined(typeof(SerializableAttribute), false) && !(t.IsGenericType && typeof(IDictionary).IsAssignableFrom(t));
         }
 
-        static bool IsElement(Type e) => !e.IsArray && !(e.IsGenericType && e.GetGenericTypeDefinition() == typeof(List<>)) && IsSerializable(e);
+        static bool IsElement(Type e) => !e.IsArray && !IsList(e) && IsSerializable(e);
+
+        internal static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         /// <summary>A new instance as the engine makes one when deserializing: the parameterless constructor when there is one.</summary>
         internal static object New(Type t)
@@ -84,7 +86,7 @@ namespace UnityEngine
                 return na;
             }
             var t = v.GetType();
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (SerializedFields.IsList(t))
             {
                 var et = t.GetGenericArguments()[0];
                 var nl = (IList)Activator.CreateInstance(t);
@@ -129,15 +131,18 @@ namespace UnityEngine
                 if (kv.Key.StartsWith("$", StringComparison.Ordinal)) continue;
                 var f = Array.Find(fields, x => x.Name == kv.Key);
                 if (f == null) continue;
-                if (typeof(Object).IsAssignableFrom(f.FieldType) && kv.Value is JsonObject r && r["path"] != null)
-                {
-                    var path = (string)r["path"];
-                    var ft = f.FieldType;
-                    m_Deferred.Add(() => f.SetValue(target, FindInPrefab(path, ft)));
-                    continue;
-                }
+                if (DeferPath(kv.Value, f.FieldType, v => f.SetValue(target, v))) continue;
                 f.SetValue(target, Read(kv.Value, f.FieldType, f.GetValue(target)));
             }
+        }
+
+        /// <summary>A reference {"path":...} into the prefab is set once the whole tree exists.</summary>
+        bool DeferPath(JsonNode node, Type type, Action<Object> set)
+        {
+            if (!typeof(Object).IsAssignableFrom(type) || !(node is JsonObject r) || r["path"] == null) return false;
+            var path = (string)r["path"];
+            m_Deferred.Add(() => set(FindInPrefab(path, type)));
+            return true;
         }
 
         Object FindInPrefab(string path, Type type)
@@ -187,28 +192,19 @@ namespace UnityEngine
                 var a = Array.CreateInstance(et, arr.Count);
                 for (int i = 0; i < arr.Count; i++)
                 {
-                    if (typeof(Object).IsAssignableFrom(et) && arr[i] is JsonObject pr && pr["path"] != null)
-                    {
-                        int n = i; var path = (string)pr["path"];
-                        m_Deferred.Add(() => a.SetValue(FindInPrefab(path, et), n));
-                    }
-                    else a.SetValue(Read(arr[i], et, null), i);
+                    int n = i;
+                    if (!DeferPath(arr[i], et, v => a.SetValue(v, n))) a.SetValue(Read(arr[i], et, null), i);
                 }
                 return a;
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            if (SerializedFields.IsList(type))
             {
                 var et = type.GetGenericArguments()[0];
                 var l = (IList)Activator.CreateInstance(type);
                 foreach (var e in node.AsArray())
                 {
-                    if (typeof(Object).IsAssignableFrom(et) && e is JsonObject pr && pr["path"] != null)
-                    {
-                        int n = l.Count; var path = (string)pr["path"];
-                        m_Deferred.Add(() => l[n] = FindInPrefab(path, et));
-                        l.Add(null);
-                    }
-                    else l.Add(Read(e, et, null));
+                    int n = l.Count;
+                    l.Add(DeferPath(e, et, v => l[n] = v) ? null : Read(e, et, null));
                 }
                 return l;
             }
@@ -244,7 +240,7 @@ namespace UnityEngine
             if (type == typeof(float)) return JsonValue.Create((float)v);
             if (type == typeof(double)) return JsonValue.Create((double)v);
             if (type.IsPrimitive) return JsonValue.Create(Convert.ToInt64(v));
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (type.IsArray || SerializedFields.IsList(type))
             {
                 var et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 var arr = new JsonArray();
