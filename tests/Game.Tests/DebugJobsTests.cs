@@ -2,6 +2,7 @@
 // the damage preview).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,10 +24,18 @@ public class DebugJobsTests : IDisposable
     // The tables, loaded bundles, data folder and battle scene are static: each test starts
     // without them and puts back what it found.
     readonly object[] m_Tables = s_Tables.Select(f => f.GetValue(null)).ToArray();
-    readonly DictionaryEntry[] m_Bundles = s_Bundles.Cast<DictionaryEntry>().ToArray();
+    readonly List<DictionaryEntry> m_Bundles = Entries();
     readonly object[] m_Resident = s_Resident.Cast<object>().ToArray();
     readonly string m_DataPath = Host.DataPath;
     readonly Scene_Battle_Prefab m_Battle = Scene_Battle_Behaviour.R;
+
+    // IDictionary's own enumerator gives DictionaryEntry items (Cast<> would see KeyValuePair items).
+    static List<DictionaryEntry> Entries()
+    {
+        var list = new List<DictionaryEntry>();
+        foreach (DictionaryEntry e in s_Bundles) list.Add(e);
+        return list;
+    }
 
     // This test's own folder: the save folder and the data folder live below it.
     static string s_Root;
