@@ -8,7 +8,6 @@ using System.IO;
 using System.Reflection;
 using lorriMex;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 static class WorldMapJobsWorld
 {
@@ -30,21 +29,12 @@ static class WorldMapJobsWorld
         WorldMap_PointPath.paths.Clear();
         s_Shared.Clear();
 
-        var system = new GameObject("System");
-        system.SetActive(false);
-        var boot = system.AddComponent<Scene_System_Behaviour>();
-        system.AddComponent<SceneBehaviourManager>();
-        system.AddComponent<GlobalParam>().templateRenderTexture = new RenderTexture(1920, 1080, 24);
-        system.AddComponent<GameSystem>();
-        system.AddComponent<SoundManager>();
+        var system = Program.SystemObject();
+        var boot = system.GetComponent<Scene_System_Behaviour>();
         system.AddComponent<ScpManager>();
         system.AddComponent<RandomTableManager>();
         foreach (var t in new[] { typeof(PrefabPoolManager), typeof(ScpMessageWindowManager), typeof(UIKeyAnnounce), typeof(UIDialogCommon), typeof(UIDialogShop), typeof(UIDialogTraining), typeof(UIDialogDismantle), typeof(UISave) })
             Program.Child(system, t.Name).AddComponent(t);
-        var volume = Program.Child(system, "Volume").AddComponent<Volume>();
-        volume.profile.components.Add(ScriptableObject.CreateInstance<KawaseBlurVolume>());
-        volume.profile.components.Add(ScriptableObject.CreateInstance<RadialBlurVolume>());
-        GameWorld.Set(boot, "volume", volume);
 
         foreach (var c in system.GetComponentsInChildren<MonoBehaviour>(true)) Fill(c, 0);
         system.SetActive(true);
