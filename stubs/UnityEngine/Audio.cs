@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: AudioSource and AudioClip. A source keeps its settings and play state; a
-// playing clip ends after its length unless it loops. Nothing is heard.
+// playing clip ends after its length unless it loops. Nothing is heard: the host is told
+// of each clip that starts (Host.SoundPlayed).
 using System;
 using UnityEngine.Audio;
 
@@ -77,6 +78,7 @@ namespace UnityEngine
             m_Playing = true;
             m_StartTime = Time.unscaledTime;
             m_StartOffset = 0f;
+            if (m_Clip != null) Host.SoundPlayed?.Invoke(m_Clip);
         }
         public void Stop()
         {

@@ -21,6 +21,9 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>Called with each clip that an AudioSource starts playing (the host's speaker).</summary>
+        public static Action<AudioClip> SoundPlayed { get; set; }
+
         /// <summary>Exceptions thrown by messages and coroutines (logged and swallowed, as the engine does).</summary>
         public static List<Exception> Exceptions { get; } = new List<Exception>();
 
@@ -81,6 +84,7 @@ namespace UnityEngine
             s_Pending.Clear();
             s_MousePosition = Vector3.zero;
             QuitRequested = false;
+            SoundPlayed = null;
             Exceptions.Clear();
         }
     }

@@ -38,4 +38,27 @@ public class BootJobsTests
             Host.Reset();
         }
     }
+
+    [Fact]
+    public void KeysReadAfterTheTitleLeaveThePressAnyKeyScreenAndMoveTheCursor()
+    {
+        var output = Console.Out;
+        try
+        {
+            Host.Reset();
+            Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "keys-" + Guid.NewGuid().ToString("N"));
+            var printed = new StringWriter();
+            Console.SetOut(printed);
+            Assert.Equal(0, Program.Boot(3600, new StringReader("Return\nwait 60\nbogus\nS 5\n")));
+            string text = printed.ToString();
+            int main = text.IndexOf("phase MAIN", text.IndexOf("phase START_WAIT", text.IndexOf("the title scene has entered")));
+            Assert.True(main > 0, text);
+            Assert.Contains("sound SE_SYS_04", text.Substring(main));
+        }
+        finally
+        {
+            Console.SetOut(output);
+            Host.Reset();
+        }
+    }
 }
