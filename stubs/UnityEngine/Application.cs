@@ -37,12 +37,13 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
-        /// <summary>Sends OnApplicationQuit to the active behaviours and marks Host.QuitRequested; the host loop stops.</summary>
+        /// <summary>Marks Host.QuitRequested; the frame runs to its end, then OnApplicationQuit goes to the active
+        /// behaviours (Host.RunFrame) and the host loop stops.</summary>
         public static void Quit()
         {
             if (Host.QuitRequested) return;
             Host.QuitRequested = true;
-            foreach (var b in ObjectTree.ActiveBehaviours()) Messages.Call(b, "OnApplicationQuit");
+            Host.s_QuitPending = true;
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the host's frame loop, used by the start program and by tests.
 // Each frame: Start before a behaviour's first Update, then Update, coroutines, LateUpdate, and the frame's
-// Destroys. Also the key state that Input answers from, and the data folders.
+// Destroys, then OnApplicationQuit after a frame that asked to quit. Also the key state that Input answers
+// from, and the data folders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +21,7 @@ namespace UnityEngine
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
+        internal static bool s_QuitPending;
 
         /// <summary>Called with each clip that an AudioSource starts playing (the host's speaker).</summary>
         public static Action<AudioClip> SoundPlayed { get; set; }
@@ -60,6 +62,9 @@ namespace UnityEngine
             Coroutines.RunFrame();
             Call("LateUpdate");
             ObjectTree.ProcessDestroys();
+            if (!s_QuitPending) return;
+            s_QuitPending = false;
+            foreach (var b in ObjectTree.ActiveBehaviours()) Messages.Call(b, "OnApplicationQuit");
         }
 
         static void Call(string message)
@@ -83,7 +88,7 @@ namespace UnityEngine
             s_Down.Clear();
             s_Pending.Clear();
             s_MousePosition = Vector3.zero;
-            QuitRequested = false;
+            QuitRequested = s_QuitPending = false;
             SoundPlayed = null;
             Exceptions.Clear();
         }
