@@ -1,9 +1,9 @@
 // Job 4: options, language and key config (UIOption, GlobalParam.FuncOptionParam, rLanguage, LaungageChange,
-// UIKeyConfig, GamePad and the Platform_GamePad pads).
+// UIKeyConfig, GamePad and the Platform_GamePad pads), run from the start on the shipped data.
 using System;
-using System.IO;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using lorriMex;
-using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
@@ -11,109 +11,35 @@ using Xunit;
 [Collection("Game")]
 public class SystemJobsOptionTests : IDisposable
 {
-    // Rows shown in the options screen: language, BGM and grid, in that order.
-    public SystemJobsOptionTests()
-    {
-        Sys.Begin();
-        Sys.Table<Option>("Option", (int)OptionLabel.Num, (i, r) =>
-        {
-            var l = (OptionLabel)i;
-            r.ViewIndex = l == OptionLabel.OPTION_LANGUAGE ? 1 : l == OptionLabel.OPTION_BGM ? 2 : l == OptionLabel.OPTION_GRID_VIEW ? 3 : 0;
-            r.MaxParam = l == OptionLabel.OPTION_BGM ? 10 : 1;
-            r.InitParam = l == OptionLabel.OPTION_BGM ? 7 : 0;
-            r.ParamLoop = l == OptionLabel.OPTION_LANGUAGE;
-        });
-        Sys.UiTables();
-        Sys.System();
-        Sys.Boot();
-        Sys.Palette();
-        Sys.Run(StaticParam.system.Data.ArrayNumCheck());
-        StaticParam.SetOption(OptionLabel.OPTION_LANGUAGE, 0);
-    }
-
+    public SystemJobsOptionTests() => Sys.Begin();
     public void Dispose() => Sys.End();
 
     static bool Trigger(eKeyConfig key) => GameSystem.I.GetPad_Trigger(key);
 
-    // Key config: bind X's action to the confirm button; the one that had it takes X's old button,
-    // the change is saved and the pad follows it.
+    // Options: the BGM volume stops at its top, then steps down to 7; the language row (the 16th)
+    // switches; leaving saves. Key config: confirm is bound to X (X takes Return's old place) and
+    // leaving saves; in the menu Return no longer confirms and X does. A second run starts with all three.
     [Fact]
-    public void KeyConfig_SwapsTheBinding_SavesIt_AndThePadFollows()
+    public void OptionsAndKeyConfig_AreSaved_AndTheNextRunStartsWithThem()
     {
-        var panel = Sys.Panel<UIKeyConfig>();
-        bool ended = false;
-        Action update = () => panel.UpdateFunc(null, () => ended = true);
-        panel.StartAnimation();
-        panel.Initialize(StaticParam.system.Data.keyConfig, true);
-        Sys.Frames(20, update);
-        for (int i = 0; i < 3; i++) Sys.Tap(KeyCode.S, update);
-        Sys.Tap(KeyCode.Return, update);
-        for (int i = 0; i < 3; i++) Sys.Tap(KeyCode.W, update);
-        Assert.False(ended);
-        Sys.Tap(KeyCode.X, update);
-        Assert.True(ended);
-        Assert.Equal((int)rPad.X, StaticParam.GetKeyConfig(eKeyConfig.A));
-        Assert.Equal((int)rPad.A, StaticParam.GetKeyConfig(eKeyConfig.X));
+        var other = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? rLanguageType.EN : rLanguageType.JP;
+        var keys = new System.Collections.Generic.List<string> { "Return", "wait 60", "S", "Return", "D", "A", "A", "A" };
+        for (int i = 0; i < 15; i++) keys.Add("S 10");
+        keys.AddRange(new[] { "D", "Return", "wait 90", "S", "Return", "S", "X", "W", "X", "wait 90", "W", "Return", "X" });
+        string printed = Sys.Play(out _, keys.ToArray());
 
-        Host.SetKey(KeyCode.X, true);
-        Host.RunFrame();
-        Assert.True(Trigger(eKeyConfig.A));
-        Assert.False(Trigger(eKeyConfig.X));
-        Host.SetKey(KeyCode.X, false);
-        Host.RunFrames(120);
+        Sys.InOrder(printed, "phase OPTION", "phase OPTION_SAVE", "phase MAIN", "phase KEY_CONFIG", "phase KEY_CONFIG_SAVE", "phase MAIN", "phase OPTION");
+        string menu = printed.Substring(printed.LastIndexOf("phase KEY_CONFIG_SAVE", StringComparison.Ordinal));
+        Assert.Single(Regex.Matches(menu, "phase OPTION\\b"));
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Equal(7, StaticParam.GetOption(OptionLabel.OPTION_BGM));
+        Assert.Equal(other, rLanguageSettings.language);
 
-        Sys.Restart();
-        StaticParam.InitializeSave();
-        Assert.Equal((int)rPad.X, StaticParam.GetKeyConfig(eKeyConfig.A));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // Options: stepping the language row applies it at once (registered texts switch), confirm saves
-    // only what changed.
-    [Fact]
-    public void Options_LanguageChangeAppliesAtOnce_AndConfirmSavesIt()
-    {
-        var text = new GameObject("Label").AddComponent<TextMeshProUGUI>();
-        WrappingText.SetLanguageText(text, SystemTextLabel.TXT_SCENE_OPTION);
-        string japanese = text.text;
-        var panel = Sys.Panel<UIOption>();
-        bool ended = false;
-        Action update = () => panel.UpdateFunc(null, () => ended = true);
-        panel.StartAnimation();
-        panel.Initialize(StaticParam.system.Data.option, true);
-        Sys.Frames(20, update);
-        Sys.Tap(KeyCode.D, update);
-
-        Assert.Equal(rLanguageType.EN, rLanguageSettings.language);
-        Assert.Equal("TXT_SCENE_OPTION", text.text);
-        Assert.Equal(0, StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE));
-        Sys.Tap(KeyCode.D, update);
-        Assert.Equal(japanese, text.text);
-        Sys.Tap(KeyCode.D, update);
-        Sys.Tap(KeyCode.Return, update);
-
-        Assert.True(ended);
-        Assert.Equal(1, StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE));
-        Sys.Frames(120, () => { });
-        Assert.Contains("\"option\":[-1,7,", Platform_SaveLoad.Load("system", false));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // Volume options step by tenths; a row without looping stops at its ends.
-    [Theory]
-    [InlineData(KeyCode.D, 4, 10)]
-    [InlineData(KeyCode.A, 9, 0)]
-    public void Options_SliderStopsAtItsEnds(KeyCode key, int taps, int expected)
-    {
-        var panel = Sys.Panel<UIOption>();
-        Action update = () => panel.UpdateFunc(null, null);
-        panel.StartAnimation();
-        panel.Initialize(StaticParam.system.Data.option, true);
-        Sys.Frames(20, update);
-        Sys.Tap(KeyCode.S, update);
-        for (int i = 0; i < taps; i++) Sys.Tap(key, update);
-        Sys.Tap(KeyCode.Return, update);
-        Assert.Equal(expected, StaticParam.GetOption(OptionLabel.OPTION_BGM));
+        printed = Sys.Play(out _, "Return", "wait 60", "Escape");
+        Assert.Contains("dialog \"" + (other == rLanguageType.JP ? "確認" : "Confirm") + "\"", printed);
+        Assert.Equal((7, (int)other), (StaticParam.GetOption(OptionLabel.OPTION_BGM), StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE)));
+        Assert.Equal(((int)rPad.X, (int)rPad.A), (StaticParam.GetKeyConfig(eKeyConfig.A), StaticParam.GetKeyConfig(eKeyConfig.X)));
+        Assert.Equal(other, rLanguageSettings.language);
     }
 
     // A system save from an older build with fewer options is grown; unset options take the table's
@@ -121,14 +47,15 @@ public class SystemJobsOptionTests : IDisposable
     [Fact]
     public void OldSystemSave_IsGrownAndFilledWithDefaults()
     {
+        Sys.Play(out _);
         StaticParam.system.Data.option = new[] { -1, -1, 3 };
         Sys.Run(StaticParam.system.Data.ArrayNumCheck());
         Assert.Equal(100, StaticParam.system.Data.option.Length);
-        Assert.Equal(7, StaticParam.GetOption(OptionLabel.OPTION_BGM));
+        Assert.Equal(10, StaticParam.GetOption(OptionLabel.OPTION_BGM));
         Assert.Equal(3, StaticParam.GetOption(OptionLabel.OPTION_SE));
-        Assert.Equal(-1, StaticParam.GetOption(OptionLabel.OPTION_DOF));
+        Assert.Equal(-1, StaticParam.GetOption(OptionLabel.OPTION_GAME_MODE));
         Assert.NotEqual(-1, StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE));
-        Assert.True(File.Exists(Path.Combine(Sys.Saves, "save", "system")));
+        Assert.Contains("\"option\":[-1,10,3,", Platform_SaveLoad.Load("system", false));
     }
 
     [Theory]
@@ -137,6 +64,7 @@ public class SystemJobsOptionTests : IDisposable
     [InlineData(2, "")]
     public void LanguageOption_SelectsTheText(int language, string shown)
     {
+        Sys.Play(out _);
         GlobalParam.I.FuncOptionParam(OptionLabel.OPTION_LANGUAGE, language, false);
         Assert.Equal(shown, new rLanguageText("ja", "en").Get());
     }
@@ -147,6 +75,7 @@ public class SystemJobsOptionTests : IDisposable
     [InlineData(5, 30)]
     public void RepeatStartOption_SetsTheDelayOfTheSecondStep(int step, int frames)
     {
+        Sys.Play(out _);
         GlobalParam.I.FuncOptionParam(OptionLabel.OPTION_MAP_CSL_REP_START, step, false);
         Host.SetKey(KeyCode.S, true);
         Host.RunFrame();
@@ -178,6 +107,7 @@ public class SystemJobsOptionTests : IDisposable
     [InlineData(KeyCode.None, "ps", rPad.B, GamePadType.PS4)]
     public void PcPad_KeyboardAndGamepads(KeyCode key, string pad, rPad button, GamePadType type)
     {
+        Sys.Play(out _);
         GamePadTypeManager.gamePadType = GamePadType.Xbox;
         if (pad == "xbox") Gamepad.current = new Gamepad();
         if (pad == "ps") Gamepad.current = UnityEngine.InputSystem.DualShock.DualShockGamepad.current = new UnityEngine.InputSystem.DualShock.DualShockGamepad();
@@ -199,6 +129,7 @@ public class SystemJobsOptionTests : IDisposable
     [InlineData(0, GamePadType.KeyBoard, false)]
     public void VibrationOption_ShakesTheConnectedPadBriefly(int value, GamePadType type, bool shakes)
     {
+        Sys.Play(out _);
         Gamepad.current = new Gamepad();
         GamePadTypeManager.gamePadType = type;
         GlobalParam.I.FuncOptionParam(OptionLabel.OPTION_VIB, value, true);

@@ -1,7 +1,7 @@
 // The world the system-job tests run in: a fresh save folder and data folder per test (the shipped
 // Resources, plus the "exceldb" and "sound" asset bundles written by the test), the game's statics reset,
 // and the system object of the boot scene (GlobalParam, GameSystem, SoundManager, RandomTableManager,
-// UISave) started the way the game starts it.
+// UISave) started the way the game starts it; or a run of the start program on the shipped data (Play).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,6 +84,35 @@ static class Sys
         GameWorld.Set(typeof(SystemDefine), "m_SystemDefine", null);
     }
 
+    /// <summary>A run of the start program: a fresh game boots on the shipped data and this test's save
+    /// folder to the title, then the keys (one a line) are pressed. Returns what it printed, errors too.</summary>
+    public static string Play(out int code, params string[] keys)
+    {
+        Host.Reset();
+        ResetStatics();
+        Host.DataPath = s_ShippedData;
+        Host.PersistentDataPath = Saves;
+        var (output, error) = (Console.Out, Console.Error);
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        Console.SetError(printed);
+        try { code = Program.Boot(3600, new StringReader(string.Join("\n", keys))); }
+        finally { Console.SetOut(output); Console.SetError(error); }
+        return printed.ToString();
+    }
+
+    /// <summary>The lines stand in the printed text in this order.</summary>
+    public static void InOrder(string printed, params string[] lines)
+    {
+        int at = 0;
+        foreach (var line in lines)
+        {
+            int i = printed.IndexOf(line, at, StringComparison.Ordinal);
+            Assert.True(i >= 0, "\"" + line + "\" is missing after character " + at + " of:\n" + printed);
+            at = i + line.Length;
+        }
+    }
+
     // ---- data tables: <Name>_DB in the exceldb bundle, one row per label value, label fields filled ----
     public static void Table<TRow>(string name, int count, Action<int, TRow> fill = null) where TRow : new()
     {
@@ -142,18 +171,8 @@ static class Sys
         GlobalParam.I.InitializeColor(colors);
     }
 
-    /// <summary>A list panel (UIOption, UIKeyConfig) with its scroll list and row template, as its prefab holds them.</summary>
-    public static T Panel<T>() where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        var panel = Rows(Fill(go.AddComponent<T>()));
-        go.SetActive(true);
-        return panel;
-    }
-
-    /// <summary>Gives a panel's scroll list its content rect and a row template (an option row unless given).</summary>
-    public static T Rows<T>(T panel, Type rowType = null, string field = "m_UIScrollList") where T : MonoBehaviour
+    /// <summary>Gives a panel's scroll list its content rect and a row template of the given type.</summary>
+    public static T Rows<T>(T panel, Type rowType, string field) where T : MonoBehaviour
     {
         var templates = new GameObject("Templates");
         templates.SetActive(false);
@@ -162,18 +181,16 @@ static class Sys
         var list = (ScrollListBase_Behaviour)GameWorld.Get(panel, field);
         var rect = (ScrollRect)GameWorld.Get(list, "m_ScrollRect");
         rect.content = (RectTransform)Program.Child(rect.gameObject, "Content").AddComponent<RectTransform>();
-        GameWorld.Set(list, "m_ItemPrefab", Fill((MonoBehaviour)row.AddComponent(rowType ?? typeof(UIScrollOptionList_Child))));
+        GameWorld.Set(list, "m_ItemPrefab", Fill((MonoBehaviour)row.AddComponent(rowType)));
         return panel;
     }
 
-    /// <summary>The prefab pool of the common scene, holding the category bar's buttons.</summary>
+    /// <summary>The prefab pool of the common scene, lending the shipped category tab.</summary>
     public static void CategoryPool(GameObject system)
     {
         var pool = Fill(Program.Child(system, "Pool").AddComponent<PrefabPoolManager>());
-        var templates = new GameObject("Templates");
-        templates.SetActive(false);
-        var button = Fill(Program.Child(templates, "UICategory_Button").AddComponent<UICategory_Button>());
-        ((PrefabPoolController)GameWorld.Get(pool, "m_CategoryButton")).AddObjectInfo(button.gameObject, 4);
+        var button = AssetBundle.LoadFromFile(Path.Combine(s_ShippedData, "AssetBundle", "prefabs")).LoadAsset("UICategory_Button");
+        ((PrefabPoolController)GameWorld.Get(pool, "m_CategoryButton")).AddObjectInfo(button, 4);
         pool.Setup_CategoryButton();
     }
 
