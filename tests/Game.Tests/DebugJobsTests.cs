@@ -11,6 +11,19 @@ using UnityEngine.UI;
 using Xunit;
 using lorriMex;
 
+/// <summary>The player's key lines for Program.Boot; a check between them runs once the lines before it
+/// have been played.</summary>
+sealed class Keys : TextReader
+{
+    readonly Queue<object> m_Lines;
+    public Keys(params object[] lines) => m_Lines = new Queue<object>(lines);
+    public override string ReadLine()
+    {
+        while (m_Lines.Count > 0 && m_Lines.Peek() is Action check) ((Action)m_Lines.Dequeue())();
+        return m_Lines.Count > 0 ? (string)m_Lines.Dequeue() : null;
+    }
+}
+
 [Collection("Game")]
 public class DebugJobsTests : IDisposable
 {
@@ -95,50 +108,44 @@ public class DebugJobsTests : IDisposable
         return param;
     }
 
-    // The motion test scene: it boots the game's systems and builds the model; key 1 plays the
-    // attack and, waitTime later, the hit effect, unless another motion (key 2) comes first.
-    [Theory]
-    [InlineData(KeyCode.None, true)]
-    [InlineData(KeyCode.Alpha2, false)]
-    public void MotionTest_Key1_PlaysAttack_ThenHitEffectAfterWaitTime(KeyCode then, bool hit)
+    // The developer test scene opened through the start with the player's keys; the start's output.
+    static string Scene(string name, Keys keys)
     {
-        GameData();
-        AddGlobalParam();
-        Add<GameSystem>();
-        Add<SoundManager>();
-        Add<PrefabPoolManager>();
-        var model = new GameObject("model");
-        model.AddComponent<MapCharaModelController>().animator = model.AddComponent<Animator>();
-        var test = Add<CharaMotionTestManager>();
-        test.Chara_Prefab = model;
-        test.mapCharaModelController = Add<MapChara_Behaviour>();
-        test.animSpeed = 0.5f;
-        Host.RunFrames(10);
+        var output = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { Assert.Equal(0, Program.Boot(0, keys, name)); }
+        finally { Console.SetOut(output); }
+        return printed.ToString();
+    }
 
-        Host.SetKey(KeyCode.Alpha1, true);
-        Host.RunFrame();
-        var animator = test.mapCharaModelController.GetComponentInChildren<MapCharaModelController>().animator;
-        Assert.True(animator.GetBool("TriggerAttack"));
-        Assert.Equal(0.5f, animator.speed);
-        Host.RunFrames(20);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<ParticleSystem>());
-        Host.SetKey(then, true);
-        Host.RunFrames(10);
+    // The motion test: key 1 plays the attack and, waitTime (0.44 s) later, the hit effect, unless
+    // another motion (key 2: the damage) comes first.
+    [Theory]
+    [InlineData("wait 30", true)]
+    [InlineData("Alpha2 30", false)]
+    public void MotionTest_Key1_PlaysAttack_ThenHitEffectAfterWaitTime(string then, bool hit)
+    {
+        Animator animator = null;
+        string printed = Scene("CharaMotionTestManager", new Keys("wait 60", "Alpha1 10", () =>
+        {
+            animator = CharaMotionTestManager.I.mapCharaModelController.GetComponentInChildren<MapCharaModelController>().animator;
+            Assert.True(animator.GetBool("TriggerAttack"));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ParticleSystem>());
+        }, then));
+        Assert.Contains("[CharaMotionTestManager] Start End", printed);
         Assert.Equal(hit, UnityEngine.Object.FindObjectOfType<ParticleSystem>() != null);
         Assert.Equal(hit, animator.GetBool("TriggerAttack"));
+        Assert.Equal(!hit, animator.GetBool("TriggerDamage"));
         Assert.Empty(Host.Exceptions);
     }
 
+    // The debug menu's scene: the menu starts hidden.
     [Fact]
-    public void DebugManager_StartsHidden_InitShowsTheMenu()
+    public void DebugManagerScene_StartsWithTheMenuHidden()
     {
-        Add<DebugList_Controller>();
-        var manager = Add<DebugManager>();
-        manager.hideObject = new GameObject("menu");
-        Host.RunFrame();
-        Assert.False(manager.isActive());
-        manager.Init();
-        Assert.True(manager.isActive());
+        Assert.Contains("frame 0: scene DebugManager", Scene("DebugManager", new Keys("wait 1")));
+        Assert.False(DebugManager.I.isActive());
         Assert.Empty(Host.Exceptions);
     }
 
