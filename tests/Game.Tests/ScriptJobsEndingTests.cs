@@ -1,4 +1,5 @@
 // Job 11, ending: the director playing the ending's timeline clips (src/Ending/*) for Scene_Ending.
+using System;
 using Ending;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -6,8 +7,14 @@ using UnityEngine.Timeline;
 using Xunit;
 
 [Collection("Game")]
-public class ScriptJobsEndingTests : BattleJobsBase
+public class ScriptJobsEndingTests : IDisposable
 {
+	public void Dispose()
+	{
+		Host.Reset();
+		Scene_Ending_Behaviour.R = null;
+	}
+
 	static T Clip<T>(TimelineAsset t, double start, double duration) where T : PlayableAsset
 	{
 		T a = ScriptableObject.CreateInstance<T>();
@@ -23,9 +30,9 @@ public class ScriptJobsEndingTests : BattleJobsBase
 		Host.Reset();
 		GameObject scene = new GameObject("Scene_Ending");
 		Scene_Ending_Behaviour.R = scene.AddComponent<Scene_Ending_Prefab>();
-		RectTransform text = BattleJobsWorld.Child<RectTransform>(scene, "text");
+		RectTransform text = Program.Child(scene, "text").AddComponent<RectTransform>();
 		text.sizeDelta = new Vector2(400, 1280);
-		RectTransform bg = BattleJobsWorld.Child<RectTransform>(scene, "bg");
+		RectTransform bg = Program.Child(scene, "bg").AddComponent<RectTransform>();
 
 		TimelineAsset timeline = ScriptableObject.CreateInstance<TimelineAsset>();
 		Clip<Ending_Text_Asset>(timeline, 0, 2).TargetText.defaultValue = text;
@@ -35,7 +42,7 @@ public class ScriptJobsEndingTests : BattleJobsBase
 		scale.EndScale = new Vector3(2, 2, 1);
 		Clip<Ending_Last_Asset>(timeline, 2, 1);
 
-		PlayableDirector director = BattleJobsWorld.Child<PlayableDirector>(scene, "director");
+		PlayableDirector director = Program.Child(scene, "director").AddComponent<PlayableDirector>();
 		Scene_Ending_Behaviour.R.playableDirector = director;
 		director.playableAsset = timeline;
 		Scene_Ending_Behaviour.R.IsPlaying = true;
@@ -53,6 +60,6 @@ public class ScriptJobsEndingTests : BattleJobsBase
 		Host.RunFrames(150);	// past the last clip
 		Assert.False(Scene_Ending_Behaviour.R.IsPlaying);
 		Assert.Equal(PlayState.Paused, director.state);
-		BattleJobsWorld.Clean();
+		Assert.Empty(Host.Exceptions);
 	}
 }
