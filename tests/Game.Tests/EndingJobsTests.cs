@@ -1,44 +1,45 @@
-// Job 11, the ending: from the title the scene manager enters Scene_Ending, whose sequence plays the
-// director's timeline and, once its last clip has ended, offers the save.
+// Job 11, the ending: it follows the full story's last stage, which the trial never reaches, so the test
+// enters it through the scene manager once the start's boot has reached the title. Its sequence plays the
+// director's timeline, shows the closing text, offers the save, then lists the slots to save in.
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using lorriMex;
 using UnityEngine;
-using UnityEngine.Playables;
 using Xunit;
 
 [Collection("Game")]
 public class EndingJobsTests
 {
-    static bool RunUntil(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Host.RunFrame();
-        return done();
-    }
-
     [Fact]
-    public void EndingPlaysTheTimelineToTheEndAndOffersTheSave()
+    public void EndingPlaysTheTimelineThenOffersTheSaveAndTheSaveList()
     {
         string save = Path.Combine(Path.GetTempPath(), "ending-" + Guid.NewGuid().ToString("N"));
         var output = Console.Out;
+        var printed = new StringWriter();
         try
         {
             Host.Reset();
             Host.PersistentDataPath = save;
-            Console.SetOut(TextWriter.Null);
-            Assert.Equal(0, Program.Boot(3600));
+            Console.SetOut(printed);
+            Assert.Equal(0, Program.Boot(3600, new Keys(() => SceneBehaviourManager.I.ChangeScene(eSceneLabel.Ending),
+                "wait 480", "Return", "wait 60", () =>
+                {
+                    var rows = Scene_Ending_Behaviour.R.saveLoad.GetComponentsInChildren<UIScrollSaveLoadList_Child>();
+                    Assert.NotEmpty(rows);
+                    Assert.All(rows, row => Assert.Contains(row.GetComponentsInChildren<TMPro.TMP_Text>(), t => t.text == "TXT_CHILD_NODATA"));
+                })));
 
-            SceneBehaviourManager.I.ChangeScene(eSceneLabel.Ending);
-            Assert.True(RunUntil(() => Scene_Ending_Behaviour.R != null && Scene_Ending_Behaviour.R.IsPlaying, 600));
-            Assert.Equal(eSceneLabel.Ending, SceneBehaviourManager.I.GetNowSceneLabel());
-            Assert.Equal(PlayState.Playing, Scene_Ending_Behaviour.R.playableDirector.state);
-            Assert.False(UIDialogCommon.I.GetActive());
-
-            // The timeline's last clip ends the credits; the closing text stays, then the save is offered.
-            Assert.True(RunUntil(() => UIDialogCommon.I.GetActive(), 3600));
-            Assert.False(Scene_Ending_Behaviour.R.IsPlaying);
-            Assert.Equal(PlayState.Paused, Scene_Ending_Behaviour.R.playableDirector.state);
+            // The credits (the timeline's one clip, two seconds), five seconds of the closing text, the
+            // offer, then the list of the slots, all empty.
+            string text = printed.ToString();
+            int at = 0;
+            foreach (var line in new[] { "scene Ending", "phase MAIN", "phase WAIT", "dialog \"Confirm\" \"TXT_DIALOG_MES_CLEAR_1ST\"", "phase SAVE" })
+            {
+                at = text.IndexOf(line, at);
+                Assert.True(at > 0, line + " missing in:\n" + text);
+            }
             Assert.Empty(Host.Exceptions);
         }
         finally
