@@ -46,6 +46,7 @@ public class EndingJobsTests
         {
             Console.SetOut(output);
             Host.Reset();
+            if (Directory.Exists(save)) Directory.Delete(save, true);
             // The boot's bundles stay loaded in statics; later tests begin without them.
             ((IDictionary)GameWorld.Get(typeof(AssetBundleSystemManager), "m_AssetBundleList")).Clear();
             ((IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_ResidentList")).Clear();
