@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> s_Cache = new Dictionary<Type, FieldInfo[]>();
 
         /// <summary>Engine and plug-in stand-ins keep their state in private fields, all of which the engine serializes.</summary>
-        static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal) || t.Namespace.StartsWith("TMPro", StringComparison.Ordinal));
+        internal static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal) || t.Namespace.StartsWith("TMPro", StringComparison.Ordinal));
 
         /// <summary>The fields the engine serializes: public or [SerializeField], not static, readonly, const or
         /// [NonSerialized], of a serializable type; from the type up to UnityEngine.Object.</summary>
@@ -133,6 +133,28 @@ namespace UnityEngine
                 if (f == null) continue;
                 if (DeferPath(kv.Value, f.FieldType, v => f.SetValue(target, v))) continue;
                 f.SetValue(target, Read(kv.Value, f.FieldType, f.GetValue(target)));
+            }
+            Defaults(target, 0);
+        }
+
+        /// <summary>As the engine deserializes: a serialized field that the data leaves null holds an empty
+        /// string, array or list, or a new object of its [Serializable] class (to the engine's depth limit).</summary>
+        static void Defaults(object target, int depth)
+        {
+            if (depth > 7 || SerializedFields.IsEngineType(target.GetType())) return;
+            foreach (var f in SerializedFields.Of(target.GetType()))
+            {
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                var t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (SerializedFields.IsList(t)) f.SetValue(target, Activator.CreateInstance(t));
+                else if (!t.IsValueType && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract)
+                {
+                    var v = SerializedFields.New(t);
+                    Defaults(v, depth + 1);
+                    f.SetValue(target, v);
+                }
             }
         }
 
