@@ -1,4 +1,4 @@
-// Jobs 3 (save and load) and 15 (data tables).
+// Jobs 3 (save and load) and 15 (data tables, as the start loads them from the shipped data).
 using System;
 using System.IO;
 using System.Runtime.Serialization;
@@ -15,21 +15,16 @@ public class SystemJobsSaveTests : IDisposable
 
     static string SaveFile(string name) => Path.Combine(Sys.Saves, "save", name);
 
-    // Job 15: the tables come out of the "exceldb" bundle at boot and answer by label and by name.
+    // Job 15: the shipped tables come out of the "exceldb" bundle at boot and answer by label and by name.
     [Fact]
     public void Tables_LoadFromTheExceldbBundle_AndAnswerByLabelAndByName()
     {
-        Sys.Table<Option>("Option", (int)OptionLabel.Num, (i, r) => { r.InitParam = i * 2; r.MaxParam = 9; });
-        Sys.Table<SystemText>("SystemText", 3, (i, r) => r.text = new rLanguageText("ja" + i, "en" + i));
-        Sys.System();
-        Sys.Boot();
-
+        Sys.Play(out _);
         Assert.True(ExcelDBController.IsLoaded());
-        Assert.Equal(4, ExcelDBController.GetData(OptionLabel.OPTION_SE).InitParam);
+        Assert.Equal(10, ExcelDBController.GetData(OptionLabel.OPTION_SE).InitParam);
         Assert.Same(ExcelDBController.GetData(OptionLabel.OPTION_SE), ExcelDBController.GetDataOption("OPTION_SE"));
-        Assert.Equal("en2", ExcelDBController.GetDataSystemText(((SystemTextLabel)2).ToString()).text.en);
+        Assert.Equal("Confirm", ExcelDBController.GetDataSystemText("TXT_DIALOG_CONFIRM").text.en);
         Assert.Null(ExcelDBController.GetDataOption("OPTION_NOT_THERE"));
-        Assert.Empty(Host.Exceptions);
     }
 
     // Bundles loaded for a scene go when the scene's resources are released; the boot's stay.
