@@ -40,6 +40,9 @@ static class BattleJobsWorld
 		lorriMex.SystemDefine.I.IsTrialVersion();
 		StaticParam.InitializeSave();
 		Host.DataPath = DataDir();
+		// the bundles that an earlier boot loaded from the shipped data, resident ones too
+		((System.Collections.IList)typeof(lorriMex.AssetBundleSystemManager).GetField("m_ResidentList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		lorriMex.AssetBundleSystemManager.UnloadAssetBundleAll();
 		GameWorld.Tables(t => Blank(t, 0));	// every table: one blank row per label value
 		Scene_Battle_Behaviour.R = null;
 		new GameObject("GlobalParam").AddComponent<GlobalParam>();
