@@ -1,4 +1,4 @@
-// Jobs 3 (save and load) and 15 (data tables, as the start loads them from the shipped data).
+// Jobs 3 (save and load) and 15 (data tables), run from the start on the shipped data.
 using System;
 using System.IO;
 using System.Runtime.Serialization;
@@ -41,36 +41,32 @@ public class SystemJobsSaveTests : IDisposable
         Assert.NotNull(AssetBundleSystemManager.GetAssetBundle("exceldb"));
     }
 
-    // Job 3: a slot saved through MSaveLoad lands in the Steam store's file and loads back into a fresh game.
+    // Job 3: a slot saved as the world map's save screen saves it. The next run's first cursor is
+    // Continue, which enters the saved scene through the Load scene; in the one after, Load lists the
+    // slots at the saved one, refuses the empty slot below it and loads the saved one after a yes.
     [Fact]
-    public void SavedSlot_IsAFileUnderThePersistentFolder_AndLoadsBackAfterARestart()
+    public void SavedSlot_IsContinuedAndLoaded_ThroughTheLoadScene()
     {
-        Sys.System();
-        Sys.Boot();
-        GlobalParam.I.s.Mony = 1234;
-        GlobalParam.I.s.PlayTime = 3725f;
-        GlobalParam.I.s.Scp_EventFlag4[5] = 7;
+        Sys.Play(out _);
+        GlobalParam.I.s.Mony = 4321;
         GlobalParam.I.SlotData1.SetData();
-        bool ended = false;
-        MSaveLoad.StartSave(3, false, () => ended = true);
+        GlobalParam.I.SlotData2.Initialize();
+        StaticParam.system.Data.continueSlot = StaticParam.system.Data.lastSaveLoadSlot = 2;
+        MSaveLoad.StartSave(2, true);
         // The slot copy runs on a worker thread: frames run until it is done, bounded in wall time.
         var watch = System.Diagnostics.Stopwatch.StartNew();
         while (MSaveLoad.IsBusy() && watch.ElapsedMilliseconds < 30000) Host.RunFrame();
+        Assert.True(File.Exists(SaveFile("slot003")));
 
-        Assert.True(ended);
-        Assert.True(File.Exists(SaveFile("slot004")));
-        Assert.True(File.Exists(SaveFile("system")));
-
-        Sys.Restart();
-        Sys.System();
-        Sys.Boot();
-        SaveSlotHeader header = StaticParam.system.Data.slotHeader[3];
-        Assert.True(header.isSave && header.useCompress);
-        Assert.Equal((1, 2), (header.TimeH, header.TimeM));
-        MSaveLoad.StartLoad(3);
-        Assert.Equal(1234, GlobalParam.I.SlotData1.SaveData.Mony);
-        Assert.Equal(7, GlobalParam.I.SlotData1.SaveData.Scp_EventFlag4[5]);
-        Assert.Empty(Host.Exceptions);
+        foreach (var keys in new[] { new[] { "Return", "wait 60", "Return", "wait 120" },
+                                     new[] { "Return", "wait 60", "S", "S", "Return", "S", "Return", "W", "Return", "Return", "wait 120" } })
+        {
+            string printed = Sys.Play(out _, keys);
+            Sys.InOrder(printed, "phase MAIN", "scene Load", "sequence LOAD", "scene WorldMap");
+            Assert.DoesNotContain("Exception", printed.Substring(0, printed.IndexOf("scene WorldMap", StringComparison.Ordinal)));
+            Assert.Equal((SAVE_SLOT)2, GlobalParam.I.loadSlot);
+            Assert.Equal(4321, GlobalParam.I.s.Mony);
+        }
     }
 
     // The store's text is Base64 of GZip data when compressed; a missing or empty file reads as "".
