@@ -18,7 +18,9 @@ public class SystemJobsOptionTests : IDisposable
 
     // Options: the BGM volume stops at its top, then steps down to 7; the language row (the 16th)
     // switches; leaving saves. Key config: confirm is bound to X (X takes Return's old place) and
-    // leaving saves; in the menu Return no longer confirms and X does. A second run starts with all three.
+    // leaving saves; in the menu Return no longer confirms and X does. A second run starts with all
+    // three: X answers the quit dialog and opens the key config, where the start key restores the
+    // defaults (the config has no cancel) and Return, confirm again, leaves.
     [Fact]
     public void OptionsAndKeyConfig_AreSaved_AndTheNextRunStartsWithThem()
     {
@@ -32,14 +34,13 @@ public class SystemJobsOptionTests : IDisposable
         string menu = printed.Substring(printed.LastIndexOf("phase KEY_CONFIG_SAVE", StringComparison.Ordinal));
         Assert.Single(Regex.Matches(menu, "phase OPTION\\b"));
         Assert.DoesNotContain("Exception", printed);
-        Assert.Equal(7, StaticParam.GetOption(OptionLabel.OPTION_BGM));
-        Assert.Equal(other, rLanguageSettings.language);
-
-        printed = Sys.Play(out _, "Return", "wait 60", "Escape");
-        Assert.Contains("dialog \"" + (other == rLanguageType.JP ? "確認" : "Confirm") + "\"", printed);
-        Assert.Equal((7, (int)other), (StaticParam.GetOption(OptionLabel.OPTION_BGM), StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE)));
         Assert.Equal(((int)rPad.X, (int)rPad.A), (StaticParam.GetKeyConfig(eKeyConfig.A), StaticParam.GetKeyConfig(eKeyConfig.X)));
+
+        printed = Sys.Play(out _, "Return", "wait 60", "Escape", "D", "X", "W", "X", "wait 30", "LeftShift", "Return", "wait 90");
+        Sys.InOrder(printed, "dialog \"" + (other == rLanguageType.JP ? "確認" : "Confirm") + "\"", "phase MAIN", "phase KEY_CONFIG", "phase KEY_CONFIG_SAVE", "phase MAIN");
+        Assert.Equal((7, (int)other), (StaticParam.GetOption(OptionLabel.OPTION_BGM), StaticParam.GetOption(OptionLabel.OPTION_LANGUAGE)));
         Assert.Equal(other, rLanguageSettings.language);
+        Assert.Equal((-1, -1), (StaticParam.GetKeyConfig(eKeyConfig.A), StaticParam.GetKeyConfig(eKeyConfig.X)));
     }
 
     // A system save from an older build with fewer options is grown; unset options take the table's
