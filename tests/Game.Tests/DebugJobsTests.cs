@@ -1,5 +1,6 @@
-// Tests of job 16: the debug menu and the developer test scenes (motion, effect, map and skill tests,
-// the damage preview).
+// Tests of job 16: the developer test scenes (motion, effect, map and skill tests, the debug menu),
+// each opened through the start with --scene and driven by keys; then the rules they rest on and the
+// battle's damage preview.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,12 +35,11 @@ public class DebugJobsTests : IDisposable
     static readonly IDictionary s_Bundles = (IDictionary)GameWorld.Get(typeof(AssetBundleSystemManager), "m_AssetBundleList");
     static readonly IList s_Resident = (IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_ResidentList");
 
-    // The tables, loaded bundles, data folder and battle scene are static: each test starts
+    // The tables, loaded bundles and battle scene are static: each test starts
     // without them and puts back what it found.
     readonly object[] m_Tables = s_Tables.Select(f => f.GetValue(null)).ToArray();
     readonly List<DictionaryEntry> m_Bundles = Entries();
     readonly object[] m_Resident = s_Resident.Cast<object>().ToArray();
-    readonly string m_DataPath = Host.DataPath;
     readonly Scene_Battle_Prefab m_Battle = Scene_Battle_Behaviour.R;
 
     // IDictionary's own enumerator gives DictionaryEntry items (Cast<> would see KeyValuePair items).
@@ -50,14 +50,14 @@ public class DebugJobsTests : IDisposable
         return list;
     }
 
-    // This test's own folder: the save folder and the data folder live below it.
+    // This test's own save folder.
     static string s_Root;
 
     public DebugJobsTests()
     {
         Host.Reset();
         s_Root = Directory.CreateTempSubdirectory("debugjobs").FullName;
-        Host.PersistentDataPath = Path.Combine(s_Root, "save");
+        Host.PersistentDataPath = s_Root;
         foreach (var f in s_Tables) f.SetValue(null, null);
         s_Bundles.Clear();
         s_Resident.Clear();
@@ -71,35 +71,14 @@ public class DebugJobsTests : IDisposable
         foreach (var e in m_Bundles) s_Bundles.Add(e.Key, e.Value);
         s_Resident.Clear();
         foreach (var r in m_Resident) s_Resident.Add(r);
-        Host.DataPath = m_DataPath;
         Scene_Battle_Behaviour.R = m_Battle;
         Directory.Delete(s_Root, true);
     }
 
     static T Add<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
-    // The shipped data, with two asset bundles (an effect and the sound object) and blank tables.
-    static void GameData()
-    {
-        string data = Path.Combine(s_Root, "data");
-        Directory.CreateDirectory(Path.Combine(data, "Resources"));
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Resources", "SystemDefine.json"), Path.Combine(data, "Resources", "SystemDefine.json"));
-        foreach (var (bundle, name, type) in new[] { ("effect", "hit_fx", "UnityEngine.ParticleSystem"), ("sound", "SoundObject", "lorriMex.SoundObject") })
-        {
-            Directory.CreateDirectory(Path.Combine(data, "AssetBundle", bundle));
-            File.WriteAllText(Path.Combine(data, "AssetBundle", bundle, name + ".prefab.json"),
-                "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"" + type + "\"}]}");
-        }
-        Host.DataPath = data;
-        GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);   // every table with empty rows, one per label value
-        foreach (var label in new[] { EffectLabel.BTL_011_HIT_XCROSS, EffectLabel.BTL_252_PARRY })
-        {
-            var effect = ExcelDBController.GetData(label);
-            effect.FileName = "hit_fx";
-            effect.SE = new SEFileLabel[3];
-            effect.SEDelay = new float[3];
-        }
-    }
+    // Every table in memory with empty rows, one per label value.
+    static void Tables() => GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);
 
     static GlobalParam AddGlobalParam()
     {
@@ -149,6 +128,51 @@ public class DebugJobsTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
+    // The effect test: E (R1) chooses the next effect, X plays it on the map's unit, and its timing shows
+    // until it has played out.
+    [Fact]
+    public void EffectTest_EChoosesTheEffect_XPlaysIt()
+    {
+        string printed = Scene("EffectTestManager", new Keys("wait 100", "E", "X 10", () =>
+        {
+            Assert.Equal("エフェクト\n[BTL_001_WEAPON]", EffectTestManager.I.effectNameCText.text);
+            Assert.StartsWith("BTL_001_WEAPON\nBTL_001_WEAPON\n", EffectTestManager.I.frameText.text);
+            Assert.Contains("IsPlay = True", EffectTestManager.I.frameText.text);
+        }, "wait 60"));
+        Assert.Contains("MAP_002_EV Load", printed);
+        Assert.StartsWith("BTL_001_WEAPON　(PlayEnd)", EffectTestManager.I.frameText.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The map test: its first map (1) has no 3D map, so none loads; E three times chooses MAP_002_EV,
+    // LeftShift (start) loads it.
+    [Fact]
+    public void MapTest_EChoosesAMap_LeftShiftLoadsIt()
+    {
+        string printed = Scene("MapTestManager", new Keys("wait 100", "E", "E", "E", "LeftShift", "wait 30"));
+        Assert.Contains("[MapTestManager] AssetBundle名が存在していません", printed);
+        Assert.Contains("MAP_002_EV Load", printed);
+        Assert.True(Scene_Battle_Behaviour.R.battle.MapLoadEnd());
+        Assert.Equal(new Vector2Int(6, 6), Scene_Battle_Behaviour.R.battle.GetMapSize());
+        Assert.StartsWith("マップ [MAP_002_EV]\n[MAP_002_EV] ロード時間", MapTestManager.I.mapNameCText.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The numbers the damage views on screen show.
+    static string Shown() => string.Join(",", SkillTestManager.I.transform.parent.GetComponentsInChildren<UIBattleDamage>()
+        .Select(d => ((TMPro.TMP_Text)GameWorld.Get(d, "m_TextNum")).text).Where(t => t != ""));
+
+    // The skill test: X plays the chosen skill from the user on the first target of its test map, and
+    // the target shows the tester's damage (999); halved when it defends, none when it parries.
+    [Fact]
+    public void SkillTest_XPlaysTheSkill_AndItsDamageShows()
+    {
+        Scene("SkillTestManager", new Keys("wait 100", "X 20", () => Assert.Equal("-999", Shown()),
+            "wait 150", () => { SkillTestManager.I.m_Deffence = true; }, "X 20", () => Assert.Equal("-499", Shown()),
+            "wait 150", () => { SkillTestManager.I.m_Deffence = false; SkillTestManager.I.m_Pary = true; }, "X 20", () => Assert.Equal("", Shown())));
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Theory]
     [InlineData("BTL_164_WEAPON_SWORD_NORMAL", EffectLabel.BTL_164_WEAPON_SWORD_NORMAL)]
     [InlineData("", EffectLabel.NONE)]
@@ -172,7 +196,7 @@ public class DebugJobsTests : IDisposable
     [InlineData(EffectLabel.BTL_001_WEAPON, -1, EffectLabel.EOL - 1)]
     public void EffectTest_EffectSelect_WrapsWithinTheEffects(EffectLabel from, int add, EffectLabel expected)
     {
-        GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);   // every table with empty rows, one per label value
+        Tables();
         ExcelDBController.GetData(expected).FileName = "fx";
         var test = Add<EffectTestManager>();
         test.sliderBar = Add<Slider>();
@@ -208,12 +232,9 @@ public class DebugJobsTests : IDisposable
 
     static SkillTestManager SkillTest(SkillTypeLabel type, bool guard_flag)
     {
-        GameData();
-        var param = AddGlobalParam();
-        param.StartCoroutine(AssetBundleSystemManager.IUpdate());
-        Host.RunFrames(3);
+        Tables();
         StaticParam.InitializeSave();
-        param.Initialize();
+        AddGlobalParam().Initialize();
         var skill = ExcelDBController.GetData(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
         skill.SkillType = type;
         skill.GuardFlag = guard_flag;
@@ -247,12 +268,10 @@ public class DebugJobsTests : IDisposable
         Assert.Equal(eDamageTarget.NONE, damage[1].targetType);
     }
 
-    // Defending halves the blow from the other side only; a parry takes it all, for guardable
-    // skills only; a miss shows no damage.
+    // Defending halves the blow from the other side only (the scene's test shows the halving); a parry
+    // counts for guardable skills only; a miss shows no damage.
     [Theory]
-    [InlineData(true, false, false, eUType.ENEMY, true, 499)]
     [InlineData(true, false, false, eUType.PLAYE, true, 999)]
-    [InlineData(false, true, false, eUType.ENEMY, true, -9999999)]
     [InlineData(false, true, false, eUType.ENEMY, false, 999)]
     [InlineData(false, false, true, eUType.ENEMY, true, 0)]
     public void SkillTest_DefenceParryAndMiss(bool defence, bool parry, bool miss, eUType target_side, bool guard_flag, int expected)
@@ -337,7 +356,7 @@ public class DebugJobsTests : IDisposable
     // stands north of it.
     static (CharaInfo atk, CharaInfo def) Duel(eDirect facing)
     {
-        GameData();
+        Tables();
         var param = AddGlobalParam();
         StaticParam.InitializeSave();
         param.Initialize();
