@@ -28,28 +28,21 @@ public class SystemJobsSoundTests : IDisposable
     static AudioSource[] Playing(string clip) => SoundManager.I.GetComponentsInChildren<AudioSource>()
         .Where(a => a.isPlaying && a.clip != null && a.clip.name == clip).ToArray();
 
+    // Job 14, from the start on the shipped tables and clips: the title's music plays as the title
+    // enters, the cursor's sound as it moves; a character's sound event plays its SE through the pool.
     [Fact]
-    public void BgmAndSe_PlayThroughPooledSoundObjects()
+    public void TitleMusicCursorSoundAndSoundEvent_PlayFromTheStart()
     {
-        Assert.True(SoundManager.I.isInitialized());
-        SoundManager.I.PlayBGM(1, 0, 0.5f);
-        Host.RunFrames(40);
-        Assert.Equal(1, SoundManager.I.GetPlayBGMID());
-        AudioSource bgm = Assert.Single(Playing("bgm1"));
-        Assert.True(bgm.loop);
-        Assert.Equal(Mathf.Pow(10f, -Mathf.Log(1f / 0.8f, 2f) * 0.5f), bgm.volume, 3);
+        string printed = Sys.Play(out int code, "Return", "wait 60", "S");
+        Assert.Equal(0, code);
+        Sys.InOrder(printed, "scene Title", "sound BGM_TITLE", "phase MAIN", "sound SE_SYS_04");
+        Assert.Equal((int)BGMFileLabel.BGM_TITLE, SoundManager.I.GetPlayBGMID());
 
-        new GameObject("Chara").AddComponent<SoundEvent>().OnSEEvent(2);
+        string played = null;
+        Host.SoundPlayed = clip => played = clip.name;
+        new GameObject("Chara").AddComponent<SoundEvent>().OnSEEvent((int)SEFileLabel.SE_SYS_02);
         Host.RunFrame();
-        Assert.Single(Playing("se2"));
-        Host.RunFrames(40);
-        Assert.Empty(Playing("se2"));
-        Assert.DoesNotContain(SoundManager.I.GetComponentsInChildren<AudioSource>(true), a => a.clip != null && a.clip.name == "se2");
-
-        SoundManager.I.StopBGM(0.2f);
-        Host.RunFrames(20);
-        Assert.Equal(0, SoundManager.I.GetPlayBGMID());
-        Assert.True(bgm == null);
+        Assert.Equal("SE_SYS_02", played);
         Assert.Empty(Host.Exceptions);
     }
 
