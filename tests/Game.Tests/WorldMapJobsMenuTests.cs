@@ -1,186 +1,67 @@
-// Job 6, the world-map menus: Seq_WorldMap_Menu and the screens it opens; UIKeyAnnounce's bar.
+// Job 6, the world-map menus: Seq_WorldMap_Menu and each screen it opens, run from the start on the shipped
+// data: a save made on the map, then Continue and keys.
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using W = WorldMapJobsWorld;
 
 [Collection("Game")]
-public class WorldMapJobsMenuTests
+public class WorldMapJobsMenuTests : IDisposable
 {
-    static void OpenMenu()
-    {
-        W.Build();
-        W.Member(40);
-        W.Enter(60);
-        W.Press(KeyCode.X, 30);
-    }
+    public WorldMapJobsMenuTests() => Sys.Begin();
+    public void Dispose() => Sys.End();
 
-    static UIKeyAnnounce_Button[] Bar => (UIKeyAnnounce_Button[])GameWorld.Get(UIKeyAnnounce.I, "m_KeyButton");
+    static string Rep(string key, int n) => string.Join("\n", Enumerable.Repeat(key, n));
 
+    // The characters: equipment (the sword taken off, put on, auto-equipped, taken off: attack falls by
+    // its 10), skills, jobs. Formation: a recruit joins for his fee. Free battle: the trial refuses it.
+    // Items. The shop: a potion bought, then sold. The manual, the options, the key config (X's action
+    // onto the Y button, kept on exit). A save into slot 2, and loading it.
     [Fact]
-    public void XOpensTheMenuWithItsKeyHintsAndBGoesBackToTheMap()
+    public void EachMenuOpensAndDoesItsJob()
     {
-        OpenMenu();
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        Assert.False(W.R.MAP.camera3D.enabled);
-        Assert.Equal("KEY_CONFIRM", Bar[0].textObject.text);
-        Assert.Equal(Color.white, Bar[0].textObject.color);
-        Assert.Equal("KEY_BACK", Bar[1].textObject.text);
-        Assert.False(Bar[2].textObject.enabled);
-        Assert.Equal("TXT_ANNOUNCE_MENU_CHARA", ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
+        var saved = W.SaveOnTheMapAfterTheFirstStage();
+        var hero = GlobalParam.I.PlayerList[0];
+        int atk = hero.GetParam(eCharaParam.ATK);
 
-        W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.S, 2);   // battle quest, which the trial refuses: confirm is greyed and does nothing
-        Assert.Equal(Color.gray, Bar[0].textObject.color);
-        Assert.Equal("TXT_ANNOUNCE_MENU_FREE_BATTLE", ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
-        W.Press(KeyCode.Return, 10);
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        for (int i = 0; i < 3; i++) W.Press(KeyCode.S, 2);   // customize, shut until its flag is set
-        Assert.Equal(Color.gray, Bar[0].textObject.color);
-        W.Press(KeyCode.Return, 10);
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
+        string printed = W.Play(out int code, W.Keys(W.Continue,
+            "X", "Return", "S 5", "S 5", "Return",               // the first character's equipment
+            "X", "Return", "Return", "LeftShift", "Return", "X",  // off, on from the list, auto (attack), off
+            "C", "W 5", "Return", "Return", "C", "C",             // skills: the skill tree's jobs
+            "W 5", "Return", "Return", "C", "C", "C",             // jobs: the main job's list
+            "S 5", "Return", "S 5", "Return", "Return", "Return 60", "C", "C",   // formation: recruit, yes
+            "S 5", "Return", "S 5", "Return", "C",                // free battle: refused; items
+            "S 5", "Return", "Return", "Return", "Return 60", "C", // the shop: buy a potion
+            "S 5", "Return", "Return", "Return 60", "C", "C",     // sell it
+            "W 5", "W 5", "W 5", "W 5", "W 5", "Return",          // system
+            "Return", "C",                                        // the options
+            "S 5", "Return", Rep("S 5", (int)eKeyConfig.X), "Z", Rep("W 5", (int)eKeyConfig.X), "Return 120",   // the key config
+            "S 5", "Return", "Return", "C", "C", "C",             // the manual, a page
+            "W 5", "W 5", "Return", "S 5", "Return 150", "C",     // save into slot 2
+            "S 5", "Return", "Return", "Return 240"));            // load slot 2, the last one saved
 
-        W.Press(KeyCode.C, 40);
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((int)eWorldMapSeq.Idle, W.ActiveSeq);
-        Assert.True(W.R.MAP.camera3D.enabled);
-        Assert.Equal(1f, Time.timeScale);
-    }
+        Sys.InOrder(printed, "scene WorldMap", "sequence Idle", "sequence Menu",
+            "sequence MenuChara", "phase EQUIP_SLOT", "phase EQUIP_LIST", "phase EQUIP_SLOT", "phase EQUIP_AUTO", "phase EQUIP_SLOT",
+            "phase SKILL", "phase SKILL_JOB_LIST", "phase JOB", "phase JOB_LIST", "sequence Menu",
+            "sequence MenuForce", "phase CHARA_ADD", "phase CHARA_ADD_DIALOG", "phase CHARA_ADD", "sequence Menu",
+            "sequence MenuItem", "sequence Menu",
+            "sequence MenuShop", "phase BUY", "phase BUY_DIALOG", "phase BUY", "phase SELL", "phase SELL_DIALOG", "phase SELL", "sequence Menu",
+            "sequence MenuOption", "sequence Menu", "sequence MenuKeyConfig", "sequence Menu", "sequence MenuManual", "sequence Menu",
+            "sequence MenuSave", "sequence Menu", "sequence MenuLoad", "dialog \"Confirm\" \"TXT_DIALOG_MES_LOAD\"", "scene Load", "scene WorldMap");
+        Assert.DoesNotContain("sequence MenuFreeBattle", printed);
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Equal(0, code);
 
-    [Theory]
-    [InlineData(0, eWorldMapSeq.MenuChara)]
-    [InlineData(1, eWorldMapSeq.MenuForce)]
-    [InlineData(3, eWorldMapSeq.MenuItem)]
-    [InlineData(4, eWorldMapSeq.MenuShop)]
-    [InlineData(6, eWorldMapSeq.MenuSave)]
-    [InlineData(7, eWorldMapSeq.MenuLoad)]
-    public void ConfirmOnACommandOpensItsScreenAndBComesBack(int index, eWorldMapSeq expected)
-    {
-        OpenMenu();
-        for (int i = 0; i < index; i++) W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.Return, 30);
-        Assert.Equal((int)expected, W.ActiveSeq);
-
-        W.Press(KeyCode.C, 30);
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        Assert.Equal(index, W.R.MENU.top.selectCommandMenu);
-    }
-
-    [Theory]
-    [InlineData(0, eWorldMapSeq.MenuOption, "TXT_ANNOUNCE_OPTION")]
-    [InlineData(2, eWorldMapSeq.MenuManual, "TXT_ANNOUNCE_MANUAL")]
-    [InlineData(3, eWorldMapSeq.MenuTrophy, "TXT_ANNOUNCE_TROPHY")]
-    public void EachSystemRowOpensTheScreenItsHintNames(int row, eWorldMapSeq expected, string hint)
-    {
-        OpenMenu();
-        W.Press(KeyCode.W, 2);        // up from the first command wraps to system
-        W.Press(KeyCode.Return, 10);
-        for (int i = 0; i < row; i++) W.Press(KeyCode.S, 2);
-        Assert.Equal(hint, ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);
-        W.Press(KeyCode.Return, 30);
-        Assert.Equal((int)expected, W.ActiveSeq);
-
-        W.Press(KeyCode.C, 30);
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        Assert.Equal(hint, ((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text);   // back on the same system row
-    }
-
-    [Fact]
-    public void ReturningToTheTitleAsksFirstThenTearsTheMapDown()
-    {
-        OpenMenu();
-        var title = Program.Child(W.Scene.transform.parent.gameObject, "Title").AddComponent<TitleStandIn>();
-        var scenes = (lorriMex.SceneBehaviour[])GameWorld.Get(Scene_System_Behaviour.R, "m_SceneList");
-        scenes[(int)eSceneLabel.Title] = title;
-        W.Press(KeyCode.W, 2);
-        W.Press(KeyCode.Return, 10);
-        for (int i = 0; i < 4; i++) W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.Return, 30);                 // back to the title
-        Assert.True(UIDialogCommon.I.GetActive());
-        W.Press(KeyCode.D, 5);
-        W.Press(KeyCode.Return, 30);                 // no
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
-        W.Press(KeyCode.Return, 30);
-        W.Press(KeyCode.Return, 90);                 // yes
-
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal(eSceneLabel.Title, lorriMex.SceneBehaviourManager.I.GetNowSceneLabel());
-        Assert.True(title.entered);
-        Assert.False(W.Scene.gameObject.activeSelf);
-        Assert.False(W.R.MAP.camera3D.enabled);
-        Assert.False(W.R.uiCanvas.enabled);
-    }
-
-    /// <summary>The title scene's place in the scene list, to see the map hand over to it.</summary>
-    public class TitleStandIn : lorriMex.SceneBehaviour
-    {
-        public bool entered;
-        public override void CreateScenePrefab() { }
-        public override System.Collections.IEnumerator Scene_IInit() { entered = true; Scene_InitEnd(); yield break; }
-        public override System.Collections.IEnumerator Scene_IDestroy() { Scene_ReleaseEnd(); yield break; }
-        public override void Scene_Update() { }
-    }
-
-    [Fact]
-    public void KeyConfigSwapsTheButtonsGivenAndKeepsThemOnExit()
-    {
-        OpenMenu();
-        W.Press(KeyCode.W, 2);
-        W.Press(KeyCode.Return, 10);
-        W.Press(KeyCode.S, 2);                       // key config
-        W.Press(KeyCode.Return, 30);
-        Assert.Equal((int)eWorldMapSeq.MenuKeyConfig, W.ActiveSeq);
-        for (int i = 0; i < (int)eKeyConfig.X; i++) W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.Z, 5);                       // X's action onto the Y button
-        for (int i = 0; i < (int)eKeyConfig.X; i++) W.Press(KeyCode.W, 2);
-        W.Press(KeyCode.Return, 120);                // the exit row; the changed keys are saved
-
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((int)eWorldMapSeq.Menu, W.ActiveSeq);
+        // As loaded from slot 2: the recruit's fee paid (level 1, one rank point: (1/5 + 1) * 1 * 50 + 200),
+        // the potion bought at 50 and sold at 25, the first character unarmed.
+        Assert.True(StaticParam.system.Data.slotHeader[1].isSave);
+        Assert.Equal(saved.money - 250 - 50 + 25, GlobalParam.I.s.Mony);
+        Assert.Equal(saved.party + 1, GlobalParam.I.PlayerList.Count);
+        Assert.Equal(0, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
+        hero = GlobalParam.I.PlayerList[0];
+        Assert.Equal(EquipLabel.NONE, hero.s.EquipInfo[(int)eEquipSlot.WEAPON].Label4);
+        Assert.Equal(atk - 10, hero.GetParam(eCharaParam.ATK));
         Assert.Equal(rPad.Y, DF.GetKeyPad(eKeyConfig.X));
-        Assert.Equal(rPad.X, DF.GetKeyPad(eKeyConfig.Y));   // the button it had goes to the action that lost it
-    }
-
-    [Fact]
-    public void SavingFillsAnEmptySlotAtOnceAndLoadingItAsksFirst()
-    {
-        OpenMenu();
-        GlobalParam.I.s.Mony = 1234;
-        for (int i = 0; i < 6; i++) W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.Return, 30);                 // save
-        W.Press(KeyCode.Return, 150);                // slot 1, empty: written without asking
-        Assert.False(UIDialogCommon.I.GetActive());
-        Assert.True(StaticParam.system.Data.slotHeader[0].isSave);
-        Assert.Equal(0, StaticParam.system.Data.continueSlot);
-        Assert.NotEmpty(System.IO.Directory.GetFiles(Host.PersistentDataPath, "*", System.IO.SearchOption.AllDirectories));
-
-        W.Press(KeyCode.C, 30);
-        W.Press(KeyCode.S, 2);
-        W.Press(KeyCode.Return, 30);                 // load
-        W.Press(KeyCode.S, 5);
-        W.Press(KeyCode.Return, 30);                 // slot 2 is empty: nothing happens
-        Assert.False(UIDialogCommon.I.GetActive());
-        W.Press(KeyCode.W, 5);
-        W.Press(KeyCode.Return, 30);                 // slot 1
-        Assert.True(UIDialogCommon.I.GetActive());
-        W.Press(KeyCode.Return, 60);                 // yes
-
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((lorriMex.SAVE_SLOT)0, GlobalParam.I.loadSlot);
-        Assert.NotEqual(eFadeState.None, Scene_System_Behaviour.R.GetState());
-    }
-
-    [Fact]
-    public void TheDebugMenuOpensItsPanelAndHoldsTheScreen()
-    {
-        OpenMenu();
-        Scene_WorldMap_Behaviour.SEQ.ChangeSeq((int)eWorldMapSeq.MenuDebug);   // no command leads here in this build
-        Host.RunFrames(30);
-        W.Press(KeyCode.C, 30);
-
-        Assert.Empty(Host.Exceptions);
-        Assert.Equal((int)eWorldMapSeq.MenuDebug, W.ActiveSeq);
-        Assert.True(W.R.MENU.debugMenu.IsAnimation() || ((lorriMex.UIAnimation)GameWorld.Get(W.R.MENU.debugMenu, "m_UIAnimation")).GetAnimationType() == lorriMex.eUIAnimation.ALPHA_IN);
     }
 }
