@@ -10,5 +10,9 @@ public enum ScpLabel
 	SCP_WORLD_MAP_INIT_CS,
 	SCP_WORLD_MAP_START_DS,
 	SCP_WORLD_MAP_START_CS,
+	// The first stage's scripts, named after their files as the rows above are.
+	SCP_CAT01_INIT,
+	SCP_CAT01_RULE,
+	SCP_CAT01_CLEAR,
 	Num
 }
