@@ -16,7 +16,8 @@ public class WorldMapJobsMenuTests : IDisposable
 
     // The characters: equipment (the sword taken off, put on, auto-equipped, taken off: attack falls by
     // its 10), skills, jobs. Formation: a recruit joins for his fee. Free battle: the trial refuses it.
-    // Items. The shop: a potion bought, then sold. The manual, the options, the key config (X's action
+    // Items. The shop: a potion bought, then sold. Customize: the sword takes the rune that the first
+    // stage gave. The manual, the options, the key config (X's action
     // onto the Y button, kept on exit). A save into slot 2, and loading it.
     [Fact]
     public void EachMenuOpensAndDoesItsJob()
@@ -34,7 +35,10 @@ public class WorldMapJobsMenuTests : IDisposable
             "S 5", "Return", "S 5", "Return", "C",                // free battle: refused; items
             "S 5", "Return", "Return", "Return", "Return 60", "C", // the shop: buy a potion
             "S 5", "Return", "Return", "Return 60", "C", "C",     // sell it
-            "W 5", "W 5", "W 5", "W 5", "W 5", "Return",          // system
+            "S 5", "Return", "Return", "Return", "Return",        // customize: upgrade the sword
+            "S 5", "S 5", "Return", "Return",                     // with the rune that the first stage gave
+            "S 5", "S 5", "Return", "Return 60", "C", "C",        // yes
+            "S 5", "S 5", "S 5", "Return",                        // system
             "Return", "C",                                        // the options
             "S 5", "Return", Rep("S 5", (int)eKeyConfig.X), "Z", Rep("W 5", (int)eKeyConfig.X), "Return 120",   // the key config
             "S 5", "Return", "Return", "C", "C", "C",             // the manual, a page
@@ -47,6 +51,7 @@ public class WorldMapJobsMenuTests : IDisposable
             "sequence MenuForce", "phase CHARA_ADD", "phase CHARA_ADD_DIALOG", "phase CHARA_ADD", "sequence Menu",
             "sequence MenuItem", "sequence Menu",
             "sequence MenuShop", "phase BUY", "phase BUY_DIALOG", "phase BUY", "phase SELL", "phase SELL_DIALOG", "phase SELL", "sequence Menu",
+            "sequence MenuCustom", "phase UPGRADE_EQUIP_LIST", "phase UPGRADE_RUNE_LIST", "phase UPGRADE_DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_CUSTOM_UPGRADE\"", "sequence Menu",
             "sequence MenuOption", "sequence Menu", "sequence MenuKeyConfig", "sequence Menu", "sequence MenuManual", "sequence Menu",
             "sequence MenuSave", "sequence Menu", "sequence MenuLoad", "dialog \"Confirm\" \"TXT_DIALOG_MES_LOAD\"", "scene Load", "scene WorldMap");
         Assert.DoesNotContain("sequence MenuFreeBattle", printed);
@@ -63,5 +68,7 @@ public class WorldMapJobsMenuTests : IDisposable
         Assert.Equal(EquipLabel.NONE, hero.s.EquipInfo[(int)eEquipSlot.WEAPON].Label4);
         Assert.Equal(atk - 10, hero.GetParam(eCharaParam.ATK));
         Assert.Equal(rPad.Y, DF.GetKeyPad(eKeyConfig.X));
+        Assert.Equal(0, GlobalParam.I.GetHaveNum((RuneLabel)2));
+        Assert.Contains(GlobalParam.I.s.HaveList, i => i.equip == EquipLabel.EQUIP_ONESWORD_01 && (i.e_rune1 == (RuneLabel)2 || i.e_rune2 == (RuneLabel)2));
     }
 }
