@@ -14,5 +14,7 @@ public enum ScpLabel
 	SCP_CAT01_INIT,
 	SCP_CAT01_RULE,
 	SCP_CAT01_CLEAR,
+	// The second stage's clear script.
+	SCP_CAT02_CLEAR,
 	Num
 }

@@ -11,33 +11,49 @@ public class WorldMapJobsMapTests : IDisposable
     public WorldMapJobsMapTests() => Sys.Begin();
     public void Dispose() => Sys.End();
 
-    // After the first stage its clear script opens the next stage's point and the route to it. Continue
+    // After the first stage its clear script opens the second stage's point and the route to it. Continue
     // lands on the map as saved; the cursor runs along the open route to the first stage's point (no
     // story there: confirm does nothing) and back; past the story point, where the closed route leads,
-    // no point takes it. Confirm on the story point: it is the trial's last stage, so only the notice.
+    // no point takes it. Again from the save: confirm on the story point asks to go on, and yes enters
+    // its battle. Its win's clear script opens the route to the trial's last stage: there, only the notice.
     [Fact]
-    public void ContinueLandsOnTheSavedMap_TheCursorFollowsOpenRoutes_AndTheTrialStopsTheStory()
+    public void TheCursorFollowsOpenRoutes_TheNextStageEntersItsBattle_AndTheTrialStopsTheStory()
     {
         var saved = W.SaveOnTheMapAfterTheFirstStage();
-        Assert.Equal(StageLabel.STAGE_CAT07, saved.story);
+        Assert.Equal(StageLabel.STAGE_CAT02, saved.story);
 
         string printed = W.Play(out int code, W.Keys(W.Continue,
             W.Hold("A", 11), "wait 60", "Return",
-            W.Hold("D", 11), "wait 60", "Return", "Return",
+            W.Hold("D", 11), "wait 60",
             W.Hold("D", 14), "wait 60", "Return"));
 
-        Sys.InOrder(printed, "the title scene has entered", "scene Load", "scene WorldMap", "sequence Idle",
-            "phase TRIAL_DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_TRIAL\"", "phase MAIN");
+        Sys.InOrder(printed, "the title scene has entered", "scene Load", "scene WorldMap", "sequence Idle");
         Assert.DoesNotContain("phase DIALOG", printed);
-        Assert.DoesNotContain("scene Battle", printed);
         Assert.DoesNotContain("Exception", printed);
         Assert.Equal(0, code);
         Assert.Equal((saved.money, saved.party, saved.story), (GlobalParam.I.s.Mony, GlobalParam.I.PlayerList.Count, GlobalParam.I.s.StageStory));
-
         var map = W.R.MAP;
         Assert.Equal(new[] { true, true, false }, map.pointList.ConvertAll(p => p.CheckPointEnable()).ToArray());
         Assert.Equal(new[] { true, false }, map.pointPathList.ConvertAll(p => p.transform.parent.gameObject.activeSelf).ToArray());
         Assert.Equal(-50f + 14 * 100 * 5 * Host.FrameStep, map.cursolObject.transform.position.x, 1);   // left where the keys did
+
+        printed = W.Play(out code, W.Keys(W.Continue, "Return", "Return 300"));
+
+        Sys.InOrder(printed, "sequence Idle", "phase DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_NEXTSTORY\"", "phase BATTLE_START",
+            "scene Battle", "sequence StageStart");
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Equal(StageLabel.STAGE_CAT02, GlobalParam.I.s.StageNow);
+
+        W.WinTheStageAndSaveOnTheMap(1);
+        Assert.Equal(new[] { true, true, true }, W.R.MAP.pointList.ConvertAll(p => p.CheckPointEnable()).ToArray());
+        Assert.Equal(new[] { true, true }, W.R.MAP.pointPathList.ConvertAll(p => p.transform.parent.gameObject.activeSelf).ToArray());
+        printed = W.Play(out code, W.Keys(W.Continue, W.Hold("A", 14), "wait 60", W.Hold("D", 14), "wait 60", "Return", "Return"));
+
+        Sys.InOrder(printed, "scene WorldMap", "sequence Idle", "phase TRIAL_DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_TRIAL\"", "phase MAIN");
+        Assert.DoesNotContain("phase DIALOG", printed);
+        Assert.DoesNotContain("scene Battle", printed);
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Equal(StageLabel.STAGE_CAT07, GlobalParam.I.s.StageStory);
     }
 
     [Theory]

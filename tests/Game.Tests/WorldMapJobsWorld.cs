@@ -1,7 +1,8 @@
 // The world-map tests' way in: a save made on the world map, that the start's Continue then loads.
 // Until New Game's first stage can be won from the start, SaveOnTheMapAfterTheFirstStage enters the world
 // map after the boot through the scene manager with the state that stage's win leaves (New Game's cat
-// story, the party its start script adds, its clear script run), then saves into slot 1 with keys.
+// story, the party its start script adds, its clear script run), then saves into slot 1 with keys. The
+// second stage's battle is the battle's own: WinTheStageAndSaveOnTheMap ends it as its win does.
 using System;
 using lorriMex;
 using UnityEngine;
@@ -33,7 +34,14 @@ static class WorldMapJobsWorld
             c.GetEqipItem();
             GlobalParam.I.PlayerList.AddEx(c);
         }
-        // The stage is won: Seq_Battle_Result runs its clear script and changes to the world map.
+        WinTheStageAndSaveOnTheMap(0);
+        return (GlobalParam.I.s.Mony, GlobalParam.I.PlayerList.Count, GlobalParam.I.s.StageStory);
+    }
+
+    /// <summary>The stage now played is won: Seq_Battle_Result runs its clear script and changes to the world map,
+    /// whose popups then play; once the map is idle it saves into the slot (0 the first, empty) with keys.</summary>
+    public static void WinTheStageAndSaveOnTheMap(int slot)
+    {
         ScpManager.I.ClearScpPlay(GlobalParam.I.s.StageNow);
         GlobalParam.I.worldMapLoad = false;
         GlobalParam.I.s.worldMapZoom = 0f;
@@ -44,10 +52,10 @@ static class WorldMapJobsWorld
         Press(KeyCode.X, 30);                                  // the menu
         for (int i = 0; i < 6; i++) Press(KeyCode.S, 5);
         Press(KeyCode.Return, 30);                             // save
-        Press(KeyCode.Return, 150);                            // slot 1, empty: written at once
-        Assert.True(StaticParam.system.Data.slotHeader[0].isSave, string.Join("\n", Host.Exceptions));
+        for (int i = 0; i < slot; i++) Press(KeyCode.S, 5);
+        Press(KeyCode.Return, 150);                            // an empty slot: written at once
+        Assert.True(StaticParam.system.Data.slotHeader[slot].isSave, string.Join("\n", Host.Exceptions));
         Assert.Empty(Host.Exceptions);
-        return (GlobalParam.I.s.Mony, GlobalParam.I.PlayerList.Count, GlobalParam.I.s.StageStory);
     }
 
     /// <summary>A run of the start (Sys.Play) in this test process: the scenes' sequences and the routes'
