@@ -18,7 +18,8 @@ public class WorldMapJobsMenuTests : IDisposable
     // its 10), skills, jobs. Formation: a recruit joins for his fee. Free battle: the trial refuses it.
     // Items. The shop: a potion bought, then sold. Customize: the sword takes the rune that the first
     // stage gave. The manual, the options, the key config (X's action
-    // onto the Y button, kept on exit). A save into slot 2, and loading it.
+    // onto the Y button, kept on exit). The trophies: the customization's record has reached its table's
+    // first rank, which won the platform's trophy; its present is taken. A save into slot 2, and loading it.
     [Fact]
     public void EachMenuOpensAndDoesItsJob()
     {
@@ -41,7 +42,8 @@ public class WorldMapJobsMenuTests : IDisposable
             "S 5", "S 5", "S 5", "Return",                        // system
             "Return", "C",                                        // the options
             "S 5", "Return", Rep("S 5", (int)eKeyConfig.X), "Z", Rep("W 5", (int)eKeyConfig.X), "Return 120",   // the key config
-            "S 5", "Return", "Return", "C", "C", "C",             // the manual, a page
+            "S 5", "Return", "Return", "C", "C",                  // the manual, a page
+            "S 5", "Return 60", Rep("S 5", 5), "Return", "Return 60", "C", "C",   // trophies: CS01, 02, 04 to 07; the present
             "W 5", "W 5", "Return", "S 5", "Return 150", "C",     // save into slot 2
             "S 5", "Return", "Return", "Return 240"));            // load slot 2, the last one saved
 
@@ -53,15 +55,19 @@ public class WorldMapJobsMenuTests : IDisposable
             "sequence MenuShop", "phase BUY", "phase BUY_DIALOG", "phase BUY", "phase SELL", "phase SELL_DIALOG", "phase SELL", "sequence Menu",
             "sequence MenuCustom", "phase UPGRADE_EQUIP_LIST", "phase UPGRADE_RUNE_LIST", "phase UPGRADE_DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_CUSTOM_UPGRADE\"", "sequence Menu",
             "sequence MenuOption", "sequence Menu", "sequence MenuKeyConfig", "sequence Menu", "sequence MenuManual", "sequence Menu",
+            "sequence MenuTrophy", "sequence Menu",
             "sequence MenuSave", "sequence Menu", "sequence MenuLoad", "dialog \"Confirm\" \"TXT_DIALOG_MES_LOAD\"", "scene Load", "scene WorldMap");
         Assert.DoesNotContain("sequence MenuFreeBattle", printed);
         Assert.DoesNotContain("Exception", printed);
         Assert.Equal(0, code);
 
         // As loaded from slot 2: the recruit's fee paid (level 1, one rank point: (1/5 + 1) * 1 * 50 + 200),
-        // the potion bought at 50 and sold at 25, the first character unarmed.
+        // the potion bought at 50 and sold at 25, the trophy's present of 100 taken, the first character unarmed.
         Assert.True(StaticParam.system.Data.slotHeader[1].isSave);
-        Assert.Equal(saved.money - 250 - 50 + 25, GlobalParam.I.s.Mony);
+        Assert.Equal(saved.money - 250 - 50 + 25 + 100, GlobalParam.I.s.Mony);
+        Assert.Equal((1, 1), (GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS07], GlobalParam.I.s.trophyGet[(int)TrophyTableLabel.TROPHY_TABLE_CS07]));
+        Assert.True(GalaxyManager.Instance.StatsAndAchievements.GetAchievement(((int)PSTrophyTableLabel.PS_TROPHY_TABLE_07).ToString()));
+        Assert.Equal(0, GlobalParam.I.Trophy_GetPresentNum());
         Assert.Equal(saved.party + 1, GlobalParam.I.PlayerList.Count);
         Assert.Equal(0, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
         hero = GlobalParam.I.PlayerList[0];
