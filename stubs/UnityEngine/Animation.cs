@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: Animator, AnimatorStateInfo, StateMachineBehaviour and the legacy Animation.
-// No clips are loaded: an Animator keeps its parameters and the state last played, whose normalized time runs
-// with the frames (a state lasts one second); an Animation plays for its clip length. Nothing is animated.
+// Stand-in for the Unity engine: Animator, AnimatorStateInfo, StateMachineBehaviour, RuntimeAnimatorController
+// and the legacy Animation. No clips are loaded: an Animator keeps its parameters and the state last played, whose
+// normalized time runs with the frames (a state lasts one second); its controller's states are entered by their
+// triggers, and their behaviours told so; an Animation plays for its clip length. Nothing is animated.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -18,6 +19,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [SerializeField] float m_Speed = 1f;
+        [SerializeField] RuntimeAnimatorController m_Controller;
         [NonSerialized] Dictionary<int, object> m_Params;
         [NonSerialized] AnimatorStateInfo m_State;
 
@@ -46,7 +48,17 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_State;
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) => Params[id] = true;
+        public void SetTrigger(int id)
+        {
+            Params[id] = true;
+            // The controller's transition from any state on this trigger: its state is entered at once.
+            foreach (var state in m_Controller != null ? m_Controller.m_States : Array.Empty<RuntimeAnimatorController.State>())
+            {
+                if (StringToHash(state.trigger) != id) continue;
+                Play(state.name, 0, 0f);
+                foreach (var b in state.behaviours) b?.OnStateEnter(this, m_State, 0);
+            }
+        }
         public void ResetTrigger(string name) => Params[StringToHash(name)] = false;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => Params[id] = value;
@@ -61,6 +73,21 @@ namespace UnityEngine
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    /// <summary>The controller asset: the states, each entered from any state when its trigger is set, with the
+    /// behaviours on it (no clips, blends, layers or other transitions).</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        [Serializable]
+        public class State
+        {
+            public string name;
+            public string trigger;
+            public StateMachineBehaviour[] behaviours;
+        }
+
+        [SerializeField] internal State[] m_States = Array.Empty<State>();
     }
 
     public sealed class Animation : Behaviour

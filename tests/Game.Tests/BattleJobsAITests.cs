@@ -1,11 +1,35 @@
 // Job 9, enemy AI: AIThinking with its heat map (AIHeatMapInfo) and scores (AIScoreInfo).
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
 public class BattleJobsAITests : BattleJobsBase
 {
+	// The foes' turn on the first stage, from the start with keys: both players only wait (CHARA_001
+	// at 2,1 on guard), then Seq_Battle_CharaAI runs AIThinking for ENEMY_CAT01_01 (at 2,4): it walks up
+	// to CHARA_001 and strikes it; the blow comes off CHARA_001's HP.
+	[Fact]
+	public void EnemyWalksUpAndStrikes()
+	{
+		string keys = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\n" + string.Concat(Enumerable.Repeat("wait 60\n", 15));
+		var chosen = new List<(eAIResultType, Vector2Int)>();
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + keys, line =>
+		{
+			AIResultInfo r = GlobalParam.I.aiFunc_ResultInfo;
+			if (chosen.Count == 0 && r != null && GlobalParam.I.ActiveChara?.s.ELabel == EnemyLabel.ENEMY_CAT01_01)
+				for (int i = 0; i < r.Func.Length && r.Func[i] != eAIResultType.NONE; i++) chosen.Add((r.Func[i], r.FuncMap[i]));
+		});
+
+		CharaInfo foe = BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01), c1 = BattleJobsRun.Player(CharaLabel.CHARA_001);
+		Assert.Contains("sequence CharaAI", text);
+		Assert.Equal(new Vector2Int(2, 2), BattleJobsRun.Pos(foe));
+		Assert.Equal(new[] { (eAIResultType.MOVE, new Vector2Int(2, 2)), (eAIResultType.ATTACK, new Vector2Int(2, 1)) }, chosen);
+		Assert.True(c1.s.HpNow < 60, c1.s.HpNow.ToString());
+	}
+
 	static AIResultInfo Think(CharaInfo unit)
 	{
 		Scene_Battle_Behaviour.R.HeatMapInfo.Initialize(5, 5, 10);

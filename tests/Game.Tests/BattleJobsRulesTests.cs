@@ -7,6 +7,44 @@ using Xunit;
 [Collection("Game")]
 public class BattleJobsRulesTests : BattleJobsBase
 {
+	// A player's turns on the first stage, from the start with keys: CHARA_001 (at 2,1) is refused a
+	// tile up a 40 step, moves two squares, shows its status, strikes ENEMY_CAT01_01 (ATK 40 against
+	// DEF 20: 40 * 40 / 20 = 80 of its 100 HP) and ends facing right; CHARA_002 walks up and finishes it
+	// with its skill (5 MP); after the foes' turn CHARA_001 steps aside and heals CHARA_002 with a potion
+	// (30 HP, one of the three the script gave), and the map turns a quarter.
+	[Fact]
+	public void PlayerUnitMovesStrikesUsesSkillAndItemAndTurns()
+	{
+		string[] keys =
+		{
+			"A 20", "A 20", "S 20", "S 20", "Return 60",
+			"D 20", "D 20", "Return 120", "S 20", "S 20", "S 20", "Return 60", "C 60", "W 20", "W 20", "W 20", "Return 60", "Return 60", "Return 200", "wait 300",
+			"A 20", "Return 60", "wait 200",
+			"S 20", "S 20", "S 20", "Return 120", "S 20", "Return 60", "Return 60", "Return 60", "Return 200", "wait 200", "Return 60", "wait 600",
+			"D 20", "Return 120", "S 20", "S 20", "Return 60", "Return 60", "Return 60", "Return 200", "Alpha3 60",
+		};
+		string prefix = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;
+		int at = prefix.Split('\n').Length - 1;	// the state before keys[i] is seen[at + i]
+		var seen = new System.Collections.Generic.List<(Vector2Int pos, eDirect dir, int foeHp, int hp2)>();
+		string text = BattleJobsRun.Run(prefix + string.Join("\n", keys) + "\n", line =>
+		{
+			CharaInfo c = BattleJobsRun.Player(CharaLabel.CHARA_001), foe = BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01);
+			seen.Add(c == null || foe == null ? default : (BattleJobsRun.Pos(c), c.s.Direct, foe.s.HpNow, BattleJobsRun.Player(CharaLabel.CHARA_002).s.HpNow));
+		});
+
+		CharaInfo c1 = BattleJobsRun.Player(CharaLabel.CHARA_001), c2 = BattleJobsRun.Player(CharaLabel.CHARA_002);
+		Assert.Equal(new Vector2Int(2, 1), seen[at + 5].pos);	// after the refused tile
+		Assert.Equal((new Vector2Int(2, 3), 20), (seen[at + 19].pos, seen[at + 19].foeHp));	// moved, and the blow landed
+		Assert.Contains("phase STATUS", text);
+		Assert.Equal(eDirect.R, seen[at + 22].dir);
+		Assert.Equal(eBattleChara.OFF, BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.BattleFlag);
+		Assert.Equal(15, c2.s.MpNow);
+		Assert.Equal(new Vector2Int(1, 3), BattleJobsRun.Pos(c1));
+		Assert.Equal(2, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
+		Assert.Equal(seen[at + 35].hp2 + 30, c2.s.HpNow);
+		Assert.Equal(45f, Scene_Battle_Behaviour.R.mapCamera.GetRotateAngles().y, 1);
+	}
+
 	static (CharaInfo atk, CharaInfo def) Pair(int ax, int ay, int dx, int dy, eDirect defFacing)
 	{
 		BattleJobsWorld.Setup();
