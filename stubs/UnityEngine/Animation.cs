@@ -21,6 +21,7 @@ namespace UnityEngine
         [SerializeField] float m_Speed = 1f;
         [SerializeField] RuntimeAnimatorController m_Controller;
         [NonSerialized] Dictionary<int, object> m_Params;
+        [NonSerialized] Dictionary<StateMachineBehaviour, StateMachineBehaviour> m_Behaviours;
         [NonSerialized] AnimatorStateInfo m_State;
 
         public float speed { get => m_Speed; set => m_Speed = value; }
@@ -56,7 +57,14 @@ namespace UnityEngine
             {
                 if (StringToHash(state.trigger) != id) continue;
                 Play(state.name, 0, 0f);
-                foreach (var b in state.behaviours) b?.OnStateEnter(this, m_State, 0);
+                // each animator has its own instances of the controller's behaviours, as in the engine
+                m_Behaviours ??= new Dictionary<StateMachineBehaviour, StateMachineBehaviour>();
+                foreach (var b in state.behaviours)
+                {
+                    if (b == null) continue;
+                    if (!m_Behaviours.TryGetValue(b, out var own)) m_Behaviours[b] = own = Instantiate(b);
+                    own.OnStateEnter(this, m_State, 0);
+                }
             }
         }
         public void ResetTrigger(string name) => Params[StringToHash(name)] = false;

@@ -5,6 +5,27 @@ using Xunit;
 [Collection("Game")]
 public class BattleJobsFlowTests : BattleJobsBase
 {
+	/// <summary>The first stage won from placement: CHARA_001 strikes ENEMY_CAT01_01, CHARA_002's skill
+	/// finishes it; after the foes' turn CHARA_001 strikes ENEMY_CAT01_02 from its side and fells it.</summary>
+	internal const string Win =
+		"S 20\nS 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 200\n" +
+		"S 20\nS 20\nS 20\nReturn 120\nS 20\nReturn 60\nReturn 60\nReturn 60\nReturn 200\nwait 200\nReturn 60\nwait 600\n" +
+		"D 20\nD 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 300\n";
+
+	// The first stage from the start, won: the last foe down, the result shows the stage and the
+	// units' experience (CHARA_001 rose a level on its kill), and a won story stage goes on to the world map.
+	[Fact]
+	public void WonStageGivesTheResultAndGoesToTheWorldMap()
+	{
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + Win + "Return 60\nwait 200\nReturn 60\nwait 200\n");
+
+		Assert.True(text.IndexOf("sequence Result") > text.IndexOf("sequence CharaAI"), text);
+		Assert.True(text.IndexOf("phase CHARA", text.IndexOf("sequence Result")) > 0, text);
+		Assert.True(text.IndexOf("scene WorldMap") > text.IndexOf("sequence Result"), text);
+		Assert.Equal(2, BattleJobsRun.Player(CharaLabel.CHARA_001).s.Lv);
+		Assert.True(GlobalParam.I.EnemyList.TrueForAll(e => e.s.HpNow <= 0));
+	}
+
 	// A tiny stage (win: every foe down, lose: every ally down). After a blow the unit's action
 	// ends: the battle goes to the result, to the lose screen, or on to the next unit.
 	[Theory]
