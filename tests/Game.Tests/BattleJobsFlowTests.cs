@@ -26,6 +26,27 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.True(GlobalParam.I.EnemyList.TrueForAll(e => e.s.HpNow <= 0));
 	}
 
+	// The first stage lost: the party only waits (on guard) while the foes strike, until both have
+	// fallen; the lose screen offers no retry on a story's first stage (as the code says), so its
+	// confirm asks to go back to the title, and Yes goes there.
+	[Fact]
+	public void LostStageGivesTheLoseScreenAndGoesBack()
+	{
+		string round = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\nwait 900\n";
+		bool retry = true;
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + round + round + round + round
+			+ "wait 300\nReturn 60\nwait 60\nReturn 120\nwait 200\n", line =>
+		{
+			if (Scene_Battle_Behaviour.SEQ?.GetActiveSeqID() == (int)eBattleState.Lose) retry = Scene_Battle_Behaviour.R.uiMain.battleEffect_Lose.GetButtonEnable(0);
+		});
+
+		Assert.True(text.IndexOf("sequence Lose") > text.IndexOf("sequence CharaAI"), text);
+		Assert.True(GlobalParam.I.PlayerList.TrueForAll(p => p.s.HpNow <= 0));
+		Assert.False(retry);
+		Assert.True(text.IndexOf("dialog \"Confirm\" \"TXT_DIALOG_MES_TITLE\"") > text.IndexOf("sequence Lose"), text);
+		Assert.True(text.LastIndexOf("scene Title") > text.IndexOf("sequence Lose"), text);
+	}
+
 	// A tiny stage (win: every foe down, lose: every ally down). After a blow the unit's action
 	// ends: the battle goes to the result, to the lose screen, or on to the next unit.
 	[Theory]
