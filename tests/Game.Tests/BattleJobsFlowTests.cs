@@ -1,4 +1,5 @@
 // Job 7, battle flow: Scene_Battle_Behaviour's sequences, MBattle.NextChara and the stage's win/lose check.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +13,30 @@ public class BattleJobsFlowTests : BattleJobsBase
 		"S 20\nS 20\nS 20\nReturn 120\nS 20\nReturn 60\nReturn 60\nReturn 60\nReturn 200\nwait 200\nReturn 60\nwait 600\n" +
 		"D 20\nD 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 300\n";
 
-	// The first stage from the start, won: the last foe down, the result shows the stage and the
-	// units' experience (CHARA_001 rose a level on its kill), and a won story stage goes on to the world map.
+	// The first stage from the start: on CHARA_001's first turn the system menu saves the battle (its
+	// file appears in the save folder); CHARA_001 waits, facing right, and on CHARA_002's turn the system
+	// menu loads the save back, to CHARA_001's turn as it was. Then the stage is won: the last foe down,
+	// the result shows the stage and the units' experience (CHARA_001 rose a level on its kill), and a
+	// won story stage goes on to the world map.
 	[Fact]
-	public void WonStageGivesTheResultAndGoesToTheWorldMap()
+	public void SavedBattleLoadsBackAndTheWonStageGoesToTheWorldMap()
 	{
-		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + Win + "Return 60\nwait 200\nReturn 60\nwait 200\n");
+		string saveLoad = "X 60\nS 20\nS 20\nReturn 60\nReturn 120\nwait 120\nC 60\n" + "Return 60\nW 20\nReturn 60\nA 20\nReturn 60\nwait 100\n"
+			+ "X 60\nS 20\nS 20\nS 20\nReturn 60\nE 30\nReturn 60\nReturn 120\nwait 300\n";
+		bool saved = false;
+		var turns = new System.Collections.Generic.List<(CharaLabel, eDirect)>();
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + saveLoad + Win + "Return 60\nwait 200\nReturn 60\nwait 200\n", line =>
+		{
+			saved |= System.IO.Directory.Exists(Host.PersistentDataPath + "/save") && System.IO.Directory.GetFiles(Host.PersistentDataPath + "/save", "slot*").Length > 0;
+			CharaInfo active = GlobalParam.I.ActiveChara;
+			if (active != null && active.s.UType == eUType.PLAYE && (turns.Count == 0 || turns[^1].Item1 != active.s.CLabel))
+				turns.Add((active.s.CLabel, BattleJobsRun.Player(CharaLabel.CHARA_001).s.Direct));
+		});
 
-		Assert.True(text.IndexOf("sequence Result") > text.IndexOf("sequence CharaAI"), text);
+		Assert.True(saved);
+		Assert.Equal(new[] { (CharaLabel.CHARA_001, eDirect.D), (CharaLabel.CHARA_002, eDirect.R), (CharaLabel.CHARA_001, eDirect.D) }, turns.Take(3));
+		Assert.True(text.IndexOf("scene Load") > text.IndexOf("dialog \"Confirm\" \"TXT_DIALOG_MES_LOAD\""), text);
+		Assert.True(text.IndexOf("sequence Result") > text.LastIndexOf("sequence CharaAI"), text);
 		Assert.True(text.IndexOf("phase CHARA", text.IndexOf("sequence Result")) > 0, text);
 		Assert.True(text.IndexOf("scene WorldMap") > text.IndexOf("sequence Result"), text);
 		Assert.Equal(2, BattleJobsRun.Player(CharaLabel.CHARA_001).s.Lv);

@@ -110,3 +110,25 @@ public class SystemJobsTrophyTests : IDisposable
         Assert.Equal(next, GlobalParam.I.Trophy_GetNextPresentNo((TrophyTableLabel)4));
     }
 }
+
+// Job 13 from the start: the trophy that a battle counts reaches the Galaxy stand-in.
+[Collection("Game")]
+public class SystemJobsTrophyStartTests
+{
+    // The battle's damage record from the start with keys: CHARA_001 strikes ENEMY_CAT01_01 for 80 on the
+    // cat route; the record (TROPHY_TABLE_CS15, capped at its table maximum 5) reaches its first rank, so
+    // the platform trophy PS_TROPHY_TABLE_15 that this rank wins is unlocked on the Galaxy stand-in.
+    [Fact]
+    public void BattleDamageUnlocksItsTrophyOnGalaxy()
+    {
+        BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement
+            + "S 20\nS 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\n");
+
+        Assert.Equal(20, BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.HpNow);
+        Assert.Equal(5, GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS15]);
+        Assert.True(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_15));
+        Assert.False(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_CS14));
+    }
+
+    static bool Achieved(int id) => GalaxyManager.Instance.StatsAndAchievements.GetAchievement(id.ToString());
+}
