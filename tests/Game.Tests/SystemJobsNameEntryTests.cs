@@ -18,7 +18,7 @@ public class SystemJobsNameEntryTests : IDisposable
     public void ARecruitIsRenamedFromHisRandomNameWithTypedLetters()
     {
         W.SaveOnTheMapAfterTheFirstStage();
-        string printed = W.Play(out int code, W.Keys(W.Continue,
+        string printed = Sys.Play(out int code, W.Keys(W.Continue,
             "X", "S 5", "Return", "S 5", "Return", "Return", "Return 60", "C", "C",   // formation: recruit
             "W 5", "Return", "E 10", "E 10",                                       // the characters: the recruit
             "LeftShift", "X", "X", "X", "X", "Z", "Return", "LeftShift"));         // name entry

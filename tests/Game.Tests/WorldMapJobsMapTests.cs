@@ -15,14 +15,15 @@ public class WorldMapJobsMapTests : IDisposable
     // lands on the map as saved; the cursor runs along the open route to the first stage's point (no
     // story there: confirm does nothing) and back; past the story point, where the closed route leads,
     // no point takes it. Again from the save: confirm on the story point asks to go on, and yes enters
-    // its battle. Its win's clear script opens the route to the trial's last stage: there, only the notice.
+    // its battle, which the keys win; back on the map, saved again. Its win's clear script opens the route to
+    // the trial's last stage: there, only the notice.
     [Fact]
     public void TheCursorFollowsOpenRoutes_TheNextStageEntersItsBattle_AndTheTrialStopsTheStory()
     {
         var saved = W.SaveOnTheMapAfterTheFirstStage();
         Assert.Equal(StageLabel.STAGE_CAT02, saved.story);
 
-        string printed = W.Play(out int code, W.Keys(W.Continue,
+        string printed = Sys.Play(out int code, W.Keys(W.Continue,
             W.Hold("A", 11), "wait 60", "Return",
             W.Hold("D", 11), "wait 60",
             W.Hold("D", 14), "wait 60", "Return"));
@@ -37,17 +38,16 @@ public class WorldMapJobsMapTests : IDisposable
         Assert.Equal(new[] { true, false }, map.pointPathList.ConvertAll(p => p.transform.parent.gameObject.activeSelf).ToArray());
         Assert.Equal(-50f + 14 * 100 * 5 * Host.FrameStep, map.cursolObject.transform.position.x, 1);   // left where the keys did
 
-        printed = W.Play(out code, W.Keys(W.Continue, "Return", "Return 300"));
+        printed = Sys.Play(out code, W.Keys(W.Continue, "Return", "Return 300", W.SecondStage, W.Save(1)));
 
         Sys.InOrder(printed, "sequence Idle", "phase DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_NEXTSTORY\"", "phase BATTLE_START",
-            "scene Battle", "sequence StageStart");
+            "scene Battle", "sequence StageStart", "sequence Result", "scene WorldMap", "sequence Idle", "sequence MenuSave");
         Assert.DoesNotContain("Exception", printed);
         Assert.Equal(StageLabel.STAGE_CAT02, GlobalParam.I.s.StageNow);
-
-        W.WinTheStageAndSaveOnTheMap(1);
+        Assert.True(StaticParam.system.Data.slotHeader[1].isSave);
         Assert.Equal(new[] { true, true, true }, W.R.MAP.pointList.ConvertAll(p => p.CheckPointEnable()).ToArray());
         Assert.Equal(new[] { true, true }, W.R.MAP.pointPathList.ConvertAll(p => p.transform.parent.gameObject.activeSelf).ToArray());
-        printed = W.Play(out code, W.Keys(W.Continue, W.Hold("A", 14), "wait 60", W.Hold("D", 14), "wait 60", "Return", "Return"));
+        printed = Sys.Play(out code, W.Keys(W.Continue, W.Hold("A", 14), "wait 60", W.Hold("D", 14), "wait 60", "Return", "Return"));
 
         Sys.InOrder(printed, "scene WorldMap", "sequence Idle", "phase TRIAL_DIALOG", "dialog \"Confirm\" \"TXT_DIALOG_MES_TRIAL\"", "phase MAIN");
         Assert.DoesNotContain("phase DIALOG", printed);
@@ -62,7 +62,7 @@ public class WorldMapJobsMapTests : IDisposable
     [InlineData(100, 50, 1f, 100, 50, 0, 0)]                   // full zoom pins the camera at the centre
     public void TheCursorAndCameraStayInsideTheMap(float x, float y, float zoom, float cx, float cy, float camX, float camY)
     {
-        W.Play(out _);
+        Sys.Play(out _);
         GlobalParam.I.s.worldMapZoom = zoom;
         W.R.MAP.SetCursolPos(new Vector3(x, y, 0));
 

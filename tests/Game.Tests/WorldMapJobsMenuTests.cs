@@ -26,8 +26,9 @@ public class WorldMapJobsMenuTests : IDisposable
         var saved = W.SaveOnTheMapAfterTheFirstStage();
         var hero = GlobalParam.I.PlayerList[0];
         int atk = hero.GetParam(eCharaParam.ATK);
+        int potions = GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01), presents = GlobalParam.I.Trophy_GetPresentNum();   // the stage's own
 
-        string printed = W.Play(out int code, W.Keys(W.Continue,
+        string printed = Sys.Play(out int code, W.Keys(W.Continue,
             "X", "Return", "S 5", "S 5", "Return",               // the first character's equipment
             "X", "Return", "Return", "LeftShift", "Return", "X",  // off, on from the list, auto (attack), off
             "C", "W 5", "Return", "Return", "C", "C",             // skills: the skill tree's jobs
@@ -62,14 +63,15 @@ public class WorldMapJobsMenuTests : IDisposable
         Assert.Equal(0, code);
 
         // As loaded from slot 2: the recruit's fee paid (level 1, one rank point: (1/5 + 1) * 1 * 50 + 200),
-        // the potion bought at 50 and sold at 25, the trophy's present of 100 taken, the first character unarmed.
+        // the potion bought at 50 and sold at 25, the customization trophy's present of 100 taken (those that
+        // the stage won stay), the first character unarmed.
         Assert.True(StaticParam.system.Data.slotHeader[1].isSave);
         Assert.Equal(saved.money - 250 - 50 + 25 + 100, GlobalParam.I.s.Mony);
         Assert.Equal((1, 1), (GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS07], GlobalParam.I.s.trophyGet[(int)TrophyTableLabel.TROPHY_TABLE_CS07]));
         Assert.True(GalaxyManager.Instance.StatsAndAchievements.GetAchievement(((int)PSTrophyTableLabel.PS_TROPHY_TABLE_07).ToString()));
-        Assert.Equal(0, GlobalParam.I.Trophy_GetPresentNum());
+        Assert.Equal(presents, GlobalParam.I.Trophy_GetPresentNum());
         Assert.Equal(saved.party + 1, GlobalParam.I.PlayerList.Count);
-        Assert.Equal(0, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
+        Assert.Equal(potions, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
         hero = GlobalParam.I.PlayerList[0];
         Assert.Equal(EquipLabel.NONE, hero.s.EquipInfo[(int)eEquipSlot.WEAPON].Label4);
         Assert.Equal(atk - 10, hero.GetParam(eCharaParam.ATK));
