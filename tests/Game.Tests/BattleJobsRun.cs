@@ -24,6 +24,7 @@ static class BattleJobsRun
 		try
 		{
 			Host.Reset();
+			Sys.ResetStatics();
 			Host.PersistentDataPath = save;
 			Console.SetOut(printed);
 			if (Program.Boot(3600, new Probe(keys, probe)) != 0) throw new InvalidOperationException("no title\n" + printed);

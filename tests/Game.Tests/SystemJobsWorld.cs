@@ -56,7 +56,7 @@ static class Sys
         Directory.Delete(s_Root, true);
     }
 
-    static void ResetStatics()
+    public static void ResetStatics()
     {
         foreach (var f in typeof(ExcelDBController).GetFields(All))
             if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
