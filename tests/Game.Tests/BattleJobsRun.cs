@@ -24,6 +24,9 @@ static class BattleJobsRun
 		try
 		{
 			Host.Reset();
+			// a fresh process's statics (tables, bundles, trophies), as the system tests reset them
+			typeof(Sys).GetMethod("ResetStatics", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+			Host.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			Host.PersistentDataPath = save;
 			Console.SetOut(printed);
 			if (Program.Boot(3600, new Probe(keys, probe)) != 0) throw new InvalidOperationException("no title\n" + printed);

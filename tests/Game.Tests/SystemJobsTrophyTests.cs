@@ -111,23 +111,29 @@ public class SystemJobsTrophyTests : IDisposable
     }
 }
 
-// Job 13 from the start: the trophy that a battle counts reaches the Galaxy stand-in.
+// Job 13 from the start: the trophies that a battle counts reach the Galaxy stand-in.
 [Collection("Game")]
 public class SystemJobsTrophyStartTests
 {
-    // The battle's damage record from the start with keys: CHARA_001 strikes ENEMY_CAT01_01 for 80 on the
-    // cat route; the record (TROPHY_TABLE_CS15, capped at its table maximum 5) reaches its first rank, so
-    // the platform trophy PS_TROPHY_TABLE_15 that this rank wins is unlocked on the Galaxy stand-in.
+    // The battle's records from the start with keys, on the cat route: CHARA_001 strikes ENEMY_CAT01_01
+    // for 80 (the damage record TROPHY_TABLE_CS15, capped at its table maximum 5, reaches its first rank),
+    // then CHARA_002 walks to the treasure box in the corner (4,0) and searches it (TROPHY_TABLE_CS14 counts one box, its first rank;
+    // the potion inside is added). The platform trophies that these ranks win, PS_TROPHY_TABLE_15 and
+    // PS_TROPHY_TABLE_CS14, are unlocked on the Galaxy stand-in.
     [Fact]
-    public void BattleDamageUnlocksItsTrophyOnGalaxy()
+    public void BattleRecordsUnlockTheirTrophiesOnGalaxy()
     {
         BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement
-            + "S 20\nS 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\n");
+            + "S 20\nS 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 200\n"
+            + "A 20\nA 20\nW 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\n");
 
         Assert.Equal(20, BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.HpNow);
         Assert.Equal(5, GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS15]);
+        Assert.Equal(1, GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS14]);
+        Assert.Equal(4, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
         Assert.True(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_15));
-        Assert.False(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_CS14));
+        Assert.True(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_CS14));
+        Assert.False(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_06));
     }
 
     static bool Achieved(int id) => GalaxyManager.Instance.StatsAndAchievements.GetAchievement(id.ToString());
