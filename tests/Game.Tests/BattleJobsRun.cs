@@ -25,6 +25,7 @@ static class BattleJobsRun
 		{
 			Host.Reset();
 			Sys.ResetStatics();
+			Host.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			Host.PersistentDataPath = save;
 			Console.SetOut(printed);
 			if (Program.Boot(3600, new Probe(keys, probe)) != 0) throw new InvalidOperationException("no title\n" + printed);
