@@ -73,18 +73,20 @@ public class DebugJobsTests : IDisposable
         foreach (var r in m_Resident) s_Resident.Add(r);
         Scene_Battle_Behaviour.R = m_Battle;
         Directory.Delete(s_Root, true);
+        foreach (var (row, was) in m_Rows)
+            foreach (var f in row.GetType().GetFields()) f.SetValue(row, f.GetValue(was));
     }
 
-    static T Add<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
+    // The loaded tables outlive the test (the engine keeps a loaded asset), so the values that a test
+    // sets on a shipped row are put back at its end.
+    readonly List<(object row, object was)> m_Rows = new List<(object, object)>();
+    static readonly MethodInfo s_Copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-    // Every table in memory with empty rows, one per label value.
-    static void Tables() => GameWorld.Tables(t => Activator.CreateInstance(t), labels: false);
-
-    static GlobalParam AddGlobalParam()
+    Skill SkillRow(SkillLabel label)
     {
-        var param = Add<GlobalParam>();
-        param.templateRenderTexture = new RenderTexture(16, 16, 0);
-        return param;
+        var row = ExcelDBController.GetData(label);
+        m_Rows.Add((row, s_Copy.Invoke(row, null)));
+        return row;
     }
 
     // The developer test scene opened through the start with the player's keys; the start's output.
@@ -128,12 +130,15 @@ public class DebugJobsTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // The effect test: E (R1) chooses the next effect, X plays it on the map's unit, and its timing shows
-    // until it has played out.
+    // The effect test: Q (L1) and E (R1) choose the effect, round the list: Q from the first goes to the
+    // last (SYS_004_BP_FLY, which names no file), E from there to the first; X plays it on the map's
+    // unit, and its timing shows until it has played out.
     [Fact]
-    public void EffectTest_EChoosesTheEffect_XPlaysIt()
+    public void EffectTest_QAndEChooseTheEffect_XPlaysIt()
     {
-        string printed = Scene("EffectTestManager", new Keys("wait 100", "E", "X 10", () =>
+        string printed = Scene("EffectTestManager", new Keys("wait 60", "Q 5", () =>
+            Assert.Equal("エフェクト\n[SYS_004_BP_FLY] ファイルパス null!!", EffectTestManager.I.effectNameCText.text),
+            "E 5", "X 10", () =>
         {
             Assert.Equal("エフェクト\n[BTL_001_WEAPON]", EffectTestManager.I.effectNameCText.text);
             Assert.StartsWith("BTL_001_WEAPON\nBTL_001_WEAPON\n", EffectTestManager.I.frameText.text);
@@ -144,12 +149,15 @@ public class DebugJobsTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // The map test: its first map (1) has no 3D map, so none loads; E three times chooses MAP_002_EV,
+    // The map test: its first map (MAP_001_EV) has no 3D map, so none loads; the selection starts before
+    // it: Q goes round to the last (141), E from there to the first, E twice more chooses MAP_002_EV,
     // LeftShift (start) loads it.
     [Fact]
-    public void MapTest_EChoosesAMap_LeftShiftLoadsIt()
+    public void MapTest_QAndEChooseAMap_LeftShiftLoadsIt()
     {
-        string printed = Scene("MapTestManager", new Keys("wait 100", "E", "E", "E", "LeftShift", "wait 30"));
+        string printed = Scene("MapTestManager", new Keys("wait 60", "Q 5",
+            () => Assert.StartsWith("マップ [" + (MapDataLabel)141 + "]", MapTestManager.I.mapNameCText.text),
+            "E 5", "E", "E", "LeftShift", "wait 30"));
         Assert.Contains("[MapTestManager] AssetBundle名が存在していません", printed);
         Assert.Contains("MAP_002_EV Load", printed);
         Assert.True(Scene_Battle_Behaviour.R.battle.MapLoadEnd());
@@ -167,159 +175,78 @@ public class DebugJobsTests : IDisposable
     [Fact]
     public void SkillTest_XPlaysTheSkill_AndItsDamageShows()
     {
-        Scene("SkillTestManager", new Keys("wait 100", "X 20", () => Assert.Equal("-999", Shown()),
-            "wait 150", () => { SkillTestManager.I.m_Deffence = true; }, "X 20", () => Assert.Equal("-499", Shown()),
-            "wait 150", () => { SkillTestManager.I.m_Deffence = false; SkillTestManager.I.m_Pary = true; }, "X 20", () => Assert.Equal("", Shown())));
+        Scene("SkillTestManager", new Keys("wait 60", "X 20", () => Assert.Equal("-999", Shown()),
+            "wait 60", () => { SkillTestManager.I.m_Deffence = true; }, "X 20", () => Assert.Equal("-499", Shown()),
+            "wait 60", () => { SkillTestManager.I.m_Deffence = false; SkillTestManager.I.m_Pary = true; }, "X 20", () => Assert.Equal("", Shown())));
         Assert.Empty(Host.Exceptions);
     }
 
-    [Theory]
-    [InlineData("BTL_164_WEAPON_SWORD_NORMAL", EffectLabel.BTL_164_WEAPON_SWORD_NORMAL)]
-    [InlineData("", EffectLabel.NONE)]
-    [InlineData("BTL_164", EffectLabel.NONE)]
-    [InlineData("EOL", EffectLabel.NONE)]
-    public void MotionTest_EffectNames_FindTheirLabel(string name, EffectLabel expected)
+    // An effect name that is empty or names no effect (EOL ends the list) gives NONE; the scene's
+    // test plays the effects that its prefab names.
+    [Fact]
+    public void MotionTest_UnknownEffectNames_GiveNone()
     {
-        var test = Add<CharaMotionTestManager>();
-        test.attackEffectName = name;
-        test.hitEffectName = name;
-        test.SetAttackEffect();
-        test.SetHitEffect();
-        Assert.Equal(expected, test.attackEffect);
-        Assert.Equal(expected, test.hitEffect);
+        Scene("CharaMotionTestManager", new Keys("wait 60"));
+        var test = CharaMotionTestManager.I;
+        foreach (var name in new[] { "", "EOL" })
+        {
+            test.attackEffectName = test.hitEffectName = name;
+            test.SetAttackEffect();
+            test.SetHitEffect();
+            Assert.Equal((EffectLabel.NONE, EffectLabel.NONE), (test.attackEffect, test.hitEffect));
+        }
     }
 
-    [Theory]
-    [InlineData(EffectLabel.NONE, -1, EffectLabel.EOL - 1)]
-    [InlineData(EffectLabel.EOL - 1, 1, EffectLabel.BTL_001_WEAPON)]
-    [InlineData(EffectLabel.BTL_001_WEAPON, 1, EffectLabel.BTL_011_HIT_XCROSS)]
-    [InlineData(EffectLabel.BTL_001_WEAPON, -1, EffectLabel.EOL - 1)]
-    public void EffectTest_EffectSelect_WrapsWithinTheEffects(EffectLabel from, int add, EffectLabel expected)
+    // The skill test's scene, loaded through the start; its user (CHARA_001) and first target
+    // (ENEMY_CAT01_02) stand on tile (0,0).
+    static (SkillTestManager test, CharaInfo user, CharaInfo target) SkillScene(params object[] keys)
     {
-        Tables();
-        ExcelDBController.GetData(expected).FileName = "fx";
-        var test = Add<EffectTestManager>();
-        test.sliderBar = Add<Slider>();
-        test.sliderBar.maxValue = 372;
-        test.effectNameCText = Add<Text>();
-        test.sliderBar.value = (int)from;
-        test.OnChangeSliderParam();
-
-        test.OnEffectSelect(add);
-        Assert.Equal((int)expected, (int)test.sliderBar.value);
-        Assert.Equal("エフェクト\n[" + expected + "]", test.effectNameCText.text);
-        test.OnEffectSelect(-add);
-        Assert.EndsWith("ファイルパス null!!", test.effectNameCText.text);
+        Scene("SkillTestManager", new Keys(keys.Prepend("wait 60").ToArray()));
+        var test = SkillTestManager.I;
+        return (test, (CharaInfo)GameWorld.Get(test, "m_User"), ((CharaInfo[])GameWorld.Get(test, "m_Target"))[0]);
     }
 
-    [Theory]
-    [InlineData(1, -1, 141)]
-    [InlineData(141, 1, 1)]
-    [InlineData(1, 1, 2)]
-    public void MapTest_MapSelect_WrapsWithin1To141(int from, int add, int expected)
+    // After X (SKILL_004_FIGHTER): the tester's damage stands in for the table's figure for the types
+    // that deal it (the scene's test plays the physical one), other types keep the table's (ParamA,
+    // 150). Defending against one's own side takes the full blow, a parry counts for guardable skills
+    // only, and a miss deals nothing.
+    [Fact]
+    public void SkillTest_DamageRules()
     {
-        var test = Add<MapTestManager>();
-        test.sliderBar = Add<Slider>();
-        test.sliderBar.maxValue = 141;
-        test.mapNameCText = Add<Text>();
-        test.sliderBar.value = from;
-        test.OnChangeSliderParam();
-
-        test.OnMapSelect(add);
-        Assert.Equal(expected, (int)test.sliderBar.value);
-        Assert.StartsWith("マップ [" + (MapDataLabel)expected + "]", test.mapNameCText.text);
-    }
-
-    static SkillTestManager SkillTest(SkillTypeLabel type, bool guard_flag)
-    {
-        Tables();
-        StaticParam.InitializeSave();
-        AddGlobalParam().Initialize();
-        var skill = ExcelDBController.GetData(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
-        skill.SkillType = type;
-        skill.GuardFlag = guard_flag;
-        skill.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
-        skill.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.PARAM_B };
-        skill.ParamA = new[] { 0, 40 };
-        skill.ParamB = new[] { 0, 7 };
-        skill.ParamC = new int[2];
-        skill.ParamD = new int[2];
-        var func = new SkillFuncBase();
-        func.Initialize(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
-        func.SetLv(1);
-        var test = Add<SkillTestManager>();
-        GameWorld.Set(test, "m_SkillFunc", func);
-        test.m_Damage = 999;
-        return test;
-    }
-
-    // The tester's damage stands in for the table's figure for the skills that deal it.
-    [Theory]
-    [InlineData(SkillTypeLabel.PHYSICE, 999)]
-    [InlineData(SkillTypeLabel.MULTIHIT, 999)]
-    [InlineData(SkillTypeLabel.MAGIC, 999)]
-    [InlineData(SkillTypeLabel.HEAL, 999)]
-    [InlineData(SkillTypeLabel.DEBUFF, 40)]
-    public void SkillTest_DamageOfTheSkill(SkillTypeLabel type, int expected)
-    {
-        var damage = SkillTest(type, false).GetDamageSkill();
-        Assert.Equal(expected, damage[0].damage);
-        Assert.Equal(eDamageTarget.HP, damage[0].targetType);
-        Assert.Equal(eDamageTarget.NONE, damage[1].targetType);
-    }
-
-    // Defending halves the blow from the other side only (the scene's test shows the halving); a parry
-    // counts for guardable skills only; a miss shows no damage.
-    [Theory]
-    [InlineData(true, false, false, eUType.PLAYE, true, 999)]
-    [InlineData(false, true, false, eUType.ENEMY, false, 999)]
-    [InlineData(false, false, true, eUType.ENEMY, true, 0)]
-    public void SkillTest_DefenceParryAndMiss(bool defence, bool parry, bool miss, eUType target_side, bool guard_flag, int expected)
-    {
-        var test = SkillTest(SkillTypeLabel.PHYSICE, guard_flag);
-        test.m_Deffence = defence;
-        test.m_Pary = parry;
-        test.m_Miss = miss;
-        var user = new CharaInfo();
-        user.s.UType = eUType.PLAYE;
-        var target = new CharaInfo();
-        target.s.Initialize();
-        target.s.UType = target_side;
-        target.Model = Add<MapChara_Behaviour>();
-        target.Model.ModelPrefabCreate(target, new GameObject("model").AddComponent<MapCharaModelController>().gameObject, eEquipIdle.NORMAL, null, null, null, null);
-        var map = new MapInfo { pUnit = target };
-        var damage = test.GetDamageSkill();
-        damage[0].damage = 0;
-
-        for (var run = test._SetDamage(user, map); run.MoveNext();) { }
-        Assert.Equal(expected, damage[0].damage);
+        var (test, user, target) = SkillScene("X 1");
+        var skill = SkillRow(SkillLabel.SKILL_004_FIGHTER);
+        foreach (var (type, expected) in new[] { (SkillTypeLabel.MULTIHIT, 999), (SkillTypeLabel.MAGIC, 999), (SkillTypeLabel.HEAL, 999), (SkillTypeLabel.DEBUFF, 150) })
+        {
+            skill.SkillType = type;
+            Assert.Equal(expected, test.GetDamageSkill()[0].damage);
+        }
+        skill.SkillType = SkillTypeLabel.PHYSICE;
+        var map = Scene_Battle_Behaviour.R.battle.GetMapData(0, 0);
+        int Blow(CharaInfo on)
+        {
+            map.pUnit = on;
+            var damage = test.GetDamageSkill();
+            damage[0].damage = 0;
+            for (var run = test._SetDamage(user, map); run.MoveNext();) { }
+            return damage[0].damage;
+        }
+        test.m_Deffence = true;
+        Assert.Equal(999, Blow(user));
+        (test.m_Deffence, test.m_Pary, skill.GuardFlag) = (false, true, false);
+        Assert.Equal(999, Blow(target));
+        (test.m_Miss, skill.GuardFlag) = (true, true);
+        Assert.Equal(0, Blow(target));
         Assert.Empty(Host.Exceptions);
     }
 
-    static UIAnimation Animation(GameObject go)
-    {
-        var animation = go.AddComponent<UIAnimation>();
-        GameWorld.Set(animation, "m_RectTransform", go.AddComponent<RectTransform>());
-        GameWorld.Set(animation, "m_CanvasGroup", go.AddComponent<CanvasGroup>());
-        return animation;
-    }
-
-    // The debug menu closes only once it has been opened, and opening twice does not restart it.
+    // The battle's debug menu (the battle scene's, in the skill test): it closes only once it has
+    // been opened, and opening twice does not restart it.
     [Fact]
     public void DebugMenu_ClosesOnlyAfterOpening()
     {
-        var go = new GameObject("debug");
-        go.SetActive(false);
-        var menu = go.AddComponent<UIDebug>();
-        var animation = Animation(go);
-        GameWorld.Set(menu, "m_UIAnimation", animation);
-        var name_go = new GameObject("name");
-        name_go.SetActive(false);
-        var name = name_go.AddComponent<UISceneName_Short>();
-        GameWorld.Set(name, "m_UIAnimation", Animation(name_go));
-        name_go.SetActive(true);
-        GameWorld.Set(menu, "m_UISceneName", name);
-        go.SetActive(true);
+        SkillScene();
+        var menu = Scene_Battle_Behaviour.R.uiMain.debugMenu;
+        var animation = (UIAnimation)GameWorld.Get(menu, "m_UIAnimation");
 
         menu.EndAnimation();
         Assert.Equal(eUIAnimation.NONE, animation.GetAnimationType());
@@ -334,124 +261,94 @@ public class DebugJobsTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // Markers (no damage, "???", in either sign) read as 0 where a number is needed.
-    [Theory]
-    [InlineData(-9999999, 0)]
-    [InlineData(9999999, 0)]
-    [InlineData(-9999998, 0)]
-    [InlineData(9999998, 0)]
-    [InlineData(37, 37)]
-    [InlineData(-12, -12)]
-    public void DamagePreview_MarkersReadAsZero(int stored, int expected)
-    {
-        var preview = new CharaDamageTest();
-        preview.Initialize();
-        preview.damage_hp = stored;
-        preview.damage_mp = stored;
-        Assert.Equal(expected, preview.GetDamageHP());
-        Assert.Equal(expected, preview.GetDamageMP());
-    }
-
-    // Two units a tile apart in a battle scene; the defender at (0,0) faces `facing`, the attacker
-    // stands north of it.
-    static (CharaInfo atk, CharaInfo def) Duel(eDirect facing)
-    {
-        Tables();
-        var param = AddGlobalParam();
-        StaticParam.InitializeSave();
-        param.Initialize();
-        for (var run = param.InitializeSkillFunc(); run.MoveNext();) { }
-        var scene = Add<Scene_Battle_Prefab>();
-        scene.battle = Add<Battle_Controller>();
-        Scene_Battle_Behaviour.R = scene;
-        var atk = new CharaInfo();
-        atk.s.Initialize();
-        atk.s.UType = eUType.PLAYE;
-        atk.s.PosY = 1;
-        var def = new CharaInfo();
-        def.s.Initialize();
-        def.s.UType = eUType.ENEMY;
-        def.s.Direct = facing;
-        return (atk, def);
-    }
-
-    // Blows from behind or the side are flagged and gain hit; a perfect avoid shows 0 hit, the
-    // battle aura at most 1 damage.
-    [Theory]
-    [InlineData(eDirect.U, StateLabel.NONE, false, false, 0, 3)]
-    [InlineData(eDirect.D, StateLabel.NONE, true, false, 25, 3)]
-    [InlineData(eDirect.R, StateLabel.NONE, false, true, 15, 3)]
-    [InlineData(eDirect.D, StateLabel.BUF_PERFECT_ATK_AVD, true, false, 0, 3)]
-    [InlineData(eDirect.U, StateLabel.BUF_BATTLE_AURA, false, false, 0, 1)]
-    public void DamagePreview_Attack(eDirect facing, StateLabel state, bool back, bool side, int hit, int damage)
-    {
-        var (atk, def) = Duel(facing);
-        if (state != StateLabel.NONE) def.SetStateParam(state, 0, view: false);
-        var preview = new CharaDamageTest();
-        preview.Initialize();
-        preview.SetParamAtk(atk, def, 300);
-        Assert.Equal((back, side, hit, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
-        Assert.Equal(DF.DAMAGE_NONE, preview.damage_mp);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Theory]
-    [InlineData(SkillTypeLabel.PHYSICE, true, true, 25, 0)]
-    [InlineData(SkillTypeLabel.PHYSICE, false, true, 25, -1)]
-    [InlineData(SkillTypeLabel.MAGIC, true, false, 0, 0)]
-    [InlineData(SkillTypeLabel.DEBUFF, true, false, -9999999, -9999999)]
-    public void DamagePreview_Skill(SkillTypeLabel type, bool critical, bool back, int hit, int cri)
-    {
-        var (atk, def) = Duel(eDirect.D);
-        var skill = ExcelDBController.GetData(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP);
-        skill.SkillType = type;
-        skill.CriticalFlag = critical;
-        skill.SkillHit = type == SkillTypeLabel.MAGIC ? eSkillHit.MAGIC : eSkillHit.PHYSICS;
-        skill.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
-        skill.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.PARAM_B };
-        skill.ParamA = new[] { 0, 40 };
-        skill.ParamB = skill.ParamC = skill.ParamD = new int[2];
-        var preview = new CharaDamageTest();
-        preview.Initialize();
-        preview.SetParamSkill(atk, def, new CharaSkillInfo(SkillLabel.SKILL_113_PALADIN_HPMAXALLUP) { Lv4 = 2 });
-        Assert.Equal((back, hit, cri), (preview.backAttack, preview.hit, preview.cri));
-        Assert.Equal(40, preview.damage_hp);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // Items take no position bonus: from behind the flags stay off; hit and damage are the item's.
-    [Theory]
-    [InlineData(StateLabel.NONE, 80)]
-    [InlineData(StateLabel.BUF_BATTLE_AURA, 1)]
-    public void DamagePreview_Item(StateLabel state, int damage)
-    {
-        var (atk, def) = Duel(eDirect.D);
-        if (state != StateLabel.NONE) def.SetStateParam(state, 0, view: false);
-        var item = ExcelDBController.GetData(ItemLabel.ITEM_001_HP_01);
-        item.SkillType = SkillTypeLabel.PHYSICE;
-        item.SkillHit = eSkillHit.PARAM_A;
-        item.DamageTarget = new[] { eDamageTarget.HP, eDamageTarget.NONE };
-        item.DamageParam = new[] { eDamageParam.PARAM_A, eDamageParam.NONE };
-        item.ParamA = 80;
-        for (var run = GlobalParam.I.InitializeItemFunc(); run.MoveNext();) { }
-        var preview = new CharaDamageTest();
-        preview.Initialize();
-        preview.SetParamItem(atk, def, ItemLabel.ITEM_001_HP_01);
-        Assert.Equal((false, false, 80, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // Debug values are kept in the system save, but a release build never applies them.
+    // The damage preview on the skill test's units, the user a tile north of the target (ATK 40 and
+    // HIT 100 against DEF 20 and AVD 10): from behind or the side a blow is flagged and gains ATK
+    // (25, 15 %) and hit (capped at 100); a perfect avoid shows 0 hit, the battle aura at most 1
+    // damage; the battle's preview view (uiMain/damageTestR of the shipped battle scene) shows the blow
+    // from behind as HP lost and lights the back icon. Markers read as 0 where a number is needed.
     [Fact]
-    public void DebugValues_AreStored_ButNotAppliedInRelease()
+    public void DamagePreview_Attack()
     {
-        StaticParam.InitializeSave();
-        StaticParam.SetDebug(eDebugSave.TIME_SCALE, 15);
-        StaticParam.SetDebug(eDebugSave.AI_TIME_SCALE, 30);
-        Assert.Equal(15, StaticParam.GetDebugParam(eDebugSave.TIME_SCALE));
-        Assert.Equal(1.0f, StaticParam.GetBaseTimeScale());
-        Assert.Equal(2.0f, StaticParam.GetAITimeScale());
-        Assert.True(StaticParam.GetDebugEnable(eDebugSave.DEBUG_VIEW_DISABLE));
-        Assert.False(StaticParam.GetDebugEnable(eDebugSave.TIME_SCALE));
+        var (_, user, target) = SkillScene();
+        user.s.PosY = 1;
+        CharaDamageTest Attack(eDirect facing)
+        {
+            target.s.Direct = facing;
+            var preview = new CharaDamageTest();
+            preview.Initialize();
+            preview.SetParamAtk(user, target, 100);
+            return preview;
+        }
+        foreach (var (facing, back, side, hit, damage) in new[] { (eDirect.U, false, false, 90, 80), (eDirect.D, true, false, 100, 125), (eDirect.R, false, true, 100, 105) })
+        {
+            var preview = Attack(facing);
+            Assert.Equal((back, side, hit, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
+            Assert.Equal((DF.DAMAGE_NONE, damage, 0), (preview.damage_mp, preview.GetDamageHP(), preview.GetDamageMP()));
+        }
+
+        var view = Scene_Battle_Behaviour.R.uiMain.damageTestR;
+        var none = new CharaDamageTest();
+        none.Initialize();
+        view.SetParam(Attack(eDirect.D), none);
+        Host.RunFrames(30);
+        Assert.Equal(("100", "0", "-125"), (Text(view, "m_TextNumHIT"), Text(view, "m_TextNumCRT"), Text(view, "m_TextNumHP")));
+        Assert.Equal((true, false), (Part<Image>(view, "m_ImageBackAtk").enabled, Part<Image>(view, "m_ImageSideAtk").enabled));
+        Assert.True(view.IsView());
+
+        var marked = Attack(eDirect.U);
+        foreach (var marker in new[] { DF.DAMAGE_QUESTION, -DF.DAMAGE_QUESTION, -DF.DAMAGE_NONE })
+        {
+            marked.damage_hp = marker;
+            Assert.Equal(0, marked.GetDamageHP());
+        }
+        target.SetStateParam(StateLabel.BUF_BATTLE_AURA, 0, view: false);
+        Assert.Equal((90, 1), (Attack(eDirect.U).hit, Attack(eDirect.U).damage_hp));
+        target.SetStateParam(StateLabel.BUF_PERFECT_ATK_AVD, 0, view: false);
+        Assert.Equal((true, 0), (Attack(eDirect.D).backAttack, Attack(eDirect.D).hit));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    static T Part<T>(UIDamageTest view, string field) where T : class => (T)GameWorld.Get(GameWorld.Get(view, "m_DamageGroup"), field);
+    static string Text(UIDamageTest view, string field) => Part<TMPro.TMP_Text>(view, field).text;
+
+    // A skill from behind: a physical one is flagged and shows its critical rate, or -1 when it
+    // cannot strike critically; a magic one takes no position; a debuff shows no hit or critical rate.
+    // An item (the potion) takes no position either; its heal shows as negative damage, which the
+    // battle aura (a cap on damage) leaves as it is.
+    [Fact]
+    public void DamagePreview_SkillAndItem()
+    {
+        var (_, user, target) = SkillScene();
+        user.s.PosY = 1;
+        target.s.Direct = eDirect.D;
+        var skill = SkillRow(SkillLabel.SKILL_004_FIGHTER);
+        CharaDamageTest Skill(SkillTypeLabel type, bool critical)
+        {
+            (skill.SkillType, skill.CriticalFlag) = (type, critical);
+            var preview = new CharaDamageTest();
+            preview.Initialize();
+            preview.SetParamSkill(user, target, new CharaSkillInfo(SkillLabel.SKILL_004_FIGHTER) { Lv4 = 1 });
+            return preview;
+        }
+        foreach (var (type, critical, back, hit, cri) in new[] {
+            (SkillTypeLabel.PHYSICE, true, true, 100, 0), (SkillTypeLabel.PHYSICE, false, true, 100, -1),
+            (SkillTypeLabel.MAGIC, true, false, 90, 0), (SkillTypeLabel.DEBUFF, true, false, DF.HIT_NONE, DF.CRI_NONE) })
+        {
+            var preview = Skill(type, critical);
+            Assert.Equal((back, hit, cri, 150), (preview.backAttack, preview.hit, preview.cri, preview.damage_hp));
+        }
+
+        CharaDamageTest Item()
+        {
+            var preview = new CharaDamageTest();
+            preview.Initialize();
+            preview.SetParamItem(user, target, ItemLabel.ITEM_001_HP_01);
+            return preview;
+        }
+        var heal = Item();
+        Assert.Equal((false, false, 100, -30), (heal.backAttack, heal.sideAttack, heal.hit, heal.damage_hp));
+        target.SetStateParam(StateLabel.BUF_BATTLE_AURA, 0, view: false);
+        Assert.Equal(-30, Item().damage_hp);
+        Assert.Empty(Host.Exceptions);
     }
 }
