@@ -262,49 +262,46 @@ public class DebugJobsTests : IDisposable
     }
 
     // The damage preview on the skill test's units, the user a tile north of the target (ATK 40 and
-    // HIT 100 against DEF 20 and AVD 10): from behind or the side a blow is flagged and gains ATK
-    // (25, 15 %) and hit (capped at 100); a perfect avoid shows 0 hit, the battle aura at most 1
-    // damage; the battle's preview view (uiMain/damageTestR of the shipped battle scene) shows the blow
-    // from behind as HP lost and lights the back icon. Markers read as 0 where a number is needed.
+    // HIT 100 against DEF 20 and AVD 10): from behind a blow is flagged and gains 25 % ATK and hit
+    // (capped at 100); the battle's preview view (uiMain/damageTestR of the shipped battle scene) shows
+    // it as HP lost and lights the back icon. Markers read as 0 where a number is needed. The battle
+    // aura lets at most 1 damage through, a perfect avoid shows 0 hit. (Which side a blow strikes is
+    // the battle rules' test.)
     [Fact]
     public void DamagePreview_Attack()
     {
         var (_, user, target) = SkillScene();
         user.s.PosY = 1;
-        CharaDamageTest Attack(eDirect facing)
+        target.s.Direct = eDirect.D;
+        CharaDamageTest Attack()
         {
-            target.s.Direct = facing;
             var preview = new CharaDamageTest();
             preview.Initialize();
             preview.SetParamAtk(user, target, 100);
             return preview;
         }
-        foreach (var (facing, back, side, hit, damage) in new[] { (eDirect.U, false, false, 90, 80), (eDirect.D, true, false, 100, 125), (eDirect.R, false, true, 100, 105) })
-        {
-            var preview = Attack(facing);
-            Assert.Equal((back, side, hit, damage), (preview.backAttack, preview.sideAttack, preview.hit, preview.damage_hp));
-            Assert.Equal((DF.DAMAGE_NONE, damage, 0), (preview.damage_mp, preview.GetDamageHP(), preview.GetDamageMP()));
-        }
+        var back = Attack();
+        Assert.Equal((true, false, 100, 125, DF.DAMAGE_NONE), (back.backAttack, back.sideAttack, back.hit, back.damage_hp, back.damage_mp));
 
         var view = Scene_Battle_Behaviour.R.uiMain.damageTestR;
         var none = new CharaDamageTest();
         none.Initialize();
-        view.SetParam(Attack(eDirect.D), none);
+        view.SetParam(back, none);
         Host.RunFrames(30);
         Assert.Equal(("100", "0", "-125"), (Text(view, "m_TextNumHIT"), Text(view, "m_TextNumCRT"), Text(view, "m_TextNumHP")));
         Assert.Equal((true, false), (Part<Image>(view, "m_ImageBackAtk").enabled, Part<Image>(view, "m_ImageSideAtk").enabled));
         Assert.True(view.IsView());
 
-        var marked = Attack(eDirect.U);
+        Assert.Equal((125, 0), (back.GetDamageHP(), back.GetDamageMP()));
         foreach (var marker in new[] { DF.DAMAGE_QUESTION, -DF.DAMAGE_QUESTION, -DF.DAMAGE_NONE })
         {
-            marked.damage_hp = marker;
-            Assert.Equal(0, marked.GetDamageHP());
+            back.damage_hp = marker;
+            Assert.Equal(0, back.GetDamageHP());
         }
         target.SetStateParam(StateLabel.BUF_BATTLE_AURA, 0, view: false);
-        Assert.Equal((90, 1), (Attack(eDirect.U).hit, Attack(eDirect.U).damage_hp));
+        Assert.Equal((100, 1), (Attack().hit, Attack().damage_hp));
         target.SetStateParam(StateLabel.BUF_PERFECT_ATK_AVD, 0, view: false);
-        Assert.Equal((true, 0), (Attack(eDirect.D).backAttack, Attack(eDirect.D).hit));
+        Assert.Equal(0, Attack().hit);
         Assert.Empty(Host.Exceptions);
     }
 
