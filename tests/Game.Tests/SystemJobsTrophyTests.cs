@@ -119,7 +119,9 @@ public class SystemJobsTrophyStartTests
     // for 80 (the damage record TROPHY_TABLE_CS15, capped at its table maximum 5, reaches its first rank),
     // then CHARA_002 walks to the treasure box in the corner (4,0) and searches it (TROPHY_TABLE_CS14 counts one box, its first rank;
     // the potion inside is added). The platform trophies that these ranks win, PS_TROPHY_TABLE_15 and
-    // PS_TROPHY_TABLE_CS14, are unlocked on the Galaxy stand-in.
+    // PS_TROPHY_TABLE_CS14, are unlocked on the Galaxy stand-in. The beast gauge stays shut on this stage
+    // (no script opens FlagBPOpen), so the strike earns no BP and no special skill (100 BP a step) is
+    // used: the special-use record TROPHY_TABLE_CS06 and PS_TROPHY_TABLE_06 stay at nothing.
     [Fact]
     public void BattleRecordsUnlockTheirTrophiesOnGalaxy()
     {
@@ -133,6 +135,8 @@ public class SystemJobsTrophyStartTests
         Assert.Equal(4, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
         Assert.True(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_15));
         Assert.True(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_CS14));
+        Assert.Equal(0, GlobalParam.I.s.BeastPower);
+        Assert.Equal(0, GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_CS06]);
         Assert.False(Achieved((int)PSTrophyTableLabel.PS_TROPHY_TABLE_06));
     }
 
