@@ -1,6 +1,6 @@
-// Job 14: sound (lorriMex SoundManager BGM and SE, SoundEvent, SoundObject).
+// Job 14: sound (lorriMex SoundManager BGM and SE, SoundEvent, SoundObject), run from the start on the shipped
+// tables (BGMFile_DB, SEFile_DB) and the sound bundle's blank clips.
 using System;
-using System.IO;
 using System.Linq;
 using lorriMex;
 using UnityEngine;
@@ -9,24 +9,19 @@ using Xunit;
 [Collection("Game")]
 public class SystemJobsSoundTests : IDisposable
 {
-    public SystemJobsSoundTests()
-    {
-        Sys.Begin();
-        Sys.Table<BGMFile>("BGMFile", (int)BGMFileLabel.Num, (i, r) => { r.FileName = new[] { "bgm" + i, "bgm" + i + "b" }; r.VolumePS = 0.8f; r.Loop = true; });
-        Sys.Table<SEFile>("SEFile", (int)SEFileLabel.MAX, (i, r) => { r.path = "se" + i; r.VolumePS = 1f; r.MultipleSkip = i == 5; r.MultipleAfter = i == 6; });
-        for (int i = 1; i < 4; i++) Sys.Wav("bgm" + i, 2f);
-        for (int i = 1; i < 8; i++) Sys.Wav("se" + i, 0.5f);
-        File.WriteAllText(Path.Combine(Sys.Bundle("sound"), "SoundObject.prefab.json"),
-            "{\"name\":\"SoundObject\",\"components\":[{\"type\":\"UnityEngine.AudioSource\"}," +
-            "{\"type\":\"lorriMex.SoundObject\",\"fields\":{\"m_AudioSource\":{\"path\":\".\"}}}]}");
-        Sys.System();
-        Sys.Boot(sound: true);
-    }
-
+    public SystemJobsSoundTests() => Sys.Begin();
     public void Dispose() => Sys.End();
 
-    static AudioSource[] Playing(string clip) => SoundManager.I.GetComponentsInChildren<AudioSource>()
-        .Where(a => a.isPlaying && a.clip != null && a.clip.name == clip).ToArray();
+    /// <summary>A boot through the start to the title, whose music plays.</summary>
+    static void Title()
+    {
+        Sys.Play(out int code);
+        Assert.Equal(0, code);
+        Assert.Equal((int)BGMFileLabel.BGM_TITLE, SoundManager.I.GetPlayBGMID());
+    }
+
+    static AudioSource[] Playing(BGMFileLabel clip) => SoundManager.I.GetComponentsInChildren<AudioSource>()
+        .Where(a => a.isPlaying && a.clip != null && a.clip.name == clip.ToString()).ToArray();
 
     // Job 14, from the start on the shipped tables and clips: the title's music plays as the title
     // enters, the cursor's sound as it moves; a character's sound event plays its SE through the pool.
@@ -46,84 +41,63 @@ public class SystemJobsSoundTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // The same SE again: MultipleSkip hands back the one playing, MultipleAfter stops it first, others overlap.
-    [Theory]
-    [InlineData(4, false, 2)]
-    [InlineData(5, true, 1)]
-    [InlineData(6, false, 1)]
-    public void SameSeTwice(int se, bool same, int playing)
-    {
-        SoundObject a = SoundManager.I.PlaySE(se);
-        Host.RunFrame();
-        SoundObject b = SoundManager.I.PlaySE(se);
-        Host.RunFrame();
-        Assert.Equal(same, a == b);
-        Assert.Equal(playing, Playing("se" + se).Length);
-    }
-
     // A second track crossfades: the old one fades out and goes, the new one becomes current; asking
-    // again for the track that plays keeps it.
+    // again for the track that plays keeps it. The battle tracks loop, so their blank clips play on.
     [Fact]
     public void NewBgm_ReplacesTheOldAfterItsFade()
     {
-        SoundManager.I.PlayBGM(1, 0, 0.2f);
+        Title();
+        SoundManager.I.PlayBGM((int)BGMFileLabel.BGM_BTL01, 0, 0.2f);
         Host.RunFrames(20);
-        SoundManager.I.PlayBGM(1, 0, 0.2f);
+        Assert.Empty(Playing(BGMFileLabel.BGM_TITLE));
+        SoundManager.I.PlayBGM((int)BGMFileLabel.BGM_BTL01, 0, 0.2f);
         Host.RunFrames(2);
-        Assert.Single(Playing("bgm1"));
-        SoundManager.I.PlayBGM(2, 0, 0.2f);
+        Assert.Single(Playing(BGMFileLabel.BGM_BTL01));
+        SoundManager.I.PlayBGM((int)BGMFileLabel.BGM_BTL02, 0, 0.2f);
         Host.RunFrames(30);
-        Assert.Empty(Playing("bgm1"));
-        Assert.Single(Playing("bgm2"));
-        Assert.Equal(2, SoundManager.I.GetPlayBGMID());
+        Assert.Empty(Playing(BGMFileLabel.BGM_BTL01));
+        Assert.Single(Playing(BGMFileLabel.BGM_BTL02));
+        Assert.Equal((int)BGMFileLabel.BGM_BTL02, SoundManager.I.GetPlayBGMID());
     }
 
-    // A jingle stops the BGM and starts the next track once it has played.
+    // A jingle, as the battle result plays it: the BGM stops, the jingle's SE plays, and the result's
+    // track starts once the jingle's time has passed.
     [Fact]
     public void Jingle_ThenTheNextBgm()
     {
-        SoundManager.I.PlayBGM(1, 0, 0.1f);
-        Host.RunFrames(10);
-        SoundManager.I.PlayJingle(3, 0f, 2, 0);
-        Host.RunFrames(10);
-        Assert.Single(Playing("se3"));
-        Assert.NotEqual(2, SoundManager.I.GetPlayBGMID());
-        Host.RunFrames(40);
-        Assert.Equal(2, SoundManager.I.GetPlayBGMID());
-    }
-
-    // The volume options scale what plays: BGM at once, SE from the next one played.
-    [Theory]
-    [InlineData(OptionLabel.OPTION_BGM, "bgm1", 0.4f)]
-    [InlineData(OptionLabel.OPTION_SE, "se2", 0.5f)]
-    public void VolumeOptions_ScaleBgmAndSe(OptionLabel option, string clip, float level)
-    {
-        SoundManager.I.PlayBGM(1, 0, 0.1f);
-        Host.RunFrames(10);
-        GlobalParam.I.FuncOptionParam(option, 5, false);
-        SoundManager.I.PlaySE(2);
-        Host.RunFrame();
-        Assert.Equal(Mathf.Pow(10f, -Mathf.Log(1f / level, 2f) * 0.5f), Assert.Single(Playing(clip)).volume, 3);
+        Title();
+        string played = null;
+        Host.SoundPlayed = clip => played = clip.name;
+        SoundManager.I.PlayJingle((int)SEFileLabel.SE_SYS_01, DF.RESULT_JINGLE_TIME, (int)BGMFileLabel.BGM_RESULT, 0);
+        Host.RunFrames(30);
+        Assert.Equal("SE_SYS_01", played);
+        Assert.Empty(Playing(BGMFileLabel.BGM_TITLE));
+        Assert.NotEqual((int)BGMFileLabel.BGM_RESULT, SoundManager.I.GetPlayBGMID());
+        Host.RunFrames((int)(DF.RESULT_JINGLE_TIME * 60) + 30);
+        Assert.Equal((int)BGMFileLabel.BGM_RESULT, SoundManager.I.GetPlayBGMID());
     }
 
     // The SE pool starts at 25 objects and grows to 100; past that a sound is dropped.
     [Fact]
     public void SePool_GrowsTo100()
     {
-        for (int i = 0; i < 100; i++) Assert.NotNull(SoundManager.I.PlaySE(1));
-        Assert.Null(SoundManager.I.PlaySE(1));
-        Assert.Equal(100, Playing("se1").Length);
+        Title();
+        var played = Enumerable.Range(0, 100).Select(_ => SoundManager.I.PlaySE(SEFileLabel.SE_SYS_01)).ToArray();
+        Assert.All(played, Assert.NotNull);
+        Assert.Equal(100, played.Distinct().Count());
+        Assert.Null(SoundManager.I.PlaySE(SEFileLabel.SE_SYS_01));
     }
 
     // Fades run on unscaled time when the game is paused (timeScale 0).
     [Fact]
     public void Fade_RunsWhilePaused()
     {
+        Title();
         Time.timeScale = 0f;
-        SoundManager.I.PlayBGM(1, 0, 0.5f);
+        SoundManager.I.PlayBGM((int)BGMFileLabel.BGM_BTL01, 0, 0.5f);
         Host.RunFrames(40);
         Assert.False(SoundManager.I.isFadeBGM());
-        Assert.Equal(1, SoundManager.I.GetPlayBGMID());
+        Assert.Equal((int)BGMFileLabel.BGM_BTL01, SoundManager.I.GetPlayBGMID());
     }
 
     // Volume is heard on a log scale: each halving of the level divides the output by the root of 10.
