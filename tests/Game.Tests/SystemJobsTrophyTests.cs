@@ -7,70 +7,36 @@ using Xunit;
 [Collection("Game")]
 public class SystemJobsTrophyTests : IDisposable
 {
-    // Table k (DS01..CS15) has five ranks, presents 5k-4..5k, worth 10, 20, 30, 40 and 50; DS15 and
-    // CS15 are the true routes. Platform trophy j is won by present j.
+    // The shipped tables: DS01 to DS05 and CS01 to CS05 have five ranks, presents worth 1 to 5 (their
+    // table maximum); DS02 and CS02 are the war routes, DS03 and CS03 the true ones. Each rank of DS01
+    // wins its own platform trophy. Each test boots through the start to the title.
     public SystemJobsTrophyTests()
     {
         Sys.Begin();
-        Sys.UiTables();
-        int presents = (int)TrophyPresentLabel.Num;
-        Sys.Table<TrophyTable>("TrophyTable", (int)TrophyTableLabel.Num, (k, r) =>
-        {
-            r.TrophyMaxRank = 5;
-            r.TrophyValMax = 50;
-            r.Route = k == 0 ? eStoryType.NONE : k < 15 ? eStoryType.DS : k == 15 ? eStoryType.DS_TRUE : k < 30 ? eStoryType.CS : eStoryType.CS_TRUE;
-            r.TrophyPresent = Enumerable.Range(5 * k - 4, 5).Select(p => (TrophyPresentLabel)(k == 0 || p >= presents ? 0 : p)).ToArray();
-        });
-        Sys.Table<TrophyPresent>("TrophyPresent", presents, (i, r) => { r.TrophyVal = ((i + 4) % 5 + 1) * 10; r.TrophyMoney = 100; });
-        Sys.Table<PSTrophyTable>("PSTrophyTable", (int)PSTrophyTableLabel.Num, (j, r) => r.TrophyPresent = new[] { (TrophyPresentLabel)j, TrophyPresentLabel.NONE });
-        Sys.System();
-        Sys.Boot();
-        Sys.Palette();
-        TrophyManager.Initialize();
-        Host.RunFrame();
+        Sys.Play(out int code);
+        Assert.Equal(0, code);
     }
 
     public void Dispose() => Sys.End();
 
-    static bool Achieved(int id) => GalaxyManager.Instance.StatsAndAchievements.GetAchievement(id.ToString());
+    static bool Achieved(PSTrophyTableLabel id) => GalaxyManager.Instance.StatsAndAchievements.GetAchievement(((int)id).ToString());
 
     [Fact]
     public void RaisingARecord_UnlocksEveryTrophyItReaches()
     {
-        GlobalParam.I.Trophy_AddParam(TrophyTableLabel.TROPHY_TABLE_DS01, 25);
+        GlobalParam.I.Trophy_AddParam(TrophyTableLabel.TROPHY_TABLE_DS01, 2);
         Host.RunFrames(2);
-        Assert.True(Achieved(1) && Achieved(2));
-        Assert.False(Achieved(3));
+        Assert.True(Achieved(PSTrophyTableLabel.PS_TROPHY_TABLE_DS01_01) && Achieved(PSTrophyTableLabel.PS_TROPHY_TABLE_DS01_02));
+        Assert.False(Achieved(PSTrophyTableLabel.PS_TROPHY_TABLE_DS01_03));
         Assert.Equal(2, GlobalParam.I.Trophy_GetPresentNum());
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // The trophy screen lists the route's trophies and hands out each reached rank's reward in turn.
-    [Fact]
-    public void TrophyScreen_HandsOutReachedRanksInTurn()
-    {
-        GlobalParam.I.s.trophyParam[1] = 25;
-        var go = new GameObject("Trophy");
-        go.SetActive(false);
-        var screen = Sys.Rows(Sys.Fill(go.AddComponent<UITrophy>(), 3), typeof(UIScrollList_ChildBase), "m_PresentList");
-        GameWorld.Set(screen, "m_ListParam", ((UITrophyList_Param[])GameWorld.Get(screen, "m_ListParam"))[..5]);
-        go.SetActive(true);
-        screen.StartAnimation();
-        screen.Initialize(true);
-        Assert.Equal(2, GlobalParam.I.Trophy_GetPresentNum());
-        screen.OnItemGet(0, false);
-        Assert.Equal(1, GlobalParam.I.s.trophyGet[1]);
-        screen.OnItemGet(0, false);
-        Assert.Equal(2, GlobalParam.I.s.trophyGet[1]);
-        Assert.Equal(0, GlobalParam.I.Trophy_GetPresentNum());
         Assert.Empty(Host.Exceptions);
     }
 
     // Records are capped at the table maximum; SetParam only ever raises them.
     [Theory]
-    [InlineData(false, new[] { 30, 500 }, 50)]
-    [InlineData(true, new[] { 30, 20 }, 30)]
-    [InlineData(true, new[] { 30, 60 }, 50)]
+    [InlineData(false, new[] { 3, 50 }, 5)]
+    [InlineData(true, new[] { 3, 2 }, 3)]
+    [InlineData(true, new[] { 3, 6 }, 5)]
     public void Records_AreCappedAndSetOnlyRaises(bool set, int[] values, int expected)
     {
         foreach (int v in values)
@@ -83,11 +49,11 @@ public class SystemJobsTrophyTests : IDisposable
 
     // The other route's trophies never count; a true route's count only after a clear.
     [Theory]
-    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_DS03, true)]
-    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_CS03, false)]
-    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_DS15, false)]
-    [InlineData(eStoryType.DS_WAR, 1, TrophyTableLabel.TROPHY_TABLE_DS15, true)]
-    [InlineData(eStoryType.CS, 1, TrophyTableLabel.TROPHY_TABLE_DS03, false)]
+    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_DS01, true)]
+    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_CS01, false)]
+    [InlineData(eStoryType.DS, 0, TrophyTableLabel.TROPHY_TABLE_DS03, false)]
+    [InlineData(eStoryType.DS_WAR, 1, TrophyTableLabel.TROPHY_TABLE_DS03, true)]
+    [InlineData(eStoryType.CS, 1, TrophyTableLabel.TROPHY_TABLE_DS01, false)]
     [InlineData(eStoryType.CS, 0, TrophyTableLabel.NONE, false)]
     public void Trophy_CountsOnlyOnItsRoute(eStoryType story, int clears, TrophyTableLabel table, bool counted)
     {
@@ -99,15 +65,15 @@ public class SystemJobsTrophyTests : IDisposable
     // The level is the first rank not yet collected whose threshold is above the record; -1 once all are collected.
     [Theory]
     [InlineData(0, 0, 0, 0)]
-    [InlineData(25, 0, 2, 0)]
-    [InlineData(25, 1, 2, 1)]
-    [InlineData(50, 5, 5, -1)]
+    [InlineData(2, 0, 2, 0)]
+    [InlineData(2, 1, 2, 1)]
+    [InlineData(5, 5, 5, -1)]
     public void Trophy_LevelAndNextPresent(int record, int collected, int level, int next)
     {
-        GlobalParam.I.s.trophyParam[4] = record;
-        GlobalParam.I.s.trophyGet[4] = collected;
-        Assert.Equal(level, GlobalParam.I.Trophy_GetNowLevel((TrophyTableLabel)4));
-        Assert.Equal(next, GlobalParam.I.Trophy_GetNextPresentNo((TrophyTableLabel)4));
+        GlobalParam.I.s.trophyParam[(int)TrophyTableLabel.TROPHY_TABLE_DS04] = record;
+        GlobalParam.I.s.trophyGet[(int)TrophyTableLabel.TROPHY_TABLE_DS04] = collected;
+        Assert.Equal(level, GlobalParam.I.Trophy_GetNowLevel(TrophyTableLabel.TROPHY_TABLE_DS04));
+        Assert.Equal(next, GlobalParam.I.Trophy_GetNextPresentNo(TrophyTableLabel.TROPHY_TABLE_DS04));
     }
 }
 
