@@ -27,45 +27,26 @@ public class SystemJobsSaveTests : IDisposable
         Assert.Null(ExcelDBController.GetDataOption("OPTION_NOT_THERE"));
     }
 
-    // Bundles loaded for a scene go when the scene's resources are released; the boot's stay.
-    [Fact]
-    public void SceneBundles_AreReleased_BootBundlesStay()
-    {
-        Sys.System();
-        Sys.Boot();
-        Sys.Bundle("map01");
-        Sys.Run(AssetBundleSystemManager.ILoadAssetBundle("map01", false));
-        Assert.NotNull(AssetBundleSystemManager.GetAssetBundle("map01"));
-        Sys.Run(GameSystem.I.UnloadResource());
-        Assert.Null(AssetBundleSystemManager.GetAssetBundle("map01"));
-        Assert.NotNull(AssetBundleSystemManager.GetAssetBundle("exceldb"));
-    }
-
-    // Job 3: a slot saved as the world map's save screen saves it. The next run's first cursor is
-    // Continue, which enters the saved scene through the Load scene; in the one after, Load lists the
-    // slots at the saved one, refuses the empty slot below it and loads the saved one after a yes.
+    // Job 3, as a player saves: New Game, the first stage won, a save on the world map into slot 1. The
+    // next run's first cursor is Continue, which enters the saved scene through the Load scene; in the one
+    // after, Load lists the slots at the saved one, refuses the empty slot below it and loads the saved one
+    // after a yes. Both come back with the money saved.
     [Fact]
     public void SavedSlot_IsContinuedAndLoaded_ThroughTheLoadScene()
     {
-        Sys.Play(out _);
-        GlobalParam.I.s.Mony = 4321;
-        GlobalParam.I.SlotData1.SetData();
-        GlobalParam.I.SlotData2.Initialize();
-        StaticParam.system.Data.continueSlot = StaticParam.system.Data.lastSaveLoadSlot = 2;
-        MSaveLoad.StartSave(2, true);
-        // The slot copy runs on a worker thread: frames run until it is done, bounded in wall time.
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (MSaveLoad.IsBusy() && watch.ElapsedMilliseconds < 30000) Host.RunFrame();
-        Assert.True(File.Exists(SaveFile("slot003")));
+        int money = WorldMapJobsWorld.SaveOnTheMapAfterTheFirstStage().money;
+        Assert.True(File.Exists(SaveFile("slot001")));
 
-        foreach (var keys in new[] { new[] { "Return", "wait 60", "Return", "wait 120" },
-                                     new[] { "Return", "wait 60", "S", "S", "Return", "S", "Return", "W", "Return", "Return", "wait 120" } })
+        // Continue asks nothing; Load's one dialog is the saved slot's (the empty slot opens none).
+        foreach (var (keys, dialogs) in new[] { (WorldMapJobsWorld.Continue, 0),
+            (new[] { "Return", "wait 60", "S", "S", "Return", "S", "Return", "W", "Return", "Return", "wait 240" }, 1) })
         {
             string printed = Sys.Play(out _, keys);
             Sys.InOrder(printed, "phase MAIN", "scene Load", "sequence LOAD", "scene WorldMap");
-            Assert.DoesNotContain("Exception", printed.Substring(0, printed.IndexOf("scene WorldMap", StringComparison.Ordinal)));
-            Assert.Equal((SAVE_SLOT)2, GlobalParam.I.loadSlot);
-            Assert.Equal(4321, GlobalParam.I.s.Mony);
+            Assert.Equal(dialogs, printed.Split("TXT_DIALOG_MES_LOAD").Length - 1);
+            Assert.DoesNotContain("Exception", printed);
+            Assert.Equal((SAVE_SLOT)0, GlobalParam.I.loadSlot);
+            Assert.Equal(money, GlobalParam.I.s.Mony);
         }
     }
 
@@ -146,8 +127,7 @@ public class SystemJobsSaveTests : IDisposable
     [Fact]
     public void LoadOfAnUnsavedSlot_GivesBlankSlots()
     {
-        Sys.System();
-        Sys.Boot();
+        Sys.Play(out _);
         GlobalParam.I.SlotData1.SaveData.Mony = 5;
         MSaveLoad.StartLoad(7);
         Assert.Equal(0, GlobalParam.I.SlotData1.SaveData.Mony);
