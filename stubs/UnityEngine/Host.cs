@@ -69,8 +69,10 @@ namespace UnityEngine
 
         static void Call(string message)
         {
-            foreach (var b in ObjectTree.ActiveBehaviours())
-                if (b.m_Started && b.Runs) Messages.Call(b, message);
+            int changes = ObjectTree.s_Changes;
+            // While the tree is as the list was taken, each of its objects is still live and active in the hierarchy.
+            foreach (var (b, m) in ObjectTree.ActiveBehaviours(message))
+                if (b.m_Started && (ObjectTree.s_Changes == changes ? b.enabled : b.Runs)) Messages.Call(b, m);
         }
 
         public static void RunFrames(int n)

@@ -168,7 +168,8 @@ namespace UnityEngine
         {
             get
             {
-                for (var t = m_Transform; t != null; t = t.m_Parent)
+                // Field tests in place of the overloaded != (the same test: not null, not destroyed): this runs for every object each frame.
+                for (var t = m_Transform; !(t is null) && !t.m_Destroyed; t = t.m_Parent)
                     if (!t.m_GameObject.m_ActiveSelf) return false;
                 return true;
             }
@@ -179,6 +180,7 @@ namespace UnityEngine
             if (m_ActiveSelf == value) return;
             bool parentActive = m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy;
             m_ActiveSelf = value;
+            ObjectTree.Changed();
             if (!parentActive || m_IsAsset) return;
             if (value) ObjectTree.Activate(this); else ObjectTree.Deactivate(this);
         }
@@ -193,6 +195,7 @@ namespace UnityEngine
             m_Components[0] = rt;
             m_Transform.m_Destroyed = true;
             m_Transform = rt;
+            ObjectTree.Changed();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -203,6 +206,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
+            ObjectTree.Changed();
             if (!m_IsAsset && activeInHierarchy) ObjectTree.AwakeAndEnable(c);
             return c;
         }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the live object registry behind Object/GameObject/Component (activation,
 // destruction, cloning) and the by-name calls of the engine's messages (Awake, OnEnable, Start, Update, ...).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -9,27 +10,26 @@ namespace UnityEngine
     /// <summary>Calls an engine message (a parameterless method found by name, of any visibility) on an object.</summary>
     internal static class Messages
     {
-        static readonly Dictionary<(Type, string), MethodInfo> s_Cache = new Dictionary<(Type, string), MethodInfo>();
+        // Read without a lock (each behaviour asks each frame); a method found twice at once is the same method.
+        static readonly ConcurrentDictionary<(Type, string), MethodInfo> s_Cache = new ConcurrentDictionary<(Type, string), MethodInfo>();
 
         internal static MethodInfo Find(Type type, string name)
         {
-            lock (s_Cache)
+            if (s_Cache.TryGetValue((type, name), out var m)) return m;
+            for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
             {
-                if (s_Cache.TryGetValue((type, name), out var m)) return m;
-                for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
-                {
-                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                    if (m != null) break;
-                }
-                s_Cache[(type, name)] = m;
-                return m;
+                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (m != null) break;
             }
+            s_Cache[(type, name)] = m;
+            return m;
         }
 
         /// <summary>Calls the message; an IEnumerator result of Start runs as a coroutine. Exceptions are logged, as the engine does.</summary>
-        internal static void Call(Object target, string name)
+        internal static void Call(Object target, string name) => Call(target, Find(target.GetType(), name));
+
+        internal static void Call(Object target, MethodInfo m)
         {
-            var m = Find(target.GetType(), name);
             if (m == null) return;
             try
             {
@@ -44,26 +44,54 @@ namespace UnityEngine
     {
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<(Object obj, float time)> s_PendingDestroy = new List<(Object, float)>();
+        static List<Behaviour> s_Active;
+        internal static int s_Changes;  // counts the changes: a list taken at one count is current while it stays
+        static readonly Dictionary<string, List<(Behaviour, MethodInfo)>> s_ActiveWith = new Dictionary<string, List<(Behaviour, MethodInfo)>>();
 
         internal static void Register(GameObject go)
         {
             if (go.m_Registered) return;
             go.m_Registered = true;
             s_Objects.Add(go);
+            Changed();
         }
 
         internal static List<GameObject> LiveObjects() => s_Objects;
 
-        /// <summary>Behaviours of live objects that are active in the hierarchy, in creation order.</summary>
+        /// <summary>Drops the lists of active behaviours: an object was registered, destroyed, (de)activated or
+        /// moved, or a component was added or removed.</summary>
+        internal static void Changed()
+        {
+            s_Changes++;
+            s_Active = null;
+            if (s_ActiveWith.Count > 0) s_ActiveWith.Clear();
+        }
+
+        /// <summary>Behaviours of live objects that are active in the hierarchy, in creation order. The list is
+        /// kept until the tree changes (the frame's Start, Update and LateUpdate mostly find the same); never altered.</summary>
         internal static List<Behaviour> ActiveBehaviours()
         {
+            if (s_Active != null) return s_Active;
             var list = new List<Behaviour>();
             foreach (var go in s_Objects)
             {
                 if (go.m_Destroyed || !go.activeInHierarchy) continue;
                 foreach (var c in go.m_Components) if (c is Behaviour b) list.Add(b);
             }
-            return list;
+            return s_Active = list;
+        }
+
+        /// <summary>Of the active behaviours, those whose class has the message, with its method, in the same order; kept as that list is.</summary>
+        internal static List<(Behaviour, MethodInfo)> ActiveBehaviours(string message)
+        {
+            if (s_ActiveWith.TryGetValue(message, out var list)) return list;
+            list = new List<(Behaviour, MethodInfo)>();
+            foreach (var b in ActiveBehaviours())
+            {
+                var m = Messages.Find(b.GetType(), message);
+                if (m != null) list.Add((b, m));
+            }
+            return s_ActiveWith[message] = list;
         }
 
         static void Subtree(Transform t, List<GameObject> list, bool activeOnly)
@@ -155,6 +183,7 @@ namespace UnityEngine
                         if (c is Behaviour b && b.m_Awoken && live) { b.m_Awoken = false; Messages.Call(b, "OnDestroy"); }
                 go.transform.m_Parent?.m_Children.Remove(go.transform);
                 go.transform.m_Parent = null;
+                bool registered = false;
                 foreach (var g in list)
                 {
                     foreach (var c in g.m_Components)
@@ -163,8 +192,11 @@ namespace UnityEngine
                         c.m_Destroyed = true;
                     }
                     g.m_Destroyed = true;
-                    if (g.m_Registered) { g.m_Registered = false; s_Objects.Remove(g); }
+                    if (g.m_Registered) { g.m_Registered = false; registered = true; }
                 }
+                // The whole subtree leaves the registry in one pass (not one search of the list per object).
+                if (registered) s_Objects.RemoveAll(g => !g.m_Registered);
+                Changed();
             }
             else if (obj is Component c)
             {
@@ -181,6 +213,7 @@ namespace UnityEngine
                 }
                 c.m_GameObject?.m_Components.Remove(c);
                 c.m_Destroyed = true;
+                Changed();
             }
             else
             {
@@ -195,6 +228,7 @@ namespace UnityEngine
             foreach (var go in s_Objects.ToArray())
                 if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear();
+            Changed();
         }
 
         // ---- cloning ----

@@ -44,6 +44,7 @@ namespace UnityEngine
             m_Parent?.m_Children.Remove(this);
             m_Parent = p;
             p?.m_Children.Add(this);
+            ObjectTree.Changed();
             if (worldPositionStays)
             {
                 position = pos;
