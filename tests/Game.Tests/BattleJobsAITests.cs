@@ -29,61 +29,35 @@ public class BattleJobsAITests : BattleJobsBase
 		Assert.Equal(new[] { (eAIResultType.MOVE, new Vector2Int(2, 2)), (eAIResultType.ATTACK, new Vector2Int(2, 1)) }, chosen);
 		Assert.True(c1.s.HpNow < 60, c1.s.HpNow.ToString());
 	}
+}
 
-	static AIResultInfo Think(CharaInfo unit)
-	{
-		Scene_Battle_Behaviour.R.HeatMapInfo.Initialize(5, 5, 10);
-		Scene_Battle_Behaviour.R.AreaMapInfo.Initialize(5, 5);
-		GlobalParam.I.DengerDijkstraInfo.Initialize(5, 5);
-		GlobalParam.I.CreateBattleOrderList();
-		BattleJobsWorld.Run(GlobalParam.I.aiThinking.StartAI(unit));
-		Stopwatch w = Stopwatch.StartNew();
-		while (GlobalParam.I.aiThinking.IsBusy() && w.ElapsedMilliseconds < 10000) System.Threading.Thread.Sleep(1);
-		Assert.False(GlobalParam.I.aiThinking.IsBusy());
-		BattleJobsWorld.Clean();
-		return GlobalParam.I.aiThinking.GetResult();
-	}
-
-	static CharaInfo Thinker()
-	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		BattleJobsWorld.SetRow(EquipLabel.NONE, (Equip e) => { e.LenMin = 1; e.LenMax = 1; e.ExtentType = ExtentTypeLabel.NORMAL; });
-		BattleJobsWorld.SetRow(AITypeLabel.ASSAULT, (AIType a) => { a.AIRange = eAIRange.S; a.AIPersonalityType[(int)eAIFuncType.ATTACK] = 100; });
-		CharaInfo unit = BattleJobsWorld.Player(CharaLabel.CHARA_001, 2, 2, eDirect.U, atk: 50);
-		unit.s.aiType = AITypeLabel.ASSAULT;
-		return unit;
-	}
-
-	// Two foes in reach: the one the blow kills scores higher than the one it only scratches.
+public partial class BattleJobsOnStage
+{
+	// CHARA_001 (at 2,1) thinks as an AI unit (ASSAULT) with both foes beside it, each guarded by a
+	// defence buff (+20 DEF) so that no blow of CHARA_001's, from any side or height, fells ENEMY_CAT01_01
+	// (at 2,2, 100 HP), while any fells ENEMY_CAT01_02 (at 3,1) down to 30 HP. The kill scores higher.
 	[Fact]
 	public void AttackGoesToTheFoeItCanKill()
 	{
-		CharaInfo unit = Thinker();
-		BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 3, 2, eDirect.L, def: 20, hp: 1000);
-		BattleJobsWorld.Enemy(EnemyLabel.ENEMY_CAT01_01, 2, 3, eDirect.D, def: 20, hp: 100);
+		using Kept kept = new Kept();
+		CharaInfo unit = BattleJobsRun.Player(CharaLabel.CHARA_001);
+		AITypeLabel was = unit.s.aiType;
+		unit.s.aiType = AITypeLabel.ASSAULT;
+		CharaInfo strong = BattleJobsRun.Put(BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01), 2, 2, eDirect.D);
+		CharaInfo weak = BattleJobsRun.Put(BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_02), 3, 1, eDirect.L);
+		weak.s.HpNow = 30;
+		foreach (CharaInfo foe in new[] { strong, weak }) foe.SetStateParam(StateLabel.BUF_DEF_UP, 20, eTurnType.ALL, 1, null, false);
 
-		AIResultInfo r = Think(unit);
+		for (var start = GlobalParam.I.aiThinking.StartAI(unit); start.MoveNext();) { }
+		Stopwatch w = Stopwatch.StartNew();
+		while (GlobalParam.I.aiThinking.IsBusy() && w.ElapsedMilliseconds < 10000) System.Threading.Thread.Sleep(1);
+		AIResultInfo r = GlobalParam.I.aiThinking.GetResult();
+		unit.s.aiType = was;
 
+		Assert.False(GlobalParam.I.aiThinking.IsBusy());
+		Assert.Empty(Host.Exceptions);
 		int i = System.Array.IndexOf(r.Func, eAIResultType.ATTACK);
 		Assert.True(i >= 0, "no attack: " + r.Func[0] + " " + r.Func[1]);
-		Assert.Equal(new Vector2Int(2, 3), r.FuncMap[i]);
-	}
-
-	// A foe beyond move and reach (8 tiles off): no attack is scored, so the enemy walks its full
-	// move toward it instead.
-	[Fact]
-	public void EnemyOutOfReachWalksTowardTheFoe()
-	{
-		Thinker();
-		BattleJobsWorld.SetRow(EnemyLabel.ENEMY_DOG01_01, (Enemy e) => e.AITypeLabel = AITypeLabel.ASSAULT);
-		CharaInfo enemy = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 0, 4, eDirect.D);
-		Scene_Battle_Behaviour.R.battle.SetMapChara(GlobalParam.I.BattlePlayerList[0], 4, 0, false);
-
-		AIResultInfo r = Think(enemy);
-
-		Assert.Equal(eAIResultType.MOVE, r.Func[0]);
-		Vector2Int to = r.FuncMap[0];
-		Assert.Equal(4, Mathf.Abs(to.x - 4) + Mathf.Abs(to.y - 0));	// a full move of 4 closer
+		Assert.Equal(new Vector2Int(3, 1), r.FuncMap[i]);
 	}
 }

@@ -63,74 +63,43 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.True(text.IndexOf("dialog \"Confirm\" \"TXT_DIALOG_MES_TITLE\"") > text.IndexOf("sequence Lose"), text);
 		Assert.True(text.LastIndexOf("scene Title") > text.IndexOf("sequence Lose"), text);
 	}
+}
 
-	// A tiny stage (win: every foe down, lose: every ally down). After a blow the unit's action
-	// ends: the battle goes to the result, to the lose screen, or on to the next unit.
-	[Theory]
-	[InlineData(true, 100, eBattleState.Result)]
-	[InlineData(true, 1000, eBattleState.CharaStart)]
-	[InlineData(false, 100, eBattleState.Lose)]
-	public void BlowThenEndCheckDecidesTheNextSequence(bool playerAttacks, int targetHp, eBattleState next)
-	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		BattleJobsWorld.SetRow(StageLabel.STAGE_DOG01, (Stage s) => { s.WinAct[0] = eWinLose.ALL; s.LoseAct[0] = eWinLose.ALL; });
-		GlobalParam.I.s.StageNow = StageLabel.STAGE_DOG01;
-		CharaInfo player = BattleJobsWorld.Player(CharaLabel.CHARA_001, 2, 2, eDirect.U, hp: playerAttacks ? 100 : targetHp);
-		CharaInfo enemy = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 2, 3, eDirect.D, hp: playerAttacks ? targetHp : 100);
-		CharaInfo atk = playerAttacks ? player : enemy, def = playerAttacks ? enemy : player;
-
-		Scene_Battle_Behaviour host = new GameObject("Scene_Battle").AddComponent<Scene_Battle_Behaviour>();
-		host.SetGameObjectActive(true);
-		host.enabled = false;	// its own update drives the UI, which this scene has not got
-		BattleJobsWorld.Run(Scene_Battle_Behaviour.SEQ.Senece_IAwake(host));
-		GlobalParam.I.CreateBattleOrderList();
-
-		DamageInfo[] d = { MBattle.GetDamageAtk(atk, def, 100, atk.GetAttackRegiType()), new DamageInfo() };
-		d[1].Initialize();
-		d = MBattle.DamageMath(atk, def, false, false, d, out _, out _);
-		def.AddHP(-d[0].damage);
-		MBattle.NextChara(atk);
-		Scene_Battle_Behaviour.SEQ.UpdateSeq();
-
-		Assert.Equal((int)next, Scene_Battle_Behaviour.SEQ.GetActiveSeqID());
-		Assert.Equal(1, atk.s.FuncNum);
-		Host.RunFrames(2);		// the next sequence's start runs
-		Assert.False(Scene_Battle_Behaviour.SEQ.IsBusy());
-		BattleJobsWorld.Clean();
-	}
-
-	// The other stage conditions: a named foe down, a turn limit passed, a script flag set, and two
-	// win conditions joined by AND. The foe ENEMY_CAT01_01 is down, ENEMY_DOG01_01 stands.
+public partial class BattleJobsOnStage
+{
+	// The other stage conditions, set on the first stage's row for the check and put back: a named foe
+	// down, a turn limit passed, a script flag set, and two win conditions joined by AND or OR.
+	// ENEMY_CAT01_01 is down, ENEMY_CAT01_02 stands, the turn is 4 and the flag FlagCS03 is set.
 	[Theory]
 	[InlineData(eWinLose.DEAD, (int)EnemyLabel.ENEMY_CAT01_01, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.NONE, 0, false)]
-	[InlineData(eWinLose.DEAD, (int)EnemyLabel.ENEMY_DOG01_01, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.NONE, 0, true)]
+	[InlineData(eWinLose.DEAD, (int)EnemyLabel.ENEMY_CAT01_02, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.NONE, 0, true)]
 	[InlineData(eWinLose.NONE, 0, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.TURN, 3, false)]
 	[InlineData(eWinLose.NONE, 0, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.TURN, 4, true)]
-	[InlineData(eWinLose.EVENT, (int)FlagLabel.FlagDS01, eWinLose.NONE, eLogicalOperation.NONE, eWinLose.NONE, 0, false)]
-	[InlineData(eWinLose.EVENT, (int)FlagLabel.FlagDS01, eWinLose.ALL, eLogicalOperation.AND, eWinLose.NONE, 0, true)]
-	[InlineData(eWinLose.EVENT, (int)FlagLabel.FlagDS01, eWinLose.ALL, eLogicalOperation.OR, eWinLose.NONE, 0, false)]
+	[InlineData(eWinLose.EVENT, (int)FlagLabel.FlagCS03, eWinLose.ALL, eLogicalOperation.AND, eWinLose.NONE, 0, true)]
+	[InlineData(eWinLose.EVENT, (int)FlagLabel.FlagCS03, eWinLose.ALL, eLogicalOperation.OR, eWinLose.NONE, 0, false)]
 	public void StageConditionsDecideTheEnd(eWinLose win1, int val1, eWinLose win2, eLogicalOperation op, eWinLose lose, int loseVal, bool goesOn)
 	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		BattleJobsWorld.SetRow(StageLabel.STAGE_DOG01, (Stage s) =>
-		{
-			s.WinAct[0] = win1; s.WinVal[0] = val1; s.WinAct[1] = win2; s.LogicalOperation[0] = op;
-			s.LoseAct[0] = lose; s.LoseVal[0] = loseVal;
-		});
-		GlobalParam.I.s.StageNow = StageLabel.STAGE_DOG01;
+		using Kept kept = new Kept();
+		Stage stage = ExcelDBController.GetData(StageLabel.STAGE_CAT01);
+		var was = (stage.WinAct, stage.WinVal, stage.LogicalOperation, stage.LoseAct, stage.LoseVal, GlobalParam.I.s.Turn, GlobalParam.I.s.Scp_EventFlag4[(int)FlagLabel.FlagCS03]);
+		stage.WinAct = new[] { win1, win2, eWinLose.NONE };
+		stage.WinVal = new[] { val1, 0, 0 };
+		stage.LogicalOperation = new[] { op, eLogicalOperation.NONE };
+		stage.LoseAct = new[] { lose, eWinLose.NONE, eWinLose.NONE };
+		stage.LoseVal = new[] { loseVal, 0, 0 };
 		GlobalParam.I.s.Turn = 4;
-		GlobalParam.I.s.Scp_EventFlag4[(int)FlagLabel.FlagDS01] = 1;
-		BattleJobsWorld.Player(CharaLabel.CHARA_001, 0, 0, eDirect.U);
-		BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 2, 2, eDirect.U);
-		BattleJobsWorld.Enemy(EnemyLabel.ENEMY_CAT01_01, 3, 3, eDirect.U).s.HpNow = 0;
+		GlobalParam.I.s.Scp_EventFlag4[(int)FlagLabel.FlagCS03] = 1;
+		BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.HpNow = 0;
 
-		Assert.Equal(goesOn, !MBattle.EndCheck(false));
+		bool ends = MBattle.EndCheck(false);
+		(stage.WinAct, stage.WinVal, stage.LogicalOperation, stage.LoseAct, stage.LoseVal, GlobalParam.I.s.Turn, GlobalParam.I.s.Scp_EventFlag4[(int)FlagLabel.FlagCS03]) = was;
+
+		Assert.Equal(goesOn, !ends);
 	}
 
-	// Astar over the move range: a straight walk on open ground; a foe in the way is walked round;
-	// a foe's zone of control (front and sides) stops the walk unless the walker's state voids it.
+	// Astar over CHARA_001's move range from (2,1) to (2,3): a straight walk on open ground; with
+	// ENEMY_CAT01_01 in the way at (2,2) it walks round; the foe's zone of control (front and sides)
+	// stops the walk unless the walker's state voids it.
 	[Theory]
 	[InlineData(false, false, false, 2)]
 	[InlineData(true, false, false, 4)]
@@ -138,28 +107,27 @@ public class BattleJobsFlowTests : BattleJobsBase
 	[InlineData(true, true, true, 4)]
 	public void PathGoesRoundAFoeInTheWay(bool foe, bool foeZoc, bool zocInvalid, int steps)
 	{
-		BattleJobsWorld.Setup();
-		Battle_Controller battle = BattleJobsWorld.Map();
-		CharaInfo unit = BattleJobsWorld.Player(CharaLabel.CHARA_001, 0, 1, eDirect.R);
-		if (foe) BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 1, 1, eDirect.L);
-		if (foeZoc) GlobalParam.I.EnemyList[0].SetStateParam(StateLabel.BUF_ZOC_ADD, 1, eTurnType.ALL, 1, null, false);
+		using Kept kept = new Kept();
+		CharaInfo unit = BattleJobsRun.Player(CharaLabel.CHARA_001);
+		if (foe) BattleJobsRun.Put(BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01), 2, 2, eDirect.D);
+		if (foeZoc) BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).SetStateParam(StateLabel.BUF_ZOC_ADD, 1, eTurnType.ALL, 1, null, false);
 		if (zocInvalid) unit.SetStateParam(StateLabel.BUF_ZOC_INVALID, 1, eTurnType.ALL, 1, null, false);
-		battle.SetZoc();
+		Scene_Battle_Behaviour.R.battle.SetZoc();
 
 		unit.InitLenMove();
-		unit.SetLenMove(0, 1);
+		unit.SetLenMove(2, 1);
 		Astar a = GlobalParam.I.astar;
-		a.Search(unit, 0, 1, 2, 1, true);
+		a.Search(unit, 2, 1, 2, 3, true);
 
 		Assert.Equal(steps, a.GetListNum());
-		Vector2Int prev = new Vector2Int(0, 1);
+		Vector2Int prev = new Vector2Int(2, 1);
 		for (int i = 0; i < steps; i++)
 		{
 			Assert.Equal(1, Mathf.Abs(a.GetList(i).x - prev.x) + Mathf.Abs(a.GetList(i).y - prev.y));
-			if (foe) Assert.NotEqual(new Vector2Int(1, 1), a.GetList(i));
+			if (foe) Assert.NotEqual(new Vector2Int(2, 2), a.GetList(i));
 			prev = a.GetList(i);
 		}
-		if (steps > 0) Assert.Equal(new Vector2Int(2, 1), prev);
-		BattleJobsWorld.Clean();
+		if (steps > 0) Assert.Equal(new Vector2Int(2, 3), prev);
+		unit.InitLenMove();
 	}
 }

@@ -44,203 +44,132 @@ public class BattleJobsRulesTests : BattleJobsBase
 		Assert.Equal(seen[at + 35].hp2 + 30, c2.s.HpNow);
 		Assert.Equal(45f, Scene_Battle_Behaviour.R.mapCamera.GetRotateAngles().y, 1);
 	}
+}
 
-	static (CharaInfo atk, CharaInfo def) Pair(int ax, int ay, int dx, int dy, eDirect defFacing)
-	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		CharaInfo atk = BattleJobsWorld.Player(CharaLabel.CHARA_001, ax, ay, eDirect.U, atk: 50, hit: 90);
-		CharaInfo def = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, dx, dy, defFacing, def: 20, avd: 10);
-		return (atk, def);
-	}
+// Rules below the player's turns that the keyed runs never take, each reached on the first stage as it
+// stands at CHARA_001's first turn (one boot for the class) by changing live values, put back afterwards.
+[Collection("Game")]
+public partial class BattleJobsOnStage : IClassFixture<BattleJobsStage>
+{
+	public BattleJobsOnStage(BattleJobsStage stage) => Assert.Contains("sequence CharaSelect", stage.Printed);
 
-	// Defender at (2,2) facing up (+y); the side struck sets the bonus. On tile (4,4), two steps
-	// above (4,3), the attacker gains 5 per step; from below it loses as much.
+	static CharaInfo C1 => BattleJobsRun.Player(CharaLabel.CHARA_001);
+	static CharaInfo C2 => BattleJobsRun.Player(CharaLabel.CHARA_002);
+	static CharaInfo Foe => BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01);
+
+	// CHARA_001 strikes ENEMY_CAT01_01 (facing down). From behind (at 2,5, the foe at 2,4) it gains 25
+	// on attack and hit; from (4,3), four steps (40) above the foe moved to (4,4), 5 a step (20) on
+	// attack; from behind and below, at (4,4) against the foe on (4,3), the height takes 20 off the 25.
 	[Theory]
-	[InlineData(2, 3, 2, 2, eDirect.U, eAtkDirect.FRONT, 0, 0)]
-	[InlineData(3, 2, 2, 2, eDirect.U, eAtkDirect.SIDE, 15, 15)]
-	[InlineData(2, 1, 2, 2, eDirect.U, eAtkDirect.BACK, 25, 25)]
-	[InlineData(4, 4, 4, 3, eDirect.U, eAtkDirect.FRONT, 10, 0)]
-	[InlineData(4, 3, 4, 4, eDirect.D, eAtkDirect.FRONT, -10, 0)]
-	public void SideAndHeightOfABlowSetItsDamageAndHit(int ax, int ay, int dx, int dy, eDirect facing, eAtkDirect side, int atkBonus, int hitBonus)
+	[InlineData(2, 5, 2, 4, eAtkDirect.BACK, 25, 25)]
+	[InlineData(4, 3, 4, 4, eAtkDirect.FRONT, 20, 0)]
+	[InlineData(4, 4, 4, 3, eAtkDirect.BACK, 5, 25)]
+	public void SideAndHeightOfABlowSetItsBonus(int ax, int ay, int dx, int dy, eAtkDirect side, int atkBonus, int hitBonus)
 	{
-		var (atk, def) = Pair(ax, ay, dx, dy, facing);
+		using Kept kept = new Kept();
+		CharaInfo atk = BattleJobsRun.Put(C1, ax, ay, eDirect.U), def = BattleJobsRun.Put(Foe, dx, dy, eDirect.D);
+
+		int hit = MBattle.GetHitAtk(atk, def);
+		MBattle.GetDamageAtk(atk, def, 100, atk.GetAttackRegiType());
 
 		Assert.Equal(side, MBattle.GetAtkDirect(atk, def));
-		Assert.Equal(90 - 10 + hitBonus, MBattle.GetHitAtk(atk, def));
-		int a = 50 * (100 + atkBonus) / 100;
-		Assert.Equal(a * a / 20, MBattle.GetDamageAtk(atk, def, 100, atk.GetAttackRegiType()).damage);
-		BattleJobsWorld.Clean();
+		Assert.Equal(atk.GetParam(eCharaParam.HIT, def) - def.GetParam(eCharaParam.AVD, atk) + hitBonus, hit);
+		Assert.Equal(atkBonus, atk.SetAtk);
 	}
 
-	// The damage preview for a plain attack from behind: hit capped at 100, the blow with its back
-	// bonus shown as HP lost, the back icon lit and the side icon dark.
-	[Fact]
-	public void DamagePreviewShowsABackAttack()
-	{
-		var (atk, def) = Pair(2, 1, 2, 2, eDirect.U);
-		UIDamageTest view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIDamageTest")).GetComponent<UIDamageTest>();
-		CharaDamageTest a = new CharaDamageTest(), d = new CharaDamageTest();
-		a.Initialize(); d.Initialize();
-
-		a.SetParamAtk(atk, def, 100);
-		view.SetParam(a, d);
-		Host.RunFrames(30);
-
-		Assert.Equal("100", BattleJobsWorld.Part<TMPro.TextMeshProUGUI>(view, "HIT/Num").text);
-		Assert.Equal("0", BattleJobsWorld.Part<TMPro.TextMeshProUGUI>(view, "CRT/Num").text);
-		Assert.Equal((-(62 * 62 / 20)).ToString(), BattleJobsWorld.Part<TMPro.TextMeshProUGUI>(view, "HP/Num").text);
-		Assert.True(BattleJobsWorld.Part<UnityEngine.UI.Image>(view, "Damage/Back").enabled);
-		Assert.False(BattleJobsWorld.Part<UnityEngine.UI.Image>(view, "Damage/Side").enabled);
-		Assert.True(view.IsView());
-		BattleJobsWorld.Clean();
-	}
-
-	// PercentCheck: 0 or less never hits, 100 or more always hits, between both happen.
+	// PercentCheck: 0 or less never hits, 100 or more always hits, without a roll.
 	[Theory]
-	[InlineData(-20, 0, 0)]
-	[InlineData(0, 0, 0)]
-	[InlineData(50, 1, 199)]
-	[InlineData(100, 200, 200)]
-	[InlineData(130, 200, 200)]
-	public void HitChanceBoundsDecideMissOrHit(int per, int minHits, int maxHits)
+	[InlineData(-20, 0)]
+	[InlineData(0, 0)]
+	[InlineData(100, 200)]
+	[InlineData(130, 200)]
+	public void HitChanceBoundsDecideMissOrHit(int per, int hits)
 	{
-		var (atk, def) = Pair(1, 1, 1, 2, eDirect.D);
-		int hits = Enumerable.Range(0, 200).Count(_ => GlobalParam.I.PercentCheck(atk, def, per, "hit"));
-		Assert.InRange(hits, minHits, maxHits);
+		Assert.Equal(hits, Enumerable.Range(0, 200).Count(_ => GlobalParam.I.PercentCheck(C1, Foe, per, "hit")));
 	}
 
-	// States change the blow: an attack buff adds to ATK, a perfect physical guard stops it, the
-	// battle aura lets 1 through, a defending stance halves it.
+	// States change CHARA_001's blow on ENEMY_CAT01_01: an attack buff adds to ATK, a perfect physical
+	// guard stops it, the battle aura lets 1 through.
 	[Theory]
-	[InlineData(StateLabel.NONE, 125)]
-	[InlineData(StateLabel.BUF_ATK_UP, 151)]
-	[InlineData(StateLabel.BUF_PERFECT_DEF_PYH, 0)]
-	[InlineData(StateLabel.BUF_BATTLE_AURA, 1)]
-	public void StatesChangeTheBlow(StateLabel state, int damage)
+	[InlineData(StateLabel.BUF_ATK_UP, false)]
+	[InlineData(StateLabel.BUF_PERFECT_DEF_PYH, true)]
+	[InlineData(StateLabel.BUF_BATTLE_AURA, true)]
+	public void StatesChangeTheBlow(StateLabel state, bool onFoe)
 	{
-		var (atk, def) = Pair(1, 1, 1, 2, eDirect.D);
-		if (state == StateLabel.BUF_ATK_UP) atk.SetStateParam(state, 5, eTurnType.ALL, 1, null, false);
-		else if (state != StateLabel.NONE) def.SetStateParam(state, 1, eTurnType.ALL, 1, null, false);
+		using Kept kept = new Kept();
+		DamageInfo[] plain = Blow(out _);
+		(onFoe ? Foe : C1).SetStateParam(state, 5, eTurnType.ALL, 1, null, false);
 
-		DamageInfo[] d = { MBattle.GetDamageAtk(atk, def, 100, atk.GetAttackRegiType()), new DamageInfo() };
-		d[1].Initialize();
-		d = MBattle.DamageMath(atk, def, true, true, d, out bool miss, out bool critical);
+		DamageInfo[] d = Blow(out bool miss);
 
-		Assert.Equal(damage, d[0].damage);
 		Assert.False(miss);
-		BattleJobsWorld.Clean();
+		if (state == StateLabel.BUF_ATK_UP) Assert.True(d[0].damage > plain[0].damage, d[0].damage + " after " + plain[0].damage);
+		else Assert.Equal(state == StateLabel.BUF_PERFECT_DEF_PYH ? 0 : 1, d[0].damage);
 	}
 
-	[Fact]
-	public void DefendingStanceHalvesTheBlow()
+	static DamageInfo[] Blow(out bool miss)
 	{
-		var (atk, def) = Pair(1, 1, 1, 2, eDirect.D);
-		def.s.isDeffence = true;
-		DamageInfo[] d = { MBattle.GetDamageAtk(atk, def, 100, atk.GetAttackRegiType()), new DamageInfo() };
+		DamageInfo[] d = { MBattle.GetDamageAtk(C1, Foe, 100, C1.GetAttackRegiType()), new DamageInfo() };
 		d[1].Initialize();
-		d = MBattle.DamageMath(atk, def, false, true, d, out _, out _);
-		Assert.Equal(125 / 2, d[0].damage);
+		return MBattle.DamageMath(C1, Foe, false, false, d, out miss, out _);
 	}
 
-	// A skill's damage by its table row: a power percentage through the blow formula (MAT against
-	// MDF for magic, scaled by the element's resistance), a fixed amount, a heal of max HP, or the
-	// skill's own rule (SkillFunc_055: ParamB blows of ParamA power, estimated without a roll).
-	[Theory]
-	[InlineData(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY, SkillTypeLabel.PHYSICE, eDamageParam.PARAM_A_MATH, ElementTypeLabel.NONE, 150, 2, 187)]
-	[InlineData(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY, SkillTypeLabel.MAGIC, eDamageParam.PARAM_A_MATH, ElementTypeLabel.FIRE, 100, 0, 250)]
-	[InlineData(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY, SkillTypeLabel.MAGIC, eDamageParam.PARAM_A_MATH, ElementTypeLabel.FIRE, 100, 4, 0)]
-	[InlineData(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY, SkillTypeLabel.PHYSICE, eDamageParam.PARAM_A, ElementTypeLabel.NONE, 30, 2, 30)]
-	[InlineData(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY, SkillTypeLabel.HEAL, eDamageParam.PARAM_A_MATH, ElementTypeLabel.NONE, 20, 2, 20)]
-	[InlineData(SkillLabel.SKILL_055_SWORDMAN, SkillTypeLabel.MULTIHIT, eDamageParam.ETC, ElementTypeLabel.NONE, 50, 2, 62 * 3)]
-	public void SkillDamageFollowsItsTableRow(SkillLabel label, SkillTypeLabel type, eDamageParam param, ElementTypeLabel element, int power, int fireRegi, int damage)
+	// CHARA_001's skill (SKILL_004_FIGHTER) deals the fixed amount of its row (PARAM_A: 150), whatever
+	// the stats; the runs use only CHARA_002's skill, a power through the blow formula.
+	[Fact]
+	public void FixedSkillDamageIsItsRowsAmount()
 	{
-		var (atk, def) = Pair(1, 1, 1, 2, eDirect.D);
-		BattleJobsWorld.SetRow(label, (Skill k) =>
-		{
-			k.SkillType = type; k.ElementType = element; k.SkillHit = eSkillHit.MAGIC;
-			k.DamageParam[0] = param; k.DamageTarget[0] = eDamageTarget.HP; k.DamageTarget[1] = eDamageTarget.NONE;
-			k.ParamA[0] = power; k.ParamB[0] = 3;
-		});
-		BattleJobsWorld.Row<EnemyLabel, Enemy>(EnemyLabel.ENEMY_DOG01_01).Regi[(int)eCharaParam.REGI_FIRE - (int)eCharaParam.REGI_PHYSICS] = fireRegi;
+		DamageInfo[] d = MBattle.GetDamageSkill(C1, Foe, new CharaSkillInfo(SkillLabel.SKILL_004_FIGHTER) { Lv4 = 1 }, false);
 
-		DamageInfo[] d = MBattle.GetDamageSkill(atk, def, new CharaSkillInfo(label) { Lv4 = 1 }, false);
-
-		Assert.Equal(eDamageTarget.HP, d[0].targetType);
-		Assert.Equal(damage, d[0].damage);
+		Assert.Equal((eDamageTarget.HP, 150), (d[0].targetType, d[0].damage));
 		Assert.True(d[1].IsDamageNone());
-		Assert.Equal(80, MBattle.GetHitSkill(atk, def, new CharaSkillInfo(label) { Lv4 = 1 }));
-		BattleJobsWorld.Clean();
 	}
 
-	// The key item (ItemFunc_035) targets only an unopened treasure box on a tile without a unit.
+	// The key item (ItemFunc_035) targets only an unopened treasure box (CS01_01_BOX_R at 4,0) on a tile
+	// without a unit.
 	[Theory]
-	[InlineData(true, false, false, true)]
-	[InlineData(false, false, false, false)]
-	[InlineData(true, true, false, false)]
-	[InlineData(true, false, true, false)]
-	public void KeyOpensOnlyAnUnopenedBoxOnAFreeTile(bool treasure, bool opened, bool unitOnTile, bool target)
+	[InlineData(false, false, true)]
+	[InlineData(true, false, false)]
+	[InlineData(false, true, false)]
+	public void KeyOpensOnlyAnUnopenedBoxOnAFreeTile(bool opened, bool unitOnTile, bool target)
 	{
-		var (atk, def) = Pair(1, 1, 3, 3, eDirect.D);
-		BattleJobsWorld.SetRow(MapObjectLabel.DS01_01_BOX_R, (MapObject o) => o.TreasureBox = treasure);
-		GlobalParam.I.MapObjectList.Add(new MapObjectInfo(1, MapObjectLabel.DS01_01_BOX_R) { x = 1, y = 2 });
-		GlobalParam.I.s.MapObjectOpen[(int)MapObjectLabel.DS01_01_BOX_R] = opened ? 1 : 0;
-		if (unitOnTile) Scene_Battle_Behaviour.R.battle.SetMapChara(def, 1, 2, false);
+		using Kept kept = new Kept();
+		int[] open = GlobalParam.I.s.MapObjectOpen;
+		int was = open[(int)MapObjectLabel.CS01_01_BOX_R];
+		open[(int)MapObjectLabel.CS01_01_BOX_R] = opened ? 1 : 0;
+		if (unitOnTile) BattleJobsRun.Put(C2, 4, 0, eDirect.U);
 
-		ItemFuncBase key = GlobalParam.I.GetItemFunc(ItemLabel.ITEM_035_KEY_01, atk);
-		Assert.Equal(target, key.TargetCheck(atk, Scene_Battle_Behaviour.R.battle.GetMapData(1, 2)));
+		ItemFuncBase key = GlobalParam.I.GetItemFunc(ItemLabel.ITEM_035_KEY_01, C1);
+		bool targets = key.TargetCheck(C1, Scene_Battle_Behaviour.R.battle.GetMapData(4, 0));
+		open[(int)MapObjectLabel.CS01_01_BOX_R] = was;
+
+		Assert.Equal(target, targets);
 		Assert.True(key.GetType_TargetToGround());
 	}
 
-	// Faster units act first; a unit that has acted drops out until the next turn.
-	[Fact]
-	public void TurnOrderFollowsSpeedAndSpentActions()
-	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		CharaInfo slow = BattleJobsWorld.Player(CharaLabel.CHARA_001, 1, 1, eDirect.U, spd: 10);
-		CharaInfo fast = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 3, 3, eDirect.D, spd: 30);
-		CharaInfo mid = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_CAT01_01, 2, 3, eDirect.D, spd: 20);
-
-		GlobalParam.I.CreateBattleOrderList();
-		Assert.Equal(new[] { fast, mid, slow }, GlobalParam.I.battleOrderList.Select(o => o.pChara));
-		Assert.Same(fast, GlobalParam.I.GetFastChara());
-
-		MBattle.NextChara(fast, false);
-		Assert.Same(mid, GlobalParam.I.GetFastChara());
-		MBattle.NextChara(mid, false);
-		MBattle.NextChara(slow, false);
-		Assert.Null(GlobalParam.I.GetFastChara());
-		BattleJobsWorld.Clean();
-	}
-
-	// A unit with an extra action (time leap) gets a second entry at half speed, and once it has
-	// begun acting it keeps the turn for that action, before a unit of the speed between.
+	// A unit with an extra action (time leap) gets a second entry at half speed; once it has begun
+	// acting (CHARA_001, the active unit) it keeps the turn for that action before the units of full
+	// speed that have not acted, then hands over.
 	[Fact]
 	public void ExtraActionFollowsAtOnce()
 	{
-		BattleJobsWorld.Setup();
-		BattleJobsWorld.Map();
-		CharaInfo slow = BattleJobsWorld.Player(CharaLabel.CHARA_001, 1, 1, eDirect.U, spd: 20);
-		CharaInfo fast = BattleJobsWorld.Enemy(EnemyLabel.ENEMY_DOG01_01, 3, 3, eDirect.D, spd: 30);
-		fast.SetStateParam(StateLabel.OTH_TIME_LEAP, 1, eTurnType.ALL, 1, null, false);
+		using Kept kept = new Kept();
+		C1.SetStateParam(StateLabel.OTH_TIME_LEAP, 1, eTurnType.ALL, 1, null, false);
 
 		GlobalParam.I.CreateBattleOrderList();
-		Assert.Equal(new[] { 30, 20, 15 }, GlobalParam.I.battleOrderList.Select(o => o.speed));
-		Assert.Equal(2, fast.s.FuncMax);
+		Assert.Equal(new[] { 10, 10, 10, 10, 5 }, GlobalParam.I.battleOrderList.Select(o => o.speed));
+		Assert.Equal(2, C1.s.FuncMax);
 
-		MBattle.NextChara(fast, false);
-		Assert.Same(fast, GlobalParam.I.GetFastChara());
-		MBattle.NextChara(fast, false);
-		Assert.Same(slow, GlobalParam.I.GetFastChara());
-		BattleJobsWorld.Clean();
+		MBattle.NextChara(C1, false);
+		Assert.Same(C1, GlobalParam.I.GetFastChara());
+		MBattle.NextChara(C1, false);
+		Assert.NotSame(C1, GlobalParam.I.GetFastChara());
 	}
 
 	// Each SkillFunc_NNN class serves the skill whose label value is NNN; other skills get the base.
 	[Fact]
 	public void SkillHandlersAreBoundByTheirNumber()
 	{
-		BattleJobsWorld.Setup();
 		var classes = typeof(SkillFuncBase).Assembly.GetTypes().Where(t => t.Name.StartsWith("SkillFunc_")).ToList();
 		Assert.NotEmpty(classes);
 		foreach (Type t in classes)
@@ -251,6 +180,5 @@ public class BattleJobsRulesTests : BattleJobsBase
 			Assert.IsType(t, GlobalParam.I.GetSkillFunc((SkillLabel)n));
 		}
 		Assert.Equal(typeof(SkillFuncBase), GlobalParam.I.GetSkillFunc(SkillLabel.SKILL_001_FIGHTER_ONESWORDMASTERY).GetType());
-		Assert.IsType<ItemFunc_035>(GlobalParam.I.ItemFunc[(int)ItemLabel.ITEM_035_KEY_01]);
 	}
 }

@@ -1,9 +1,62 @@
 // The battle as a player runs it: one boot through the start program on the shipped data (the first
 // stage's row, map, party, enemies and scripts), then the keys typed after the title.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+
+/// <summary>Base of the battle and script test classes: afterwards drops the game's tables, bundles and
+/// scene references, so other tests load their own.</summary>
+public abstract class BattleJobsBase : IDisposable
+{
+	public void Dispose()
+	{
+		foreach (FieldInfo f in typeof(ExcelDBController).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+			if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		lorriMex.AssetBundleSystemManager.UnloadAssetBundleAll();
+		Scene_Battle_Behaviour.R = null;
+		Scene_Common_Behaviour.R = null;
+		Scene_Ending_Behaviour.R = null;
+	}
+}
+
+/// <summary>The first stage booted from the start to CHARA_001's first turn (placement done), once for
+/// all tests of a class: they work on that live battle.</summary>
+public sealed class BattleJobsStage : BattleJobsBase
+{
+	public readonly string Printed = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement);
+}
+
+/// <summary>What a rule test changes on the live stage, put back on Dispose: each unit's tile, facing,
+/// HP, states and spent actions, then the zones of control and the turn order.</summary>
+sealed class Kept : IDisposable
+{
+	readonly List<(CharaInfo c, int x, int y, eDirect dir, int hp, int states, int funcNum)> m_Units = new();
+
+	public Kept()
+	{
+		foreach (CharaInfo c in GlobalParam.I.BattlePlayerList.Concat(GlobalParam.I.EnemyList))
+			m_Units.Add((c, c.s.PosX, c.s.PosY, c.s.Direct, c.s.HpNow, c.s.Status.Count, c.s.FuncNum));
+	}
+
+	public void Dispose()
+	{
+		Battle_Controller battle = Scene_Battle_Behaviour.R.battle;
+		foreach (var u in m_Units) battle.RemoveMapChara(u.c.s.PosX, u.c.s.PosY);
+		foreach (var u in m_Units)
+		{
+			battle.SetMapChara(u.c, u.x, u.y, false);
+			u.c.s.Direct = u.dir;
+			u.c.s.HpNow = u.hp;
+			u.c.s.Status.RemoveRange(u.states, u.c.s.Status.Count - u.states);
+			u.c.s.FuncNum = u.funcNum;
+		}
+		battle.SetZoc();
+		GlobalParam.I.CreateBattleOrderList();
+	}
+}
 
 static class BattleJobsRun
 {
@@ -55,4 +108,12 @@ static class BattleJobsRun
 	public static CharaInfo Player(CharaLabel label) => GlobalParam.I.PlayerList.Find(p => p.s.CLabel == label);
 	public static CharaInfo Enemy(EnemyLabel label) => GlobalParam.I.EnemyList.Find(e => e.s.ELabel == label);
 	public static Vector2Int Pos(CharaInfo c) => new Vector2Int(c.s.PosX, c.s.PosY);
+
+	/// <summary>Moves a unit of the live stage to a tile, facing dir.</summary>
+	public static CharaInfo Put(CharaInfo c, int x, int y, eDirect dir)
+	{
+		Scene_Battle_Behaviour.R.battle.SetMapChara(c, x, y, false);
+		c.s.Direct = dir;
+		return c;
+	}
 }
