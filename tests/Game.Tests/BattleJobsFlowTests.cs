@@ -43,25 +43,30 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.True(GlobalParam.I.EnemyList.TrueForAll(e => e.s.HpNow <= 0));
 	}
 
-	// The first stage lost: the party only waits (on guard) while the foes strike, until both have
-	// fallen; the lose screen offers no retry on a story's first stage (as the code says), so its
-	// confirm asks to go back to the title, and Yes goes there.
-	[Fact]
-	public void LostStageGivesTheLoseScreenAndGoesBack()
+	// A stage lost: the party only waits (on guard) while the foes strike, until both have fallen. The
+	// lose screen offers no retry on a story's first stage (as the code says), so its confirm asks to go
+	// back to the title, and Yes goes there; on the second stage, entered from the world map after the
+	// first is won, the retry is offered, and Yes goes back to the world map.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void LostStageGivesTheLoseScreenAndGoesBack(bool secondStage)
 	{
 		string round = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\nwait 900\n";
-		bool retry = true;
-		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + round + round + round + round
-			+ "wait 300\nReturn 60\nwait 60\nReturn 120\nwait 200\n", line =>
+		string first = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;
+		bool retry = !secondStage;
+		string text = BattleJobsRun.Run((secondStage ? first + Win + WorldMapJobsWorld.Result + "Return\nReturn 300\nwait 400\nReturn 200\nReturn 200\n" + BattleJobsRun.Placement : first)
+			+ round + round + round + round + "wait 300\nReturn 60\nwait 60\nReturn 120\nwait 200\n", line =>
 		{
 			if (Scene_Battle_Behaviour.SEQ?.GetActiveSeqID() == (int)eBattleState.Lose) retry = Scene_Battle_Behaviour.R.uiMain.battleEffect_Lose.GetButtonEnable(0);
 		});
 
-		Assert.True(text.IndexOf("sequence Lose") > text.IndexOf("sequence CharaAI"), text);
-		Assert.True(GlobalParam.I.PlayerList.TrueForAll(p => p.s.HpNow <= 0));
-		Assert.False(retry);
-		Assert.True(text.IndexOf("dialog \"Confirm\" \"TXT_DIALOG_MES_TITLE\"") > text.IndexOf("sequence Lose"), text);
-		Assert.True(text.LastIndexOf("scene Title") > text.IndexOf("sequence Lose"), text);
+		int lose = text.LastIndexOf("sequence Lose");
+		Assert.True(lose > text.LastIndexOf("sequence CharaAI"), text);
+		Assert.Equal(secondStage ? StageLabel.STAGE_CAT02 : StageLabel.STAGE_CAT01, GlobalParam.I.s.StageNow);
+		Assert.Equal(secondStage, retry);
+		Assert.True(text.IndexOf(secondStage ? "dialog \"Confirm\" \"TXT_DIALOG_MES_RETRY\"" : "dialog \"Confirm\" \"TXT_DIALOG_MES_TITLE\"", lose) > 0, text);
+		Assert.True(text.IndexOf(secondStage ? "scene WorldMap" : "scene Title", lose) > 0, text);
 	}
 }
 

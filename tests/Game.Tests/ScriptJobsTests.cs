@@ -8,10 +8,16 @@ public class ScriptJobsTests : BattleJobsBase
 	// New Game enters the Battle scene for the cat story's first stage; its start waits for confirm, its
 	// script gives three potions, shows a message (confirm passes it) and a choice (down, then confirm,
 	// answers the second), then the rules and the unit placement begin on the stage's map with its two enemies.
+	// On the message, Y (the Z key) opens the back log with its one line, and cancel closes it.
 	[Fact]
 	public void NewGameRunsTheStageStartAndItsScript()
 	{
-		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart);
+		int logged = -1;
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart.Insert("Return 200\n".Length, "Z 30\nC 60\n"), line =>
+		{
+			if (line == "C 60" && (bool)GameWorld.Get(ScpManager.I, "m_BackLogMode"))
+				logged = ((System.Collections.IList)GameWorld.Get(Scene_Common_Behaviour.R.backLogList, "m_CreateList")).Count;
+		});
 
 		Assert.True(text.IndexOf("scene Battle") > text.IndexOf("dialog \"Confirm\" \"TXT_DIALOG_MES_STORY_START\""), text);
 		Assert.True(text.IndexOf("sequence Scp") > text.IndexOf("sequence StageStart"), text);
@@ -21,5 +27,7 @@ public class ScriptJobsTests : BattleJobsBase
 		Assert.Equal(3, GlobalParam.I.GetHaveNum(ItemLabel.ITEM_001_HP_01));
 		Assert.Equal(2, GlobalParam.I.PlayerList.Count);
 		Assert.Equal(2, GlobalParam.I.EnemyList.FindAll(e => e.s.BattleFlag == eBattleChara.MAP).Count);
+		Assert.Equal(1, logged);
+		Assert.False((bool)GameWorld.Get(ScpManager.I, "m_BackLogMode"));
 	}
 }
