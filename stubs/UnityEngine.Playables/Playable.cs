@@ -125,14 +125,18 @@ namespace UnityEngine.Playables
         }
     }
 
-    // There is no scene table of references here: the reference is the object it holds.
+    // A clip's reference to a scene object: a name in the resolving director's table of references,
+    // else defaultValue. The table holds the scene's objects; the reference takes its component T.
     public struct ExposedReference<T> where T : Object
     {
+        public string exposedName;
         public T defaultValue;
 
         public T Resolve(PlayableDirector resolver)
         {
-            return defaultValue;
+            Object value = resolver != null ? resolver.GetReferenceValue(exposedName) : null;
+            T found = value is GameObject go ? go.GetComponent<T>() : value as T;
+            return found != null ? found : defaultValue;
         }
     }
 }

@@ -1,13 +1,17 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector (the engine's timeline runtime): builds the
 // graph of its asset, and while it plays advances its time on the frame loop and calls the clips'
-// PlayableBehaviour callbacks. At the end of the asset it stops and destroys the graph.
+// PlayableBehaviour callbacks. At the end of the asset it stops and destroys the graph. It holds the
+// scene's table of exposed references (name and object, serialized with the scene) that the clips'
+// ExposedReference<T> resolve against.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.Playables
 {
     public class PlayableDirector : Behaviour
     {
         private PlayableAsset m_Asset;
+        private List<ExposedReferenceEntry> m_ExposedReferences = new List<ExposedReferenceEntry>();
         [NonSerialized] private PlayableGraphData m_Graph;
         [NonSerialized] private bool m_GraphStarted;
         [NonSerialized] private bool m_EvaluatePending;
@@ -46,6 +50,12 @@ namespace UnityEngine.Playables
         public double duration
         {
             get { return m_Asset != null ? m_Asset.duration : 0.0; }
+        }
+
+        internal Object GetReferenceValue(string name)
+        {
+            ExposedReferenceEntry entry = m_ExposedReferences.Find(e => e.name == name);
+            return entry != null ? entry.value : null;
         }
 
         public void Play()
@@ -195,5 +205,13 @@ namespace UnityEngine.Playables
                 node.behaviour.OnBehaviourPause(new Playable(node), new FrameData());
             }
         }
+    }
+
+    // One row of a director's table of exposed references.
+    [Serializable]
+    internal class ExposedReferenceEntry
+    {
+        public string name;
+        public Object value;
     }
 }

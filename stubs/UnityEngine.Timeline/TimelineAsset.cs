@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Timeline.TimelineAsset and TimelineClip (the engine's timeline package):
 // the asset a PlayableDirector plays, holding clips that each place a PlayableAsset on the timeline.
-// src/ names neither; the host or a test builds the ending's timeline from them.
+// src/ names neither; the ending's timeline ships as a data file of them (prefabs/Ending_Timeline.json).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Playables;
