@@ -97,7 +97,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random s_Rng = new System.Random();
+        static System.Random s_Rng = new System.Random();
 
         /// <summary>An int in [min, max): the top is excluded.</summary>
         public static int Range(int minInclusive, int maxExclusive)

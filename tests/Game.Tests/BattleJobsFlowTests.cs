@@ -43,22 +43,20 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.True(GlobalParam.I.EnemyList.TrueForAll(e => e.s.HpNow <= 0));
 	}
 
-	// A stage lost: the party only waits (on guard) while the foes strike, until both have fallen. The
-	// lose screen offers no retry on a story's first stage (as the code says), so its confirm asks to go
-	// back to the title, and Yes goes there; on the second stage, entered from the world map after the
-	// first is won, the retry is offered, and Yes goes back to the world map.
+	// A stage lost: the party only waits (on guard) while the foes strike, round after round until both
+	// have fallen. The lose screen offers no retry on a story's first stage (as the code says), so its
+	// confirm asks to go back to the title, and Yes goes there; on the second stage, entered from the world
+	// map after the first is won, the retry is offered, and Yes goes back to the world map.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
 	public void LostStageGivesTheLoseScreenAndGoesBack(bool secondStage)
 	{
-		string round = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\nwait 900\n";
 		string first = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;
 		bool retry = !secondStage;
-		string text = BattleJobsRun.Run((secondStage ? first + Win + WorldMapJobsWorld.Result + "Return\nReturn 300\nwait 400\nReturn 200\nReturn 200\n" + BattleJobsRun.Placement : first)
-			+ round + round + round + round + "wait 300\nReturn 60\nwait 60\nReturn 120\nwait 200\n", line =>
+		string text = BattleJobsRun.Run(UntilLost(secondStage ? first + Win + WorldMapJobsWorld.Result + "Return\nReturn 300\nwait 400\nReturn 200\nReturn 200\n" + BattleJobsRun.Placement : first), line =>
 		{
-			if (Scene_Battle_Behaviour.SEQ?.GetActiveSeqID() == (int)eBattleState.Lose) retry = Scene_Battle_Behaviour.R.uiMain.battleEffect_Lose.GetButtonEnable(0);
+			if (Lost) retry = Scene_Battle_Behaviour.R.uiMain.battleEffect_Lose.GetButtonEnable(0);
 		});
 
 		int lose = text.LastIndexOf("sequence Lose");
@@ -67,6 +65,19 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.Equal(secondStage, retry);
 		Assert.True(text.IndexOf(secondStage ? "dialog \"Confirm\" \"TXT_DIALOG_MES_RETRY\"" : "dialog \"Confirm\" \"TXT_DIALOG_MES_TITLE\"", lose) > 0, text);
 		Assert.True(text.IndexOf(secondStage ? "scene WorldMap" : "scene Title", lose) > 0, text);
+	}
+
+	static bool Lost => Scene_Battle_Behaviour.SEQ?.GetActiveSeqID() == (int)eBattleState.Lose;
+
+	// The keys before the party's turns, then rounds of waiting on guard (at most twelve) until the lose
+	// screen, then its confirm and the dialog's Yes.
+	static System.Collections.Generic.IEnumerable<string> UntilLost(string before)
+	{
+		const string round = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\nwait 900\n";
+		foreach (string line in BattleJobsRun.Lines(before)) yield return line;
+		for (int i = 0; i < 12 && !Lost; i++)
+			foreach (string line in BattleJobsRun.Lines(round).TakeWhile(_ => !Lost)) yield return line;
+		foreach (string line in BattleJobsRun.Lines("wait 300\nReturn 60\nwait 60\nReturn 120\nwait 200\n")) yield return line;
 	}
 }
 

@@ -69,7 +69,10 @@ static class BattleJobsRun
 
 	/// <summary>The printed run of one boot with the given keys after the title, on a fresh save folder
 	/// (removed afterwards); probe, when given, is called with each key line as it is read, before it is pressed.</summary>
-	public static string Run(string keys, Action<string> probe = null)
+	public static string Run(string keys, Action<string> probe = null) => Run(Lines(keys), probe);
+
+	/// <summary>The same, with the key lines given one by one as they are read.</summary>
+	public static string Run(IEnumerable<string> keys, Action<string> probe = null)
 	{
 		string save = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
 		var output = Console.Out;
@@ -91,15 +94,21 @@ static class BattleJobsRun
 		return printed.ToString();
 	}
 
+	public static IEnumerable<string> Lines(string keys)
+	{
+		var reader = new StringReader(keys);
+		for (string line; (line = reader.ReadLine()) != null;) yield return line;
+	}
+
 	sealed class Probe : TextReader
 	{
-		readonly StringReader m_Keys;
+		readonly IEnumerator<string> m_Keys;
 		readonly Action<string> m_Probe;
-		public Probe(string keys, Action<string> probe) { m_Keys = new StringReader(keys); m_Probe = probe; }
+		public Probe(IEnumerable<string> keys, Action<string> probe) { m_Keys = keys.GetEnumerator(); m_Probe = probe; }
 
 		public override string ReadLine()
 		{
-			string line = m_Keys.ReadLine();
+			string line = m_Keys.MoveNext() ? m_Keys.Current : null;
 			if (line != null) m_Probe?.Invoke(line);
 			return line;
 		}

@@ -71,6 +71,7 @@ static class Sys
         UnityEngine.InputSystem.DualShock.DualShockGamepad.current = null;
         UnityEngine.InputSystem.Joystick.all.Clear();
         GameWorld.Set(typeof(SystemDefine), "m_SystemDefine", null);
+        GameWorld.Set(typeof(UnityEngine.Random), "s_Rng", new System.Random(1));   // the same draws each run: a battle's rolls too
     }
 
     /// <summary>A run of the start program: a fresh game boots on the shipped data and this test's save
