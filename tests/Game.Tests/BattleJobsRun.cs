@@ -72,7 +72,10 @@ static class BattleJobsRun
 	public static string Run(string keys, Action<string> probe = null) => Run(Lines(keys), probe);
 
 	/// <summary>The same, with the key lines given one by one as they are read.</summary>
-	public static string Run(IEnumerable<string> keys, Action<string> probe = null)
+	public static string Run(IEnumerable<string> keys, Action<string> probe = null) => Run(new Probe(keys, probe));
+
+	/// <summary>The same, with the keys read from a reader of the player's lines.</summary>
+	public static string Run(TextReader keys)
 	{
 		string save = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
 		var output = Console.Out;
@@ -84,7 +87,7 @@ static class BattleJobsRun
 			Host.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			Host.PersistentDataPath = save;
 			Console.SetOut(printed);
-			if (Program.Boot(3600, new Probe(keys, probe)) != 0) throw new InvalidOperationException("no title\n" + printed);
+			if (Program.Boot(3600, keys) != 0) throw new InvalidOperationException("no title\n" + printed);
 		}
 		finally
 		{

@@ -2,9 +2,6 @@
 // enters it through the scene manager once the start's boot has reached the title. Its sequence plays the
 // director's timeline (the credits scroll, the background's pan and zoom, an image and the screenshots
 // faded in), shows the closing text, offers the save, then lists the slots to save in.
-using System;
-using System.Collections;
-using System.IO;
 using System.Linq;
 using lorriMex;
 using UnityEngine;
@@ -16,55 +13,31 @@ public class EndingJobsTests
     [Fact]
     public void EndingPlaysTheTimelineThenOffersTheSaveAndTheSaveList()
     {
-        string save = Path.Combine(Path.GetTempPath(), "ending-" + Guid.NewGuid().ToString("N"));
-        var output = Console.Out;
-        var printed = new StringWriter();
-        try
-        {
-            Host.Reset();
-            Host.PersistentDataPath = save;
-            Console.SetOut(printed);
-            Assert.Equal(0, Program.Boot(3600, new Keys(() => SceneBehaviourManager.I.ChangeScene(eSceneLabel.Ending),
-                "wait 120", () =>
-                {
-                    // Within the timeline's clips, on the scene's objects that the director's table names.
-                    var r = Scene_Ending_Behaviour.R;
-                    T Part<T>(string name) where T : Component => r.GetComponentsInChildren<T>(true).First(c => c.name == name);
-                    Assert.InRange(r.playableDirector.time, 1.5, 2.5);
-                    Assert.True(((RectTransform)r.messageText.transform).anchoredPosition.y > 0f);
-                    var bg = Part<RectTransform>("bg");
-                    Assert.InRange(bg.localScale.x, 1.01f, 1.19f);
-                    Assert.InRange(bg.anchoredPosition.x, -99f, -1f);
-                    Assert.True(Part<RectTransform>("cloud").anchoredPosition.x > 0f);
-                    Assert.True(Part<UnityEngine.UI.Image>("ScreenShot_01").enabled);
-                    Assert.True(Part<UnityEngine.UI.Image>("ScreenShot_01").color.a > 0f);
-                    Assert.True(Part<UnityEngine.UI.Image>("shot1").color.a > 0f);
-                }, "wait 480", "Return", "wait 60", () =>
-                {
-                    var rows = Scene_Ending_Behaviour.R.saveLoad.GetComponentsInChildren<UIScrollSaveLoadList_Child>();
-                    Assert.NotEmpty(rows);
-                    Assert.All(rows, row => Assert.Contains(row.GetComponentsInChildren<TMPro.TMP_Text>(), t => t.text == "TXT_CHILD_NODATA"));
-                })));
-
-            // The credits (the timeline, four seconds), five seconds of the closing text, the offer, then
-            // the list of the slots, all empty.
-            string text = printed.ToString();
-            int at = 0;
-            foreach (var line in new[] { "scene Ending", "phase MAIN", "phase WAIT", "dialog \"Confirm\" \"TXT_DIALOG_MES_CLEAR_1ST\"", "phase SAVE" })
+        string text = BattleJobsRun.Run(new Keys(() => SceneBehaviourManager.I.ChangeScene(eSceneLabel.Ending),
+            "wait 120", () =>
             {
-                at = text.IndexOf(line, at);
-                Assert.True(at > 0, line + " missing in:\n" + text);
-            }
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Console.SetOut(output);
-            Host.Reset();
-            if (Directory.Exists(save)) Directory.Delete(save, true);
-            // The boot's bundles stay loaded in statics; later tests begin without them.
-            ((IDictionary)GameWorld.Get(typeof(AssetBundleSystemManager), "m_AssetBundleList")).Clear();
-            ((IList)GameWorld.Get(typeof(AssetBundleSystemManager), "m_ResidentList")).Clear();
-        }
+                // Within the timeline's clips, on the scene's objects that the director's table names.
+                var r = Scene_Ending_Behaviour.R;
+                T Part<T>(string name) where T : Component => r.GetComponentsInChildren<T>(true).First(c => c.name == name);
+                Assert.InRange(r.playableDirector.time, 1.5, 2.5);
+                Assert.True(((RectTransform)r.messageText.transform).anchoredPosition.y > 0f);
+                var bg = Part<RectTransform>("bg");
+                Assert.InRange(bg.localScale.x, 1.01f, 1.19f);
+                Assert.InRange(bg.anchoredPosition.x, -99f, -1f);
+                Assert.True(Part<RectTransform>("cloud").anchoredPosition.x > 0f);
+                Assert.True(Part<UnityEngine.UI.Image>("ScreenShot_01").enabled);
+                Assert.True(Part<UnityEngine.UI.Image>("ScreenShot_01").color.a > 0f);
+                Assert.True(Part<UnityEngine.UI.Image>("shot1").color.a > 0f);
+            }, "wait 480", "Return", "wait 60", () =>
+            {
+                var rows = Scene_Ending_Behaviour.R.saveLoad.GetComponentsInChildren<UIScrollSaveLoadList_Child>();
+                Assert.NotEmpty(rows);
+                Assert.All(rows, row => Assert.Contains(row.GetComponentsInChildren<TMPro.TMP_Text>(), t => t.text == "TXT_CHILD_NODATA"));
+            }));
+
+        // The credits (the timeline, four seconds), five seconds of the closing text, the offer, then
+        // the list of the slots, all empty.
+        Sys.InOrder(text, "scene Ending", "phase MAIN", "phase WAIT", "dialog \"Confirm\" \"TXT_DIALOG_MES_CLEAR_1ST\"", "phase SAVE");
+        Assert.Empty(Host.Exceptions);
     }
 }
