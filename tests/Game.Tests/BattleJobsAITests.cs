@@ -14,7 +14,7 @@ public class BattleJobsAITests : BattleJobsBase
 	[Fact]
 	public void EnemyWalksUpAndStrikes()
 	{
-		string keys = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\n" + string.Concat(Enumerable.Repeat("wait 60\n", 15));
+		string keys = BattleJobsRun.Guard + string.Concat(Enumerable.Repeat("wait 60\n", 15));
 		var chosen = new List<(eAIResultType, Vector2Int)>();
 		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + keys, line =>
 		{

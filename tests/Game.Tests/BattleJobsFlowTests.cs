@@ -25,7 +25,7 @@ public class BattleJobsFlowTests : BattleJobsBase
 			+ "X 60\nS 20\nS 20\nS 20\nReturn 60\nE 30\nReturn 60\nReturn 120\nwait 300\n";
 		bool saved = false;
 		var turns = new System.Collections.Generic.List<(CharaLabel, eDirect)>();
-		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + saveLoad + Win + "Return 60\nwait 200\nReturn 60\nwait 200\n", line =>
+		string text = BattleJobsRun.Run(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement + saveLoad + Win + WorldMapJobsWorld.Result, line =>
 		{
 			saved |= System.IO.Directory.Exists(Host.PersistentDataPath + "/save") && System.IO.Directory.GetFiles(Host.PersistentDataPath + "/save", "slot*").Length > 0;
 			CharaInfo active = GlobalParam.I.ActiveChara;
@@ -73,7 +73,7 @@ public class BattleJobsFlowTests : BattleJobsBase
 	// screen, then its confirm and the dialog's Yes.
 	static System.Collections.Generic.IEnumerable<string> UntilLost(string before)
 	{
-		const string round = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\nwait 900\n";
+		const string round = BattleJobsRun.Guard + "wait 900\n";
 		foreach (string line in BattleJobsRun.Lines(before)) yield return line;
 		for (int i = 0; i < 12 && !Lost; i++)
 			foreach (string line in BattleJobsRun.Lines(round).TakeWhile(_ => !Lost)) yield return line;

@@ -66,6 +66,8 @@ static class BattleJobsRun
 	public const string StageStart = "Return 200\nReturn 120\nS 20\nReturn 300\nReturn 200\nReturn 200\n";
 	/// <summary>Placement: each start tile takes a unit from the list, facing as it is; the battle starts (Yes).</summary>
 	public const string Placement = "Return 60\nReturn 90\nReturn 60\nE 30\nReturn 60\nReturn 90\nReturn 60\nReturn 200\nwait 300\n";
+	/// <summary>A round of the party's turns: each unit only waits, on guard (up), as the foes come.</summary>
+	public const string Guard = "Return 60\nW 20\nReturn 60\nReturn 60\nwait 100\nReturn 60\nW 20\nReturn 60\nReturn 60\n";
 
 	/// <summary>The printed run of one boot with the given keys after the title, on a fresh save folder
 	/// (removed afterwards); probe, when given, is called with each key line as it is read, before it is pressed.</summary>
