@@ -387,9 +387,6 @@ namespace lorriMex
         //色を変更
         public static void SetAlpha(this Image self, float alpha)
         {
-            if(alpha<0.0f){ alpha = 0.0f; }
-            if(alpha>1.0f){ alpha = 1.0f; }
-
             var col     = self.color;
             col.a       = alpha;
             self.color  = col;

@@ -65,19 +65,6 @@ namespace UnityEngine.Playables
             m_State = PlayState.Playing;
         }
 
-        public void Pause()
-        {
-            m_State = PlayState.Paused;
-            if (m_Graph == null)
-            {
-                return;
-            }
-            foreach (PlayableNode node in m_Graph.nodes)
-            {
-                PauseNode(node);
-            }
-        }
-
         // Ends the graph: the playing clips pause, the graph stops and every clip is destroyed.
         public void Stop()
         {
@@ -108,7 +95,7 @@ namespace UnityEngine.Playables
         }
 
         // Runs the graph once at the current time.
-        public void Evaluate()
+        private void Evaluate()
         {
             BuildGraph();
             StartGraph();

@@ -127,12 +127,12 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
     }
 
-    /// <summary>Answers from the key state that Host sets; nothing is held by default.</summary>
+    /// <summary>Answers from the key state that Host sets; nothing is held by default, and the mouse stays at the origin.</summary>
     public static class Input
     {
         public static bool GetKey(KeyCode key) => Host.s_Held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Host.s_Down.Contains(key);
-        public static Vector3 mousePosition => Host.s_MousePosition;
+        public static Vector3 mousePosition => Vector3.zero;
     }
 
     public struct Resolution

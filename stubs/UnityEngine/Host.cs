@@ -32,12 +32,9 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
         static readonly Dictionary<KeyCode, bool> s_Pending = new Dictionary<KeyCode, bool>();
-        internal static Vector3 s_MousePosition;
 
         /// <summary>Holds or releases a key from the next frame on; Input.GetKeyDown is true only in the frame it went down.</summary>
         public static void SetKey(KeyCode key, bool held) => s_Pending[key] = held;
-
-        public static void SetMousePosition(Vector3 position) => s_MousePosition = position;
 
         /// <summary>Runs one frame.</summary>
         public static void RunFrame()
@@ -89,7 +86,6 @@ namespace UnityEngine
             s_Held.Clear();
             s_Down.Clear();
             s_Pending.Clear();
-            s_MousePosition = Vector3.zero;
             QuitRequested = s_QuitPending = false;
             SoundPlayed = null;
             Exceptions.Clear();

@@ -91,10 +91,13 @@ namespace UnityEngine
 
     public static class ImageConversion
     {
-        /// <summary>Takes the texture's size from the PNG header; the pixels are not decoded, since nothing is drawn.</summary>
+        static readonly byte[] s_Png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
+
+        /// <summary>Takes the texture's size from the PNG header; the pixels are not decoded, since nothing is drawn.
+        /// False for data that is not a PNG.</summary>
         public static bool LoadImage(this Texture2D tex, byte[] data)
         {
-            if (data == null || data.Length < 24) return false;
+            if (data == null || data.Length < 24 || !data.AsSpan(0, 8).SequenceEqual(s_Png)) return false;
             tex.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
             tex.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             return true;
@@ -148,7 +151,6 @@ namespace UnityEngine
     public struct BoneWeight
     {
         public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-        public float weight0, weight1, weight2, weight3;
     }
 
     public struct CombineInstance
@@ -215,7 +217,6 @@ namespace UnityEngine
         public Material[] materials
         {
             get { for (int i = 0; i < m_Materials.Length; i++) Instance(i); return (Material[])m_Materials.Clone(); }
-            set { sharedMaterials = value; }
         }
 
         void Instance(int i)

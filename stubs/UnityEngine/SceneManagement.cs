@@ -8,11 +8,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Serialization
 {
-    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : System.Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public class FormerlySerializedAsAttribute : System.Attribute { }
 }
 
 namespace UnityEngine.EventSystems

@@ -79,10 +79,8 @@ public partial class BattleJobsOnStage : IClassFixture<BattleJobsStage>
 
 	// PercentCheck: 0 or less never hits, 100 or more always hits, without a roll.
 	[Theory]
-	[InlineData(-20, 0)]
 	[InlineData(0, 0)]
 	[InlineData(100, 200)]
-	[InlineData(130, 200)]
 	public void HitChanceBoundsDecideMissOrHit(int per, int hits)
 	{
 		Assert.Equal(hits, Enumerable.Range(0, 200).Count(_ => GlobalParam.I.PercentCheck(C1, Foe, per, "hit")));

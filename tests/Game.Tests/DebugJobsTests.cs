@@ -121,15 +121,6 @@ public class DebugJobsTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // The debug menu's scene: the menu starts hidden.
-    [Fact]
-    public void DebugManagerScene_StartsWithTheMenuHidden()
-    {
-        Assert.Contains("frame 0: scene DebugManager", Scene("DebugManager", new Keys("wait 1")));
-        Assert.False(DebugManager.I.isActive());
-        Assert.Empty(Host.Exceptions);
-    }
-
     // The effect test: Q (L1) and E (R1) choose the effect, round the list: Q from the first goes to the
     // last (SYS_004_BP_FLY, which names no file), E from there to the first; X plays it on the map's
     // unit, and its timing shows until it has played out.

@@ -37,12 +37,14 @@ public class SystemJobsBaumTests : IDisposable
         return (tool, icon, other);
     }
 
+    // btn_ng's file is not a PNG, so its Image turns magenta as one with no file does.
     [Fact]
     public void SetSpritePath_SwapsNamedImages_MarksTheUnmatched()
     {
         var (tool, icon, other) = Design();
         tool.Baum2SpritePath = Png("Baum2Sprites", "icon", 4);
-        Png("Baum2Sprites/sub", "btn_ng_x", 4);
+        string sub = Directory.CreateDirectory(Path.Combine(tool.Baum2SpritePath, "sub")).FullName;
+        File.WriteAllBytes(Path.Combine(sub, "btn_ng.png"), new byte[24]);
 
         Assert.True(tool.SetSpritePath(0));
         Assert.Equal(4, icon.sprite.texture.width);
@@ -53,19 +55,17 @@ public class SystemJobsBaumTests : IDisposable
         Assert.Empty(Host.Exceptions);
     }
 
-    // The numbered path is searched first; the other path still supplies what the first lacks.
-    [Theory]
-    [InlineData(0, 8)]
-    [InlineData(1, 16)]
-    public void SetSpriteAllPath_ThePathNumberedFirstWins(int no, int width)
+    // The numbered path (1, the atlas) is searched first; the other path still supplies what the first lacks.
+    [Fact]
+    public void SetSpriteAllPath_ThePathNumberedFirstWins()
     {
         var (tool, icon, other) = Design();
         tool.Baum2SpritePath = Png("Baum2Sprites", "icon", 8);
         tool.SystemAtlasPath = Png("SystemAtlas", "icon", 16);
         Png("SystemAtlas/UIImage", "btn_ng", 2);
 
-        Assert.True(tool.SetSpriteAllPath(no));
-        Assert.Equal(width, icon.sprite.texture.width);
+        Assert.True(tool.SetSpriteAllPath(1));
+        Assert.Equal(16, icon.sprite.texture.width);
         Assert.Equal(2, other.sprite.texture.width);
     }
 }

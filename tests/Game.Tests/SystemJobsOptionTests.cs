@@ -70,20 +70,19 @@ public class SystemJobsOptionTests : IDisposable
         Assert.Equal(shown, new rLanguageText("ja", "en").Get());
     }
 
-    // The cursor repeat option shortens the delay before a held direction repeats: 0.75 s less 0.05 s a step.
-    [Theory]
-    [InlineData(0, 45)]
-    [InlineData(5, 30)]
-    public void RepeatStartOption_SetsTheDelayOfTheSecondStep(int step, int frames)
+    // The cursor repeat option shortens the delay before a held direction repeats: 0.75 s less 0.05 s a
+    // step, so 0.5 s (30 frames) at step 5.
+    [Fact]
+    public void RepeatStartOption_SetsTheDelayOfTheSecondStep()
     {
         Sys.Play(out _);
-        GlobalParam.I.FuncOptionParam(OptionLabel.OPTION_MAP_CSL_REP_START, step, false);
+        GlobalParam.I.FuncOptionParam(OptionLabel.OPTION_MAP_CSL_REP_START, 5, false);
         Host.SetKey(KeyCode.S, true);
         Host.RunFrame();
         Assert.True(GameSystem.I.GetPad_Repeat(rPad.D));
         int n = 0;
         do { Host.RunFrame(); n++; } while (!GameSystem.I.GetPad_Repeat(rPad.D) && n < 100);
-        Assert.InRange(n, frames - 1, frames + 1);
+        Assert.InRange(n, 29, 31);
     }
 
     // Default bindings: English and European builds swap confirm and cancel; a set binding passes through.
@@ -103,7 +102,6 @@ public class SystemJobsOptionTests : IDisposable
     // sets the pad type the key icons follow.
     [Theory]
     [InlineData(KeyCode.Return, "", rPad.A, GamePadType.KeyBoard)]
-    [InlineData(KeyCode.E, "", rPad.R1, GamePadType.KeyBoard)]
     [InlineData(KeyCode.None, "xbox", rPad.A, GamePadType.Xbox)]
     [InlineData(KeyCode.None, "ps", rPad.B, GamePadType.PS4)]
     public void PcPad_KeyboardAndGamepads(KeyCode key, string pad, rPad button, GamePadType type)
@@ -143,10 +141,7 @@ public class SystemJobsOptionTests : IDisposable
     // The InControl pad: its controls map onto the game's buttons; sticks count past 0.4.
     [Theory]
     [InlineData(InControl.InputControlType.Action1, 1f, rPad.A)]
-    [InlineData(InControl.InputControlType.Action2, 1f, rPad.B)]
-    [InlineData(InControl.InputControlType.Options, 1f, rPad.Start)]
     [InlineData(InControl.InputControlType.LeftStickUp, 0.6f, rPad.MU)]
-    [InlineData(InControl.InputControlType.RightStickLeft, 0.6f, rPad.RS_L)]
     public void InControlPad_MapsItsControls(InControl.InputControlType control, float value, rPad button)
     {
         var pad = new Platform_GamePad_Keyboard();

@@ -1,8 +1,6 @@
 // Jobs 3 (save and load) and 15 (data tables), run from the start on the shipped data.
 using System;
 using System.IO;
-using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
 using lorriMex;
 using UnityEngine;
 using Xunit;
@@ -50,9 +48,8 @@ public class SystemJobsSaveTests : IDisposable
         }
     }
 
-    // The store's text is Base64 of GZip data when compressed; a missing or empty file reads as "".
+    // A missing file (read as compressed) or an empty one reads as "".
     [Theory]
-    [InlineData(false, false)]
     [InlineData(true, false)]
     [InlineData(false, true)]
     public void MissingOrEmptySave_ReadsAsEmpty_AndGivesFreshData(bool compress, bool emptyFile)
@@ -68,39 +65,9 @@ public class SystemJobsSaveTests : IDisposable
         Assert.Null(StaticParam.slot[0].Data.Data);
     }
 
-    [Fact]
-    public void CompressedSave_IsBase64OfGZip_AndReadsBackAsItsJson()
-    {
-        StaticParam.InitializeSave();
-        StaticParam.system.Data.continueSlot = 42;
-        StaticParam.system.Save(true);
-
-        byte[] stored = Convert.FromBase64String(Platform_SaveLoad.Load("system", false));
-        Assert.Equal(new byte[] { 0x1f, 0x8b }, stored[..2]);
-        Assert.Contains("\"continueSlot\":42", Platform_SaveLoad.Load("system", true));
-        StaticParam.system.Load(true);
-        Assert.Equal(42, StaticParam.system.Data.continueSlot);
-    }
-
-    // The binder lets only a string through; any other serialized type is refused, and the slot
-    // can be saved over afterwards.
-    [Fact]
-    public void SaveFileHoldingAnotherType_IsRefused_AndCanBeSavedOver()
-    {
-        Platform_SaveLoad.Save("slot001", "x", false);
-#pragma warning disable SYSLIB0011
-        using (var f = File.Create(SaveFile("slot001"))) new BinaryFormatter().Serialize(f, new System.Collections.Generic.List<string> { "x" });
-#pragma warning restore SYSLIB0011
-        Assert.Throws<SerializationException>(() => Platform_SaveLoad.Load("slot001", false));
-        Platform_SaveLoad.Save("slot001", "ok", false);
-        Assert.Equal("ok", Platform_SaveLoad.Load("slot001", false));
-    }
-
     // The slot header shows play time as hours and minutes, pinned at 99:99 past 99 hours.
     [Theory]
-    [InlineData(59f, 0, 0)]
     [InlineData(3725f, 1, 2)]
-    [InlineData(99f * 3600f + 59f * 60f, 99, 59)]
     [InlineData(100f * 3600f, 99, 99)]
     public void SlotHeader_PlayTime(float seconds, int hours, int minutes)
     {

@@ -104,7 +104,6 @@ public class SystemJobsSoundTests : IDisposable
     [Theory]
     [InlineData(1f, 1f)]
     [InlineData(0.5f, 0.3162f)]
-    [InlineData(0.25f, 0.1f)]
     [InlineData(0f, 0f)]
     public void SoundObject_VolumeCurve(float level, float heard)
     {

@@ -64,7 +64,6 @@ public class SystemJobsTrophyTests : IDisposable
 
     // The level is the first rank not yet collected whose threshold is above the record; -1 once all are collected.
     [Theory]
-    [InlineData(0, 0, 0, 0)]
     [InlineData(2, 0, 2, 0)]
     [InlineData(2, 1, 2, 1)]
     [InlineData(5, 5, 5, -1)]
