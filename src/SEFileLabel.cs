@@ -6,11 +6,14 @@ public enum SEFileLabel
 {
 	NONE,
 	SE_SYS_01,
-	SE_SYS_02,
-	SE_SYS_03,
-	SE_SYS_04,
-	SE_SYS_05,
-	SE_SYS_06,
+	// SE_n: the numbers that the code plays by number only (PlaySE(n): 2 to 6, 15 a script's message,
+	// 16 the title's press-any-key, 26 a dialog opening, 21 to 36 the battle and menu sounds) and those
+	// between; the source gives no names for them, so the named labels sit after them.
+	SE_2,
+	SE_3,
+	SE_4,
+	SE_5,
+	SE_6,
 	SE_SYS_07,
 	SE_SYS_08,
 	SE_SYS_11,
@@ -19,9 +22,7 @@ public enum SEFileLabel
 	SE_SYS_14,
 	ME_13_START_BATTLE,
 	ME_14_START_TURN,
-	JIN_LVUP,
-	// Played by number only (16 the title's press-any-key, 26 a dialog opening, 21 to 36 the battle
-	// and menu sounds); the source gives no names for them.
+	SE_15,
 	SE_16,
 	SE_17,
 	SE_18,
@@ -43,6 +44,12 @@ public enum SEFileLabel
 	SE_34,
 	SE_35,
 	SE_36,
+	SE_SYS_02,
+	SE_SYS_03,
+	SE_SYS_04,
+	SE_SYS_05,
+	SE_SYS_06,
+	JIN_LVUP,
 	EOL,
 	/// <summary>
 	/// MAX is the label count, counting NONE and EOL.

@@ -6,18 +6,23 @@ using Xunit;
 [Collection("Game")]
 public class BattleJobsFlowTests : BattleJobsBase
 {
-	/// <summary>The first stage won from placement: CHARA_001 strikes ENEMY_CAT01_01, CHARA_002's skill
-	/// finishes it; after the foes' turn CHARA_001 strikes ENEMY_CAT01_02 from its side and fells it.</summary>
-	internal const string Win =
+	/// <summary>The first round from placement: CHARA_001 strikes ENEMY_CAT01_01, CHARA_002's skill finishes
+	/// it (a kill's experience: a level up); then the foes' turn.</summary>
+	internal const string FirstRound =
 		"S 20\nS 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 200\n" +
-		"S 20\nS 20\nS 20\nReturn 120\nS 20\nReturn 60\nReturn 60\nReturn 60\nReturn 200\nwait 200\nReturn 60\nwait 600\n" +
-		"D 20\nD 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 300\n";
+		"S 20\nS 20\nS 20\nReturn 120\nS 20\nReturn 60\nReturn 60\nReturn 60\nReturn 200\nwait 400\nReturn 60\nwait 600\n";
+
+	/// <summary>The first stage won from placement: the first round, then CHARA_001 strikes ENEMY_CAT01_02
+	/// from its side and fells it.</summary>
+	internal const string Win = FirstRound + "D 20\nD 20\nReturn 120\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 300\n";
 
 	// The first stage from the start: on CHARA_001's first turn the system menu saves the battle (its
 	// file appears in the save folder); CHARA_001 waits, facing right, and on CHARA_002's turn the system
 	// menu loads the save back, to CHARA_001's turn as it was. Then the stage is won: the last foe down,
-	// the result shows the stage and the units' experience (CHARA_001 rose a level on its kill), and a
-	// won story stage goes on to the world map.
+	// the result shows the stage and the units' experience (CHARA_001 rose a level on its kill, CHARA_002
+	// on its skill's: a kill's experience, not a buff's), the stage's achievements are set, and a won story
+	// stage goes on to the world map. A script's message passed plays SE 15, which has no name; the level
+	// up's jingle plays on a level up only.
 	[Fact]
 	public void SavedBattleLoadsBackAndTheWonStageGoesToTheWorldMap()
 	{
@@ -39,8 +44,11 @@ public class BattleJobsFlowTests : BattleJobsBase
 		Assert.True(text.IndexOf("sequence Result") > text.LastIndexOf("sequence CharaAI"), text);
 		Assert.True(text.IndexOf("phase CHARA", text.IndexOf("sequence Result")) > 0, text);
 		Assert.True(text.IndexOf("scene WorldMap") > text.IndexOf("sequence Result"), text);
-		Assert.Equal(2, BattleJobsRun.Player(CharaLabel.CHARA_001).s.Lv);
+		Assert.Equal((2, 2), (BattleJobsRun.Player(CharaLabel.CHARA_001).s.Lv, BattleJobsRun.Player(CharaLabel.CHARA_002).s.Lv));
 		Assert.True(GlobalParam.I.EnemyList.TrueForAll(e => e.s.HpNow <= 0));
+		Sys.InOrder(text, "sequence Result", "achievement PS_TROPHY_TABLE_CS01_01", "scene WorldMap");
+		Sys.InOrder(text, "sound SE_15", "phase LVUP_CSL", "sound JIN_LVUP");
+		Assert.True(text.IndexOf("sound JIN_LVUP") > text.IndexOf("phase LVUP_CSL"), text);
 	}
 
 	// A stage lost: the party only waits (on guard) while the foes strike, round after round until both

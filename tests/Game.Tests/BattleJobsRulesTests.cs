@@ -20,7 +20,7 @@ public class BattleJobsRulesTests : BattleJobsBase
 			"A 20", "A 20", "S 20", "S 20", "Return 60",
 			"D 20", "D 20", "Return 120", "S 20", "S 20", "S 20", "Return 60", "C 60", "W 20", "W 20", "W 20", "Return 60", "Return 60", "Return 200", "wait 300",
 			"A 20", "Return 60", "wait 200",
-			"S 20", "S 20", "S 20", "Return 120", "S 20", "Return 60", "Return 60", "Return 60", "Return 200", "wait 200", "Return 60", "wait 600",
+			"S 20", "S 20", "S 20", "Return 120", "S 20", "Return 60", "Return 60", "Return 60", "Return 200", "wait 400", "Return 60", "wait 600",
 			"D 20", "Return 120", "S 20", "S 20", "Return 60", "Return 60", "Return 60", "Return 200", "Alpha3 60",
 		};
 		string prefix = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;

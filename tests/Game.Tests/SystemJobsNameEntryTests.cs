@@ -12,8 +12,9 @@ public class SystemJobsNameEntryTests : IDisposable
     public void Dispose() => Sys.End();
 
     // A recruit (no model of his own, so he takes a random name) is renamed: the entry starts from his
-    // random name, the delete key empties it, the random key fills the random name in again, a typed
-    // letter (the key under the cursor) is added, and start confirms.
+    // random name (the letters of its label: CAT_K reads CATK), the delete key empties it, the random key
+    // draws another name of his tribe (his own is taken), a typed letter (the key under the cursor) is
+    // added, and start confirms.
     [Fact]
     public void ARecruitIsRenamedFromHisRandomNameWithTypedLetters()
     {
@@ -27,8 +28,9 @@ public class SystemJobsNameEntryTests : IDisposable
         Assert.DoesNotContain("Exception", printed);
         Assert.Equal(0, code);
         var recruit = GlobalParam.I.PlayerList[2];
-        string random = ExcelDBController.GetData(recruit.s.RandomName).CharaName.Get();
-        Assert.Equal(random + "J", recruit.s.SetName);
-        Assert.Equal(random + "J", W.R.MENU.chara.nameEntry.GetSettingName(false));
+        string own = ExcelDBController.GetData(recruit.s.RandomName).CharaName.Get().Replace("_", "");
+        Assert.Matches("^CAT[A-O]J$", recruit.s.SetName);
+        Assert.NotEqual(own + "J", recruit.s.SetName);
+        Assert.Equal(recruit.s.SetName, W.R.MENU.chara.nameEntry.GetSettingName(false));
     }
 }

@@ -1,6 +1,7 @@
 // Job 6, the world-map menus: Seq_WorldMap_Menu and each screen it opens, run from the start on the shipped
 // data: a save made on the map, then Continue and keys.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -78,5 +79,22 @@ public class WorldMapJobsMenuTests : IDisposable
         Assert.Equal(rPad.Y, DF.GetKeyPad(eKeyConfig.X));
         Assert.Equal(0, GlobalParam.I.GetHaveNum((RuneLabel)2));
         Assert.Contains(GlobalParam.I.s.HaveList, i => i.equip == EquipLabel.EQUIP_ONESWORD_01 && (i.e_rune1 == (RuneLabel)2 || i.e_rune2 == (RuneLabel)2));
+    }
+
+    // The rune tab of Items (Q from the first tab) and of the shop's Buy list (E three times), on its first
+    // rune type (the right trigger): the window names the type; Items lists the rune that the first stage
+    // gave (the shop sells none).
+    [Fact]
+    public void TheRuneTabsOfItemsAndTheShopListTheRunesOfAType()
+    {
+        string Window(UIScrollList list) => ((TMPro.TMP_Text)GameWorld.Get(list, "m_WindowNameText")).text;
+        var listed = (List<ItemInfo>)GameWorld.Get(Scene_WorldMap_Behaviour.SEQ.GetSeq(eWorldMapSeq.MenuItem.i()), "m_ItemInfoList");
+        string printed = BattleJobsRun.Run(new Keys(BattleJobsRun.Lines(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement
+            + BattleJobsFlowTests.Win + W.Result).Concat(new object[] {
+            "X", "S 5", "S 5", "S 5", "Return", "Q", "Alpha3", () => { Assert.Equal("RUNE_TYPE_PARAM", Window(W.R.MENU.item.itemList)); Assert.Equal(new[] { (RuneLabel)2 }, listed.Select(i => i.rune)); },
+            "C", "S 5", "Return", "Return", "E", "E", "E", "Alpha3", () => Assert.Equal("RUNE_TYPE_PARAM", Window(W.R.MENU.chara.shopItemList)) }).ToArray()));
+
+        Sys.InOrder(printed, "sequence MenuItem", "sequence MenuShop", "phase BUY");
+        Assert.DoesNotContain("Exception", printed);
     }
 }

@@ -12,8 +12,10 @@ static class WorldMapJobsWorld
     public const string Result = "Return 60\nwait 200\nReturn 60\nwait 200\n";
 
     /// <summary>The second stage, from its battle's start: no start script, so the camera's turn and the rules
-    /// are skipped; then placed and won with the first stage's keys (the same map and foes).</summary>
-    public const string SecondStage = "wait 400\nReturn 200\nReturn 200\n" + BattleJobsRun.Placement + BattleJobsFlowTests.Win + Result;
+    /// are skipped; then placed and its first round played with the first stage's keys (the same map and foes);
+    /// the last foe goes for CHARA_002, whose turn comes next: it strikes the foe where it stands and fells it.</summary>
+    public const string SecondStage = "wait 400\nReturn 200\nReturn 200\n" + BattleJobsRun.Placement + BattleJobsFlowTests.FirstRound
+        + "Return 60\nReturn 60\nReturn 60\nReturn 200\nwait 300\nReturn 60\nwait 300\n" + Result;
 
     /// <summary>On the idle world map: the menu, its save, the slot (0 the first, empty), written at once.</summary>
     public static string Save(int slot) => "X\n" + string.Concat(Enumerable.Repeat("S 5\n", 6)) + "Return\n"
