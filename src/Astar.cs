@@ -113,7 +113,7 @@ public class Astar
 
         // The neighbour itself is still evaluated after any skip attempt, so both entries may be
         // offered.
-        if (pChara.CheckMapThrough(sx, sy, tx, ty, Jump) == false) return;
+        if (pChara != null && pChara.CheckMapThrough(sx, sy, tx, ty, Jump) == false) return;
         if (map2.MoveCheck == 0)
             return;
 
@@ -327,7 +327,7 @@ public class Astar
         if (target_map == null) return;
 
         // そもそも通れないのであれば
-        if (target_map.MoveStopEnable == false) return;
+        if (pChara != null && target_map.MoveStopEnable == false) return;
 
         CharaInfo t_pChara = target_map.GetCharaInfo(true);
         if (t_pChara != null)
@@ -347,26 +347,27 @@ public class Astar
             }
         }
 
-        m_ZocThrough = false;
+        // A search without a unit (TestCharacterMove's) heeds no zone of control.
+        m_ZocThrough = pChara == null;
 
-        if (pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_239_ASSASSIN_NOZOC))
+        if (pChara != null && pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_239_ASSASSIN_NOZOC))
             m_ZocThrough = true;
 
-        if (pChara.GetEquipEnchantParam(0, EnchantCategoryLabel.ENCHANT_INVALID_ZOC) > 0)
+        if (pChara != null && pChara.GetEquipEnchantParam(0, EnchantCategoryLabel.ENCHANT_INVALID_ZOC) > 0)
             m_ZocThrough = true;
         // スロウ・催眠・全裸状態のZOC無効
-        if (pChara.IsState(StateLabel.BUF_ZOC_INVALID)) m_ZocThrough = true;
+        if (pChara != null && pChara.IsState(StateLabel.BUF_ZOC_INVALID)) m_ZocThrough = true;
 
-        if (pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_616_ENEMY_PASSIVEGUISAN))
+        if (pChara != null && pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_616_ENEMY_PASSIVEGUISAN))
             m_ZocThrough = true;
         // パッシブスキル：鬼崎　敵専用ZOC無効化能力
-        if (pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_679_GOLEM_PASSIVE2)) m_ZocThrough = true;
+        if (pChara != null && pChara.IsPassiveSkillToEquip(SkillLabel.SKILL_679_GOLEM_PASSIVE2)) m_ZocThrough = true;
         // パッシブスキル：進撃の超大型巨人・進撃の巨大虫　すり抜け能力
 
         _InitData(sx, sy, tx, ty);
 
-        // 50 is used only when pChara is null. pChara is dereferenced earlier in this method,
-        // though.
+        // 50 is used only when pChara is null (a search without a unit, which skips the unit's
+        // stop and pass checks).
         int jump = 50;
 
         if (pChara != null)

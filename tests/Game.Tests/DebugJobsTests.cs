@@ -151,15 +151,17 @@ public class DebugJobsTests : IDisposable
 
     // The map test: its first map (MAP_001_EV) has no 3D map, so none loads; the selection starts before
     // it: Q goes round to the last (141), E from there to the first, E twice more chooses MAP_002_EV,
-    // LeftShift (start) loads it.
+    // LeftShift (start) loads it; then E and LeftShift load each label in turn, round to MAP_002_EV again.
     [Fact]
     public void MapTest_QAndEChooseAMap_LeftShiftLoadsIt()
     {
-        string printed = Scene("MapTestManager", new Keys("wait 60", "Q 5",
+        string printed = Scene("MapTestManager", new Keys(new object[] { "wait 60", "Q 5",
             () => Assert.StartsWith("マップ [" + (MapDataLabel)141 + "]", MapTestManager.I.mapNameCText.text),
-            "E 5", "E", "E", "LeftShift", "wait 30"));
+            "E 5", "E", "E", "LeftShift", "wait 30" }.Concat(Enumerable.Repeat(new[] { "E 1", "LeftShift 8" }, 141).SelectMany(k => k)).ToArray()));
         Assert.Contains("[MapTestManager] AssetBundle名が存在していません", printed);
         Assert.Contains("MAP_002_EV Load", printed);
+        Assert.Equal(141, printed.Split(" Load END").Length - 1);
+        Assert.DoesNotContain("Error", printed);
         Assert.True(Scene_Battle_Behaviour.R.battle.MapLoadEnd());
         Assert.Equal(new Vector2Int(6, 6), Scene_Battle_Behaviour.R.battle.GetMapSize());
         Assert.StartsWith("マップ [MAP_002_EV]\n[MAP_002_EV] ロード時間", MapTestManager.I.mapNameCText.text);
@@ -177,7 +179,30 @@ public class DebugJobsTests : IDisposable
     {
         Scene("SkillTestManager", new Keys("wait 60", "X 20", () => Assert.Equal("-999", Shown()),
             "wait 60", () => { SkillTestManager.I.m_Deffence = true; }, "X 20", () => Assert.Equal("-499", Shown()),
-            "wait 60", () => { SkillTestManager.I.m_Deffence = false; SkillTestManager.I.m_Pary = true; }, "X 20", () => Assert.Equal("", Shown())));
+            "wait 60", () => { SkillTestManager.I.m_Deffence = false; SkillTestManager.I.m_Pary = true; }, "X 20", () => Assert.Equal("", Shown()),
+            "wait 60", () => { SkillTestManager.I.m_Pary = false; }, "E", () => Assert.StartsWith("[SKILL_017_KNIGHT]", SkillTestManager.I.effectNameCText.text),
+            "X 20", () => Assert.Equal("-999", Shown())));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The test components on the map test's MAP_002_EV: LineThrowTest draws its jump arc from tile (4,4),
+    // height 0, up to (4,3), height 40, its top point above the target; TestCharacterMove's Create (the
+    // start's call) walks its object from (4,5) to (4,2) round the high tiles, and logs each step.
+    [Fact]
+    public void TestComponents_OnTheLoadedMap()
+    {
+        Scene("LineThrowTest", new Keys("wait 90"));
+        var line = UnityEngine.Object.FindObjectOfType<LineThrowTest>();
+        Assert.Equal((40f, 1.7f), ((float)GameWorld.Get(line, "out_JumpHeightAbs"), (float)GameWorld.Get(line, "out_P1Add")));
+        Assert.Equal(Scene_Battle_Behaviour.R.battle.GetMapPosition(4, 3).y + 1.7f, ((GameObject)GameWorld.Get(line, "m_SphereP1")).transform.position.y, 3);
+        Assert.Empty(Host.Exceptions);
+
+        Host.Reset();   // the next scene on its own, as the test began
+        Scene_Battle_Behaviour.R = null;
+        string printed = Scene("TestCharacterMove", new Keys("wait 200"));
+        Sys.InOrder(printed, "MAP_002_EV Load", "SetMove = 0, -1 Direct = d", "SetMove = 1, 0 Direct = r",
+            "SetMove = 0, -1 Direct = d", "SetMove = 0, -1 Direct = d", "SetMove = -1, 0 Direct = l", "SetMove Heigh = 0, 10");
+        Assert.Equal(Scene_Battle_Behaviour.R.battle.GetMapPosition(4, 2), ((GameObject)GameWorld.Get(UnityEngine.Object.FindObjectOfType<TestCharacterMove>(), "m_CreateObject")).transform.position);
         Assert.Empty(Host.Exceptions);
     }
 
