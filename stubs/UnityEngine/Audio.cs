@@ -18,7 +18,6 @@ namespace UnityEngine
         public bool LoadAudioData() => true;
         public bool UnloadAudioData() => true;
         internal int frequency => m_Frequency;
-        internal void SetLength(float length, int frequency) { m_Length = length; m_Frequency = frequency; }
     }
 
     public sealed class AudioSource : Behaviour

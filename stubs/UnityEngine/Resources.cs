@@ -1,15 +1,18 @@
 // Stand-in for the Unity engine: Resources, AssetBundle and the asynchronous operations. Assets are read from
 // the data folder (Host.DataPath, which is also Application.streamingAssetsPath): Resources/<path> for
-// Resources.Load, and for AssetBundle.LoadFromFile a bundle that is a folder or a zip archive of asset files
-// (a relative path is taken under DataPath/AssetBundles). An asset <name> is one of
+// Resources.Load, and for AssetBundle.LoadFromFile a bundle that is a folder of asset files (a relative path
+// is taken under DataPath/AssetBundles). An asset <name> is one of
 //   <name>.json         an object of serialized fields (a ScriptableObject, or the type asked for; "$type" may name it),
-//   <name>.prefab.json  a prefab: {"name", "active", "layer", "tag", "components":[{"type","fields"}], "children":[...]},
-//   <name>.png          a Texture2D (or a Sprite over the whole texture), <name>.wav/.ogg an AudioClip.
+//   <name>.prefab.json  a prefab: {"name", "active", "components":[{"type","fields"}], "children":[...]}, the root
+//                       named after the file unless it says otherwise; its behaviours get the blanks of a scene
+//                       file (Blanks) for the fields that it leaves out, and a child given by its name alone is
+//                       such a blank's place among the children,
+//   <name>.png          a Texture2D (or a Sprite over the whole texture).
 // Nothing there gives null, as the engine does. Loads finish at once; a request is done when made.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
+using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
 
@@ -58,24 +61,17 @@ namespace UnityEngine
     {
         internal AssetSource m_Source;
 
-        /// <summary>A bundle is a folder or a zip archive of asset files: the path as given, or relative to
-        /// DataPath/AssetBundles. Null when there is none.</summary>
+        /// <summary>A bundle is a folder of asset files: the path as given, or relative to DataPath/AssetBundles.
+        /// Null when there is none.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
             var full = Path.IsPathRooted(path) ? path : Path.Combine(Host.DataPath, "AssetBundles", path);
-            AssetSource src = null;
-            if (Directory.Exists(full)) src = AssetSource.Folder(full);
-            else if (File.Exists(full))
-            {
-                try { src = AssetSource.Zip(full); }
-                catch (InvalidDataException) { }
-            }
-            if (src == null)
+            if (!Directory.Exists(full))
             {
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
             }
-            return new AssetBundle { m_Source = src, name = Path.GetFileName(full.TrimEnd('/', '\\')) };
+            return new AssetBundle { m_Source = AssetSource.Folder(full), name = Path.GetFileName(full.TrimEnd('/', '\\')) };
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
@@ -97,41 +93,19 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) => m_Destroyed = true;
     }
 
-    /// <summary>Where assets are read from: a folder, or a zip archive read into memory.</summary>
+    /// <summary>Where assets are read from: a folder.</summary>
     internal sealed class AssetSource
     {
         string m_Dir;
-        Dictionary<string, byte[]> m_Entries;
         internal string Id;
 
         internal static AssetSource Folder(string dir) => new AssetSource { m_Dir = dir, Id = dir };
-
-        internal static AssetSource Zip(string file)
-        {
-            var entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
-            using (var zip = ZipFile.OpenRead(file))
-                foreach (var e in zip.Entries)
-                {
-                    if (e.FullName.EndsWith("/")) continue;
-                    using var s = e.Open();
-                    var ms = new MemoryStream();
-                    s.CopyTo(ms);
-                    entries[e.FullName] = ms.ToArray();
-                }
-            return new AssetSource { m_Entries = entries, Id = file };
-        }
 
         /// <summary>The key of the asset's file: name.json, name.prefab.json, name, or name with any extension.</summary>
         internal string Find(string name)
         {
             foreach (var k in new[] { name + ".json", name + ".prefab.json", name })
-                if (Exists(k)) return k;
-            if (m_Entries != null)
-            {
-                foreach (var k in m_Entries.Keys)
-                    if (k.StartsWith(name + ".", StringComparison.OrdinalIgnoreCase) && k.IndexOf('/', name.Length) < 0) return k;
-                return null;
-            }
+                if (File.Exists(Path.Combine(m_Dir, k))) return k;
             var full = Path.Combine(m_Dir, name);
             var folder = Path.GetDirectoryName(full);
             if (!Directory.Exists(folder)) return null;
@@ -140,8 +114,7 @@ namespace UnityEngine
             return null;
         }
 
-        bool Exists(string key) => m_Entries != null ? m_Entries.ContainsKey(key) : File.Exists(Path.Combine(m_Dir, key));
-        internal byte[] Read(string key) => m_Entries != null ? m_Entries[key] : File.ReadAllBytes(Path.Combine(m_Dir, key));
+        internal byte[] Read(string key) => File.ReadAllBytes(Path.Combine(m_Dir, key));
     }
 
     /// <summary>Reads assets by the file formats above, one object per file and type.</summary>
@@ -192,7 +165,7 @@ namespace UnityEngine
                 var json = JsonNode.Parse(Encoding.UTF8.GetString(src.Read(key))).AsObject();
                 if (lower.EndsWith(".prefab.json") || typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
                 {
-                    var root = ReadPrefab(json, filler, register);
+                    var root = ReadPrefab(json, AssetName(key), filler, register);
                     return typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) : root;
                 }
                 var t = json["$type"] != null ? FindType((string)json["$type"]) : type;
@@ -216,33 +189,40 @@ namespace UnityEngine
                 tex.name = AssetName(key);
                 return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f)) : tex;
             }
-            if (lower.EndsWith(".wav") || lower.EndsWith(".ogg"))
-            {
-                var clip = new AudioClip { name = AssetName(key) };
-                if (lower.EndsWith(".wav")) ReadWavLength(src.Read(key), clip);
-                return clip;
-            }
             return null;
         }
 
-        /// <summary>Builds the prefab's objects as stored; they stay assets, outside the scene (no messages),
-        /// until instantiated, when the copy is filled first and then activated.</summary>
-        static GameObject ReadPrefab(JsonObject json, JsonFiller filler, Action<Object> register)
+        /// <summary>Builds the prefab's objects as stored, then the blanks of the fields that it leaves out; they stay
+        /// assets, outside the scene (no messages), until instantiated, when the copy is filled first and then activated.</summary>
+        static GameObject ReadPrefab(JsonObject json, string name, JsonFiller filler, Action<Object> register)
         {
-            var root = BuildObject(json, null, filler, out var fills);
+            var named = new Dictionary<Component, ICollection<string>>();
+            var root = BuildObject(json, null, filler, named, out var fills);
+            if (json["name"] == null) root.name = name;
             register(root);
             filler.m_PrefabRoot = root;
             foreach (var f in fills) f();
+            AddBlanks(root.transform, named);
             filler.ResolveDeferred();
             return root;
         }
 
-        static GameObject BuildObject(JsonObject json, Transform parent, JsonFiller filler, out List<Action> fills)
+        /// <summary>The blanks of the object's behaviours but for the fields that the file names, then those of its children.</summary>
+        static void AddBlanks(Transform t, Dictionary<Component, ICollection<string>> named)
+        {
+            foreach (var c in t.gameObject.m_Components.ToArray())
+                if (c is MonoBehaviour mb) Blanks.Fill(mb, named.TryGetValue(c, out var keys) ? keys : Array.Empty<string>());
+            foreach (var ch in t.m_Children.ToArray()) AddBlanks(ch, named);
+        }
+
+        /// <summary>An object of the file; a child given by its name alone is made as a blank is (the blank of the
+        /// field of that name, kept in its place among the children).</summary>
+        static GameObject BuildObject(JsonNode node, Transform parent, JsonFiller filler, Dictionary<Component, ICollection<string>> named, out List<Action> fills)
         {
             fills = new List<Action>();
+            if (node is JsonValue) return Blanks.Child(parent, (string)node);
+            var json = node.AsObject();
             var go = new GameObject((string)json["name"] ?? "GameObject", true);
-            if (json["layer"] != null) go.layer = (int)json["layer"];
-            if (json["tag"] != null) go.tag = (string)json["tag"];
             go.m_ActiveSelf = json["active"] == null || (bool)json["active"];
             if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
             if (json["components"] is JsonArray comps)
@@ -257,13 +237,15 @@ namespace UnityEngine
                         continue;
                     }
                     var comp = typeof(Transform).IsAssignableFrom(t) ? (t == typeof(RectTransform) ? go.AddComponent(t) : go.transform) : go.AddComponent(t);
-                    if (c["fields"] is JsonObject fj) fills.Add(() => filler.Fill(comp, fj));
+                    if (!(c["fields"] is JsonObject fj)) continue;
+                    named[comp] = ((IDictionary<string, JsonNode>)fj).Keys;
+                    fills.Add(() => filler.Fill(comp, fj, go));
                 }
             }
             if (json["children"] is JsonArray children)
                 foreach (var ch in children)
                 {
-                    BuildObject(ch.AsObject(), go.transform, filler, out var childFills);
+                    BuildObject(ch, go.transform, filler, named, out var childFills);
                     fills.AddRange(childFills);
                 }
             return go;
@@ -286,22 +268,51 @@ namespace UnityEngine
                 return s_Types[fullName] = t;
             }
         }
+    }
 
-        /// <summary>The clip length of a PCM WAV file from its header.</summary>
-        static void ReadWavLength(byte[] b, AudioClip clip)
+    /// <summary>The blank objects that a scene file holds for its behaviours: each serialized field of an engine object
+    /// type that is still empty points at a blank object of its declared type (a component on the child object named
+    /// after the field, made when there is none, with a RectTransform under one, as the editor makes a child of a UI
+    /// object), and the arrays of a serialized settings object are empty. The start fills its scenes' behaviours so,
+    /// and the prefab loader those that a prefab file builds.</summary>
+    public static class Blanks
+    {
+        public static void Fill(MonoBehaviour owner) => Fill(owner, Array.Empty<string>());
+
+        /// <summary>The same but for the fields named (those that the file gives, null included).</summary>
+        internal static void Fill(MonoBehaviour owner, ICollection<string> named)
         {
-            if (b.Length < 44 || b[0] != 'R' || b[8] != 'W') return;
-            int byteRate = BitConverter.ToInt32(b, 28), pos = 12;
-            while (pos + 8 <= b.Length)
-            {
-                int size = BitConverter.ToInt32(b, pos + 4);
-                if (b[pos] == 'd' && b[pos + 1] == 'a' && b[pos + 2] == 't' && b[pos + 3] == 'a')
+            for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    clip.SetLength(byteRate > 0 ? (float)size / byteRate : 0f, BitConverter.ToInt32(b, 24));
-                    return;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly) continue;
+                    if (f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.GetValue(owner) is object settings)
+                        foreach (var a in f.FieldType.GetFields())	// its arrays as the scene file stores them: empty, not null
+                            if (a.FieldType.IsArray && a.GetValue(settings) == null) a.SetValue(settings, Array.CreateInstance(a.FieldType.GetElementType(), 0));
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || named.Contains(f.Name)) continue;
+                    if ((Object)f.GetValue(owner) != null) continue;
+                    f.SetValue(owner, Blank(f.FieldType, f.Name, owner.transform));
                 }
-                pos += 8 + size;
+        }
+
+        static Object Blank(Type type, string name, Transform parent)
+        {
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = parent.m_Children.Find(c => c.name == name)?.gameObject ?? Child(parent, name);
+                return type == typeof(GameObject) ? go : go.GetComponent(type) ?? go.AddComponent(type);
             }
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
+            var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return ctor != null ? (Object)ctor.Invoke(null) : null;
+        }
+
+        /// <summary>A blank's object: a child of parent, with a RectTransform under one.</summary>
+        internal static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name, parent.gameObject.m_IsAsset, parent is RectTransform);
+            go.transform.SetParent(parent, false);
+            return go;
         }
     }
 }

@@ -105,7 +105,8 @@ namespace UnityEngine
     }
 
     /// <summary>Fills objects from JSON: each key names a serialized field. Enums may be given by name or number;
-    /// a field of a UnityEngine.Object type takes {"path":"Child/Sub"} (inside the prefab being read),
+    /// a field of a UnityEngine.Object type takes "@Child/Sub" (an object of the prefab being read, by the path of
+    /// names from the object of the component filled; ".." is the parent, a leading "/" the prefab's root),
     /// {"resource":"path"} (Resources.Load), {"asset":"name"} or a plain name (from the same place as the file;
     /// for a Shader, Shader.Find). Fields the JSON leaves out keep their initial values.</summary>
     internal sealed class JsonFiller
@@ -113,6 +114,7 @@ namespace UnityEngine
         readonly Func<string, Type, Object> m_LoadAsset;
         readonly List<Action> m_Deferred = new List<Action>();
         internal GameObject m_PrefabRoot;
+        GameObject m_Owner;
 
         internal JsonFiller(Func<string, Type, Object> loadAsset) { m_LoadAsset = loadAsset; }
 
@@ -121,6 +123,13 @@ namespace UnityEngine
         {
             foreach (var a in m_Deferred) a();
             m_Deferred.Clear();
+        }
+
+        /// <summary>Fills a component of the prefab's object owner, whose paths start there.</summary>
+        internal void Fill(Component target, JsonObject json, GameObject owner)
+        {
+            m_Owner = owner;
+            Fill(target, json);
         }
 
         internal void Fill(object target, JsonObject json)
@@ -158,28 +167,23 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A reference {"path":...} into the prefab is set once the whole tree exists.</summary>
+        /// <summary>A reference "@..." into the prefab is set once the whole tree exists.</summary>
         bool DeferPath(JsonNode node, Type type, Action<Object> set)
         {
-            if (!typeof(Object).IsAssignableFrom(type) || !(node is JsonObject r) || r["path"] == null) return false;
-            var path = (string)r["path"];
-            m_Deferred.Add(() => set(FindInPrefab(path, type)));
+            if (!typeof(Object).IsAssignableFrom(type) || !(node is JsonValue v) || !v.TryGetValue(out string path) || !path.StartsWith("@")) return false;
+            var owner = m_Owner;
+            m_Deferred.Add(() => set(FindInPrefab(owner, path.Substring(1), type)));
             return true;
         }
 
-        Object FindInPrefab(string path, Type type)
+        Object FindInPrefab(GameObject owner, string path, Type type)
         {
             if (m_PrefabRoot == null) return null;
-            var t = m_PrefabRoot.transform;
-            if (!string.IsNullOrEmpty(path) && path != ".")
+            var t = path.StartsWith("/") ? m_PrefabRoot.transform : owner.transform;
+            foreach (var part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
-                foreach (var part in path.Split('/'))
-                {
-                    Transform next = null;
-                    foreach (var c in t.m_Children) if (c.name == part) { next = c; break; }
-                    if (next == null) return null;
-                    t = next;
-                }
+                t = part == ".." ? t.m_Parent : t.m_Children.Find(c => c.name == part);
+                if (t == null) return null;
             }
             if (type == typeof(GameObject) || type == typeof(Object)) return t.gameObject;
             return t.gameObject.GetComponent(type);
