@@ -21,7 +21,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone => true;
-        public float progress => 1f;
     }
 
     public sealed class ResourceRequest : AsyncOperation
