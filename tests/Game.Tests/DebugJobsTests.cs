@@ -141,16 +141,17 @@ public class DebugJobsTests : IDisposable
     }
 
     // The map test: its first map (MAP_001_EV) has no 3D map, so none loads; the selection starts before
-    // it: Q goes round to the last (141), E from there to the first, E twice more chooses MAP_002_EV,
-    // LeftShift (start) loads it; then E and LeftShift load each label in turn, round to MAP_002_EV again.
+    // it at NONE, which LeftShift loads as no map; Q goes round to the last (141), E from there to the first,
+    // E twice more chooses MAP_002_EV, LeftShift (start) loads it; then E and LeftShift load each label in
+    // turn, round to MAP_002_EV again.
     [Fact]
     public void MapTest_QAndEChooseAMap_LeftShiftLoadsIt()
     {
-        string printed = Scene("MapTestManager", new Keys(new object[] { "wait 60", "Q 5",
+        string printed = Scene("MapTestManager", new Keys(new object[] { "wait 60", "LeftShift 8", "Q 5",
             () => Assert.StartsWith("マップ [" + (MapDataLabel)141 + "]", MapTestManager.I.mapNameCText.text),
             "E 5", "E", "E", "LeftShift", "wait 30" }.Concat(Enumerable.Repeat(new[] { "E 1", "LeftShift 8" }, 141).SelectMany(k => k)).ToArray()));
         Assert.Contains("[MapTestManager] AssetBundle名が存在していません", printed);
-        Assert.Contains("MAP_002_EV Load", printed);
+        Sys.InOrder(printed, "NONE Load", "MAP_002_EV Load");
         Assert.Equal(141, printed.Split(" Load END").Length - 1);
         Assert.DoesNotContain("Error", printed);
         Assert.True(Scene_Battle_Behaviour.R.battle.MapLoadEnd());
