@@ -80,23 +80,16 @@ static class BattleJobsRun
 	public static string Run(TextReader keys)
 	{
 		string save = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
-		var output = Console.Out;
-		var printed = new StringWriter();
 		try
 		{
-			Host.Reset();
-			Sys.ResetStatics();
-			Host.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
-			Host.PersistentDataPath = save;
-			Console.SetOut(printed);
-			if (Program.Boot(3600, keys) != 0) throw new InvalidOperationException("no title\n" + printed);
+			string printed = Sys.Play(out int code, save, keys);
+			if (code != 0) throw new InvalidOperationException("no title\n" + printed);
+			return printed;
 		}
 		finally
 		{
-			Console.SetOut(output);
 			if (Directory.Exists(save)) Directory.Delete(save, true);
 		}
-		return printed.ToString();
 	}
 
 	public static IEnumerable<string> Lines(string keys)

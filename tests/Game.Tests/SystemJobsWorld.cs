@@ -76,17 +76,20 @@ static class Sys
 
     /// <summary>A run of the start program: a fresh game boots on the shipped data and this test's save
     /// folder to the title, then the keys (one a line) are pressed. Returns what it printed, errors too.</summary>
-    public static string Play(out int code, params string[] keys)
+    public static string Play(out int code, params string[] keys) => Play(out code, Saves, new StringReader(string.Join("\n", keys)));
+
+    /// <summary>The same on the given save folder, with the keys read from a reader of the player's lines.</summary>
+    public static string Play(out int code, string saves, TextReader keys)
     {
         Host.Reset();
         ResetStatics();
         Host.DataPath = s_ShippedData;
-        Host.PersistentDataPath = Saves;
+        Host.PersistentDataPath = saves;
         var (output, error) = (Console.Out, Console.Error);
         var printed = new StringWriter();
         Console.SetOut(printed);
         Console.SetError(printed);
-        try { code = Program.Boot(3600, new StringReader(string.Join("\n", keys))); }
+        try { code = Program.Boot(3600, keys); }
         finally { Console.SetOut(output); Console.SetError(error); }
         return printed.ToString();
     }
