@@ -89,14 +89,15 @@ public class DebugJobsTests : IDisposable
         return row;
     }
 
-    // The developer test scene opened through the start with the player's keys; the start's output.
+    // The developer test scene opened through the start with the player's keys; the start's output, errors too.
     static string Scene(string name, Keys keys)
     {
-        var output = Console.Out;
+        var (output, error) = (Console.Out, Console.Error);
         var printed = new StringWriter();
         Console.SetOut(printed);
+        Console.SetError(printed);
         try { Assert.Equal(0, Program.Boot(0, keys, name)); }
-        finally { Console.SetOut(output); }
+        finally { Console.SetOut(output); Console.SetError(error); }
         return printed.ToString();
     }
 
