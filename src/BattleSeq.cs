@@ -671,6 +671,9 @@ public class Seq_Battle_Turn : SeqBase
 		//キャラがいるマスなら×
 		if(map.GetCharaInfo(true) != null)	return false;
 
+		//登場予定のキャラがいるマスなら×
+		if(m_AForcePosList.Contains(new Vector2Int(x, y)))	return false;
+
 		//オブジェクトがあるマスなら×
 		if(Scene_Battle_Behaviour.R.battle.GetMapObject(x, y) != null)		return false;
 
