@@ -49,6 +49,12 @@ public class Battle_ArrowPath
             {
                 return true;
             }
+
+            // 高さが増えない場合は一度だけ判定する
+            if (add_height <= 0)
+            {
+                break;
+            }
         }
 
         return false;
