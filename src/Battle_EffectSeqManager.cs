@@ -162,13 +162,12 @@ public class Battle_EffectSeqManager
 					break;
 				}
 			}
-			else if( m_AnimationHash > 0 )
+			else
 			{
 				var animatorState = m_pUseChara.Model.GetAnimatorStateInfo();
 				// Two-step state tracking. State 0 waits until the animator leaves the recorded
 				// state and stores the new hash. State 1 waits until that new state ends or its
-				// normalizedTime reaches 1.0. A recorded hash of zero or below skips this
-				// tracking, so a MOTION wait with no arrow would only end on the event.
+				// normalizedTime reaches 1.0.
 				if( m_AnimationState == 0 )
 				{
 					if( animatorState.shortNameHash != m_AnimationHash )
@@ -953,7 +952,7 @@ public class Battle_EffectSeqManager
 
 			float effect_time = effectParam.EndWaitTime;
 			// EndWaitTime 0 waits for the effect to die, and a positive value waits for that time.
-			// A negative value never breaks, so the loop runs until the effect object goes null.
+			// A negative value does not wait.
 			while( pInfo != null )
 			{
 				if( effect_time == 0.0f )
@@ -970,6 +969,10 @@ public class Battle_EffectSeqManager
 					{
 						break;
 					}
+				}
+				else
+				{
+					break;
 				}
 
 				yield return null;
