@@ -260,8 +260,8 @@ public class Battle_UIMenu : MonoBehaviour
 		BustupDestroy();
 		m_UIAnimation.SetDisable();
 		RLib.SetSelfActive(m_UIAnimation.gameObject, false);
-		// The canvas is left enabled on close, the same as on open.
-		Scene_Battle_Behaviour.R.uiMenuCanvas.enabled = true;
+		// The canvas is disabled on close and enabled again on open.
+		Scene_Battle_Behaviour.R.uiMenuCanvas.enabled = false;
 	}
 
 	/// <summary>
