@@ -200,10 +200,10 @@ public class BuildParam
         public static readonly string productName_en = "Cross Tails";
         public static readonly int parentalLevel_en = 4;
         public static readonly int npAgeRating_en = 10;
-        public static readonly string npTitleDatPath_en = "Assets/PublishData/PS4/en/nptitle.dat";
-        public static readonly string startupImagePath_en = "Assets/PublishData/PS4/en/pic1.png";
-        public static readonly string saveDataImagePath_en = "Assets/PublishData/PS4/en/SaveIcon.png";
-        public static readonly string gameIconImagePath_en = "Assets/PublishData/PS4/en/icon0.png";
+        public static readonly string npTitleDatPath_en = "Assets/PublishData/PS5/en/nptitle.dat";
+        public static readonly string startupImagePath_en = "Assets/PublishData/PS5/en/pic1.png";
+        public static readonly string saveDataImagePath_en = "Assets/PublishData/PS5/en/SaveIcon.png";
+        public static readonly string gameIconImagePath_en = "Assets/PublishData/PS5/en/icon0.png";
         public static readonly string saveDataTitle_en = "Cross Tails";
         public static readonly string saveDataDetail_en = "SaveData";
         // PARAM.SFO(パッチ版)
