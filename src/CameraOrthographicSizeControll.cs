@@ -33,7 +33,7 @@ public class CameraOrthographicSizeControll : MonoBehaviour
 			float size = orthographicSize;
 			if (Screen.width * 9 < Screen.height * 16)
 			{
-				size = orthographicSize * (Screen.width * 9) / (Screen.height * 16);
+				size = orthographicSize * (Screen.height * 16) / (Screen.width * 9);
             }
 
 			if (target.orthographicSize != size)
