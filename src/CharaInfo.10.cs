@@ -131,11 +131,11 @@ public partial class CharaInfo
         int mag = GetSkillParamA(skill_label);
         int max = GetSkillParamB(skill_label);
 
-        // The count is capped at param B, so the top value is mag * (max - 1). Example: mag 5, max
-        // 4, num 3 gives 10.
+        // The count is capped at param B, so the top value is mag * max. Example: mag 5, max
+        // 4, num 3 gives 15.
         if (num>max) { num=max; }
 
-        return  mag * (num-1);
+        return  mag * num;
     }
 
     /// <summary>
