@@ -760,6 +760,8 @@ public partial class CharaInfo
 			}
 		}
 
+		if ( slot >= s.EquipPassive.Length ) { return false; }
+
 		s.EquipPassive[ slot ] = skill_label;
 		return true;
 	}
