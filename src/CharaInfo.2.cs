@@ -77,6 +77,7 @@ public partial class CharaInfo
 			// overwritten with -2.
 			Scene_Battle_Behaviour.R.battle.RemoveMapChara( s.PosX, s.PosY );
 			s.BattleFlag = eBattleChara.OFF;
+			bool boost = s.Boost;
 			s.Boost = false;
 			s.PosX = -2;
 			s.PosY = -2;
@@ -136,9 +137,7 @@ public partial class CharaInfo
 						{
 							int memori = pDmgSrc.GetParam(eCharaParam.MP) * par1 / 100;
 							pDmgSrc.SetDamageView( StateLabel.VIEW_MP_HEAL, memori );
-							// The MP share is also passed to AddHP, so both amounts are taken from
-							// HP.
-							pDmgSrc.AddHP( -memori );
+							pDmgSrc.AddMP( -memori );
 						}
 					}
 				}
@@ -181,7 +180,7 @@ public partial class CharaInfo
 				if( enemy_data_screp.DropItem[dropLoop] == ItemLabel.NONE && enemy_data_screp.DropEquip[dropLoop] == EquipLabel.NONE ) per = 0;
 				// Boost doubles the final chance after the bonuses are added. For example, 15 + 5
 				// becomes 40.
-				if(s.Boost){ per *=2; }
+				if(boost){ per *=2; }
 
 				// デバッグ100%
 				if( per > 0 && StaticParam.GetDebugEnable(eDebugSave.DROP100) ){
@@ -205,7 +204,7 @@ public partial class CharaInfo
 			}
 			if( enemy_data_screp.DropRune != DropRuneLabel.NONE && enemy_data_screp.DropRuneNum > 0 ){
 				int per = enemy_data_screp.DropRunePar + drop_add_par;
-				if(s.Boost){ per *=2; }
+				if(boost){ per *=2; }
 				// デバッグ100%
 				if( per > 0 && StaticParam.GetDebugEnable(eDebugSave.DROP100) ){
 					per = 100;
