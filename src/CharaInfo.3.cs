@@ -451,9 +451,12 @@ public partial class CharaInfo
 	public void SetJobRank(JobLabel job_label, int set_rank, bool set_flag = false)
 	{
 		CharaJobInfo job = GetJobInfo(job_label);
-		// The error is only logged. The method keeps running, so job below would be null and fail
-		// on the next access.
-		if (job == null) Debug.LogError("習得出来ないジョブです >> " + job_label.ToString() + " set_rank = " + set_rank);
+		// The error is logged and the method stops here, since there is no job entry to update.
+		if (job == null)
+		{
+			Debug.LogError("習得出来ないジョブです >> " + job_label.ToString() + " set_rank = " + set_rank);
+			return;
+		}
 
 		// 一応次に必要になるJPが足りていない時は足りるようにしてる
 		if (set_rank > 0)
@@ -793,10 +796,10 @@ public partial class CharaInfo
 	public void ChangeJob(int change_slot, JobLabel set_label)
 	{
 		// ジョブ条件開放されていなかったら終わる
-		if (CheckJobOpen(set_label) == false) return;
+		if (set_label == JobLabel.NONE ? change_slot != (int)eCharaJob.SUB : CheckJobOpen(set_label) == false) return;
 
 		// UNIQUEジョブは着脱不可
-		if (GetUniqueJob() == set_label) return;
+		if (set_label != JobLabel.NONE && GetUniqueJob() == set_label) return;
 
 		JobLabel mainjob = GetMainJob();
 		JobLabel subjob  = GetSubJob();
