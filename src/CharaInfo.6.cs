@@ -156,7 +156,7 @@ public partial class CharaInfo
 
 		if( ScpManager.IsActive() == true && ScpManager.I.isEnable() == true )
 		{
-			if( Model.GetEquipRendererEnable() == false ) { m_AnimationParam.IdleType = eEquipIdle.NORMAL; }
+			if( Model != null && Model.GetEquipRendererEnable() == false ) { m_AnimationParam.IdleType = eEquipIdle.NORMAL; }
 			if( m_EventViewFlag == true ) { m_AnimationParam.IdleType = eEquipIdle.EVENT; }
 		}
 
