@@ -308,9 +308,9 @@ public partial class CharaInfo
             //鈍足状態
             if (IsState(StateLabel.BAD_SLOW))
             {
-                // Slow replaces the whole computed value with two squares, including bonuses from
+                // Slow replaces the whole computed value with one square, including bonuses from
                 // states and skills. Immobility is checked afterwards, so it still wins over slow.
-                num = 2 * 10; //1マス
+                num = 1 * 10; //1マス
             }
 
             //移動不可
