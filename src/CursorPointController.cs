@@ -57,9 +57,9 @@ public class CursorPointController : MonoBehaviour
 		}
 
 		//ポインタが常に下に来るように調整する
-		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.L)].gameObject, true);
-		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.R)].gameObject, true);
-		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.U)].gameObject, true);
+		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.L)].gameObject, false);
+		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.R)].gameObject, false);
+		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.U)].gameObject, false);
 		lorriMex.RLib.SetSelfActive(rendererList[GetDirect(eTYPE.D)].gameObject, true);
 	}
 
