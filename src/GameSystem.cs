@@ -717,11 +717,15 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 	{
 		StartCoroutine( _PressFlagInitWait(wait_time));
 	}
+	int		m_PadLockCount	= 0;
+	bool	m_PadLockBefore	= true;
 	IEnumerator _PressFlagInitWait(float wait_time)
 	{
-		// The previous flag is restored after the wait. If SetPadEnable is called during the wait,
-		// that value is overwritten when the wait ends.
-		bool	before_flag	= m_PadEnable;
+		// The flag from before the first overlapping wait is restored after the last one ends. If
+		// SetPadEnable is called during the wait, that value is overwritten when the wait ends.
+		bool	before_flag	= (m_PadLockCount == 0) ? m_PadEnable : m_PadLockBefore;
+		m_PadLockBefore		= before_flag;
+		m_PadLockCount++;
 		m_PadEnable			= false;
 
 		// The wait counts down in unscaled time, so it still ends while the game's time scale is
@@ -732,7 +736,11 @@ public class GameSystem : SingletonMonoBehaviour<GameSystem> {
 			yield return null;
 		}
 
-		m_PadEnable			= before_flag;
+		m_PadLockCount--;
+		if(m_PadLockCount == 0)
+		{
+			m_PadEnable			= before_flag;
+		}
 	}
 
 	public bool         GetPad_Trigger(eKeyConfig key_config)
