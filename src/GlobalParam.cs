@@ -2136,13 +2136,12 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 			createRenderTexture.width != width || 
 			createRenderTexture.height != height)
 		{
-			// The new texture is fixed at 1920x1080 whatever width and height were computed, so
-			// the size check above compares against sizes this texture never takes, and the
-			// texture is rebuilt on every call whose scaled size is not 1920x1080.
+			// The new texture takes the computed width and height, so the size check above
+			// matches it on the next call with the same rate.
 			RenderTexture	temp	= new RenderTexture( templateRenderTexture );
 
-			temp.width	= 1920;
-			temp.height	= 1080;
+			temp.width	= width;
+			temp.height	= height;
 			
 			// Every registered camera and raw image is pointed at the new texture before the old
 			// one is released, so none of them is left holding a released texture.
