@@ -179,8 +179,8 @@ public class LightmapSetting {
             {
                 lightmaps[i] = new LightmapData();
                 lightmaps[i].lightmapColor = settingProperty.LightmapsColor[i];
-                lightmaps[i].lightmapDir = settingProperty.LightmapsDir[i];
-                lightmaps[i].shadowMask = settingProperty.ShadowMask[i];
+                lightmaps[i].lightmapDir = (settingProperty.LightmapsDir != null && i < settingProperty.LightmapsDir.Length) ? settingProperty.LightmapsDir[i] : null;
+                lightmaps[i].shadowMask = (settingProperty.ShadowMask != null && i < settingProperty.ShadowMask.Length) ? settingProperty.ShadowMask[i] : null;
             }
             LightmapSettings.lightmaps = lightmaps;
         } else {
