@@ -126,7 +126,10 @@ public class MapCharaWeaponModelController : MonoBehaviour
     {
         for (int i = 0; i < m_XWeaponTrailList.Count; i++)
         {
-            m_XWeaponTrailList[i].Deactivate();
+            if (m_XWeaponTrailList[i] != null)
+            {
+                m_XWeaponTrailList[i].Deactivate();
+            }
         }
     }
 
