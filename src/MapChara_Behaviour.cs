@@ -662,6 +662,8 @@ public class MapChara_Behaviour : MonoBehaviour
             RLib.Destroy(m_3DModelCon.gameObject);
         }
         m_3DModelCon = null;
+        //適用済みの色を無効化（次のモデルで必ず再適用）
+        m_SetColor = new Color(float.NaN, float.NaN, float.NaN, float.NaN);
 
         //バーを非表示
         if (hpBarController != null)
