@@ -520,12 +520,22 @@ public class	SaveDataSlot : SaveDataBase
 	{
 		m_Busy = true;
 
-		await Task.Run( () =>
+		try
 		{
-			FuncCreateCopy( pRet );
-		} );
-
-		m_Busy = false;
+			await Task.Run( () =>
+			{
+				FuncCreateCopy( pRet );
+			} );
+		}
+		catch( Exception e )
+		{
+			Debug.LogException( e );
+			throw;
+		}
+		finally
+		{
+			m_Busy = false;
+		}
 	}
 
 	/// <summary>
