@@ -43,7 +43,7 @@ public class Scene_System_Behaviour : MonoBehaviour
     public static readonly Color DEFAULT_COLOR = Color.black;
     
     /// <summary>
-    /// Starts positive so the first fade call is not skipped; each fade then overwrites it with its
+    /// Starts positive; each fade then overwrites it with its
     /// own duration.
     /// </summary>
     private float m_FadeTime  = 0.1f;
@@ -136,9 +136,10 @@ public class Scene_System_Behaviour : MonoBehaviour
     {
         // Skipped with no animation when the screen is already clear; the fade color is then left
         // unchanged.
-        if ( m_FadeTime <= 0f || m_FadeSetAlpha == 0f) 
+        if ( fade_time <= 0f || m_FadeSetAlpha == 0f) 
         {
             m_FadeEndAlpha = 0f;
+            m_FadeState    = eFadeState.FadeIn;
             _FadeEnd();
             return;
         }
@@ -175,9 +176,11 @@ public class Scene_System_Behaviour : MonoBehaviour
     public void StartFadeOut(float fade_time, Color fade_color)
     {
         // Skipped with no animation when the screen is already fully covered.
-        if ( m_FadeTime <= 0f || m_FadeSetAlpha == 1f) 
+        if ( fade_time <= 0f || m_FadeSetAlpha == 1f) 
         {
+            if ( m_FadeSetAlpha != 1f ) m_FadeImage.SetFadeColor(fade_color);
             m_FadeEndAlpha = 1f;
+            m_FadeState    = eFadeState.FadeOut;
             _FadeEnd();
             return;
         }
