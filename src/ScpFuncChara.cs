@@ -189,7 +189,7 @@ public class ScpFuncChara
 					return 0;
 				}
 
-			case "REGIST,":
+			case "REGIST":
 				{
 					string chara_type = data.list[data.listPos];
 					data.listPos++;
@@ -1083,7 +1083,8 @@ public class ScpFuncChara
 		}
 		// This mark is why bFORCE calls ParamReset(eMapReset.CLEN) before the search; if that
 		// reset were skipped, stale marks from an earlier search would hide free cells.
-		if (pMap != null) pMap.MoveCheck = 1;
+		if (pMap == null || pMap.MoveCheck != 0) return null;
+		pMap.MoveCheck = 1;
 
 		// 右隣
 		pMap = GetForcePos(pChara, x + 1, y);
