@@ -10,6 +10,7 @@ public class ScpFuncCsl
     public int func(ScpCopyData scp_data, int line_pos)
     {
         var data = scp_data.line[line_pos];
+        int start_pos = data.listPos;
 
         // pass冗長コード
         data.listPos += 2;
@@ -118,6 +119,7 @@ public class ScpFuncCsl
 
                     // State is left unchanged so the same line is processed again on the next
                     // call.
+                    data.listPos = start_pos;
                     return 0;
                 }
             case "SET":
