@@ -146,6 +146,15 @@ public class ScpFuncMap
 						return 0;
 					}
 
+					// 全モデル読み込み待ち
+					for (int i = 0; i < m_MapObjectInfo.EnemyList.Count; i++)
+					{
+						if (ScpManager.I.createList[i].isLoad)
+						{
+							return 0;
+						}
+					}
+
 					// 敵生成
 					for (int i = 0; i < m_MapObjectInfo.EnemyList.Count; i++)
 					{
