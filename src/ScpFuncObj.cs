@@ -61,9 +61,10 @@ public class ScpFuncObj
 			case "DELETE_EVENT":
 				//[DELETE_EVENT,event_02,1,1]
 				{
-					// The event name argument is not read; x is read from the slot where the name
-					// sits, so removal is by tile and the name in the example is not used for
-					// matching.
+					// The event name argument is skipped; removal is by tile and the name in the
+					// example is not used for matching.
+					line.listPos++;
+
 					int x = ScpManager.I.GetParam(line);
 					line.listPos++;
 
