@@ -929,6 +929,8 @@ public class ScpManager : SingletonMonoBehaviour<ScpManager>
 						{
 							scpLineData.listPos++;
 						}
+						scpLineData.listPos++;
+						break;
 					}
 					scpLineData.listPos++;
 				}
