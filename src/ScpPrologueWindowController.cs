@@ -151,6 +151,9 @@ public class ScpPrologueWindowController : MonoBehaviour
 
             //	終わるのを待つ
             while (m_UIAnimation.IsAnimation()) yield return null;
+
+            // A newer fade-in took over the panel; keep it shown.
+            if (m_UIAnimation.GetAnimationType() != m_EndAnimation) yield break;
         }
 
         SetActive(false);
