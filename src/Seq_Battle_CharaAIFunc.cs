@@ -337,9 +337,9 @@ public class Seq_Battle_CharaAIFunc : SeqBase
 
                 //開始位置のカーソルを指定した位置にする
                 m_pChara.InitLenMove();
-                // The range and path are rebuilt with the cursor on the target square, and
+                // The range is rebuilt from the unit's square with the cursor on the target square, and
                 // SetMoveTarget fills the move list used by MovePosUpdate.
-                m_pChara.SetLenMove(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY, -1, false);
+                m_pChara.SetLenMove(m_pChara.s.PosX, m_pChara.s.PosY, -1, false);
                 m_pChara.SetMoveTarget(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY, false);
                 //移動が確定
                 if (m_pChara.GetMoveListCount() <= 0)
