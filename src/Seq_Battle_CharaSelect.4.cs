@@ -24,6 +24,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			// An empty command list would leave the cursor at -1 after wrapping and make the
 			// ATTACK check below index out of range.
 			int max = m_CommandList.Count;
+			if (max == 0) {
+				return true;
+			}
 
 			if (SingletonMonoBehaviour<GameSystem>.I.GetPad_Repeat(rPad.U)) {
 				m_CommandSelect--;
