@@ -1338,14 +1338,15 @@ public class Seq_Battle_CharaSet : SeqBase
 		int now_pos_no = _GetMapPosNo(x, y);
 		int first_pos_no = now_pos_no;
 		// The cursor is off every start tile, so a starting index is made up. Stepping forward
-		// from -1 reaches index 0 first, and the walk gives up when it reaches the last index.
-		if (now_pos_no == -1 && direct == 1) { first_pos_no = data.StartPos.Count - 1; now_pos_no = -1; }
-		// Stepping back from 1 reaches index 0 first, and the walk gives up when it comes round to
-		// index 1 again.
-		if (now_pos_no == -1 && direct == -1) { first_pos_no = 1; now_pos_no = 1; }
+		// from -1 reaches index 0 first, and the walk gives up once every tile has been checked.
+		if (now_pos_no == -1 && direct == 1) { first_pos_no = -1; now_pos_no = -1; }
+		// Stepping back from 1 reaches index 0 first, and the walk gives up once every tile has
+		// been checked.
+		if (now_pos_no == -1 && direct == -1) { first_pos_no = -1; now_pos_no = 1; }
 		// With `direct` 0 and the cursor off the start tiles, the code falls through to the loop.
 		// There, now_pos_no stays -1 and is clamped to the last index.
 		if (direct == 0 && now_pos_no != -1) { return data.StartPos[now_pos_no]; }
+		int loop_num = 0;
 		while (true)
 		{
 			now_pos_no += direct;
@@ -1354,6 +1355,7 @@ public class Seq_Battle_CharaSet : SeqBase
 			// Checked before the tile test, so the starting tile itself is never returned by the
 			// loop. Callers get StartPos[0] when no other tile is free.
 			if (first_pos_no == now_pos_no) { return data.StartPos[0]; }
+			if (++loop_num > data.StartPos.Count) { return data.StartPos[0]; }
 			MapInfo map = m_Battle.GetMapData(data.StartPos[now_pos_no].x, data.StartPos[now_pos_no].y);
 			if (map == null) { continue; }
 			if (map.GetCharaInfo() != null) { continue; }
