@@ -244,8 +244,6 @@ public class Seq_Battle_CharaStart : SeqBase
         m_Active.s.isDeffence = false;
         m_Active.SetIsGuard();
 
-        m_Active.s.WaitBonusFlag = true;
-
         // BlockGatsu stays set for the whole start-of-turn run and is cleared near the end. The
         // early return for a summon whose source unit is down leaves it set.
         m_Active.BlockGatsu = true;
@@ -586,9 +584,9 @@ public class Seq_Battle_CharaStart : SeqBase
                 if (turn_recovery != 0)
                 {
                     m_Active.SetDamageView(StateLabel.VIEW_HP_HEAL, turn_recovery, false, SystemTextLabel.NONE);
-                    // AddHP is called with the heal negated, the same call and sign the damage
-                    // steps use with a positive amount. The popup shows it as a heal, so keep the
-                    // view label and this call in step if either changes.
+                    // Heal amounts are negative, as in the heal skills and items, so AddHP gets
+                    // the amount negated and the popup shows it as "+". Keep the view label and
+                    // this call in step if either changes.
                     m_Active.AddHP(-turn_recovery);
 
                     while (m_Active.IsDamageView()) { yield return null; }
@@ -645,9 +643,9 @@ public class Seq_Battle_CharaStart : SeqBase
                 if (dmg != 0)
                 {
                     m_Active.SetDamageView(StateLabel.VIEW_MP_HEAL, dmg, false, SystemTextLabel.NONE);
-                    // The MP amount is subtracted through AddMP(-dmg) but shown with the MP heal
-                    // view. The label and the sign here go together, so changing one alone makes
-                    // the popup disagree with the change in MP.
+                    // The MP heal is negative like the HP heal above, so AddMP(-dmg) raises MP
+                    // and the MP heal view shows "+". The label and the sign here go together, so
+                    // changing one alone makes the popup disagree with the change in MP.
                     m_Active.AddMP(-dmg);
 
                     while (m_Active.IsDamageView()) { yield return null; }
@@ -854,6 +852,8 @@ public class Seq_Battle_CharaStart : SeqBase
 
         //MP補助系補正リセット
         m_Active.s.SubMpReco = 0;
+
+        m_Active.s.WaitBonusFlag = true;
 
         m_Active.BlockGatsu = false;
 
@@ -1136,8 +1136,8 @@ public class Seq_Battle_CharaStart : SeqBase
         if (pChara.s.HpNow <= 0 || pChara.s.BattleFlag != eBattleChara.MAP) return;
 
         pChara.SetDamageView(StateLabel.VIEW_MP_HEAL, param, false, SystemTextLabel.NONE);
-        // The MP gain is also passed to AddMP negated, matching the call in the turn MP step. The
-        // view label and the sign must be changed together.
+        // The MP heal is negative and is passed to AddMP negated, matching the call in the turn MP
+        // step. The view label and the sign must be changed together.
         pChara.AddMP(-param);
     }
 }
