@@ -4043,6 +4043,13 @@ public class Seq_Battle_Func : SeqBase
 
           // Counter damage scales with GetRefAtkParam instead of the fixed 100 plus bonuses used
           // by normal attacks. Critical hits are turned off below, while guarding still applies.
+          for (int no1 = 0; no1 < 2; no1++)
+          {
+            if (m_RefDamage[no1] == null) { m_RefDamage[no1] = new DamageInfo(); }
+
+            m_RefDamage[no1].Initialize();
+          }
+
           m_RefDamage[0] = MBattle.GetDamageAtk(m_RefActive, m_RefTarget, m_RefActive.GetRefAtkParam(), m_RefActive.GetAttackRegiType(), eDamageTarget.HP);
           // Paralysis on the unit being hit forces a sure hit. This comes after the
           // perfect-evasion check, so it overrides that check.
