@@ -721,6 +721,7 @@ public class Seq_WorldMap_MenuForce : SeqBase
 		m_Force.charaNum.EndAnimation();
         DisableCharaInfo();
         m_Force.charaAddList.EndAnimation();
+		BustupEndAnimation();
 		SetPhase((int)ePhase.TOP);
 		// キーアナウンス
 		KeyAnnounceUpdate();
