@@ -505,8 +505,8 @@ public class SkillFuncBase
     /// </summary>
     protected void DeleteSummonChara(CharaLabel parent_chara, StateLabel state_label, CharaLabel chara_label)
     {
-        // The list shrinks inside this loop. After a Remove the next element moves into slot i and
-        // is skipped, so two adjacent matches are not both removed in one call.
+        // The list shrinks inside this loop. After a Remove the next element moves into slot i, so
+        // i is stepped back to check that element as well.
         for( int i = 0; i < GlobalParam.I.BattlePlayerList.Count; ++i )
         {
             CharaInfo pSumChara = GlobalParam.I.BattlePlayerList[i];
@@ -521,6 +521,7 @@ public class SkillFuncBase
             pSumChara.s.PosY = -2;
             pSumChara.SetMapCharaActive(false);
             GlobalParam.I.BattlePlayerList.Remove(pSumChara);
+            --i;
             GlobalParam.I.PlayerList.Remove(pSumChara);
             pSumChara.DestroyMapCharaController();
         }
