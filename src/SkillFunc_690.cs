@@ -59,9 +59,9 @@ public class SkillFunc_690 : SkillFuncBase
 		if(StateCheck(pTarget, StateLabel.NONE, sc))
 		{
 			pTarget.SkillViewFlag = true;
-			// The buff-block lasts 2 turns; the spirit-down below takes ParamB as its strength and
+			// The buff-block lasts 3 turns; the spirit-down below takes ParamB as its strength and
 			// lasts 4.
-			pTarget.SetStateParam(StateLabel.DEB_BUFF_NG, 0, eTurnType.TURN, 2, pUse, true);
+			pTarget.SetStateParam(StateLabel.DEB_BUFF_NG, 0, eTurnType.TURN, 3, pUse, true);
 			pTarget.EffectPlay(DF.DEB_EFFECT_ETC, eEffecPos.BASE);
 			yield return WaitTime(0.4f);
 		}
