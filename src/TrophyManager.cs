@@ -28,7 +28,7 @@ public class TrophyManager
 
         if (m_CodeList.Count > 0)
         {
-            AwardTrophy(m_CodeList[0]);
+            GameSystem.I.StartCoroutine(UnlockTrophy(m_CodeList[0]));
 
             m_CodeList.RemoveAt(0);
         }
