@@ -56,10 +56,11 @@ public class UIBeastPower : MonoBehaviour
     private int m_FungNew = 0;
 
     /// <summary>
-    /// One coroutine slot is shared by the fly, lamp and burn-out effects, so starting any of them
-    /// stops whichever is running.
+    /// One coroutine slot is shared by the lamp and burn-out effects, so starting either of them
+    /// stops whichever is running; the fly effect uses its own slot.
     /// </summary>
     private IEnumerator m_IEnumerator;
+    private IEnumerator m_MoveEnumerator;
 
     private BattleEffectInfo m_EffectInfo;
 
@@ -95,6 +96,8 @@ public class UIBeastPower : MonoBehaviour
     {
         if (m_IEnumerator != null) StopCoroutine(m_IEnumerator);
         m_IEnumerator = null;
+        if (m_MoveEnumerator != null) StopCoroutine(m_MoveEnumerator);
+        m_MoveEnumerator = null;
         m_FungNow = 0;
         m_FungNew = 0;
         if (m_EffectInfo != null)
@@ -191,11 +194,11 @@ public class UIBeastPower : MonoBehaviour
         easingLerpMove.SetParam(start_position, end_position, set_time, EasingLerps.EasingLerpsType.Sine, EasingLerps.EasingInOutType.EaseInOut);
         m_EffectInfo.Play(false, false);
 
-        // Replaces any lamp or burn-out coroutine in progress; a second fly before the first lands
+        // Replaces any fly coroutine in progress; a second fly before the first lands
         // drops the first one's add_param.
-        if (m_IEnumerator != null) StopCoroutine(m_IEnumerator);
-        m_IEnumerator = IMove(easingLerpMove, add_param);
-        StartCoroutine(m_IEnumerator);
+        if (m_MoveEnumerator != null) StopCoroutine(m_MoveEnumerator);
+        m_MoveEnumerator = IMove(easingLerpMove, add_param);
+        StartCoroutine(m_MoveEnumerator);
     }
 
     private IEnumerator IMove(EasingLerpVector3 easingLerpMove, int add_param)
@@ -216,7 +219,7 @@ public class UIBeastPower : MonoBehaviour
             // them.
             SetFangParam(m_FangParam + add_param);
         }
-        m_IEnumerator = null;
+        m_MoveEnumerator = null;
     }
 
     // 演出
