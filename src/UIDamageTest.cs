@@ -257,9 +257,9 @@ public class UIDamageTest : MonoBehaviour
 			return;
 		}
 
-		// DF.DAMAGE_NONE is passed unnegated here; SetDamageParam treats both signs of it as
+		// DF.DAMAGE_NONE is passed negated here, matching the sign SetParam compares against for
 		// "none".
-		SetParam( pTestInfo.hit, -1, DF.DAMAGE_NONE, DF.DAMAGE_NONE, false, false );
+		SetParam( pTestInfo.hit, -1, -DF.DAMAGE_NONE, -DF.DAMAGE_NONE, false, false );
 
 		StartAnimation();
 	}
