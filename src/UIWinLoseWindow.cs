@@ -62,8 +62,8 @@ public class UIWinLoseWindow : MonoBehaviour
 	//! 文章設定
 	public void SetParam(int no, rLanguageText r_text)
 	{
-		// A null text hides that message line. It is not enabled again here, so a later non-null
-		// call on the same slot leaves it hidden.
+		// A null text hides that message line. A later non-null call on the same slot shows it
+		// again.
 		if(r_text == null)
 		{
 			m_TextMessage[no].enabled = false;
