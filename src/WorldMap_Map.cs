@@ -191,9 +191,9 @@ public class WorldMap_Map : MonoBehaviour
     {
         move_pos.z = cursolObject.transform.position.z;
 
-        // The start is the local position, but the end is later applied as a world position
-        // through SetCursolPos.
-        movePositionStart = cursolObject.transform.localPosition;
+        // The start is the world position, matching the end that is later applied as a world
+        // position through SetCursolPos.
+        movePositionStart = cursolObject.transform.position;
         movePositionEnd   = move_pos;
         moveNowTime       = 0f;
         m_MoveFuncTimeScale = func_scale_time;
