@@ -31,10 +31,10 @@ namespace lorriMex
 		}
 
 		void Start() {
-			if( m_Renderer == null ) return;
+			if( m_Renderer == null || m_SetRenderQueue == -1 ) return;
 			if( m_Renderer.sharedMaterial != null ) {
 				// renderer.material gives this renderer its own copy, so the shared asset keeps
-				// its queue. A value of -1 makes the material use its shader's queue.
+				// its queue. A value of -1 leaves the materials untouched.
 				m_Renderer.material.renderQueue = m_SetRenderQueue;
 			}
 
