@@ -105,7 +105,7 @@ namespace lorriMex
         Texture2D xTex = _GetData(assetBundleName, fileName) as Texture2D;        
         // The rectangle covers the whole texture, for example 256x128 gives Rect(0,0,256,128).
         // xTex is null when nothing was cached.
-        return Sprite.Create(xTex, new Rect(0, 0, xTex.width, xTex.height), Vector2.zero) as T;
+        return xTex == null ? null : Sprite.Create(xTex, new Rect(0, 0, xTex.width, xTex.height), Vector2.zero) as T;
       }
       
       return _GetData(assetBundleName, fileName) as T;
