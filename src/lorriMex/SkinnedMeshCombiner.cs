@@ -97,6 +97,8 @@ public class SkinnedMeshCombiner : MonoBehaviour
 				// Every index used by a vertex weight needs a matching root bone name, or the
 				// dictionary lookup throws KeyNotFoundException. For example, part bone 2 named
 				// like root bone 5 turns boneIndex0 = 2 into 5.
+				for (int nSubMeshNo = 0; nSubMeshNo < skinnedMeshRenderer.sharedMesh.subMeshCount; ++nSubMeshNo)
+				{
 				foreach (BoneWeight boneWeight in skinnedMeshRenderer.sharedMesh.boneWeights)
 				{
 					BoneWeight _boneWeight = boneWeight;
@@ -110,10 +112,12 @@ public class SkinnedMeshCombiner : MonoBehaviour
 				// SkinnedMeshRenderer から CombineInstance を作る
 				CombineInstance combineInstance = new CombineInstance();
 				combineInstance.mesh = skinnedMeshRenderer.sharedMesh;
+				combineInstance.subMeshIndex = nSubMeshNo;
 				// Meshes are baked in world space, so the bind poses below also come from world
 				// matrices.
 				combineInstance.transform = skinnedMeshRenderer.transform.localToWorldMatrix;
 				m_CombineInstances.Add(combineInstance);
+				}
 
 				// 事後処理のために、使い終わった GameObject を破棄しておく
 				lorriMex.RLib.Destroy(skinnedMeshRenderer.gameObject, 0f);
@@ -129,6 +133,10 @@ public class SkinnedMeshCombiner : MonoBehaviour
 		}
 
 		// 事後処理
+		if (m_SkinnedMeshRenderer.sharedMesh != null)
+		{
+			UnityEngine.Object.Destroy(m_SkinnedMeshRenderer.sharedMesh);
+		}
 		m_SkinnedMeshRenderer.sharedMesh = new Mesh();
 		// mergeSubMeshes is false, so each source submesh stays separate and lines up one-to-one
 		// with the materials gathered in the same order.
@@ -214,6 +222,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 					sks[i] = null;
 				}
 			}
+			m_RootBoneDictionaryList.Clear();
 			for (int nBoneNo = 0; nBoneNo < m_RootBoneList.Count; ++nBoneNo)
 			{
 				// Dictionary.Add throws if two root bones share a name, so bone names must be

@@ -157,15 +157,18 @@ namespace UnityEngine
     {
         public Mesh mesh { get; set; }
         public Matrix4x4 transform { get; set; }
+        public int subMeshIndex { get; set; }
     }
 
     public sealed class Mesh : Object
     {
         [SerializeField] BoneWeight[] m_BoneWeights = new BoneWeight[0];
         [SerializeField] Matrix4x4[] m_Bindposes = new Matrix4x4[0];
+        [SerializeField] int m_SubMeshCount = 1;
 
         public BoneWeight[] boneWeights { get => (BoneWeight[])m_BoneWeights.Clone(); set => m_BoneWeights = value != null ? (BoneWeight[])value.Clone() : new BoneWeight[0]; }
         public Matrix4x4[] bindposes { get => (Matrix4x4[])m_Bindposes.Clone(); set => m_Bindposes = value != null ? (Matrix4x4[])value.Clone() : new Matrix4x4[0]; }
+        public int subMeshCount => m_SubMeshCount;
 
         /// <summary>Takes over the bone weights and bind poses of the combined meshes (no geometry is kept).</summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
