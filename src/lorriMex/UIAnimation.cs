@@ -581,12 +581,9 @@ public class UIAnimation : MonoBehaviour
                     }
                     else
                     {
-                        // The callback is cleared after it is called, so it runs at most once per
+                        // The callback is cleared before it is called, so it runs at most once per
                         // start.
-                        if(m_Callback != null)
-                        {
-                            m_Callback();
-                        }
+                        Action callback = m_Callback;
                         m_Callback = null;
    
                         if(m_CanvasGroup.alpha == 0.0f)
@@ -600,6 +597,10 @@ public class UIAnimation : MonoBehaviour
                             }
                         }
                         m_Func = eFunc.NONE;
+                        if(callback != null)
+                        {
+                            callback();
+                        }
                     }
                 }
             }
