@@ -503,9 +503,9 @@ namespace lorriMex
         static readonly int m_HighlightColorPower       = Shader.PropertyToID("_HighlightColorPower");
         public static Color GetHighlightColor(this Material self)
         {
-            // Checks _HighlightColor but reads and writes the main material colour.
+            // Reads _HighlightColor when the shader has it.
             if(self.HasProperty(m_HighlightColor)) {
-                return self.color;
+                return self.GetColor(m_HighlightColor);
             }
             return Color.clear;
         }
@@ -513,7 +513,7 @@ namespace lorriMex
         public static void SetHighlightColor(this Material self, Color color)
         {
             if(self.HasProperty(m_HighlightColor)) {
-                self.color = color;
+                self.SetColor(m_HighlightColor, color);
             }
         }
 
