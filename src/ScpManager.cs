@@ -948,6 +948,7 @@ public class ScpManager : SingletonMonoBehaviour<ScpManager>
 						{
 							scpLineData.listPos++;
 						}
+						break;
 					}
 					scpLineData.listPos++;
 				}
