@@ -309,10 +309,7 @@ public class Seq_WorldMap_Idle : SeqBase
 				// スティックが動かされていない
 				if (x == 0 && y == 0)
 				{
-					// This compares the cursor's localPosition with the parent's world position,
-					// so it only means "already on the point" when the cursor's parent sits at the
-					// world origin.
-					if (Vector3.Distance(Scene_WorldMap_Behaviour.R.MAP.cursolObject.transform.localPosition, nearTemp.transform.parent.position) > 1)
+					if (Vector3.Distance(Scene_WorldMap_Behaviour.R.MAP.cursolObject.transform.position, nearTemp.transform.parent.position) > 1)
 					{
 						Scene_WorldMap_Behaviour.R.MAP.SetCursolMove(nearTemp.transform.parent.position, m_CursolMoveTime_Near);
 					
