@@ -480,11 +480,12 @@ public class UIAnimation : MonoBehaviour
             }
         }
 
-        if(m_Callback != null)
-        {
-            m_Callback();
-        }
+        Action callback = m_Callback;
         m_Callback = null;
+        if(callback != null)
+        {
+            callback();
+        }
     }
 
     /// <summary>
