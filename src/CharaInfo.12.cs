@@ -969,8 +969,9 @@ public partial class CharaInfo
 
         if (add < 0 && IsPassiveSkillToEquip(SkillLabel.SKILL_268_MAGE_DMGMPRECOVERY) == true)
         {
-            // add is negative here, so v is negative and this passive lowers MP in proportion to
-            // the damage. For example, -50 damage at 20 gives -10 MP.
+            // add is negative here, and the passive's rate is stored negative as the game's other
+            // recovery values are, so v is positive and this passive raises MP in proportion to
+            // the damage. For example, -50 damage at -20 gives +10 MP.
             int v = (add * GetSkillParamA(SkillLabel.SKILL_268_MAGE_DMGMPRECOVERY) / 100);
             AddMP(v);
         }

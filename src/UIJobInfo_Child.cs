@@ -12,8 +12,8 @@ public class UIJobInfo_Child : MonoBehaviour
 	[SerializeField] private TextMeshProUGUI m_TextParamNeed = null;
 
 	/// <summary>
-	/// Fills one unlock slot: the job that job_label opens at index pos and the rank of job_label
-	/// needed to open it.
+	/// Fills one requirement slot: the job at index pos of job_label's JobOpen list, which
+	/// job_label needs, and the rank of it that opening job_label takes.
 	/// </summary>
 	public void SetParam(CharaInfo pCharaInfo, JobLabel job_label , int pos , bool lock_view)
 	{
@@ -61,7 +61,7 @@ public class UIJobInfo_Child : MonoBehaviour
 				if ( !lock_view ) WrappingImage.SetIcon( m_IconImage , BaseIconLabel.COMMON_QUESTION , true );
 			}
 
-			// Shows the rank held in the unlocked job, red while it is below open_rank.
+			// Shows the rank held in the required job, red while it is below open_rank.
 			WrappingText.SetNum( m_TextParamNow , pCharaJobInfo.Rank4 , pCharaJobInfo.Rank4 < open_rank ? SetColorLabel.COLOR_TXT_RED : SetColorLabel.COLOR_TXT_BASE , true);
 			WrappingText.SetNum( m_TextParamNeed , open_rank , true);
 		}
