@@ -8,10 +8,12 @@ using Xunit;
 public class BattleJobsRulesTests : BattleJobsBase
 {
 	// A player's turns on the first stage, from the start with keys: CHARA_001 (at 2,1) is refused a
-	// tile up a 40 step, moves two squares, shows its status, strikes ENEMY_CAT01_01 (ATK 40 against
-	// DEF 20: 40 * 40 / 20 = 80 of its 100 HP) and ends facing right; CHARA_002 walks up and finishes it
-	// with its skill (5 MP); after the foes' turn CHARA_001 steps aside and heals CHARA_002 with a potion
-	// (30 HP, one of the three the script gave), and the map turns a quarter.
+	// tile up a 40 step (the map cursor shows one of its four direction pieces), moves two squares,
+	// shows its status (the menu canvas is off again once closed), strikes ENEMY_CAT01_01 (ATK 40
+	// against DEF 20: 40 * 40 / 20 = 80 of its 100 HP), which is given a counter that strikes back,
+	// and ends facing right; CHARA_002 walks up and finishes it with its skill (5 MP); after the foes'
+	// turn CHARA_001 steps aside and heals CHARA_002 with a potion (30 HP, one of the three the script
+	// gave), and the map turns a quarter.
 	[Fact]
 	public void PlayerUnitMovesStrikesUsesSkillAndItemAndTurns()
 	{
@@ -25,17 +27,28 @@ public class BattleJobsRulesTests : BattleJobsBase
 		};
 		string prefix = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;
 		int at = prefix.Split('\n').Length - 1;	// the state before keys[i] is seen[at + i]
-		var seen = new System.Collections.Generic.List<(Vector2Int pos, eDirect dir, int foeHp, int hp2)>();
+		var seen = new System.Collections.Generic.List<(Vector2Int pos, eDirect dir, int foeHp, int hp2, int hp1, bool menu, string arrows)>();
 		string text = BattleJobsRun.Run(prefix + string.Join("\n", keys) + "\n", line =>
 		{
 			CharaInfo c = BattleJobsRun.Player(CharaLabel.CHARA_001), foe = BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01);
-			seen.Add(c == null || foe == null ? default : (BattleJobsRun.Pos(c), c.s.Direct, foe.s.HpNow, BattleJobsRun.Player(CharaLabel.CHARA_002).s.HpNow));
+			if (seen.Count == at + 16)	// before the blow: the foe counters, and surely hits (HIT 90 + 20 against AVD 10)
+			{
+				foe.SetStateParam(StateLabel.BUF_COUNTER, 0, eTurnType.TURN, 4, null, false);
+				foe.SetStateParam(StateLabel.BUF_HIT_UP, 20, eTurnType.TURN, 4, null, false);
+			}
+			var pieces = Scene_Battle_Behaviour.R?.mapCursor.GetComponentsInChildren<CursorPointController>(true).Where(p => p.GetEnable());
+			seen.Add(c == null || foe == null ? default : (BattleJobsRun.Pos(c), c.s.Direct, foe.s.HpNow, BattleJobsRun.Player(CharaLabel.CHARA_002).s.HpNow, c.s.HpNow,
+				Scene_Battle_Behaviour.R.uiMenuCanvas.enabled, string.Concat(pieces.Select(p => p.rendererList.Take(4).Count(r => r.gameObject.activeSelf)))));
 		});
 
 		CharaInfo c1 = BattleJobsRun.Player(CharaLabel.CHARA_001), c2 = BattleJobsRun.Player(CharaLabel.CHARA_002);
 		Assert.Equal(new Vector2Int(2, 1), seen[at + 5].pos);	// after the refused tile
 		Assert.Equal((new Vector2Int(2, 3), 20), (seen[at + 19].pos, seen[at + 19].foeHp));	// moved, and the blow landed
+		Assert.True(seen[at + 19].hp1 < seen[at + 16].hp1, seen[at + 19].hp1.ToString());	// the counter landed
+		Assert.DoesNotContain("Exception", text);
 		Assert.Contains("phase STATUS", text);
+		Assert.Equal((true, false), (seen[at + 12].menu, seen[at + 14].menu));	// status open, then closed
+		Assert.Equal("1", seen[at + 5].arrows);	// one direction piece of the placed cursor
 		Assert.Equal(eDirect.R, seen[at + 22].dir);
 		Assert.Equal(eBattleChara.OFF, BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.BattleFlag);
 		Assert.Equal(15, c2.s.MpNow);
@@ -162,6 +175,24 @@ public partial class BattleJobsOnStage : IClassFixture<BattleJobsStage>
 		Assert.Same(C1, GlobalParam.I.GetFastChara());
 		MBattle.NextChara(C1, false);
 		Assert.NotSame(C1, GlobalParam.I.GetFastChara());
+	}
+
+	// CHARA_001's own rules: slowed, it moves one square (of its 4); its sub job (JOB_CAT_KNIGHT, open to
+	// it) comes off again with NONE; a rank for a job it lacks (a dog's) is refused without a fault.
+	[Fact]
+	public void SlowSubJobAndRankOfAJobNotHeld()
+	{
+		using Kept kept = new Kept();
+		C1.SetStateParam(StateLabel.BAD_SLOW, 0, eTurnType.TURN, 4, null, false);
+		C1.ChangeJob((int)eCharaJob.SUB, JobLabel.JOB_CAT_KNIGHT);
+		JobLabel set = C1.GetSubJob();
+		C1.ChangeJob((int)eCharaJob.SUB, JobLabel.NONE);
+		JobLabel off = C1.GetSubJob();
+		C1.s.JobLabel[(int)eCharaJob.SUB] = JobLabel.NONE;
+
+		Assert.Equal(1, C1.GetParam(eCharaParam.MOV));
+		Assert.Equal((JobLabel.JOB_CAT_KNIGHT, JobLabel.NONE), (set, off));
+		Assert.Null(Record.Exception(() => C1.SetJobRank(JobLabel.JOB_DOG_FIGHTER, 0)));
 	}
 
 	// Each SkillFunc_NNN class serves the skill whose label value is NNN; other skills get the base.
