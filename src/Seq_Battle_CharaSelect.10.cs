@@ -29,17 +29,17 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		Scene_Battle_Behaviour.R.Set3DCameraEnabled(false, true);
 		Time.timeScale = 0f;
 		this.m_UIMain.scrollList1.EndAnimation();
-		base.SetPhase(7);
+		base.SetPhase((int)ePhase.SYSTEM_COMMAND);
 		base.KeyAnnounceUpdate();
 	}
 	/// <summary>
-	/// Input handler for phase 10 (unit list). It returns false outside this phase so that other
+	/// Input handler for phase SYSTEM_CHARA_LIST (unit list). It returns false outside this phase so that other
 	/// handlers can run. Inside the phase it always returns true, so input is consumed even when no
 	/// key matches.
 	/// </summary>
 	private bool PhaseUpdate_CharaList()
 	{
-		if (base.GetPhase() != 10)
+		if (base.GetPhase() != (int)ePhase.SYSTEM_CHARA_LIST)
 		{
 			return false;
 		}
@@ -149,13 +149,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				return true;
 			}
 			SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_OK, false, 0f, 1f);
-			// Confirm jumps to the selected unit's map cell and returns to phase 1. Unlike cancel,
+			// Confirm jumps to the selected unit's map cell and returns to phase MAIN. Unlike cancel,
 			// it does not unpause time or restore the win/lose windows.
 			this.m_Battle.GetMapData(charaListSelect2.s.PosX, charaListSelect2.s.PosY);
 			this.m_UIMain.SetOrderListLRActive(true);
 			this.m_UIMain.scrollList1.EndAnimation();
 			this.m_UIMain.aiButton.StartAnimation();
-			base.SetPhase(1);
+			base.SetPhase((int)ePhase.MAIN);
 			base.KeyAnnounceUpdate();
 			return true;
 		}
@@ -167,7 +167,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	}
 	private void PhaseKeyAnnounceUpdate_Debug()
 	{
-		if (base.GetPhase() != 23)
+		if (base.GetPhase() != (int)ePhase.SYSTEM_DEBUG)
 		{
 			return;
 		}
@@ -177,27 +177,27 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	{
 		this.m_UIMain.debugMenu.StartAnimation();
 		// The menu is initialised after its animation starts and before the phase switch, so the
-		// key announcement in phase 23 sees a ready menu.
+		// key announcement in phase SYSTEM_DEBUG sees a ready menu.
 		this.m_UIMain.debugMenu.Initialize(true);
-		base.SetPhase(23);
+		base.SetPhase((int)ePhase.SYSTEM_DEBUG);
 		base.KeyAnnounceUpdate();
 	}
 	/// <summary>
-	/// The debug menu runs in two phases. Phase 23 drives the menu; its close callback moves to
-	/// phase 24. Phase 24 then waits for any save in progress to finish before closing the menu and
-	/// returning to phase 7.
+	/// The debug menu runs in two phases. Phase SYSTEM_DEBUG drives the menu; its close callback moves to
+	/// phase SYSTEM_DEBUG_SAVE. Phase SYSTEM_DEBUG_SAVE then waits for any save in progress to finish before closing the menu and
+	/// returning to phase SYSTEM_COMMAND.
 	/// </summary>
 	private bool PhaseUpdate_Debug()
 	{
-		if (base.GetPhase() == 23)
+		if (base.GetPhase() == (int)ePhase.SYSTEM_DEBUG)
 		{
 			this.m_UIMain.debugMenu.UpdateFunc(new Action(base.KeyAnnounceUpdate), delegate
 			{
-				base.SetPhase(24);
+				base.SetPhase((int)ePhase.SYSTEM_DEBUG_SAVE);
 			});
 			return true;
 		}
-		if (base.GetPhase() == 24)
+		if (base.GetPhase() == (int)ePhase.SYSTEM_DEBUG_SAVE)
 		{
 			// The debug menu stays open until the save UI is idle, so that a save started from the
 			// menu is not cut off.
@@ -206,7 +206,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				return true;
 			}
 			this.m_UIMain.debugMenu.EndAnimation();
-			base.SetPhase(7);
+			base.SetPhase((int)ePhase.SYSTEM_COMMAND);
 			base.KeyAnnounceUpdate();
 			return true;
 		}

@@ -10,9 +10,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//---------------------------------------------------------------
 	bool PhaseUpdate_Load()
 	{
-		// Phase 15 is the slot list for loading, and phase 16 is its confirmation dialog. The
+		// Phase SYSTEM_LOAD is the slot list for loading, and phase SYSTEM_LOAD_DIALOG is its confirmation dialog. The
 		// method returns false only for other phases, which lets other handlers take them.
-		if ( GetPhase() == 15 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_LOAD )
 		{
 			// Input is ignored until the save/load window reports it can be updated.
 			if ( !m_UIMain.saveLoad.GetUpdateEnable() )
@@ -88,9 +88,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					return true;
 				}
 
-				// Phase 16 is the load confirmation. The dialog is built and started here, and
-				// phase 16 waits for it to close.
-				SetPhase( 16 );
+				// Phase SYSTEM_LOAD_DIALOG is the load confirmation. The dialog is built and started here, and
+				// phase SYSTEM_LOAD_DIALOG waits for it to close.
+				SetPhase( (int)ePhase.SYSTEM_LOAD_DIALOG );
 				SingletonMonoBehaviour<UIDialogCommon>.I.Initialize( SystemTextLabel.TXT_DIALOG_CONFIRM );
 				SingletonMonoBehaviour<UIDialogCommon>.I.AddText( SystemTextLabel.TXT_DIALOG_MES_LOAD );
 				SingletonMonoBehaviour<UIDialogCommon>.I.SetButtonText( SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO );
@@ -109,7 +109,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		}
 
 
-		if ( GetPhase() == 16 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_LOAD_DIALOG )
 		{
 			if ( SingletonMonoBehaviour<GameSystem>.I.FuncLaungageChange() )
 			{
@@ -128,9 +128,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			if ( select == 0 )
 			{
 				SingletonMonoBehaviour<SoundManager>.I.PlaySE( (int)DF.SE_SAVELOAD );
-				// Phase 54 is not handled in this file. Setting it before the fade and scene
+				// Phase MAX is not handled in this file. Setting it before the fade and scene
 				// change keeps this handler from running again while the scene switches.
-				SetPhase( 54 );
+				SetPhase( (int)ePhase.MAX );
 				Scene_System_Behaviour.R.StartFadeOut();
 				int category = m_UIMain.saveLoad.GetCategory();
 				SingletonMonoBehaviour<GlobalParam>.I.loadSlot = (SAVE_SLOT)m_UIMain.saveLoad.GetListSelect();
@@ -143,10 +143,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				SingletonMonoBehaviour<SceneBehaviourManager>.I.ChangeScene( eSceneLabel.Load, false, true );
 			}
 
-			// No returns to the slot list in phase 15.
+			// No returns to the slot list in phase SYSTEM_LOAD.
 			if ( select == 1 )
 			{
-				SetPhase( 15 );
+				SetPhase( (int)ePhase.SYSTEM_LOAD );
 				KeyAnnounceUpdate();
 			}
 
@@ -166,7 +166,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//---------------------------------------------------------------
 	void PhaseKeyAnnounceUpdate_Manual()
 	{
-		if ( GetPhase() == 19 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_MANUAL )
 		{
 			m_UIMain.manual.SetKeyAnnounce( false );
 		}
@@ -185,7 +185,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.moneyWindow.EndAnimation();
 		m_UIMain.manual.StartAnimation();
 		m_UIMain.manual.Initialize( true );
-		SetPhase( 19 );
+		SetPhase( (int)ePhase.SYSTEM_MANUAL );
 		KeyAnnounceUpdate();
 	}
 	//---------------------------------------------------------------
@@ -205,15 +205,15 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.moneyWindow.SetParam( SingletonMonoBehaviour<GlobalParam>.I.s.Mony );
 		m_UIMain.moneyWindow.StartAnimation();
 		m_UIMain.manual.EndAnimation();
-		// Closing a panel opened from the system sub menu returns to phase 8, the sub menu.
-		SetPhase( 8 );
+		// Closing a panel opened from the system sub menu returns to phase SYSTEM_COMMAND_SUB, the sub menu.
+		SetPhase( (int)ePhase.SYSTEM_COMMAND_SUB );
 		KeyAnnounceUpdate();
 	}
 
 	//---------------------------------------------------------------
 	bool PhaseUpdate_Manual()
 	{
-		if ( GetPhase() == 19 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_MANUAL )
 		{
 			// The manual window calls KeyAnnounceUpdate on its own changes and calls EndManual
 			// when it closes.
@@ -231,7 +231,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//---------------------------------------------------------------
 	void PhaseKeyAnnounceUpdate_Option()
 	{
-		if ( GetPhase() == 17 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_OPTION )
 		{
 			m_UIMain.option.SetKeyAnnounce( false );
 		}
@@ -256,7 +256,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		StaticParam.SetOption( OptionLabel.OPTION_GRID_VIEW, SingletonMonoBehaviour<GlobalParam>.I.s.GridView );
 		StaticParam.SetOption( OptionLabel.OPTION_DAMAGE_BONUS, SingletonMonoBehaviour<GlobalParam>.I.s.DamageBonusView );
 		m_UIMain.option.Initialize( StaticParam.system.Data.option, true );
-		SetPhase( 17 );
+		SetPhase( (int)ePhase.SYSTEM_OPTION );
 		KeyAnnounceUpdate();
 	}
 	//---------------------------------------------------------------
@@ -273,28 +273,28 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.moneyWindow.SetParam( SingletonMonoBehaviour<GlobalParam>.I.s.Mony );
 		m_UIMain.moneyWindow.StartAnimation();
 		m_UIMain.option.EndAnimation();
-		SetPhase( 8 );
+		SetPhase( (int)ePhase.SYSTEM_COMMAND_SUB );
 		KeyAnnounceUpdate();
 	}
 
 	//---------------------------------------------------------------
 	bool PhaseUpdate_Option()
 	{
-		if ( GetPhase() == 17 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_OPTION )
 		{
-			// When the option screen finishes, the phase moves to 18 instead of closing right
+			// When the option screen finishes, the phase moves to SYSTEM_OPTION_SAVE instead of closing right
 			// away.
 			m_UIMain.option.UpdateFunc( KeyAnnounceUpdate,
 				() =>
 				{
-					SetPhase( 18 );
+					SetPhase( (int)ePhase.SYSTEM_OPTION_SAVE );
 				} );
 			return true;
 		}
 
-		if ( GetPhase() == 18 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_OPTION_SAVE )
 		{
-			// Phase 18 waits for any option save to finish before restoring the menu.
+			// Phase SYSTEM_OPTION_SAVE waits for any option save to finish before restoring the menu.
 			if ( SingletonMonoBehaviour<UISave>.I.IsBusy() )
 			{
 				return true;
@@ -314,7 +314,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//---------------------------------------------------------------
 	void PhaseKeyAnnounceUpdate_Trophy()
 	{
-		if ( GetPhase() == 20 ) m_UIMain.trophy.SetKeyAnnounce();
+		if ( GetPhase() == (int)ePhase.SYSTEM_TROPHY ) m_UIMain.trophy.SetKeyAnnounce();
 	}
 
 	//---------------------------------------------------------------
@@ -327,7 +327,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.moneyWindow.EndAnimation();
 		m_UIMain.trophy.StartAnimation();
 		m_UIMain.trophy.Initialize( true );
-		SetPhase( 20 );
+		SetPhase( (int)ePhase.SYSTEM_TROPHY );
 		KeyAnnounceUpdate();
 	}
 	//---------------------------------------------------------------
@@ -344,14 +344,14 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.moneyWindow.SetParam( SingletonMonoBehaviour<GlobalParam>.I.s.Mony );
 		m_UIMain.moneyWindow.StartAnimation();
 		m_UIMain.trophy.EndAnimation();
-		SetPhase( 8 );
+		SetPhase( (int)ePhase.SYSTEM_COMMAND_SUB );
 		KeyAnnounceUpdate();
 	}
 
 	//---------------------------------------------------------------
 	bool PhaseUpdate_Trophy()
 	{
-		if ( GetPhase() == 20 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_TROPHY )
 		{
 			// The trophy window calls EndTrophy when it closes.
 			m_UIMain.trophy.UpdateFunc( KeyAnnounceUpdate, EndTrophy );
@@ -368,8 +368,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//---------------------------------------------------------------
 	void PhaseKeyAnnounceUpdate_SystemMenu()
 	{
-		// Phase 7 is the main system menu. The hint text follows the highlighted command.
-		if ( GetPhase() == 7 )
+		// Phase SYSTEM_COMMAND is the main system menu. The hint text follows the highlighted command.
+		if ( GetPhase() == (int)ePhase.SYSTEM_COMMAND )
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.A, KeyTextLabel.KEY_CONFIRM );
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.B, KeyTextLabel.KEY_BACK );
@@ -382,8 +382,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
 		}
 
-		// Phase 8 is the system sub menu. The hint text follows the highlighted sub command.
-		if ( GetPhase() == 8 )
+		// Phase SYSTEM_COMMAND_SUB is the system sub menu. The hint text follows the highlighted sub command.
+		if ( GetPhase() == (int)ePhase.SYSTEM_COMMAND_SUB )
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.A, KeyTextLabel.KEY_CONFIRM );
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.B, KeyTextLabel.KEY_BACK );
@@ -395,22 +395,22 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
 		}
 
-		// Phases 9, 11 and 12 show only the confirm, back and language-change hints.
-		if ( GetPhase() == 9 )
+		// Phases SYSTEM_COMMAND_DIALOG, SYSTEM_TITLE_DIALOG and SYSTEM_RETIRE_DIALOG show only the confirm, back and language-change hints.
+		if ( GetPhase() == (int)ePhase.SYSTEM_COMMAND_DIALOG )
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.A, KeyTextLabel.KEY_CONFIRM );
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.B, KeyTextLabel.KEY_BACK );
 			SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
 		}
 
-		if ( GetPhase() == 12 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_RETIRE_DIALOG )
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.A, KeyTextLabel.KEY_CONFIRM );
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.B, KeyTextLabel.KEY_BACK );
 			SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
 		}
 
-		if ( GetPhase() == 11 )
+		if ( GetPhase() == (int)ePhase.SYSTEM_TITLE_DIALOG )
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.A, KeyTextLabel.KEY_CONFIRM );
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo( eKeyConfig.B, KeyTextLabel.KEY_BACK );
@@ -449,7 +449,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_UIMain.operationInfoFront.StartAnimation();
 		m_UIMain.operationInfoFront.SetParam( SingletonMonoBehaviour<GlobalParam>.I.s.operation );
 		UpdateMainMenu( true );
-		SetPhase( 7 );
+		SetPhase( (int)ePhase.SYSTEM_COMMAND );
 		KeyAnnounceUpdate();
 
 		// A time scale of 0 pauses battle animation and timers while the menu is open. The 3D

@@ -315,7 +315,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		m_Battle = Scene_Battle_Behaviour.R.battle;
 		m_UIMenu = Scene_Battle_Behaviour.R.uiMenu;
 
-		SetPhase(0);
+		SetPhase((int)ePhase.INIT);
 
 		m_Active = GlobalParam.I.ActiveChara;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public partial class Seq_Battle_CharaSelect : SeqBase {
     private bool PhaseUpdate_Atk() {
-        if (GetPhase() == 30) {//攻撃する相手の決定
+        if (GetPhase() == (int)ePhase.ATK) {//攻撃する相手の決定
             // Rebuilds the attack reach before the cursor is chosen, because both cursor helpers
             // read GetLenAtkList.
             m_Active.SetLenAtk(false, 0);
@@ -15,13 +15,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
 
             m_Battle.SetCharaCanvasFont(m_Active);
             m_UIMain.SetOrderListLRActive(false);//ターン順番
-            SetPhase(31);
+            SetPhase((int)ePhase.ATK_LEN);
             CslSet_Atk();
             KeyAnnounceUpdate();
             return true;
         }
 
-        if (GetPhase() == 31) {//攻撃する相手の決定
+        if (GetPhase() == (int)ePhase.ATK_LEN) {//攻撃する相手の決定
             // While the camera moves, the preview is rebuilt each frame. The move sound only plays
             // when the cursor square has a map position.
             if (m_Battle.CameraMove()) {//camera が移動中
@@ -64,9 +64,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
                     m_UIMain.buffListR.Initialize(m_Target, m_UIMain.charaInfoSub, (m_Target == null), KeyAnnounceUpdate, EndBuffList_Atk);
                 }
 
-                // Phase 4 hands input to PhaseUpdate_BuffList until EndBuffList_Atk returns to
-                // phase 31.
-                SetPhase(4);
+                // Phase BUFF_LIST hands input to PhaseUpdate_BuffList until EndBuffList_Atk returns to
+                // phase ATK_LEN.
+                SetPhase((int)ePhase.BUFF_LIST);
                 KeyAnnounceUpdate();
                 return true;
             }
@@ -83,14 +83,14 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
                 m_Battle.ResetOutlineColor();
                 HidePreviewWindow();
                 // Clears the target and puts the cursor back on the attacker before returning to
-                // phase 3 command selection.
+                // phase COMMAND (command selection).
                 m_Target = null;
                 GlobalParam.I.s.CslX = m_Active.s.PosX;
                 GlobalParam.I.s.CslY = m_Active.s.PosY;
 
                 Scene_Battle_Behaviour.R.mapCursor.SetPosition(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
                 SetCommand(eCharaCommand.MAX);
-                SetPhase(3);
+                SetPhase((int)ePhase.COMMAND);
 
                 m_Battle.InitializeDamageTest(m_Active);
                 CslSet_CharaSelect(true, true);
@@ -184,7 +184,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
                 }
 
                 Scene_Battle_Behaviour.SEQ.ChangeSeq(14, false);
-                SetPhase(54);
+                SetPhase((int)ePhase.MAX);
                 return true;
             }
         }
@@ -543,7 +543,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
     }
 
     private void EndBuffList_Atk() {
-        SetPhase(31);
+        SetPhase((int)ePhase.ATK_LEN);
         CslSet_Atk();
         KeyAnnounceUpdate();
     }
@@ -553,8 +553,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
     }
 
     private void PhaseKeyAnnounceUpdate_BuffList() {
-        if (GetPhase() == 4) {
-            // Only one of the two lists is driven, chosen by the side that was opened in phase 31.
+        if (GetPhase() == (int)ePhase.BUFF_LIST) {
+            // Only one of the two lists is driven, chosen by the side that was opened in phase ATK_LEN.
             if (m_BuffListLeft) { 
                 m_UIMain.buffListL.SetKeyAnnounce();
             }
@@ -564,7 +564,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
         }
     }
     private bool PhaseUpdate_BuffList() {
-        if (GetPhase() == 4) {
+        if (GetPhase() == (int)ePhase.BUFF_LIST) {
             if (m_BuffListLeft) {
                 m_UIMain.buffListL.UpdateFunc();
                 return true;
@@ -583,7 +583,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
     }
 
     private void PhaseKeyAnnounceUpdate_Item() {
-        if (GetPhase() == 39) {//選択
+        if (GetPhase() == (int)ePhase.ITEM_LIST) {//選択
             bool _key = true;
 
             ItemLabel _item = GetItemListSelect();
@@ -598,7 +598,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
             GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
         }
 
-        if (GetPhase() == 42) {
+        if (GetPhase() == (int)ePhase.ITEM_LEN) {
             CharaInfo _chara = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, CheckCursolOK_Item());
 
@@ -636,7 +636,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase {
             m_Battle.PhaseKeyAnnounceUpdate_Stick(true, false);
         }
 
-        if (GetPhase() == 40) {//アイテムソート
+        if (GetPhase() == (int)ePhase.ITEM_SORT) {//アイテムソート
             UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
             UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_COMMON_SORT);

@@ -7,9 +7,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	//メニュー更新
 	bool PhaseUpdate_Menu()
 	{
-		// Phase 3 is the command menu. Input is ignored while the menu is still animating in or
+		// Phase COMMAND is the command menu. Input is ignored while the menu is still animating in or
 		// out.
-		if (GetPhase() == 3) {
+		if (GetPhase() == (int)ePhase.COMMAND) {
 			if (m_UIMenu.IsAnimation()) {
 				return true;
 			}
@@ -58,7 +58,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_SearchObjectList.Count + m_SearchEventList.Count > 0) {
 				if (SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(rPad.L) || SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(rPad.R)) {
 					SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_UI_CSL, false);
-					// m_AtkType toggles between 0 (attack, phase 30) and 1 (search, phase 50). The
+					// m_AtkType toggles between 0 (attack, phase ATK) and 1 (search, phase SEARCH). The
 					// toggle is offered only when something is searchable.
 					m_AtkType = 1 - m_AtkType;
 					SetCommand(eCharaCommand.MAX);
@@ -84,7 +84,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			if (SingletonMonoBehaviour<GameSystem>.I.GetPad_Trigger(eKeyConfig.Y)) {
 				SingletonMonoBehaviour<GlobalParam>.I.CharaInfoPage++;
 				// The info page cycles -1, 0, 1, 2 and then back to -1. The same cycle is repeated
-				// in phase 25 and in search phase 51.
+				// in phase DIRECT and in search phase SEARCH_LEN.
 				if (SingletonMonoBehaviour<GlobalParam>.I.CharaInfoPage >= 3) {
 					SingletonMonoBehaviour<GlobalParam>.I.CharaInfoPage = -1;
 				}
@@ -100,11 +100,11 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_OK, false);
 					m_UIMain.commandMenu.EndMainAnimation(m_CommandList.Count);
 					if (m_AtkType == 0) {
-						SetPhase(30);
+						SetPhase((int)ePhase.ATK);
 					}
 
 					if (m_AtkType == 1) {
-						SetPhase(50);
+						SetPhase((int)ePhase.SEARCH);
 					}
 					KeyAnnounceUpdate();
 				}
@@ -138,7 +138,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					if (m_CommandList[m_CommandSelect] == eCharaCommand.SKILL_UNIQUE) {
 						InitializeSkillList(eSkillCategory.UNIQUE);
 					}
-					SetPhase(33);
+					SetPhase((int)ePhase.SKILL_LIST);
 					KeyAnnounceUpdate();
 				}
 				//アイテム
@@ -152,7 +152,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					m_UIMain.charaInfoSub.SetKeyImageEnable(false);
 
 					InitializeItemList();
-					SetPhase(39);
+					SetPhase((int)ePhase.ITEM_LIST);
 					KeyAnnounceUpdate();
 				}
 				//情報
@@ -170,7 +170,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_OK, false);
 					m_UIMain.commandMenu.EndMainAnimation(m_CommandList.Count);
 					InitializeAIList();
-					SetPhase(27);
+					SetPhase((int)ePhase.AI_LIST);
 					KeyAnnounceUpdate();
 				}
 				//待機・防御
@@ -179,11 +179,11 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					if (m_WaitType == 0) m_IsGuard = false;
 					if (m_WaitType == 1) m_IsGuard = true;
 					m_UIMain.commandMenu.EndMainAnimation(m_CommandList.Count);
-					// The current facing is kept in m_MenuDirect so that a cancel from phase 25
+					// The current facing is kept in m_MenuDirect so that a cancel from phase DIRECT
 					// can restore it.
 					Scene_Battle_Behaviour.R.mapCursor.DirectAngleStart(m_MenuChara);
 					m_MenuDirect = m_MenuChara.s.Direct;
-					SetPhase(25);
+					SetPhase((int)ePhase.DIRECT);
 					KeyAnnounceUpdate();
 				}
 				// Pressing A always consumes the frame, even when no branch matched the selected
@@ -197,7 +197,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				if ( m_Active.s.FuncMove == false) return true;
 				SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_CANCEL, false);
 				m_UIMain.commandMenu.EndMainAnimation(m_CommandList.Count);
-				SetPhase(1);
+				SetPhase((int)ePhase.MAIN);
 				
 
 				//	フィールドへ戻ったら情報入れなおす
@@ -211,10 +211,10 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		}
 
 		//待機と防御
-		if (GetPhase() == 25) {
+		if (GetPhase() == (int)ePhase.DIRECT) {
 			//方向変更入力
 			eDirect direct = Scene_Battle_Behaviour.R.mapCamera.CameraMoveDirect();
-			// Phase 25 picks the facing for wait or guard. Only a new direction other than NONE
+			// Phase DIRECT picks the facing for wait or guard. Only a new direction other than NONE
 			// turns the unit.
 			if (direct != eDirect.NONE && direct != m_MenuChara.s.Direct) {
 				m_MenuChara.SetDirect(direct);
@@ -239,9 +239,9 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_UIMain.buffListL.SetAnimationType(eUIAnimation.MOVE_LEFT_IN, eUIAnimation.MOVE_LEFT_OUT);
 				m_UIMain.buffListL.StartAnimation();
 				m_UIMain.buffListL.Initialize(m_MenuChara, m_UIMain.charaInfoSub, true, KeyAnnounceUpdate, EndBuffList_Menu);
-				// Phase 4 shows the buff list. EndBuffList_Menu returns to phase 25 when the list
+				// Phase BUFF_LIST shows the buff list. EndBuffList_Menu returns to phase DIRECT when the list
 				// closes.
-				SetPhase(4);
+				SetPhase((int)ePhase.BUFF_LIST);
 				KeyAnnounceUpdate();
 				return true;
 			}
@@ -284,8 +284,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				Scene_Battle_Behaviour.R.mapCursor.DirectAngleEnd();
 				Scene_Battle_Behaviour.R.mapChip.AllDisable();
 
-				SetPhase(54);
-				// Phase 54 is set before handing over to the next character.
+				SetPhase((int)ePhase.MAX);
+				// Phase MAX is set before handing over to the next character.
 				MBattle.NextChara(m_MenuChara, true);
 				return true;
 			}
@@ -297,7 +297,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_MenuChara.SetDirect(m_MenuDirect);
 				Scene_Battle_Behaviour.R.mapCursor.DirectAngleEnd();
 				m_UIMain.commandMenu.StartMainAnimation(m_CommandList.Count);
-				SetPhase(3);
+				SetPhase((int)ePhase.COMMAND);
 				m_IsGuard = false;
 				KeyAnnounceUpdate();
 				return true;
@@ -308,7 +308,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	}
 	void EndBuffList_Menu()
 	{
-		SetPhase(25);
+		SetPhase((int)ePhase.DIRECT);
 		Scene_Battle_Behaviour.R.mapCursor.DirectAngleStart(m_MenuChara);
 		KeyAnnounceUpdate();
 	}

@@ -426,7 +426,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	private void PhaseKeyAnnounceUpdate_StatusBuff()
 	{
-		if (this.GetPhase() == 47)
+		if (this.GetPhase() == (int)ePhase.STATUS_BUFF)
 		{
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_STATUS);
@@ -438,14 +438,14 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 	{
 		this.m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_COMMAND_CHECK_STATUS);
 		this.m_UIMenu.commandChara.EndMainAnimation(3);
-		this.SetPhase(47);
+		this.SetPhase((int)ePhase.STATUS_BUFF);
 		this.InitializeStatusBuffList();
 		this.KeyAnnounceUpdate();
 	}
 
 	private bool PhaseUpdate_StatusBuff()
 	{
-		if (this.GetPhase() == 47)
+		if (this.GetPhase() == (int)ePhase.STATUS_BUFF)
 		{
 			if (!this.m_UIMenu.statusList.GetUpdateEnable())
 			{
@@ -532,8 +532,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				SingletonMonoBehaviour<SoundManager>.I.PlaySE((int)DF.SE_CANCEL, false, 0f, 1f);
 				this.m_UIMenu.statusList.EndAnimation();
 				this.m_UIMenu.operationInfo.EndAnimation();
-				// B returns to phase 43, the status main menu.
-				this.SetPhase(43);
+				// B returns to phase STATUS, the status main menu.
+				this.SetPhase((int)ePhase.STATUS);
 				this.m_UIMenu.sceneName.Initialize(SystemTextLabel.TXT_SCENE_STATUS);
 				this.UpdateMainMenu_Status(false);
 				this.KeyAnnounceUpdate();
@@ -634,7 +634,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 	private void PhaseKeyAnnounceUpdate_Equip()
 	{
-		if (this.GetPhase() == 48)
+		if (this.GetPhase() == (int)ePhase.STATUS_EQUIP)
 		{
 			CharaEquipInfo equipData = this.m_StatusChara.GetEquipData((eEquipSlot)this.m_Equip_SelectSlot);
 			bool keyActive = true;
@@ -648,7 +648,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHECK_EQUIP);
 			SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (this.GetPhase() == 49)
+		if (this.GetPhase() == (int)ePhase.STATUS_EQUIP_LIST)
 		{
 			ItemInfo equipListSelect = this.GetEquipListSelect();
 			SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, equipListSelect != null);
@@ -668,7 +668,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 		this.m_UIMenu.commandChara.EndMainAnimation(3);
 		this.m_UIMenu.unitInfo5.SetParam(this.m_StatusChara, this.m_Equip_SelectSlot, false);
 		this.UpdateSelectEquipInfo();
-		this.SetPhase(48);
+		this.SetPhase((int)ePhase.STATUS_EQUIP);
 		this.KeyAnnounceUpdate();
 	}
 }

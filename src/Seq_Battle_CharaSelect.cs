@@ -137,7 +137,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     void PhaseKeyAnnounceUpdate_AI()
     {
-        if (GetPhase() == 27)
+        if (GetPhase() == (int)ePhase.AI_LIST)
         {
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM);       // 決定
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK);          // 戻る
@@ -146,10 +146,10 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_AI);  // 戦闘中に動的にAIを変更できます。
             lorriMex.SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
         }
-        if (GetPhase() == 28)
+        if (GetPhase() == (int)ePhase.AI_SKILL_LIST)
         {
             // The confirm key is only shown as usable when the selected skill is learned and the
-            // AI is not barred from it. These are the same checks the A handler in phase 28 uses
+            // AI is not barred from it. These are the same checks the A handler in phase AI_SKILL_LIST uses
             // before it toggles the setting.
             bool canOpen = true;
             SkillLabel select = this.GetSkillListSelect();
@@ -170,7 +170,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_SKILL_ONOFF);  // スキルを選択するとズームした情報を切替られます。
             lorriMex.SingletonMonoBehaviour<GameSystem>.I.AddLaungageChangeKeyAnnounceInfo();
         }
-        if (GetPhase() == 29)
+        if (GetPhase() == (int)ePhase.AI_SKILL_SORT)
         {
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM);                               // 決定
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK);                                  // 戻る
@@ -182,9 +182,9 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     bool PhaseUpdate_AI()
     {
-        // Phase 27 is the AI type list, phase 28 the AI skill on/off list, and phase 29 the skill
-        // sort list. Phases 27 and 28 share scrollList1.
-        if (GetPhase() == 27)
+        // Phase AI_LIST is the AI type list, phase AI_SKILL_LIST the AI skill on/off list, and phase AI_SKILL_SORT the skill
+        // sort list. Phases AI_LIST and AI_SKILL_LIST share scrollList1.
+        if (GetPhase() == (int)ePhase.AI_LIST)
         {
             //AILsit
             //スクロールリストの更新可能条件を満たしていない時は、ここ以下を実行しない
@@ -255,7 +255,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
                 m_UIMain.scrollList1.SetDisable();
                 m_UIMain.AIInfo.EndAnimation();
                 InitializeAISkillList(eSkillCategory.ALL);
-                SetPhase(28);
+                SetPhase((int)ePhase.AI_SKILL_LIST);
                 KeyAnnounceUpdate();
                 return true;
             }
@@ -286,7 +286,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
                 m_UIMain.scrollList1.EndAnimation();
                 m_UIMain.AIInfo.EndAnimation();
                 this.SetCommand(eCharaCommand.MAX);
-                SetPhase(3);
+                SetPhase((int)ePhase.COMMAND);
                 // The character selection has to be reopened here, because the player may be
                 // coming back from the skill settings.
                 this.CslSet_CharaSelect(true, true); // スキル設定で戻って来たときの対策で、キャラ選択を開く必要がある
@@ -294,7 +294,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
                 return true;
             }
         }
-        if (GetPhase() == 28)
+        if (GetPhase() == (int)ePhase.AI_SKILL_LIST)
         {
             //スクロールリストの更新可能条件を満たしていない時は、ここ以下を実行しない
             if (!m_UIMain.scrollList1.GetUpdateEnable())
@@ -386,7 +386,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
             {
                 lorriMex.SingletonMonoBehaviour<lorriMex.SoundManager>.I.PlaySE((int)DF.SE_OK);
                 InitializeSkillSortList();
-                SetPhase(29);
+                SetPhase((int)ePhase.AI_SKILL_SORT);
                 KeyAnnounceUpdate();
                 return true;
             }
@@ -432,15 +432,15 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
                 m_UIMain.scrollList1.SetDisable();
                 m_UIMain.skillInfoSub.EndAnimation();
                 InitializeAIList();
-                SetPhase(27);
-                // Going back rebuilds the AI type list before returning to phase 27, since the
+                SetPhase((int)ePhase.AI_LIST);
+                // Going back rebuilds the AI type list before returning to phase AI_LIST, since the
                 // shared scrollList1 was last set up with skill rows.
                 this.CslSet_CharaSelect(true, true); // スキル設定で戻って来たときの対策で、キャラ選択を開く必要がある
                 KeyAnnounceUpdate();
                 return true;
             }
         }
-        if (GetPhase() == 29)
+        if (GetPhase() == (int)ePhase.AI_SKILL_SORT)
         {
             if (lorriMex.SingletonMonoBehaviour<GameSystem>.I.FuncLaungageChange())
             {
@@ -449,10 +449,10 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
             SkillSortListUpdate(KeyAnnounceUpdate, delegate ()
             {
-                SetPhase(28);
+                SetPhase((int)ePhase.AI_SKILL_LIST);
             }, delegate ()
             {
-                SetPhase(28);
+                SetPhase((int)ePhase.AI_SKILL_LIST);
             });
             return true;
         }
@@ -769,7 +769,7 @@ public partial class Seq_Battle_CharaSelect : lorriMex.SeqBase
 
     void PhaseKeyAnnounceUpdate_Atk()
     {
-        if (GetPhase() == 31)
+        if (GetPhase() == (int)ePhase.ATK_LEN)
         {
             CharaInfo info = m_Battle.GetMapChara(GlobalParam.I.s.CslX, GlobalParam.I.s.CslY);
             lorriMex.SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, CheckCursolOK_Atk());          // 決定

@@ -7,8 +7,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 {
 	bool PhaseUpdate_Item()
 	{
-		// Phase 39 is the item list, 40 the sort menu, 41 set-up for aiming, 42 aiming on the map.
-		if(GetPhase()==39) {
+		// Phase ITEM_LIST is the item list, ITEM_SORT the sort menu, ITEM set-up for aiming, ITEM_LEN aiming on the map.
+		if(GetPhase()==(int)ePhase.ITEM_LIST) {
 			if(m_UIMain.scrollList1.GetUpdateEnable()==false) {
 				return true;
 			}
@@ -45,7 +45,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			if(GameSystem.I.GetPad_Trigger(eKeyConfig.X)) {
 				SoundManager.I.PlaySE(DF.SE_OK);
 				InitializeItemSortList();
-				SetPhase(40);
+				SetPhase((int)ePhase.ITEM_SORT);
 				KeyAnnounceUpdate();
 				return true;
 			}
@@ -58,7 +58,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				SoundManager.I.PlaySE(DF.SE_OK);
 				m_UIMain.scrollList1.EndAnimation();
 				m_UIMain.ItemInfo.EndAnimation();
-				SetPhase(41);
+				SetPhase((int)ePhase.ITEM);
 				return true;
 			}
 			if(GameSystem.I.GetPad_Trigger(eKeyConfig.B)) {
@@ -67,29 +67,29 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_UIMain.scrollList1.EndAnimation();
 				m_UIMain.ItemInfo.EndAnimation();
 				SetCommand(eCharaCommand.MAX);
-				SetPhase(3);
+				SetPhase((int)ePhase.COMMAND);
 				CslSet_CharaSelect(true,true);
 				KeyAnnounceUpdate();
 				return true;
 			}
 		}
 
-		if(GetPhase()==40) {
+		if(GetPhase()==(int)ePhase.ITEM_SORT) {
 			if(GameSystem.I.FuncLaungageChange()) {
 				return true;
 			}
 			ItemSortListUpdate(()=>{
 				KeyAnnounceUpdate();
 				},()=>{
-					SetPhase(39);
+					SetPhase((int)ePhase.ITEM_LIST);
 				},()=>{
-					SetPhase(39);
+					SetPhase((int)ePhase.ITEM_LIST);
 				}
 			);
 			return true;
 		}
 
-		if(GetPhase()==41) {
+		if(GetPhase()==(int)ePhase.ITEM) {
 			// A zero vector marks "no chosen target" here, so a real target at cell (0,0) cannot
 			// be told apart from none.
 			m_ItemTarget=Vector2Int.zero;
@@ -103,7 +103,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
 			m_UIMain.SetOrderListLRActive(false);
 
-			SetPhase(42);
+			SetPhase((int)ePhase.ITEM_LEN);
 			CslSet_Item();
 			SetItemRangeTargetCsl(m_ItemTargetNo);
 			DrawPreviewWindow_Item();
@@ -111,7 +111,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 			return true;
 		}
 
-		if(GetPhase()==42) {
+		if(GetPhase()==(int)ePhase.ITEM_LEN) {
 			// After the camera moves, the target cycle is rebuilt from scratch because the cursor
 			// cell, and with it the range, may have changed.
 			if(m_Battle.CameraMove()) {
@@ -189,7 +189,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 							EndBuffList_Item();
 						});
 				}
-				SetPhase(4);
+				SetPhase((int)ePhase.BUFF_LIST);
 				KeyAnnounceUpdate();
 				return true;
 			}
@@ -255,7 +255,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_UIMain.scrollList1.StartAnimation(false);
 				m_UIMain.ItemInfo.StartAnimation();
 				m_UIMain.scrollList1.Redraw();
-				SetPhase(39);
+				SetPhase((int)ePhase.ITEM_LIST);
 				HidePreviewWindow();
 				m_Battle.InitializeDamageTest(m_Active);
 				m_Battle.SelectBlinkStop();
@@ -281,7 +281,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 					m_Active.s.FuncMove=false;
 				}
 				Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func,false);
-				SetPhase(54);
+				SetPhase((int)ePhase.MAX);
 				return true;
 			}
 		}

@@ -4,7 +4,7 @@ using lorriMex;
 public partial class Seq_Battle_CharaSelect
 {
 	/// <summary>
-	/// The search phases 50 and 51 register here. There is no start handler.
+	/// The search phases SEARCH and SEARCH_LEN register here. There is no start handler.
 	/// </summary>
 	void SceneAwake_Search()
 	{
@@ -13,9 +13,9 @@ public partial class Seq_Battle_CharaSelect
 
 	void PhaseKeyAnnounceUpdate_Sewarch()
 	{
-		if (GetPhase() == 51) {
+		if (GetPhase() == (int)ePhase.SEARCH_LEN) {
 			// The Y hint appears only when a character stands under the cursor and the damage
-			// preview is hidden, matching the Y handler in phase 51.
+			// preview is hidden, matching the Y handler in phase SEARCH_LEN.
 			CharaInfo info = m_Battle.GetMapChara(SingletonMonoBehaviour<GlobalParam>.I.s.CslX, SingletonMonoBehaviour<GlobalParam>.I.s.CslY);
 
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, CheckCursolOK_Search());
@@ -29,8 +29,8 @@ public partial class Seq_Battle_CharaSelect
 	private bool PhaseUpdate_Sewarch()
 	{
 		//　調査対象を取得
-		if (GetPhase() == 50) {
-			// Phase 50 builds the search targets and then moves on to phase 51 in the same frame.
+		if (GetPhase() == (int)ePhase.SEARCH) {
+			// Phase SEARCH builds the search targets and then moves on to phase SEARCH_LEN in the same frame.
 			SetSearchList();
 			if (m_SearchObjectList.Count > 0) {
 				SingletonMonoBehaviour<GlobalParam>.I.s.CslX = m_SearchObjectList[0].x;
@@ -45,13 +45,13 @@ public partial class Seq_Battle_CharaSelect
 
 			m_UIMain.SetOrderListLRActive(false);
 
-			SetPhase(51);
+			SetPhase((int)ePhase.SEARCH_LEN);
 			CslSet_Search();
 			KeyAnnounceUpdate();
 			return true;
 		}
 
-		if (GetPhase() == 51) {
+		if (GetPhase() == (int)ePhase.SEARCH_LEN) {
 			//カーソル移動
 			if (m_Battle.CameraMove()) {
 				// The move sound plays only when the cursor tile has a map position other than
@@ -80,7 +80,7 @@ public partial class Seq_Battle_CharaSelect
 				m_UIMain.buffListL.SetAnimationType(eUIAnimation.MOVE_LEFT_IN, eUIAnimation.MOVE_LEFT_OUT);
 				m_UIMain.buffListL.StartAnimation();
 				m_UIMain.buffListL.Initialize(info, m_UIMain.charaInfoSub, true, KeyAnnounceUpdate, EndBuffList_Search);
-				SetPhase(4);
+				SetPhase((int)ePhase.BUFF_LIST);
 				KeyAnnounceUpdate();
 				return true;
 			}
@@ -116,12 +116,12 @@ public partial class Seq_Battle_CharaSelect
 				HidePreviewWindow();
 				m_Target = null;
 				// On cancel the cursor snaps back to the active unit, and the screen returns to
-				// the command menu in phase 3.
+				// the command menu in phase COMMAND.
 				SingletonMonoBehaviour<GlobalParam>.I.s.CslX = m_Active.s.PosX;
 				SingletonMonoBehaviour<GlobalParam>.I.s.CslY = m_Active.s.PosY;
 				Scene_Battle_Behaviour.R.mapCursor.SetPosition(SingletonMonoBehaviour<GlobalParam>.I.s.CslX, SingletonMonoBehaviour<GlobalParam>.I.s.CslY);
 				SetCommand(eCharaCommand.MAX);
-				SetPhase(3);
+				SetPhase((int)ePhase.COMMAND);
 
 				CslSet_CharaSelect(true, true);
 				KeyAnnounceUpdate();
@@ -165,10 +165,10 @@ public partial class Seq_Battle_CharaSelect
 				}
 				m_Battle.SelectBlinkStop();
 
-				// Sequence 14 runs the search or event. Phase 54 keeps this sequence idle in the
+				// Sequence 14 runs the search or event. Phase MAX keeps this sequence idle in the
 				// meantime.
 				Scene_Battle_Behaviour.SEQ.ChangeSeq(14, false);
-				SetPhase(54);
+				SetPhase((int)ePhase.MAX);
 				return true;
 			}
 		}
@@ -331,7 +331,7 @@ public partial class Seq_Battle_CharaSelect
 
 	void EndBuffList_Search()
 	{
-		SetPhase(51);
+		SetPhase((int)ePhase.SEARCH_LEN);
 		CslSet_Search();
 		KeyAnnounceUpdate();
 	}

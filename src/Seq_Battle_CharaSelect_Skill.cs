@@ -7,8 +7,8 @@ using lorriMex;
 public partial class Seq_Battle_CharaSelect : SeqBase
 {
     /// <summary>
-    /// Runs one frame of the skill-command phases (33 skill list, 34 sort, 35 range setup, 36 first
-    /// target, 38 second target). Returns true when this method handled the frame, false when the
+    /// Runs one frame of the skill-command phases (SKILL_LIST skill list, SKILL_SORT sort, SKILL range setup, SKILL_LEN first
+    /// target, SKILL_LEN_2ND second target). Returns true when this method handled the frame, false when the
     /// current phase belongs to another handler.
     /// </summary>
     bool PhaseUpdate_Skill()
@@ -16,7 +16,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         //----------
         //スキル選択
         //----------
-        if (GetPhase() == 33)
+        if (GetPhase() == (int)ePhase.SKILL_LIST)
         {
             // While the list is still animating or otherwise locked, the frame is consumed so no
             // input is read.
@@ -115,13 +115,13 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 return true;
             }
 
-            // X opens the sort list (phase 34), which comes back to phase 33 on either exit.
+            // X opens the sort list (phase SKILL_SORT), which comes back to phase SKILL_LIST on either exit.
             if (GameSystem.I.GetPad_Trigger(eKeyConfig.X) == true)
             {
                 SoundManager.I.PlaySE((int)DF.SE_OK);
                 //ソート
                 InitializeSkillSortList();
-                SetPhase(34);
+                SetPhase((int)ePhase.SKILL_SORT);
 
                 //リスト系、ボタン更新する
                 KeyAnnounceUpdate();
@@ -171,7 +171,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                     SoundManager.I.PlaySE((int)DF.SE_OK);
                     m_UIMain.scrollList1.EndAnimation();
                     m_UIMain.skillInfoSub.EndAnimation();
-                    SetPhase(35);
+                    SetPhase((int)ePhase.SKILL);
                 }
                 else
                 {
@@ -198,7 +198,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             {
                 SoundManager.I.PlaySE((int)DF.SE_CANCEL);
                 // B in normal mode leaves the skill command and returns the cursor to character
-                // select (phase 3). In AI mode it only returns to normal mode.
+                // select (phase COMMAND). In AI mode it only returns to normal mode.
                 if (m_SkillListType == 0)
                 {
                     m_Battle.ResetCanvasFont();
@@ -207,7 +207,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
                     // MAX here stands for no command chosen.
                     SetCommand(eCharaCommand.MAX);
-                    SetPhase(3);
+                    SetPhase((int)ePhase.COMMAND);
                     CslSet_CharaSelect(true, true);
                 }
                 else
@@ -224,7 +224,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         //----------
         //スキルソート
         //----------
-        if (GetPhase() == 34)
+        if (GetPhase() == (int)ePhase.SKILL_SORT)
         {
             if (GameSystem.I.FuncLaungageChange() == true)
             {
@@ -241,11 +241,11 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                     },
                     () =>
                     {
-                        SetPhase(33);
+                        SetPhase((int)ePhase.SKILL_LIST);
                     },
                     () =>
                     {
-                        SetPhase(33);
+                        SetPhase((int)ePhase.SKILL_LIST);
                     }
                 );
             return true;
@@ -253,7 +253,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         //----------
         //スキル範囲選択開始
         //----------
-        if (GetPhase() == 35)
+        if (GetPhase() == (int)ePhase.SKILL)
         {
             // Clears the target state from any earlier attempt before the range and cursor are
             // rebuilt.
@@ -269,7 +269,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             m_UIMain.SetOrderListLRActive(false);
 
             //移動込みの射程を反映させるため移動完了を待つ
-            SetPhase(36);
+            SetPhase((int)ePhase.SKILL_LEN);
 
             //Active,自分の現在位置、射程範囲を考慮し、道の探索を行う
             CslSet_Skill();
@@ -284,7 +284,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         //----------
         //移動終了入力待ち
         //----------
-        if (GetPhase() == 36)
+        if (GetPhase() == (int)ePhase.SKILL_LEN)
         {
             // While the camera is moving, the target state is rebuilt every frame so the range and
             // preview follow the cursor. The sound plays only when the cursor is on a valid map
@@ -411,7 +411,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                         }
                     );
                 }
-                SetPhase(4);
+                SetPhase((int)ePhase.BUFF_LIST);
 
                 //リスト系、ボタン更新する
                 KeyAnnounceUpdate();
@@ -509,7 +509,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 m_UIMain.scrollList1.Redraw();
 
                 //スキル選択へ
-                SetPhase(33);
+                SetPhase((int)ePhase.SKILL_LIST);
                 HidePreviewWindow();
                 m_Battle.InitializeDamageTest(m_Active);
                 m_Battle.SelectBlinkStop();
@@ -553,7 +553,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                     m_BackCslY = GlobalParam.I.s.CslY;
                     m_Battle.ResetOutlineColor();
                     HidePreviewWindow();
-                    SetPhase(38);
+                    SetPhase((int)ePhase.SKILL_LEN_2ND);
                     CslSet_Skill();
                     DrawPreviewWindow_Skill();
 
@@ -569,7 +569,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                     m_UIMain.charaInfoSub.EndAnimation();
                     UIKeyAnnounce.I.EndAnimation();
                     // Single-step skills: closes the UI and hands off to the confirm sequence. The
-                    // local phase is parked at 54.
+                    // local phase is parked at MAX.
                     GlobalParam.I.BattleFunc = eBattleFunc.SKILL;
 
                     m_Battle.InitializeDamageTest(m_Active);
@@ -583,7 +583,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
                     //スキル開始へ
                     Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
-                    SetPhase(54);
+                    SetPhase((int)ePhase.MAX);
                 }
 
                 return true;
@@ -593,7 +593,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         //----------
         //カーソル位置決定待ち(2段階目)
         //----------
-        if (GetPhase() == 38)
+        if (GetPhase() == (int)ePhase.SKILL_LEN_2ND)
         {
             // While the camera moves, the target and preview are rebuilt for the new cursor cell.
             if (m_Battle.CameraMove() == true)
@@ -663,7 +663,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                         }
                     );
                 }
-                SetPhase(4);
+                SetPhase((int)ePhase.BUFF_LIST);
 
                 //リスト系、ボタン更新する
                 KeyAnnounceUpdate();
@@ -702,7 +702,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
             {
                 SoundManager.I.PlaySE((int)DF.SE_CANCEL);
 
-                // B restores the cursor saved on entry to phase 38 and rebuilds the first-step
+                // B restores the cursor saved on entry to phase SKILL_LEN_2ND and rebuilds the first-step
                 // range. -99999 is passed for both length overrides instead of the skill
                 // function's values used on entry.
                 GlobalParam.I.s.CslX = m_BackCslX;
@@ -715,7 +715,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
                 m_Active.SetLenSkill(skillInfo, -99999, -99999);
                 m_Active.SetRangeSkill(skillInfo, m_Active.s.PosX, m_Active.s.PosY);
 
-                SetPhase(36);
+                SetPhase((int)ePhase.SKILL_LEN);
                 CslSet_Skill();
                 DrawPreviewWindow_Skill();
 
@@ -753,7 +753,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 
                 //スキル開始へ
                 Scene_Battle_Behaviour.SEQ.ChangeSeq((int)eBattleState.Func);
-                SetPhase(54);
+                SetPhase((int)ePhase.MAX);
 
                 return true;
             }
