@@ -6,8 +6,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Shop menu sequence on the world map. Phase numbers passed to SetPhase match the ePhase values
-/// below: 1 top menu, 2 to 4 buy, 5 to 7 sell, 8 to 13 try-on, 14 to 16 equipment change, 17 end.
+/// Shop menu sequence on the world map. Its phases are the ePhase values below: TOP top menu,
+/// BUY* buy, SELL* sell, TRY* try-on, EQUIP* equipment change, END end.
 /// </summary>
 public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 {
@@ -492,7 +492,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		m_Chara1.shopRuneInfo.SetDisable();
 		m_Chara1.shopEquipInfo.SetDisable();
 		InitializeBuyList();
-		SetPhase(2);
+		SetPhase((int)ePhase.BUY);
 		KeyAnnounceUpdate();
 	}
 	private void PhaseEnd_Buy()
@@ -507,12 +507,12 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		m_Chara1.shopOperationInfo.EndAnimation();
 		m_Chara1.shopRuneInfo.EndAnimation();
 		m_Chara1.shopEquipInfo.EndAnimation();
-		SetPhase(1);
+		SetPhase((int)ePhase.TOP);
 		KeyAnnounceUpdate();
 	}
 	private void PhaseKeyAnnounceUpdate_Buy()
 	{
-		if (GetPhase() == 2)
+		if (GetPhase() == (int)ePhase.BUY)
 		{
 			bool buyenable = true;
 			ItemInfo info = GetBuyListSelect();
@@ -548,14 +548,14 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (m_Category == eCategoryType.PUZZLE && m_Story == eStoryType.CS) UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_SHOP_BUY_RERA_CAT);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 4)
+		if (GetPhase() == (int)ePhase.BUY_SORT)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_COMMON_SORT);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 3)
+		if (GetPhase() == (int)ePhase.BUY_DIALOG)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -566,7 +566,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	}
 	private bool PhaseUpdate_Buy()
 	{
-		if (GetPhase() == 2)
+		if (GetPhase() == (int)ePhase.BUY)
 		{
 			if (m_Chara1.shopItemList.GetUpdateEnable() == false) return true;
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
@@ -642,7 +642,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				{
 					if (GlobalParam.I.GetPuzzle(info, false) > GlobalParam.I.GetHavePuzzle()) return true;
 				}
-				SetPhase(3);
+				SetPhase((int)ePhase.BUY_DIALOG);
 				// eStoryType.NONE marks a money purchase; the story type is passed only for token
 				// purchases.
 				UIDialogShop.I.Initialize(m_Category != eCategoryType.PUZZLE ? eStoryType.NONE : m_Story, info, false);
@@ -672,7 +672,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				{
 					SoundManager.I.PlaySE((int)DF.SE_OK);
 					InitializeSortList();
-					SetPhase(4);
+					SetPhase((int)ePhase.BUY_SORT);
 					KeyAnnounceUpdate();
 					return true;
 				}
@@ -684,13 +684,13 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				return true;
 			}
 		}
-		if (GetPhase() == 4)
+		if (GetPhase() == (int)ePhase.BUY_SORT)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
-			SortListUpdate(KeyAnnounceUpdate, delegate() { SetPhase(2); }, delegate () { SetPhase(2); });
+			SortListUpdate(KeyAnnounceUpdate, delegate() { SetPhase((int)ePhase.BUY); }, delegate () { SetPhase((int)ePhase.BUY); });
 			return true;
 		}
-		if (GetPhase() == 3)
+		if (GetPhase() == (int)ePhase.BUY_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			// Waits while the dialog is open; a count of 0 or less means the dialog was cancelled.
@@ -698,7 +698,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			int ret = UIDialogShop.I.GetSelectNum();
 			if (ret > 0)
 			{
-				SetPhase(2);
+				SetPhase((int)ePhase.BUY);
 				ItemInfo info = GetBuyListSelect();
 				if (m_Category != eCategoryType.PUZZLE)
 				{
@@ -722,7 +722,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			else
 			{
-				SetPhase(2);
+				SetPhase((int)ePhase.BUY);
 				KeyAnnounceUpdate();
 			}
 			return true;
@@ -964,7 +964,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	}
 	private void PhaseKeyAnnounceUpdate_Equip()
 	{
-		if (GetPhase() == 14)
+		if (GetPhase() == (int)ePhase.EQUIP_SLOT)
 		{
 			CharaEquipInfo ce_info = m_Chara1.GetOrderListChara(m_SelectChara).GetEquipData((eEquipSlot)m_Equip_SelectSlot);
 			bool equip = true;
@@ -979,7 +979,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHARA_EQUIP_CHANGE01);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 15)
+		if (GetPhase() == (int)ePhase.EQUIP_LIST)
 		{
 			ItemInfo info = GetEquipListSelect();
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, info != null);
@@ -988,7 +988,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHARA_EQUIP_CHANGE02);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 16)
+		if (GetPhase() == (int)ePhase.EQUIP_AUTO)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -1006,7 +1006,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 
 	private bool PhaseUpdate_Equip()
 	{
-		if (GetPhase() == 14)
+		if (GetPhase() == (int)ePhase.EQUIP_SLOT)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_Equip_SelectSlot;
@@ -1052,11 +1052,11 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(rPad.Start))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_OK);
-				SetPhase(16);
+				SetPhase((int)ePhase.EQUIP_AUTO);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
-					// Snapshot for cancelling auto-equip. B in phase 16 copies it back; A keeps
+					// Snapshot for cancelling auto-equip. B in phase EQUIP_AUTO copies it back; A keeps
 					// the new equipment.
 					chara.TmpEquipInfo[i] = new CharaEquipInfo();
 					chara.TmpEquipInfo[i].Copy(chara.s.EquipInfo[i]);
@@ -1106,7 +1106,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.A))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_OK);
-				SetPhase(15);
+				SetPhase((int)ePhase.EQUIP_LIST);
 				InitializeEquipList();
 				m_Chara1.charaList.SetLRActive(false);
 				KeyAnnounceUpdate();
@@ -1115,13 +1115,13 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(1);
+				SetPhase((int)ePhase.TOP);
 				PhaseEnd_Equip();
 				return true;
 			}
 			return true;
 		}
-		if (GetPhase() == 15)
+		if (GetPhase() == (int)ePhase.EQUIP_LIST)
 		{
 			if (m_Chara1.equipList.GetUpdateEnable() == false) return true;
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
@@ -1163,7 +1163,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				chara.ChangeEqipItem((eEquipSlot)m_Equip_SelectSlot, info, false);
 				chara.SetEquipRuneList();
-				SetPhase(14);
+				SetPhase((int)ePhase.EQUIP_SLOT);
 				m_Chara1.equipList.EndAnimation();
 				UpdateChara(m_SelectChara, false);
 				m_Chara1.charaList.SetLRActive(true);
@@ -1184,7 +1184,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(14);
+				SetPhase((int)ePhase.EQUIP_SLOT);
 				m_Chara1.equipList.EndAnimation();
 				UpdateChara(m_SelectChara, false);
 				m_Chara1.charaList.SetLRActive(true);
@@ -1196,7 +1196,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			return true;
 		}
-		if (GetPhase() == 16)
+		if (GetPhase() == (int)ePhase.EQUIP_AUTO)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_SelectEquipMenu;
@@ -1217,7 +1217,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.A))
 			{
 				SoundManager.I.PlaySE(22);
-				SetPhase(14);
+				SetPhase((int)ePhase.EQUIP_SLOT);
 				m_Chara1.commandEquip.EndMainAnimation(4);
 				UpdateSelectEquipInfo();
 				m_Chara1.charaList.SetLRActive(true);
@@ -1230,7 +1230,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(14);
+				SetPhase((int)ePhase.EQUIP_SLOT);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
@@ -1266,7 +1266,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 		m_Chara1.unitInfo5.SetParam(chara, m_Equip_SelectSlot, false);
 		m_Chara1.unitInfo6.EndAnimation();
-		SetPhase(14);
+		SetPhase((int)ePhase.EQUIP_SLOT);
 		UpdateSelectEquipInfo();
 		KeyAnnounceUpdate();
 	}
@@ -1278,7 +1278,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		m_Top.operationInfo.StartAnimation();
 		m_Top.puzzleWindow.StartAnimation();
 		m_Top.customNumWindow.StartAnimation();
-		SetPhase(1);
+		SetPhase((int)ePhase.TOP);
 		DisableCharaInfo();
 		m_Chara1.equipInfo.EndAnimation();
 		BustupEndAnimation();
@@ -1287,7 +1287,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 
 	private void UpdateSelectEquipInfo()
 	{
-		if (GetPhase() == 14)
+		if (GetPhase() == (int)ePhase.EQUIP_SLOT)
 		{
 			CharaEquipInfo ce_info = m_Chara1.GetOrderListChara(m_SelectChara).GetEquipData((eEquipSlot)m_Equip_SelectSlot);
 			if (ce_info == null || ce_info.Label4 == EquipLabel.NONE)
@@ -1522,7 +1522,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		m_Chara1.shopRuneInfo.SetDisable();
 		m_Chara1.shopEquipInfo.SetDisable();
 		InitializeSellList();
-		SetPhase(5);
+		SetPhase((int)ePhase.SELL);
 		KeyAnnounceUpdate();
 	}
 	private void PhaseEnd_Sell()
@@ -1537,12 +1537,12 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		m_Chara1.shopOperationInfo.EndAnimation();
 		m_Chara1.shopRuneInfo.EndAnimation();
 		m_Chara1.shopEquipInfo.EndAnimation();
-		SetPhase(1);
+		SetPhase((int)ePhase.TOP);
 		KeyAnnounceUpdate();
 	}
 	private void PhaseKeyAnnounceUpdate_Sell()
 	{
-		if (GetPhase() == 5)
+		if (GetPhase() == (int)ePhase.SELL)
 		{
 			bool sellenable = true;
 			ItemInfo info = GetBuyListSelect();
@@ -1578,14 +1578,14 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (m_Category == eCategoryType.PUZZLE && m_Story == eStoryType.CS) UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_SHOP_SELL_RERA_CAT);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 7)
+		if (GetPhase() == (int)ePhase.SELL_SORT)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_COMMON_SORT);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 6)
+		if (GetPhase() == (int)ePhase.SELL_DIALOG)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -1596,7 +1596,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	}
 	private bool PhaseUpdate_Sell()
 	{
-		if (GetPhase() == 5)
+		if (GetPhase() == (int)ePhase.SELL)
 		{
 			if (m_Chara1.shopItemList.GetUpdateEnable() == false) return true;
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
@@ -1672,7 +1672,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				{
 					if (price + GlobalParam.I.GetHavePuzzle() > GlobalParam.I.GetPuzzleMax()) return true;
 				}
-				SetPhase(6);
+				SetPhase((int)ePhase.SELL_DIALOG);
 				UIDialogShop.I.Initialize(m_Category != eCategoryType.PUZZLE ? eStoryType.NONE : m_Story, info, true);
 				UIDialogShop.I.StartDialog(KeyAnnounceUpdate);
 				KeyAnnounceUpdate();
@@ -1697,7 +1697,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				{
 					SoundManager.I.PlaySE((int)DF.SE_OK);
 					InitializeSortList();
-					SetPhase(7);
+					SetPhase((int)ePhase.SELL_SORT);
 					KeyAnnounceUpdate();
 					return true;
 				}
@@ -1709,20 +1709,20 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				return true;
 			}
 		}
-		if (GetPhase() == 7)
+		if (GetPhase() == (int)ePhase.SELL_SORT)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
-			SortListUpdate(KeyAnnounceUpdate, delegate() { SetPhase(5); }, delegate () { SetPhase(5); });
+			SortListUpdate(KeyAnnounceUpdate, delegate() { SetPhase((int)ePhase.SELL); }, delegate () { SetPhase((int)ePhase.SELL); });
 			return true;
 		}
-		if (GetPhase() == 6)
+		if (GetPhase() == (int)ePhase.SELL_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			if (UIDialogShop.I.GetActive()) return true;
 			int ret = UIDialogShop.I.GetSelectNum();
 			if (ret > 0)
 			{
-				SetPhase(5);
+				SetPhase((int)ePhase.SELL);
 				ItemInfo info = GetBuyListSelect();
 				if (m_Category != eCategoryType.PUZZLE)
 				{
@@ -1746,7 +1746,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			else
 			{
-				SetPhase(5);
+				SetPhase((int)ePhase.SELL);
 				KeyAnnounceUpdate();
 			}
 			return true;
@@ -1771,7 +1771,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	{
 		m_SelectMenu = 0;
 		m_Top.sceneName.Initialize(SystemTextLabel.TXT_SCENE_SHOP);
-		SetPhase(1);
+		SetPhase((int)ePhase.TOP);
 		m_Top.UpdateMainMenu(false);
 		UpdateSubMenu_Top();
 		m_Top.commandMenu.SetSubCommandPos(m_Top.selectCommandMenu);
@@ -1796,7 +1796,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 
 	private void PhaseKeyAnnounceUpdate_Top()
 	{
-		if (GetPhase() == 1)
+		if (GetPhase() == (int)ePhase.TOP)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -1818,7 +1818,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 
 	private bool PhaseUpdate_Top()
 	{
-		if (GetPhase() == 1)
+		if (GetPhase() == (int)ePhase.TOP)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_SelectMenu;
@@ -1862,7 +1862,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
 				PhaseEnd_Top();
-				SetPhase(17);
+				SetPhase((int)ePhase.END);
 				return true;
 			}
 			return true;
@@ -2075,7 +2075,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 		UpdateMenu_Try();
 		m_Chara1.commandChara.StartMainAnimation(2);
 
-		SetPhase(8);
+		SetPhase((int)ePhase.TRY);
 		KeyAnnounceUpdate();
 	}
 
@@ -2103,14 +2103,14 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				}
 			}
 		}
-		SetPhase(1);
+		SetPhase((int)ePhase.TOP);
 		DisableCharaInfo();
 		BustupEndAnimation();
 		KeyAnnounceUpdate();
 	}
 	private void PhaseKeyAnnounceUpdate_Try()
 	{
-		if (GetPhase() == 8)
+		if (GetPhase() == (int)ePhase.TRY)
 		{
 			bool buyenable = true;
 			if (m_Equip_SelectMenu == 1)
@@ -2124,7 +2124,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (m_Equip_SelectMenu == 1) UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_SHOP_TRY_BUY);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 10)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_SLOT)
 		{
 			CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 			CharaEquipInfo ce_info = chara.GetEquipData((eEquipSlot)m_Equip_SelectSlot);
@@ -2144,7 +2144,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHARA_EQUIP_CHANGE01);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 11)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_LIST)
 		{
 			ItemInfo info = GetTryEquipListSelect();
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, info != null);
@@ -2153,20 +2153,20 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHARA_EQUIP_CHANGE02);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 12)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_AUTO)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			UIKeyAnnounce.I.SetMessage(SystemTextLabel.TXT_ANNOUNCE_CHARA_EQUIP_AUTO_SELECT);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 13)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_DIALOG)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
 			GameSystem.I.AddLaungageChangeKeyAnnounceInfo();
 		}
-		if (GetPhase() == 9)
+		if (GetPhase() == (int)ePhase.TRY_BACK_DIALOG)
 		{
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
 			UIKeyAnnounce.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);
@@ -2176,7 +2176,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 
 	private bool PhaseUpdate_Try()
 	{
-		if (GetPhase() == 8)
+		if (GetPhase() == (int)ePhase.TRY)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_Equip_SelectMenu;
@@ -2211,7 +2211,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				{
 					SoundManager.I.PlaySE((int)DF.SE_OK);
 					m_Chara1.commandChara.EndMainAnimation(2);
-					SetPhase(10);
+					SetPhase((int)ePhase.TRY_EQUIP_SLOT);
 					m_Equip_SelectSlot = 0;
 					CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 					m_Chara1.unitInfo5.SetParam(chara, m_Equip_SelectSlot, true);
@@ -2228,7 +2228,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 					UIDialogTraining.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
 					UIDialogTraining.I.SetChildParam(SystemTextLabel.TXT_INFO_LABEL_TOTAL, money, GlobalParam.I.s.Mony);
 					UIDialogTraining.I.StartDialog();
-					SetPhase(13);
+					SetPhase((int)ePhase.TRY_EQUIP_DIALOG);
 					KeyAnnounceUpdate();
 				}
 				return true;
@@ -2244,20 +2244,20 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 					UIDialogCommon.I.AddText(SystemTextLabel.TXT_DIALOG_MES_TRY_RETURN);
 					UIDialogCommon.I.SetButtonText(SystemTextLabel.TXT_BUTTON_YES, SystemTextLabel.TXT_BUTTON_NO);
 					UIDialogCommon.I.StartDialog();
-					SetPhase(9);
+					SetPhase((int)ePhase.TRY_BACK_DIALOG);
 					KeyAnnounceUpdate();
 				}
 				else
 				{
 					SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-					SetPhase(1);
+					SetPhase((int)ePhase.TOP);
 					PhaseEnd_Try();
 				}
 				return true;
 			}
 			return true;
 		}
-		if (GetPhase() == 10)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_SLOT)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_Equip_SelectSlot;
@@ -2315,7 +2315,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(rPad.Start))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_OK);
-				SetPhase(12);
+				SetPhase((int)ePhase.TRY_EQUIP_AUTO);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
@@ -2404,7 +2404,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.A))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_OK);
-				SetPhase(11);
+				SetPhase((int)ePhase.TRY_EQUIP_LIST);
 				InitializeTryEquipList();
 				m_Chara1.charaList.SetLRActive(false);
 				KeyAnnounceUpdate();
@@ -2413,7 +2413,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(8);
+				SetPhase((int)ePhase.TRY);
 				m_Chara1.shopTryInfoList.SetParamOne(0);
 				UpdateMenu_Try();
 				m_Chara1.commandChara.StartMainAnimation(2);
@@ -2425,7 +2425,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			return true;
 		}
-		if (GetPhase() == 11)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_LIST)
 		{
 			if (m_Chara1.equipList.GetUpdateEnable() == false) return true;
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
@@ -2474,7 +2474,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				if (info.num6 <= info.equip_num4) pass = true;
 				chara.ChangeEqipItem((eEquipSlot)m_Equip_SelectSlot, info, pass);
 				chara.SetEquipRuneList();
-				SetPhase(10);
+				SetPhase((int)ePhase.TRY_EQUIP_SLOT);
 				m_Chara1.equipList.EndAnimation();
 				UpdateChara(m_SelectChara, true);
 				m_Chara1.charaList.SetLRActive(true);
@@ -2496,7 +2496,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(10);
+				SetPhase((int)ePhase.TRY_EQUIP_SLOT);
 				m_Chara1.equipList.EndAnimation();
 				UpdateChara(m_SelectChara, true);
 				m_Chara1.charaList.SetLRActive(true);
@@ -2508,7 +2508,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			return true;
 		}
-		if (GetPhase() == 12)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_AUTO)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			int select = m_SelectEquipMenu;
@@ -2530,7 +2530,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.A))
 			{
 				SoundManager.I.PlaySE(22);
-				SetPhase(10);
+				SetPhase((int)ePhase.TRY_EQUIP_SLOT);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
@@ -2550,7 +2550,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			if (GameSystem.I.GetPad_Trigger(eKeyConfig.B))
 			{
 				SoundManager.I.PlaySE((int)DF.SE_CANCEL);
-				SetPhase(10);
+				SetPhase((int)ePhase.TRY_EQUIP_SLOT);
 				CharaInfo chara = m_Chara1.GetOrderListChara(m_SelectChara);
 				for (int i = 0; i < (int)eEquipSlot.Num; i++)
 				{
@@ -2572,7 +2572,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 			}
 			return true;
 		}
-		if (GetPhase() == 13)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			if (UIDialogTraining.I.GetActive()) return true;
@@ -2618,29 +2618,29 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 				SetAllTryMoney();
 				UpdateChara(m_SelectChara, true);
 				UpdateMenu_Try();
-				SetPhase(8);
+				SetPhase((int)ePhase.TRY);
 				KeyAnnounceUpdate();
 			}
 			else if (ret == 1)
 			{
-				SetPhase(8);
+				SetPhase((int)ePhase.TRY);
 				KeyAnnounceUpdate();
 			}
 			return true;
 		}
-		if (GetPhase() == 9)
+		if (GetPhase() == (int)ePhase.TRY_BACK_DIALOG)
 		{
 			if (GameSystem.I.FuncLaungageChange() == true) return true;
 			if (UIDialogCommon.I.GetActive()) return true;
 			int ret = UIDialogCommon.I.GetSelectPos();
 			if (ret == 0)
 			{
-				SetPhase(1);
+				SetPhase((int)ePhase.TOP);
 				PhaseEnd_Try();
 			}
 			else if (ret == 1)
 			{
-				SetPhase(8);
+				SetPhase((int)ePhase.TRY);
 				KeyAnnounceUpdate();
 			}
 			return true;
@@ -2651,7 +2651,7 @@ public class Seq_WorldMap_MenuShop : lorriMex.SeqBase
 	private void UpdateSelectTryEquipInfo()
 	{
 		m_Chara1.shopTryInfoList.SetParamOne(0);
-		if (GetPhase() == 10)
+		if (GetPhase() == (int)ePhase.TRY_EQUIP_SLOT)
 		{
 			CharaEquipInfo ce_info = m_Chara1.GetOrderListChara(m_SelectChara).GetEquipData((eEquipSlot)m_Equip_SelectSlot);
 			if (ce_info == null || ce_info.Label4 == EquipLabel.NONE)
