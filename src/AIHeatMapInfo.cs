@@ -149,7 +149,7 @@ public class AIDijkstraInfo
                 if (pChara.GetNoTop(pDijkData.pMap, charaSize) == 1) // 移動禁止
                     continue;
 
-                if (pDijkData.pMap.pMapChip8.LenCheck == 1) // 地形による進入不可
+                if (pDijkData.pMap.pMapChip.LenCheck == 1) // 地形による進入不可
                     continue;
 
                 // Jump10 of -1 disables the height check; otherwise a step fails when the height

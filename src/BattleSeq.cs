@@ -666,7 +666,7 @@ public class Seq_Battle_Turn : SeqBase
 		if(map == null)						return false;
 
 		//通行不能なら×
-		if(map.pMapChip8.NoTop == 1)			return false;
+		if(map.pMapChip.NoTop == 1)			return false;
 
 		//キャラがいるマスなら×
 		if(map.GetCharaInfo(true) != null)	return false;

@@ -137,10 +137,10 @@ public class Battle_Controller : MonoBehaviour
             //============================
             // 空か
             //============================
-            if (pMap.pMapChip8 == null) continue;               // データが割り当てられていない
+            if (pMap.pMapChip == null) continue;               // データが割り当てられていない
             // NoTop 1 forbids placement. The zone code uses the same field, with 0 meaning
             // allowed.
-            if (pMap.pMapChip8.NoTop == 1) continue;            // 配置禁止
+            if (pMap.pMapChip.NoTop == 1) continue;            // 配置禁止
 
             //============================
             // 配置できるか
@@ -466,9 +466,9 @@ public class Battle_Controller : MonoBehaviour
         var pMap = GetMapData(x, y);
         if (pMap != null)
         {
-            if (pMap.pMapChip8 != null)
+            if (pMap.pMapChip != null)
             {
-                if (pMap.pMapChip8.NoTop == 0)
+                if (pMap.pMapChip.NoTop == 0)
                 {
                     // The first owner records the side and adds the tile to the list once. A later
                     // owner from the other side turns the tile into P_E, the shared zone, and the
@@ -707,7 +707,7 @@ public class Battle_Controller : MonoBehaviour
             int t = ypos * m_MapSize.x + xpos;
 
             // マップ情報
-            m_MapDatas[t].pMapChip8 = ExcelDBController.GetData(pMapDataInfo.pData5[i].chipLabel);
+            m_MapDatas[t].pMapChip = ExcelDBController.GetData(pMapDataInfo.pData5[i].chipLabel);
             m_MapDatas[t].HeightTop10 = pMapDataInfo.pData5[i].chipHeight10;
 
             ypos++;
@@ -873,7 +873,7 @@ public class Battle_Controller : MonoBehaviour
             m_MapDatas[t].x = xpos;
             m_MapDatas[t].y = ypos;
             m_MapDatas[t].pos = new Vector2Int(xpos, ypos);
-            m_MapDatas[t].pMapChip8 = ExcelDBController.GetData(pMapDataInfo.pData5[i].chipLabel);
+            m_MapDatas[t].pMapChip = ExcelDBController.GetData(pMapDataInfo.pData5[i].chipLabel);
             m_MapDatas[t].HeightTop10 = pMapDataInfo.pData5[i].chipHeight10;
 
             ypos++;
@@ -994,11 +994,11 @@ public class Battle_Controller : MonoBehaviour
         init_vec.y += 0.01f;
 
         // モデル高さの調整
-        if (pMap.pMapChip8 != null)
+        if (pMap.pMapChip != null)
         {
             // The chip and its shape can each lower the model, for example on sloped or sunken
             // tiles.
-            init_vec.y -= pMap.pMapChip8.PosYAdd + ExcelDBController.GetData(pMap.pMapChip8.ShapeType).PosYAdd;
+            init_vec.y -= pMap.pMapChip.PosYAdd + ExcelDBController.GetData(pMap.pMapChip.ShapeType).PosYAdd;
         }
 
         // 座標取得
@@ -1035,7 +1035,7 @@ public class Battle_Controller : MonoBehaviour
         //--------------------
         // 指定座標にマップ情報がない
         //--------------------
-        if (m_MapDatas[st].pMapChip8 == null || m_MapDatas[st].pMapChip8.MapChipLabel == MapChipLabel.NONE) { return null; }
+        if (m_MapDatas[st].pMapChip == null || m_MapDatas[st].pMapChip.MapChipLabel == MapChipLabel.NONE) { return null; }
 
         //--------------------
         // 返却

@@ -220,7 +220,7 @@ public class MapInfo
 	public eUType ZocType;
 
 	//マップチップ情報
-	public MapChip pMapChip8;
+	public MapChip pMapChip;
 
 	public int AddLenMax;
 
@@ -255,8 +255,8 @@ public class MapInfo
 	//コンストラクタ
 	public MapInfo()
 	{
-		pMapChip8 = new MapChip();
-		pMapChip8.MapChipLabel = MapChipLabel.NONE;
+		pMapChip = new MapChip();
+		pMapChip.MapChipLabel = MapChipLabel.NONE;
 
 		ArrowInfoList.Clear();
 	}

@@ -79,7 +79,7 @@ public partial class CharaInfo
 
 				// LenDraw cells are checked after the height test so they are always left
 				// untargetable, even when the height fits.
-				if ( pMap.pMapChip8.LenDraw == 1 )
+				if ( pMap.pMapChip.LenDraw == 1 )
 				{	// バフエリア、影響の射程もある為、表示のみ不可としておく。
 					pMap.SkillRangeTargetEnable = false;
 				}
@@ -205,7 +205,7 @@ public partial class CharaInfo
 	{
 		MapInfo pMap = Scene_Battle_Behaviour.R.battle.GetMapData( x, y );
 		if ( pMap == null ) { return; }
-		if ( pMap.pMapChip8.LenCheck == 1 ) { return; }
+		if ( pMap.pMapChip.LenCheck == 1 ) { return; }
 		// A cell already reached with a larger remaining length (at least len+1) was covered by a
 		// wider path, so this call adds nothing; equal or smaller values are overwritten and
 		// expanded again.
@@ -332,7 +332,7 @@ public partial class CharaInfo
 
 				// Cells marked LenDraw skip the height test and the WHOLE listing, and stay
 				// untargetable for this pass.
-				if ( pMap.pMapChip8.LenDraw == 1 )
+				if ( pMap.pMapChip.LenDraw == 1 )
 				{	// ターゲットになれるマスじゃない場合は射程だけタップ不可にしておく
 					pMap.SkillRangeTargetEnable = false;
 					continue;
@@ -467,7 +467,7 @@ public partial class CharaInfo
 	{
 		MapInfo pMap = Scene_Battle_Behaviour.R.battle.GetMapData( x, y );
 		if ( pMap == null ) { return; }
-		if ( pMap.pMapChip8.LenCheck == 1 ) { return; }
+		if ( pMap.pMapChip.LenCheck == 1 ) { return; }
 		// A cell already reached with a larger remaining length (at least len+1) was covered by a
 		// wider path, so this call adds nothing; equal or smaller values are overwritten and
 		// expanded again.

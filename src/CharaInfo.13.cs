@@ -806,7 +806,7 @@ public partial class CharaInfo
 	/// </summary>
 	public float GetMoveCost(MapInfo pMap)
 	{
-		if (pMap == null || pMap.pMapChip8 == null)
+		if (pMap == null || pMap.pMapChip == null)
 		{
 			return -1f;
 		}
@@ -817,9 +817,9 @@ public partial class CharaInfo
 		{
 			eMoveType = eMoveType.LAND;
 		}
-		if (pMap.pMapChip8.MoveCost[(int)eMoveType - 1] > 0)
+		if (pMap.pMapChip.MoveCost[(int)eMoveType - 1] > 0)
 		{
-			return pMap.pMapChip8.MoveCost[(int)eMoveType - 1];
+			return pMap.pMapChip.MoveCost[(int)eMoveType - 1];
 		}
 		return -1f;
 	}

@@ -1060,7 +1060,7 @@ public partial class CharaInfo
 
 
 		// 水辺は落下しない
-		if (pMapNew != null && pMapNew.pMapChip8 != null && pMapNew.pMapChip8.WaterFlag)
+		if (pMapNew != null && pMapNew.pMapChip != null && pMapNew.pMapChip.WaterFlag)
 		{
 			m_IsKnockBackBusy = false;
 			yield break;

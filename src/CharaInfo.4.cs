@@ -149,7 +149,7 @@ public partial class CharaInfo
 	{
 		// Squares flagged LenDraw == 1 are never targetable. LenCheck, checked in _SetLenAtk, is
 		// what blocks range from passing through a square.
-		if (pMap.pMapChip8.LenDraw == 1) { return false; } //  射程を表示しない
+		if (pMap.pMapChip.LenDraw == 1) { return false; } //  射程を表示しない
 
 		// cost検出
 		int	diff_x = s.PosX - pMap.x;
@@ -197,7 +197,7 @@ public partial class CharaInfo
 
 		// Squares that block range stop the spread here, so nothing behind them can be reached
 		// through them.
-		if (pMap.pMapChip8.LenCheck == 1) { return; } // 射程を通過しない
+		if (pMap.pMapChip.LenCheck == 1) { return; } // 射程を通過しない
 
 		// 既に射程チェック済み
 		if ((pMap.AtkLen >= 0) && (pMap.AtkLen <= len))
@@ -641,7 +641,7 @@ public partial class CharaInfo
 		MapInfo pMap = Scene_Battle_Behaviour.R.battle.GetMapData(x, y);
 		if (pMap == null) { return; }
 
-		if (pMap.pMapChip8.LenCheck == 1) { return; } // 射程を通過しない
+		if (pMap.pMapChip.LenCheck == 1) { return; } // 射程を通過しない
 
 		// 射程リストの生成リセット処理
 		if (pMap.SkillLen >= 0)
@@ -698,9 +698,9 @@ public partial class CharaInfo
 
 	private bool _CheckLenItem(MapInfo pMap)
 	{
-		if (pMap.pMapChip8.LenDraw == 1) { return false; } // 射程を表示しない
+		if (pMap.pMapChip.LenDraw == 1) { return false; } // 射程を表示しない
 		// Items cannot land on squares flagged NoTop. This limit does not apply to attacks.
-		if (pMap.pMapChip8.NoTop == 1) { return false; }   // 上に置かれない
+		if (pMap.pMapChip.NoTop == 1) { return false; }   // 上に置かれない
 
 		// 高さ制限
 		int height = m_LenItemCharaHeightTop10 - pMap.HeightTop10;
@@ -1101,7 +1101,7 @@ public partial class CharaInfo
 				pMap.JumpSkip = false;
 				continue;
 			}
-			if (pMap.pMapChip8.JumpNgFlag)
+			if (pMap.pMapChip.JumpNgFlag)
 			{
 				pMap.JumpSkip = false;
 				continue;

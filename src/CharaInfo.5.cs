@@ -21,7 +21,7 @@ public partial class CharaInfo
         {
             // eMoveType values start at 1 while MoveFlag is a zero-based array, hence the -1. The
             // same offset is used everywhere the chip arrays are indexed.
-            return pMap.pMapChip8.MoveFlag[(int)m_LenMoveType - 1];
+            return pMap.pMapChip.MoveFlag[(int)m_LenMoveType - 1];
         }
 
         int pos_x = pMap.x;
@@ -40,35 +40,35 @@ public partial class CharaInfo
             MapInfo p21 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y + 0);
             MapInfo p22 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y - 1);
 
-            if (p00 != null && p00.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p00 != null && p00.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p01 != null && p01.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p01 != null && p01.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p02 != null && p02.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p02 != null && p02.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p10 != null && p10.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p10 != null && p10.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p12 != null && p12.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p12 != null && p12.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p20 != null && p20.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p20 != null && p20.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p21 != null && p21.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p21 != null && p21.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p22 != null && p22.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p22 != null && p22.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
@@ -89,11 +89,11 @@ public partial class CharaInfo
                 p1 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x, pos_y + 1);
                 p2 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x, pos_y - 1);
             }
-            if (p1 != null && p1.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p1 != null && p1.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p2 != null && p2.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p2 != null && p2.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
@@ -113,11 +113,11 @@ public partial class CharaInfo
                 p1 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x + 1, pos_y);
                 p2 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y);
             }
-            if (p1 != null && p1.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p1 != null && p1.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
-            if (p2 != null && p2.pMapChip8.MoveFlag[(int)m_LenMoveType - 1] == false)
+            if (p2 != null && p2.pMapChip.MoveFlag[(int)m_LenMoveType - 1] == false)
             {
                 return false;
             }
@@ -140,7 +140,7 @@ public partial class CharaInfo
 
         if (chara_size == eCharaSize.S1x1)
         {
-            return pMap.pMapChip8.NoTop;
+            return pMap.pMapChip.NoTop;
         }
 
         int pos_x = pMap.x;
@@ -157,35 +157,35 @@ public partial class CharaInfo
             MapInfo p21 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y + 0);
             MapInfo p22 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y - 1);
 
-            if (p00 != null && p00.pMapChip8.NoTop == 1)
+            if (p00 != null && p00.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p01 != null && p01.pMapChip8.NoTop == 1)
+            if (p01 != null && p01.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p02 != null && p02.pMapChip8.NoTop == 1)
+            if (p02 != null && p02.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p10 != null && p10.pMapChip8.NoTop == 1)
+            if (p10 != null && p10.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p12 != null && p12.pMapChip8.NoTop == 1)
+            if (p12 != null && p12.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p20 != null && p20.pMapChip8.NoTop == 1)
+            if (p20 != null && p20.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p21 != null && p21.pMapChip8.NoTop == 1)
+            if (p21 != null && p21.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p22 != null && p22.pMapChip8.NoTop == 1)
+            if (p22 != null && p22.pMapChip.NoTop == 1)
             {
                 return 1;
             }
@@ -204,11 +204,11 @@ public partial class CharaInfo
                 p1 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x, pos_y + 1);
                 p2 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x, pos_y - 1);
             }
-            if (p1 != null && p1.pMapChip8.NoTop == 1)
+            if (p1 != null && p1.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p2 != null && p2.pMapChip8.NoTop == 1)
+            if (p2 != null && p2.pMapChip.NoTop == 1)
             {
                 return 1;
             }
@@ -227,11 +227,11 @@ public partial class CharaInfo
                 p1 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x + 1, pos_y);
                 p2 = Scene_Battle_Behaviour.R.battle.GetMapData(pos_x - 1, pos_y);
             }
-            if (p1 != null && p1.pMapChip8.NoTop == 1)
+            if (p1 != null && p1.pMapChip.NoTop == 1)
             {
                 return 1;
             }
-            if (p2 != null && p2.pMapChip8.NoTop == 1)
+            if (p2 != null && p2.pMapChip.NoTop == 1)
             {
                 return 1;
             }
@@ -250,7 +250,7 @@ public partial class CharaInfo
 
         // This is set before any rejection, so MoveCost is refreshed even on tiles that turn out
         // impassable.
-        pMap.MoveCost = pMap.pMapChip8.MoveCost[(int)m_LenMoveType - 1];
+        pMap.MoveCost = pMap.pMapChip.MoveCost[(int)m_LenMoveType - 1];
 
         // 移動フラグON？
         if (pMap.CharaMoveFlag == false)
@@ -562,13 +562,13 @@ public partial class CharaInfo
         }
 
         // 移動行動が止まらない
-        if (pMapTarget.pMapChip8.StopFlag[(int)move_type - 1] == false)
+        if (pMapTarget.pMapChip.StopFlag[(int)move_type - 1] == false)
         {
             return false;
         }
 
         // 角部分なら止まらない
-        if (pMapTarget.pMapChip8.NoTop == 1)
+        if (pMapTarget.pMapChip.NoTop == 1)
         {
             return false;
         }
@@ -933,7 +933,7 @@ public partial class CharaInfo
             return;
         }
 
-        if (pTarget.pMapChip8.LenCheck == 1)
+        if (pTarget.pMapChip.LenCheck == 1)
         {
             return;
         }
@@ -1017,12 +1017,12 @@ public partial class CharaInfo
     /// </summary>
     bool _CheckLenSkill(MapInfo pMap)
     {
-        if (pMap.pMapChip8.LenDraw == 1)
+        if (pMap.pMapChip.LenDraw == 1)
         {
             return false;
         }
 
-        if (pMap.pMapChip8.NoTop == 1)
+        if (pMap.pMapChip.NoTop == 1)
         {
             return false;
         }

@@ -255,7 +255,7 @@ public class ItemFuncBase
 				return TargetCheck(pUse, pTarget, override_type);
 			case eTargetType.T:
 				//キャラを対象にしない場合はnullが正常
-				if(pTargetMap == null || pTargetMap.pMapChip8 == null)
+				if(pTargetMap == null || pTargetMap.pMapChip == null)
 				{
 					return false;
 				}

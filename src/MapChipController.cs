@@ -140,23 +140,23 @@ public class MapChipController : MonoBehaviour
                 {
                     // マップチップの約0.5mm上にカーソル
                     map_chip_info.position = Scene_Battle_Behaviour.R.battle.GetMapPosition(x, y);                                        
-                    if ( mapInfo.pMapChip8.CursorHeight != 0 ) {
+                    if ( mapInfo.pMapChip.CursorHeight != 0 ) {
                         // A CursorHeight of 10 lowers the tile by 0.5 units.
-                        map_chip_info.position.y -= (mapInfo.pMapChip8.CursorHeight * 0.5f / 10f);
+                        map_chip_info.position.y -= (mapInfo.pMapChip.CursorHeight * 0.5f / 10f);
                     }
 
                     // カーソルの位置をChip表示と合わせるように調整
                     map_chip_info.cursolPosition = new Vector3(map_chip_info.position.x, map_chip_info.position.y, map_chip_info.position.z );
-                    map_chip_info.cursolPosition.y -= mapInfo.pMapChip8.CursorPosYAdd;
+                    map_chip_info.cursolPosition.y -= mapInfo.pMapChip.CursorPosYAdd;
 
                     Vector3 v = Vector3.zero;
-                    v.y = ExcelDBController.GetData(mapInfo.pMapChip8.ShapeType).Rotation;
+                    v.y = ExcelDBController.GetData(mapInfo.pMapChip.ShapeType).Rotation;
                     map_chip_info.rotation = Quaternion.Euler(v);
-                    map_chip_info.chipLabel = mapInfo.pMapChip8.ShapeType;
+                    map_chip_info.chipLabel = mapInfo.pMapChip.ShapeType;
 
                     // 表示なしだったら描画しない
-                    if (mapInfo.pMapChip8.LenDraw == 0) {
-                        GameObject obj = PrefabPoolManager.I.Rental_MapChip(mapInfo.pMapChip8.ShapeType, transform);
+                    if (mapInfo.pMapChip.LenDraw == 0) {
+                        GameObject obj = PrefabPoolManager.I.Rental_MapChip(mapInfo.pMapChip.ShapeType, transform);
                         map_chip_info.chip_con = obj.GetComponent<ChipRendererController>();
 
                         map_chip_info.chip_con.SetMaterial(MapChipColorLabel.MOVE, m_ChipMaterials[(int)MapChipColorLabel.MOVE]);
@@ -211,31 +211,31 @@ public class MapChipController : MonoBehaviour
                 {
                     // マップチップの約0.5mm上にカーソル
                     map_chip_info.position = Scene_Battle_Behaviour.R.battle.GetMapPosition(x, y);
-                    if (mapInfo.pMapChip8.CursorHeight != 0) {
-                        map_chip_info.position.y -= (mapInfo.pMapChip8.CursorHeight * 0.5f / 10f);
+                    if (mapInfo.pMapChip.CursorHeight != 0) {
+                        map_chip_info.position.y -= (mapInfo.pMapChip.CursorHeight * 0.5f / 10f);
                     }
 
                     // カーソルの位置をChip表示と合わせるように調整
                     map_chip_info.cursolPosition = new Vector3(map_chip_info.position.x, map_chip_info.position.y, map_chip_info.position.z);
-                    map_chip_info.cursolPosition.y -= mapInfo.pMapChip8.CursorPosYAdd;
+                    map_chip_info.cursolPosition.y -= mapInfo.pMapChip.CursorPosYAdd;
 
                     Vector3 v = Vector3.zero;
-                    v.y = ExcelDBController.GetData(mapInfo.pMapChip8.ShapeType).Rotation;
+                    v.y = ExcelDBController.GetData(mapInfo.pMapChip.ShapeType).Rotation;
                     map_chip_info.rotation = Quaternion.Euler(v);
 
                     // 形状が違ったらPrefab作り直し
-                    if (map_chip_info.chipLabel == mapInfo.pMapChip8.ShapeType) {
+                    if (map_chip_info.chipLabel == mapInfo.pMapChip.ShapeType) {
                         // Unchanged shape keeps the existing chip, whose transform is not moved to
                         // the new cursor position.
                         continue;
                     }
 
-                    map_chip_info.chipLabel = mapInfo.pMapChip8.ShapeType;
+                    map_chip_info.chipLabel = mapInfo.pMapChip.ShapeType;
                     // 表示なしだったら描画しない
-                    if (mapInfo.pMapChip8.LenDraw == 0) {
+                    if (mapInfo.pMapChip.LenDraw == 0) {
                         // The previous chip for this tile stays in m_RentalList and is only
                         // returned by Destroy.
-                        GameObject obj = PrefabPoolManager.I.Rental_MapChip(mapInfo.pMapChip8.ShapeType, transform);
+                        GameObject obj = PrefabPoolManager.I.Rental_MapChip(mapInfo.pMapChip.ShapeType, transform);
                         map_chip_info.chip_con = obj.GetComponent<ChipRendererController>();
 
                         map_chip_info.chip_con.SetMaterial(MapChipColorLabel.MOVE, m_ChipMaterials[(int)MapChipColorLabel.MOVE]);

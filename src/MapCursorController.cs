@@ -325,7 +325,7 @@ public class MapCursorController : MonoBehaviour
         CursorPointController obj = null;
         // The piece is chosen by the chip's prefab name; an unlisted name gives no piece and the
         // method returns.
-        string s = ExcelDBController.GetData(pMap.pMapChip8.ShapeType).ChipPrefabName;
+        string s = ExcelDBController.GetData(pMap.pMapChip.ShapeType).ChipPrefabName;
         if (s == "MapChip_Plane")
         {
             obj = m_CursorPlane[no];

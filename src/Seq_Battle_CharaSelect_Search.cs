@@ -240,12 +240,12 @@ public partial class Seq_Battle_CharaSelect
 
 	/// <summary>
 	/// front marks a neighbouring tile and foot marks the unit's own tile. Tiles missing from the
-	/// map or with no pMapChip8 are skipped.
+	/// map or with no pMapChip are skipped.
 	/// </summary>
 	void _SetSearchList(int x, int y, int base_height, bool front, bool foot)
 	{
 		MapInfo work_i = m_Battle.GetMapData(x, y);
-		if (work_i == null || work_i.pMapChip8 == null) return;
+		if (work_i == null || work_i.pMapChip == null) return;
 
 		//	高低差判定
 		int h_dif = work_i.HeightTop10 - base_height;
@@ -255,7 +255,7 @@ public partial class Seq_Battle_CharaSelect
 		if (h_dif < -15) return;
 
 		//	調査範囲登録
-		if (work_i.pMapChip8.LenDraw == 0) {
+		if (work_i.pMapChip.LenDraw == 0) {
 			RLib.AddEx(m_SearchLenList, work_i.pos);
 		}
 

@@ -190,7 +190,7 @@ public class SkillFuncBase
         
         // Tile-targeted skills only need a map chip on that cell; whoever stands there is ignored.
         case eTargetType.T:
-            if( pTargetMap == null || pTargetMap.pMapChip8 == null ){ return false; }
+            if( pTargetMap == null || pTargetMap.pMapChip == null ){ return false; }
             return true;
         
         default: return false;

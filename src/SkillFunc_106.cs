@@ -133,7 +133,7 @@ public class SkillFunc_107 : SkillFuncBase
             return false;
         }
 
-        if (pMap.pMapChip8.TrapFlag == false)
+        if (pMap.pMapChip.TrapFlag == false)
         {
             return false;
         }
@@ -197,7 +197,7 @@ public class SkillFunc_108 : SkillFuncBase
             return false;
         }
 
-        if (pMap.pMapChip8.TrapFlag == false)
+        if (pMap.pMapChip.TrapFlag == false)
         {
             return false;
         }
@@ -258,7 +258,7 @@ public class SkillFunc_109 : SkillFuncBase
             return false;
         }
 
-        if (pMap.pMapChip8.TrapFlag == false)
+        if (pMap.pMapChip.TrapFlag == false)
         {
             return false;
         }

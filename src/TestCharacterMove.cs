@@ -111,8 +111,8 @@ public class TestCharacterMove : MonoBehaviour
         }
 
         // 段差があれば補正
-        bool nowStage = ((nowMapInfo.pMapChip8.ImageH % 10) != 0);
-        bool moveStage = ((moveMapInfo.pMapChip8.ImageH % 10) != 0);
+        bool nowStage = ((nowMapInfo.pMapChip.ImageH % 10) != 0);
+        bool moveStage = ((moveMapInfo.pMapChip.ImageH % 10) != 0);
         if (nowStage != moveStage)
         {
             if (nowMapInfo.HeightTop10 > moveMapInfo.HeightTop10)

@@ -104,9 +104,9 @@ public class UIBattleInfo : MonoBehaviour
 	{
 		MapInfo	map_info	= Scene_Battle_Behaviour.R.battle.GetMapData( csl_x, csl_y );
 
-		WrappingText.SetNum( m_TextAvdBonus,	map_info.pMapChip8.AvdBonus );
-		WrappingText.SetNum( m_TextHitBonus,	map_info.pMapChip8.HitBonus );
-		WrappingText.SetLanguageText( m_TextLandName,	map_info.pMapChip8.MapChipName );
+		WrappingText.SetNum( m_TextAvdBonus,	map_info.pMapChip.AvdBonus );
+		WrappingText.SetNum( m_TextHitBonus,	map_info.pMapChip.HitBonus );
+		WrappingText.SetLanguageText( m_TextLandName,	map_info.pMapChip.MapChipName );
 
 		// HeightTop10 holds ten times the height; for example 37 shows as 3 and 7.
 		var	height1	= map_info.HeightTop10 / 10;
