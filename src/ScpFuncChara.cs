@@ -665,26 +665,26 @@ public class ScpFuncChara
 						GlobalParam.I.NpcList.Remove(pCharaInfo);
 
 						// ゲストならばレベルとJLVを引き継ぐ
-						int exp4 = 0;
+						int exp = 0;
 						JobLabel mainJob = JobLabel.NONE;
 						JobLabel subJob = JobLabel.NONE;
-						int mainJp7 = 0;
-						int mainRank4 = 0;
-						int subJp7 = 0;
-						int subRank4 = 0;
+						int mainJp = 0;
+						int mainRank = 0;
+						int subJp = 0;
+						int subRank = 0;
 
 						if (pCharaInfo.s.GuestFlag == true)
 						{
 							Lv = pCharaInfo.s.Lv;
-							exp4 = pCharaInfo.s.Exp4;
+							exp = pCharaInfo.s.Exp4;
 							mainJob = pCharaInfo.GetMainJob();
 							if (mainJob != JobLabel.NONE)
 							{
 								CharaJobInfo job = pCharaInfo.GetJobInfo(mainJob);
 								if (job != null)
 								{
-									mainJp7 = job.Jp7;
-									mainRank4 = job.Rank4;
+									mainJp = job.Jp7;
+									mainRank = job.Rank4;
 								}
 							}
 							subJob = pCharaInfo.GetSubJob();
@@ -693,8 +693,8 @@ public class ScpFuncChara
 								CharaJobInfo job = pCharaInfo.GetJobInfo(subJob);
 								if (job != null)
 								{
-									subJp7 = job.Jp7;
-									subRank4 = job.Rank4;
+									subJp = job.Jp7;
+									subRank = job.Rank4;
 								}
 							}
 						}
@@ -705,14 +705,14 @@ public class ScpFuncChara
 						// depends on that call keeping GuestFlag.
 						if (pCharaInfo.s.GuestFlag == true)
 						{
-							pCharaInfo.s.Exp4 = exp4;
+							pCharaInfo.s.Exp4 = exp;
 							if (mainJob != JobLabel.NONE)
 							{
 								CharaJobInfo job = pCharaInfo.GetJobInfo(mainJob);
 								if (job != null)
 								{
-									job.Jp7 = mainJp7;
-									job.Rank4 = mainRank4;
+									job.Jp7 = mainJp;
+									job.Rank4 = mainRank;
 								}
 							}
 
@@ -721,8 +721,8 @@ public class ScpFuncChara
 								CharaJobInfo job = pCharaInfo.GetJobInfo(subJob);
 								if (job != null)
 								{
-									job.Jp7 = subJp7;
-									job.Rank4 = subRank4;
+									job.Jp7 = subJp;
+									job.Rank4 = subRank;
 								}
 							}
 						}
