@@ -33,7 +33,7 @@ public partial class CharaInfo
         int basic = 100;
         int subEquipAdd = 0;
         int equipAdd = 0;
-        int equipAdd2 = 0;
+        int gearStat = 0;
 
         OperationLabel operation = OperationLabel.NONE;
 
@@ -457,11 +457,11 @@ public partial class CharaInfo
             // values unchanged. ATK and MAT use variant A, HIT uses variant B, and CRI and CDM use
             // variant C.
             int weapon_param = 100 + GetDoubleWeaponParamA(weapon, shield);
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Atk;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Atk;
             // A shield-slot item counts as a weapon only when DoubleWeapon is set. It then joins
             // the scaled sum. Otherwise it is added flat with the armour, so each off-hand item
             // falls into exactly one of the two sums.
-            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) equipAdd2 += shield.Atk;
+            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) gearStat += shield.Atk;
             if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon == false) subEquipAdd += shield.Atk;
             if (body.EquipLabel != EquipLabel.NONE) subEquipAdd += body.Atk;
             if (acce.EquipLabel != EquipLabel.NONE) subEquipAdd += acce.Atk;
@@ -469,7 +469,7 @@ public partial class CharaInfo
             // weapon_param. Non-weapon gear is added afterwards, unscaled. With main 40, off-hand
             // 30 and a +20 pair bonus, this gives 70 * 120 / 100 = 84, before the shield, body and
             // accessory values are added.
-            equipAdd2 = equipAdd2 * weapon_param / 100 + subEquipAdd;
+            gearStat = gearStat * weapon_param / 100 + subEquipAdd;
 
             //(装備等の補正)
             //装備熟練度
@@ -793,7 +793,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num <= 1) num = 1;
             // ATK, MAT, DEF and MDF are kept between 1 and 9999, so damage formulas never see 0 as
             // an attack or defence value.
@@ -814,12 +814,12 @@ public partial class CharaInfo
             basic += enemy_boost_param;
 
             int weapon_param = 100 + GetDoubleWeaponParamA(weapon, shield);
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Mat;
-            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) equipAdd2 += shield.Mat;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Mat;
+            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) gearStat += shield.Mat;
             if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon == false) subEquipAdd += shield.Mat;
             if (body.EquipLabel != EquipLabel.NONE) subEquipAdd += body.Mat;
             if (acce.EquipLabel != EquipLabel.NONE) subEquipAdd += acce.Mat;
-            equipAdd2 = equipAdd2 * weapon_param / 100 + subEquipAdd;
+            gearStat = gearStat * weapon_param / 100 + subEquipAdd;
 
             //(装備等の補正)
             //装備熟練度
@@ -1099,7 +1099,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num <= 1) num = 1;
             if (num > 9999) num = 9999;
         }
@@ -1117,10 +1117,10 @@ public partial class CharaInfo
             basic += gameModeParam;
 
             //(基礎)装備
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Def;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Def;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Def;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Def;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Def;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Def;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Def;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Def;
 
             //(装備等の補正)
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_016_KNIGHT_DEFUP))
@@ -1370,7 +1370,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num <= 1) num = 1;
             if (num > 9999) num = 9999;
         }
@@ -1388,10 +1388,10 @@ public partial class CharaInfo
             basic += gameModeParam;
 
             //(基礎)装備
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Mdf;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Mdf;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Mdf;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Mdf;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Mdf;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Mdf;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Mdf;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Mdf;
 
             //(装備等の補正)
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_130_PRIEST_MDFUP))
@@ -1656,7 +1656,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num <= 1) num = 1;
             if (num > 9999) num = 9999;
         }
@@ -1676,12 +1676,12 @@ public partial class CharaInfo
             basic += enemy_boost_param;
 
             int weapon_param = 100 + GetDoubleWeaponParamB(weapon, shield);
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Hit;
-            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) equipAdd2 += shield.Hit;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Hit;
+            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) gearStat += shield.Hit;
             if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon == false) subEquipAdd += shield.Hit;
             if (body.EquipLabel != EquipLabel.NONE) subEquipAdd += body.Hit;
             if (acce.EquipLabel != EquipLabel.NONE) subEquipAdd += acce.Hit;
-            equipAdd2 = equipAdd2 * weapon_param / 100 + subEquipAdd;
+            gearStat = gearStat * weapon_param / 100 + subEquipAdd;
 
             //(装備等の補正)
 
@@ -1927,7 +1927,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             // HIT, AVD, SPD, crit rate and parry may reach 0 or stay low, unlike the attack and
             // defence stats. Their caps are 999, or 100 for parry.
             if (num < 0) num = 0;
@@ -1946,10 +1946,10 @@ public partial class CharaInfo
             }
 
             //(基礎)装備
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Avd;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Avd;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Avd;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Avd;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Avd;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Avd;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Avd;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Avd;
 
             //(装備等の補正)
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_454_NISRIIN_SPEARARTS) && mainEquipType == EquipTypeLabel.SPEA)
@@ -2224,7 +2224,7 @@ public partial class CharaInfo
                 basic += SingletonMonoBehaviour<GlobalParam>.I.GetOperationParam(OperationLabel.OPERATION_025, 0);
             }
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num < 0) num = 0;
             if (num > 999) num = 999;
         }
@@ -2242,10 +2242,10 @@ public partial class CharaInfo
             basic += enemy_boost_param;
 
             //(基礎)装備
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Spd;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Spd;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Spd;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Spd;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Spd;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Spd;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Spd;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Spd;
 
             //(装備等の補正)
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_514_SABER_MACEARTS) && mainEquipType == EquipTypeLabel.CLUB)
@@ -2484,7 +2484,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num < 1) num = 1;
             if (num > 999) num = 999;
         }
@@ -2493,12 +2493,12 @@ public partial class CharaInfo
         {
             // The off-hand joins the scaled sum only when DoubleWeapon is set, as in ATK.
             int weapon_param = 100 + GetDoubleWeaponParamC(weapon, shield);
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Cri;
-            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) equipAdd2 += shield.Cri;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Cri;
+            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) gearStat += shield.Cri;
             if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon == false) subEquipAdd += shield.Cri;
             if (body.EquipLabel != EquipLabel.NONE) subEquipAdd += body.Cri;
             if (acce.EquipLabel != EquipLabel.NONE) subEquipAdd += acce.Cri;
-            equipAdd2 = equipAdd2 * weapon_param / 100 + subEquipAdd;
+            gearStat = gearStat * weapon_param / 100 + subEquipAdd;
 
             //(装備等の補正)
             if (IsState(StateLabel.BUF_CRT_UP))
@@ -2526,7 +2526,7 @@ public partial class CharaInfo
             // Crit rate has no level or job base either. basic scales only the equipment total.
             // gameModeParamCri is non-zero only for enemies, so the difficulty crit bonus never
             // applies to player units.
-            num = (equipAdd2 * basic / 100) + equipAdd + gameModeParamCri;
+            num = (gearStat * basic / 100) + equipAdd + gameModeParamCri;
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_419_PETRA_TRUSTLUCK))
             {
                 // These two skills multiply the already-summed rate instead of adding flat points.
@@ -2547,8 +2547,8 @@ public partial class CharaInfo
         if (type == eCharaParam.CDM)
         {
             int weapon_param = 100 + GetDoubleWeaponParamC(weapon, shield);
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Cdm;
-            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) equipAdd2 += shield.Cdm;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Cdm;
+            if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon) gearStat += shield.Cdm;
             if (shield.EquipLabel != EquipLabel.NONE && shield.DoubleWeapon == false) subEquipAdd += shield.Cdm;
             if (body.EquipLabel != EquipLabel.NONE) subEquipAdd += body.Cdm;
             if (acce.EquipLabel != EquipLabel.NONE) subEquipAdd += acce.Cdm;
@@ -2556,9 +2556,9 @@ public partial class CharaInfo
             // A weapon pair with no crit damage falls back to 10 before the dual-wield scaling.
             // With weapon_param 150 this gives 10 * 150 / 100 = 15. Any other gear is then added
             // on top. This branch has no clamp, so the value is returned as computed.
-            if (equipAdd2 == 0) equipAdd2 = 10;
+            if (gearStat == 0) gearStat = 10;
 
-            equipAdd2 = equipAdd2 * weapon_param / 100 + subEquipAdd;
+            gearStat = gearStat * weapon_param / 100 + subEquipAdd;
 
 
             if (IsPassiveSkillToEquip(SkillLabel.SKILL_419_PETRA_TRUSTLUCK))
@@ -2574,16 +2574,16 @@ public partial class CharaInfo
 
             // Only equipment feeds crit damage. Level and job contribute nothing. The skill
             // bonuses above raise basic, which scales the equipment sum.
-            num = (equipAdd2 * basic / 100) + equipAdd;
+            num = (gearStat * basic / 100) + equipAdd;
         }
 
         if (type == eCharaParam.GRD)
         { //ガード
 
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Grd;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Grd;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Grd;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Grd;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Grd;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Grd;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Grd;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Grd;
 
             //(装備等の補正)
             if (IsState(StateLabel.BUF_GRD_UP))
@@ -2600,7 +2600,7 @@ public partial class CharaInfo
             equipAdd += GetEquipEnchantParam(0, EnchantCategoryLabel.ENCHANT_GRD_UP);
 
 
-            num = (equipAdd2 * basic / 100) + equipAdd;
+            num = (gearStat * basic / 100) + equipAdd;
 
             // Guard counts only with a SILD in the shield slot. All other gear, states and skills
             // are ignored otherwise. A null shield was replaced by the NONE record earlier, so the
@@ -2617,12 +2617,12 @@ public partial class CharaInfo
         if (type == eCharaParam.GDM)
         { //ガード軽減
 
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.Gdm;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.Gdm;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.Gdm;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.Gdm;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.Gdm;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.Gdm;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.Gdm;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.Gdm;
 
-            num = (equipAdd2 * basic / 100) + equipAdd;
+            num = (gearStat * basic / 100) + equipAdd;
             // Gear stores guard reduction as the share that is blocked. This flips it into the
             // share that still gets through: 30 blocked gives 70. There is no upper clamp, and
             // only values below 0 are cut to 0.
@@ -3071,10 +3071,10 @@ public partial class CharaInfo
             }
 
             //(基礎)装備
-            if (weapon.EquipLabel != EquipLabel.NONE) equipAdd2 += weapon.MPR;
-            if (shield.EquipLabel != EquipLabel.NONE) equipAdd2 += shield.MPR;
-            if (body.EquipLabel != EquipLabel.NONE) equipAdd2 += body.MPR;
-            if (acce.EquipLabel != EquipLabel.NONE) equipAdd2 += acce.MPR;
+            if (weapon.EquipLabel != EquipLabel.NONE) gearStat += weapon.MPR;
+            if (shield.EquipLabel != EquipLabel.NONE) gearStat += shield.MPR;
+            if (body.EquipLabel != EquipLabel.NONE) gearStat += body.MPR;
+            if (acce.EquipLabel != EquipLabel.NONE) gearStat += acce.MPR;
 
             //(装備等の補正)
             if (IsState(StateLabel.BUF_MPR_UP))
@@ -3119,7 +3119,7 @@ public partial class CharaInfo
 
 
             // MPR is summed flat. basic stays 100, so the scaling leaves the job value as it is.
-            num = ((num * basic / 100) + equipAdd2 + equipAdd);
+            num = ((num * basic / 100) + gearStat + equipAdd);
 
             // Regeneration is kept between 1 and 99. The zero-regen state is checked after the
             // clamp so that it can still force 0.
@@ -3153,7 +3153,7 @@ public partial class CharaInfo
             }
 
 
-            num = (num * basic / 100) + equipAdd2 + equipAdd;
+            num = (num * basic / 100) + gearStat + equipAdd;
             if (num < 0) num = 0;
             if (num > 100) num = 100;
         }
