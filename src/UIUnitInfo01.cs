@@ -66,10 +66,10 @@ public class UIUnitInfo01 : MonoBehaviour
 	CharaEquipInfo m_Acce2 = new CharaEquipInfo();
 
 	//HPの処理
-	private int m_HpMax1;
+	private int m_HpBefore;
 
 	// MPの処理
-	private int m_MpMax1;
+	private int m_MpBefore;
 
 	//─────────────────────────────────────────────────
     /// <summary>起動時に呼ばれる親関数</summary>
@@ -180,8 +180,8 @@ public class UIUnitInfo01 : MonoBehaviour
 	/// baseline for the differences.
 	/// </summary>
 	public void _SetBeforeParam( CharaInfo pChara ){
-		m_HpMax1 = pChara.GetParam( eCharaParam.HP );
-		m_MpMax1 = pChara.GetParam( eCharaParam.MP );
+		m_HpBefore = pChara.GetParam( eCharaParam.HP );
+		m_MpBefore = pChara.GetParam( eCharaParam.MP );
 	}
 	/// <summary>
 	/// Both current and max show the previewed value, and the third argument is the change. For
@@ -194,8 +194,8 @@ public class UIUnitInfo01 : MonoBehaviour
 		if( pChara.s.UType == eUType.ENEMY ){
 			set = SetColorLabel.COLOR_GAUGE_RED;
 		}
-		m_InfoChild[2].SetParam4( BaseIconLabel.PARAM_HP, SystemTextLabel.TXT_INFO_LABEL_HP, nowHp2, nowHp2, nowHp2 - m_HpMax1, set );	// HP
-		m_InfoChild[3].SetParam4( BaseIconLabel.PARAM_MP, SystemTextLabel.TXT_INFO_LABEL_MP, nowMp2, nowMp2, nowMp2 - m_MpMax1, set );	// MP
+		m_InfoChild[2].SetParam4( BaseIconLabel.PARAM_HP, SystemTextLabel.TXT_INFO_LABEL_HP, nowHp2, nowHp2, nowHp2 - m_HpBefore, set );	// HP
+		m_InfoChild[3].SetParam4( BaseIconLabel.PARAM_MP, SystemTextLabel.TXT_INFO_LABEL_MP, nowMp2, nowMp2, nowMp2 - m_MpBefore, set );	// MP
 	}
 
 	// 職業変更
