@@ -40,16 +40,16 @@ public class TrophyManager
     /// </summary>
     public static void Check()
     {
-        for (PSTrophyTableLabel GetID = PSTrophyTableLabel.NONE; (int)GetID < 50; GetID++)
+        for (PSTrophyTableLabel id = PSTrophyTableLabel.NONE; (int)id < 50; id++)
         {
-            PSTrophyTable Jk = ExcelDBController.GetData(GetID);
+            PSTrophyTable psTrophy = ExcelDBController.GetData(id);
 
-            bool flg0 = GlobalParam.I.Trophy_Check(Jk.TrophyPresent[0]);
-            bool flg1 = GlobalParam.I.Trophy_Check(Jk.TrophyPresent[1]);
+            bool gotPresent0 = GlobalParam.I.Trophy_Check(psTrophy.TrophyPresent[0]);
+            bool gotPresent1 = GlobalParam.I.Trophy_Check(psTrophy.TrophyPresent[1]);
 
-            if (flg0 || flg1)
+            if (gotPresent0 || gotPresent1)
             {
-                AwardTrophy((int)GetID);
+                AwardTrophy((int)id);
             }
         }
     }
