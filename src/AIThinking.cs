@@ -2477,12 +2477,12 @@ public class AIThinking
         }
 
         // 狂暴化処理
-        bool Test100 = StaticParam.GetDebugEnable(eDebugSave.BOOST100);
+        bool boost100 = StaticParam.GetDebugEnable(eDebugSave.BOOST100);
         // A berserk roll happens at most once per unit (BoostCheck) and only while not already
         // boosted. On success the turn ends with a BOOST action and no further thinking.
         if (m_pChara.s.UType == eUType.ENEMY && m_pChara.BoostCheck == false && m_pChara.s.Boost == false)
         {
-            if (Test100 || m_pChara.isDying(false))
+            if (boost100 || m_pChara.isDying(false))
             {
                 int PercentJugg = 0;
                 Enemy pEnemyDB = ExcelDBController.GetData(m_pChara.s.ELabel);
@@ -2492,7 +2492,7 @@ public class AIThinking
                     PercentJugg = ExcelDBController.GetData((GameModeLabel)(GlobalParam.I.s.GameMode + 1)).Boost[pEnemyDB.BoostLv - 1];
                     if (m_pChara.s.CharaFlag[1] != 0) PercentJugg = 0;
                     if (pEnemyDB.BossFlag) PercentJugg = 0;
-                    if (0 < PercentJugg && Test100) PercentJugg = 100;
+                    if (0 < PercentJugg && boost100) PercentJugg = 100;
                     if (StaticParam.GetDebugEnable(eDebugSave.VIEW_AI_LOG))
                     {
                         Debug.Log("基本狂暴化確率 = " + PercentJugg.ToString());
