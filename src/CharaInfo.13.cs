@@ -188,22 +188,22 @@ public partial class CharaInfo
 		// so the rank becomes 2.
 		while (jobInfo.Rank4 < DF.JOB_RANK_MAX)
 		{
-			int num = 0;
-			int num2 = 0;
+			int prevJp = 0;
+			int nextJp = 0;
 			// At rank 0 the previous threshold stays 0, so NextJp[-1] is never read.
 			if (jobInfo.Rank4 > 0)
 			{
-				num = data.NextJp[jobInfo.Rank4 - 1];
+				prevJp = data.NextJp[jobInfo.Rank4 - 1];
 			}
 			if (jobInfo.Rank4 < DF.JOB_RANK_MAX)
 			{
-				num2 = data.NextJp[jobInfo.Rank4];
+				nextJp = data.NextJp[jobInfo.Rank4];
 			}
 			// The two sides are measured from the same previous threshold, so this test gives the
 			// same result as comparing Jp7 with NextJp[Rank4] directly.
-			int num3 = jobInfo.Jp7 - num;
-			int num4 = num2 - num;
-			if (num3 < num4)
+			int jpPast = jobInfo.Jp7 - prevJp;
+			int jpGap = nextJp - prevJp;
+			if (jpPast < jpGap)
 			{
 				break;
 			}
@@ -241,19 +241,19 @@ public partial class CharaInfo
 		bool result = false;
 		while (jobInfo.Rank4 < DF.JOB_RANK_MAX)
 		{
-			int num = 0;
-			int num2 = 0;
+			int prevJp = 0;
+			int nextJp = 0;
 			if (jobInfo.Rank4 > 0)
 			{
-				num = data.NextJp[jobInfo.Rank4 - 1];
+				prevJp = data.NextJp[jobInfo.Rank4 - 1];
 			}
 			if (jobInfo.Rank4 < DF.JOB_RANK_MAX)
 			{
-				num2 = data.NextJp[jobInfo.Rank4];
+				nextJp = data.NextJp[jobInfo.Rank4];
 			}
-			int num3 = jobInfo.Jp7 - num;
-			int num4 = num2 - num;
-			if (num3 < num4)
+			int jpPast = jobInfo.Jp7 - prevJp;
+			int jpGap = nextJp - prevJp;
+			if (jpPast < jpGap)
 			{
 				break;
 			}
