@@ -31,9 +31,9 @@ public class Platform_SaveLoad
 		Get().OnDestroy();
 	}
 
-	public static void Save( string file_name , string jsonString, bool use_player_prefabs_save )
+	public static void Save( string file_name , string jsonString, bool use_player_prefs_save )
 	{
-		Get().Save( file_name ,jsonString , use_player_prefabs_save );
+		Get().Save( file_name ,jsonString , use_player_prefs_save );
 	}
 
 	/// <summary>
@@ -72,7 +72,7 @@ public class Platform_SaveLoadBase
 
 	}
 
-	public virtual void Save( string file_name, string save_string, bool use_player_prefabs_save )
+	public virtual void Save( string file_name, string save_string, bool use_player_prefs_save )
 	{
 	}
 

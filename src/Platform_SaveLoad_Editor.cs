@@ -11,7 +11,7 @@ public class Platform_SaveLoad_Editor : Platform_SaveLoadBase
 	{
 	}
 
-	public override void Save( string file_name, string save_string, bool use_player_prefabs_save )
+	public override void Save( string file_name, string save_string, bool use_player_prefs_save )
 	{
 	}
 

@@ -13,7 +13,7 @@ public class Platform_SaveLoad_Steam : Platform_SaveLoadBase
 	//------------------------------------------------------------------------
 	// セーブ／ロード
 	//------------------------------------------------------------------------
-	public override void Save(string file_name, string save_string, bool use_player_prefabs_save)
+	public override void Save(string file_name, string save_string, bool use_player_prefs_save)
 	{
 		// The flag is ignored here; every save goes to a file under the per-user folder.
 		SaveSteamPC(file_name, save_string);

@@ -36,7 +36,7 @@ public class Platform_SaveLoad_Switch : Platform_SaveLoadBase
 	}
 
 	//------------------------------------------------------------------------
-	public override void Save(string file_name, string save_string, bool use_player_prefabs_save)
+	public override void Save(string file_name, string save_string, bool use_player_prefs_save)
 	{
 		// Before Initialize nothing is written; after it, the body still writes nothing.
 		if (!m_Initialized)

@@ -57,7 +57,7 @@ namespace lorriMex
 		/// 書き込み.
 		/// use_compress が true なら GZip にして Base64 で書く (Platform_SaveLoad.Load で読める形).
 		/// </summary>
-		public void Save( bool use_compress = false, bool use_player_prefabs_save = false )
+		public void Save( bool use_compress = false, bool use_player_prefs_save = false )
 		{
 			m_Busy = true;
 
@@ -66,7 +66,7 @@ namespace lorriMex
 			{
 				str = Convert.ToBase64String( GZipFile.Compress( Encoding.UTF8.GetBytes( str ) ) );
 			}
-			Platform_SaveLoad.Save( m_FileName, str, use_player_prefabs_save );
+			Platform_SaveLoad.Save( m_FileName, str, use_player_prefs_save );
 
 			m_Busy = false;
 		}
