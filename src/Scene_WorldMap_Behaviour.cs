@@ -173,7 +173,7 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
         }
 
         // Hands control to the popup sequence before fading in.
-        Scene_WorldMap_Behaviour.SEQ.ChangeSeq(eWorldMapSeq.Popup.i(), false);
+        Scene_WorldMap_Behaviour.SEQ.ChangeSeq(eWorldMapSeq.Popup.Id(), false);
 
         // Skip applies the fade-in end state at once.
         R.UI.uiAnimation.StartAnimation(eUIAnimation.ALPHA_IN, 1.0f, 1.0f, 1.0f).Skip();
@@ -224,22 +224,22 @@ public class Scene_WorldMap_Behaviour : SceneBehaviour
     /// </summary>
     public static SeqManager SEQ = new SeqManager(m_ClassName, new[]
     {
-        new SeqInfo(new Seq_WorldMap_Popup		(), eWorldMapSeq.Popup		.i(), eWorldMapSeq.Popup		.ToString()),
-        new SeqInfo(new Seq_WorldMap_Scp		(), eWorldMapSeq.Scp		.i(), eWorldMapSeq.Scp			.ToString()),
-        new SeqInfo(new Seq_WorldMap_Idle		(), eWorldMapSeq.Idle		.i(), eWorldMapSeq.Idle			.ToString()),
-        new SeqInfo(new Seq_WorldMap_Menu		(), eWorldMapSeq.Menu		.i(), eWorldMapSeq.Menu			.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuChara		(), eWorldMapSeq.MenuChara	.i(), eWorldMapSeq.MenuChara	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuCustom		(), eWorldMapSeq.MenuCustom	.i(), eWorldMapSeq.MenuCustom	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuItem		(), eWorldMapSeq.MenuItem	.i(), eWorldMapSeq.MenuItem		.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuShop		(), eWorldMapSeq.MenuShop	.i(), eWorldMapSeq.MenuShop		.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuForce		(), eWorldMapSeq.MenuForce	.i(), eWorldMapSeq.MenuForce	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuFreeBattle		(), eWorldMapSeq.MenuFreeBattle	.i(), eWorldMapSeq.MenuFreeBattle	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuSave		(), eWorldMapSeq.MenuSave	.i(), eWorldMapSeq.MenuSave 	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuLoad		(), eWorldMapSeq.MenuLoad	.i(), eWorldMapSeq.MenuLoad 	.ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuOption		(), eWorldMapSeq.MenuOption	.i(), eWorldMapSeq.MenuOption   .ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuManual		(), eWorldMapSeq.MenuManual	.i(), eWorldMapSeq.MenuManual   .ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuKeyConfig		(), eWorldMapSeq.MenuKeyConfig	.i(), eWorldMapSeq.MenuKeyConfig    .ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuTrophy		(), eWorldMapSeq.MenuTrophy	.i(), eWorldMapSeq.MenuTrophy    .ToString()),
-        new SeqInfo(new Seq_WorldMap_MenuDebug		(), eWorldMapSeq.MenuDebug	.i(), eWorldMapSeq.MenuDebug 	.ToString()),
+        new SeqInfo(new Seq_WorldMap_Popup		(), eWorldMapSeq.Popup		.Id(), eWorldMapSeq.Popup		.ToString()),
+        new SeqInfo(new Seq_WorldMap_Scp		(), eWorldMapSeq.Scp		.Id(), eWorldMapSeq.Scp			.ToString()),
+        new SeqInfo(new Seq_WorldMap_Idle		(), eWorldMapSeq.Idle		.Id(), eWorldMapSeq.Idle			.ToString()),
+        new SeqInfo(new Seq_WorldMap_Menu		(), eWorldMapSeq.Menu		.Id(), eWorldMapSeq.Menu			.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuChara		(), eWorldMapSeq.MenuChara	.Id(), eWorldMapSeq.MenuChara	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuCustom		(), eWorldMapSeq.MenuCustom	.Id(), eWorldMapSeq.MenuCustom	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuItem		(), eWorldMapSeq.MenuItem	.Id(), eWorldMapSeq.MenuItem		.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuShop		(), eWorldMapSeq.MenuShop	.Id(), eWorldMapSeq.MenuShop		.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuForce		(), eWorldMapSeq.MenuForce	.Id(), eWorldMapSeq.MenuForce	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuFreeBattle		(), eWorldMapSeq.MenuFreeBattle	.Id(), eWorldMapSeq.MenuFreeBattle	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuSave		(), eWorldMapSeq.MenuSave	.Id(), eWorldMapSeq.MenuSave 	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuLoad		(), eWorldMapSeq.MenuLoad	.Id(), eWorldMapSeq.MenuLoad 	.ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuOption		(), eWorldMapSeq.MenuOption	.Id(), eWorldMapSeq.MenuOption   .ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuManual		(), eWorldMapSeq.MenuManual	.Id(), eWorldMapSeq.MenuManual   .ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuKeyConfig		(), eWorldMapSeq.MenuKeyConfig	.Id(), eWorldMapSeq.MenuKeyConfig    .ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuTrophy		(), eWorldMapSeq.MenuTrophy	.Id(), eWorldMapSeq.MenuTrophy    .ToString()),
+        new SeqInfo(new Seq_WorldMap_MenuDebug		(), eWorldMapSeq.MenuDebug	.Id(), eWorldMapSeq.MenuDebug 	.ToString()),
         });
 }

@@ -4,7 +4,7 @@
 /// </summary>
 public static class eWorldMapSeqExtension
 {
-	public static int i(this eWorldMapSeq self)
+	public static int Id(this eWorldMapSeq self)
 	{
 		return (int)self;
 	}

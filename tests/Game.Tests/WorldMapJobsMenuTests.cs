@@ -88,7 +88,7 @@ public class WorldMapJobsMenuTests : IDisposable
     public void TheRuneTabsOfItemsAndTheShopListTheRunesOfAType()
     {
         string Window(UIScrollList list) => ((TMPro.TMP_Text)GameWorld.Get(list, "m_WindowNameText")).text;
-        var listed = (List<ItemInfo>)GameWorld.Get(Scene_WorldMap_Behaviour.SEQ.GetSeq(eWorldMapSeq.MenuItem.i()), "m_ItemInfoList");
+        var listed = (List<ItemInfo>)GameWorld.Get(Scene_WorldMap_Behaviour.SEQ.GetSeq(eWorldMapSeq.MenuItem.Id()), "m_ItemInfoList");
         string printed = BattleJobsRun.Run(new Keys(BattleJobsRun.Lines(BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement
             + BattleJobsFlowTests.Win + W.Result).Concat(new object[] {
             "X", "S 5", "S 5", "S 5", "Return", "Q", "Alpha3", () => { Assert.Equal("RUNE_TYPE_PARAM", Window(W.R.MENU.item.itemList)); Assert.Equal(new[] { (RuneLabel)2 }, listed.Select(i => i.rune)); },
