@@ -599,7 +599,7 @@ public class Battle_Controller : MonoBehaviour
             yield return AssetBundleSystemManager.ILoadAssetBundle(pMapDataDB.AssetBundleName, false);
 
             var pFileName = pMapDataDB.AssetBundleName + "_Prefab";
-            var path = (string)(Sbt.i + "Assets/AssetBundle/3Dmap/" + pMapDataDB.AssetBundleName + "/" + pFileName + ".prefab");
+            var path = Sbt.i + "Assets/AssetBundle/3Dmap/" + pMapDataDB.AssetBundleName + "/" + pFileName + ".prefab";
 
             GameObject pMapObj = GlobalParam.I.poolRes.Load2Create(path, pMapDataDB.AssetBundleName, pFileName, this.transform.parent, false);
             m_MapController = pMapObj.GetComponent<MapController>();
@@ -637,7 +637,7 @@ public class Battle_Controller : MonoBehaviour
             }
         }
 
-        var pMapCPath = (string)(Sbt.i + "Assets/AssetBundle/map/Assets/" + pMapCName + ".asset");
+        var pMapCPath = Sbt.i + "Assets/AssetBundle/map/Assets/" + pMapCName + ".asset";
         var pMapDataInfo = GlobalParam.I.poolRes.Load2Data<Map_C_ScriptableObject>(pMapCPath, "map", pMapCName);
 
         // The tile array must exist before ParamReset. ParamReset also requires m_MapLoadEnd,
@@ -680,7 +680,7 @@ public class Battle_Controller : MonoBehaviour
             }
         }
 
-        var pMapCPath = (string)(Sbt.i + "Assets/AssetBundle/map/Assets/" + pMapCName + ".asset");
+        var pMapCPath = Sbt.i + "Assets/AssetBundle/map/Assets/" + pMapCName + ".asset";
         var pMapDataInfo = GlobalParam.I.poolRes.Load2Data<Map_C_ScriptableObject>(pMapCPath, "map", pMapCName);
 
         //--------------------
@@ -753,7 +753,7 @@ public class Battle_Controller : MonoBehaviour
         if (string.IsNullOrEmpty(pMapDataDB.MmeOFileName) == true) return null;
 
         var pOName = pMapDataDB.MmeOFileName + "_o";
-        var pOPath = (string)(Sbt.i + "Assets/AssetBundle/map/Assets/" + pOName + ".asset");
+        var pOPath = Sbt.i + "Assets/AssetBundle/map/Assets/" + pOName + ".asset";
         return GlobalParam.I.poolRes.Load2Data<Map_O_ScriptableObject>(pOPath, "map", pOName);
     }
 
@@ -791,7 +791,7 @@ public class Battle_Controller : MonoBehaviour
         if (string.IsNullOrEmpty(pMapAName) == true) return;
 
         // 情報をもっていないファイルは参照しないようにする
-        var pMapAPath = (string)(Sbt.i + "Assets/AssetBundle/map/AssetsArrow/" + pMapAName + ".asset");
+        var pMapAPath = Sbt.i + "Assets/AssetBundle/map/AssetsArrow/" + pMapAName + ".asset";
         var map_a_so = GlobalParam.I.poolRes.Load2Data<Map_A_ScriptableObject>(pMapAPath, "map", pMapAName);
 
         // A missing _a asset is logged and the load stops. The cleared lists stay empty.

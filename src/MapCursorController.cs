@@ -67,11 +67,11 @@ public class MapCursorController : MonoBehaviour
         // from it.
         m_LayerNo = LayerMask.NameToLayer("Map");
 
-        path = (string)(Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/Materials/" + m_MapCursorTopMaterialName + ".mat");
+        path = Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/Materials/" + m_MapCursorTopMaterialName + ".mat";
         // The loaded materials are copied, so a color or alpha change affects only this cursor's
         // pieces and not the shared asset.
         m_CreateTopCursorMaterial = new Material(GlobalParam.I.poolRes.Load2Data<Material>(path, "map_cursor", m_MapCursorTopMaterialName));
-        path = (string)(Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/Materials/" + m_MapCursorBottomMaterialName + ".mat");
+        path = Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/Materials/" + m_MapCursorBottomMaterialName + ".mat";
         m_CreateBottomCursorMaterial = new Material(GlobalParam.I.poolRes.Load2Data<Material>(path, "map_cursor", m_MapCursorBottomMaterialName));
 
         //マテリアルセットし直す
@@ -211,7 +211,7 @@ public class MapCursorController : MonoBehaviour
     private CursorPointController _CreateCursorPrefab(string file_name)
     {
         //ファイル名を対象にPrefab生成
-        string path = (string)(Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/" + file_name + ".prefab");
+        string path = Sbt.i + "Assets/AssetBundle/3Dmap/MapCursor/MapCursor/" + file_name + ".prefab";
         var go = GlobalParam.I.poolRes.Load2Create(path, "map_cursor", file_name, transform);
 
         var obj = go.GetComponent<CursorPointController>();

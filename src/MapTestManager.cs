@@ -249,7 +249,7 @@ public class MapTestManager : SingletonMonoBehaviour<MapTestManager>
         if (m_LoadPosO != (int)MapDataLabel.NONE)
         {
             string file_name = ExcelDBController.GetData((MapDataLabel)m_LoadPosO).MmeOFileName + "_o";
-            string m_Assets = (string)(Sbt.i + "Assets/AssetBundle/map/Assets/" + file_name + ".asset");
+            string m_Assets = Sbt.i + "Assets/AssetBundle/map/Assets/" + file_name + ".asset";
             m_MapObjectInfo = GlobalParam.I.poolRes.Load2Data<Map_O_ScriptableObject>(m_Assets, "map", file_name);
         }
 
@@ -560,7 +560,7 @@ public class MapTestManager : SingletonMonoBehaviour<MapTestManager>
         }
 
         // 編集アセットバンドルファイル使用時のファイル名
-        string m_Assets = (string)(Sbt.i + "Assets/AssetBundle/map/AssetsArrow/" + file_name + ".asset");
+        string m_Assets = Sbt.i + "Assets/AssetBundle/map/AssetsArrow/" + file_name + ".asset";
     }
 
     /// <summary>

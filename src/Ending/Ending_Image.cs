@@ -123,7 +123,7 @@ namespace Ending
 					filename = ed.FileName[3];
 				}
 
-				var pathBase = (string)(lorriMex.Sbt.i + "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/UIImage/end/");
+				var pathBase = lorriMex.Sbt.i + "Assets/AssetBundle/AtlasImage/SystemAtlas/Texture/UIImage/end/";
 				m_ImageObject.sprite = SingletonMonoBehaviour<GameSystem>.I.GetSpriteAtlas(pathBase + filename + ".png", filename);
 			}
 			m_Phase = ePhase.START;
