@@ -824,9 +824,9 @@ public class Battle_Controller : MonoBehaviour
                     // 20000 が存在する場合 true
                     // 30000 が存在する場合 true
                     int pos3 = mapArrowList.list[b].p;
-                    bool t10000 = ((int)(pos3 / 10000)) == 1;
-                    bool t20000 = ((int)(pos3 / 10000)) == 2;
-                    bool t30000 = ((int)(pos3 / 10000)) == 3;
+                    bool t10000 = (pos3 / 10000) == 1;
+                    bool t20000 = (pos3 / 10000) == 2;
+                    bool t30000 = (pos3 / 10000) == 3;
 
                     if (t10000 == true) { pos3 -= 10000; }
                     if (t20000 == true) { pos3 -= 20000; }

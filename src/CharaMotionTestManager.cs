@@ -237,7 +237,7 @@ public class CharaMotionTestManager : SingletonMonoBehaviour<CharaMotionTestMana
             bool    isMultiSkip  = data.MultipleSkip;
 
             // The index passed to SoundInfo is the SEFileLabel value itself.
-            SoundInfo   sound = new SoundInfo((int)i , sePath , null, fVolume, isRepeat , isMultiAfter , isMultiSkip);
+            SoundInfo   sound = new SoundInfo(i , sePath , null, fVolume, isRepeat , isMultiAfter , isMultiSkip);
             SingletonMonoBehaviour<SoundManager>.I.AddSESoundInfo( sound );
         }
         SingletonMonoBehaviour<SoundManager>.I.SetInitialized();

@@ -506,7 +506,7 @@ public class EffectTestManager : SingletonMonoBehaviour<EffectTestManager>
             bool	isMultiAfter = data.MultipleAfter;
             bool    isMultiSkip  = data.MultipleSkip;
 
-            SoundInfo   sound = new SoundInfo((int)i , sePath , null, fVolume, isRepeat , isMultiAfter , isMultiSkip);
+            SoundInfo   sound = new SoundInfo(i , sePath , null, fVolume, isRepeat , isMultiAfter , isMultiSkip);
             SingletonMonoBehaviour<SoundManager>.I.AddSESoundInfo( sound );
         }
         SingletonMonoBehaviour<SoundManager>.I.SetInitialized();

@@ -62,7 +62,7 @@ public class GlobalJob
         }
 
         //初期化
-        SingletonMonoBehaviour<GlobalParam>.I.s.JobknownFlag = new bool[(int)DOGList.Count];
+        SingletonMonoBehaviour<GlobalParam>.I.s.JobknownFlag = new bool[DOGList.Count];
     }
 
     //ジョブを取得したか

@@ -2410,22 +2410,22 @@ public class GlobalParam : lorriMex.SingletonMonoBehaviour<GlobalParam>
 
 		// The highest unlock item held sets the level. Holding only the level-3 item gives 3 on
 		// its own.
-		if( operation.OpenItem[ (int)(0x3 - 1) ] != ItemLabel.NONE &&
-			GetHaveNum( operation.OpenItem[ (int)(0x3 - 1) ] ) > 0
+		if( operation.OpenItem[ 0x3 - 1 ] != ItemLabel.NONE &&
+			GetHaveNum( operation.OpenItem[ 0x3 - 1 ] ) > 0
 		)
 		{
 			return ( 3 );
 		}
 
-		if( operation.OpenItem[ (int)(0x2 - 1) ] != ItemLabel.NONE &&
-			GetHaveNum( operation.OpenItem[ (int)(0x2 - 1) ] ) > 0
+		if( operation.OpenItem[ 0x2 - 1 ] != ItemLabel.NONE &&
+			GetHaveNum( operation.OpenItem[ 0x2 - 1 ] ) > 0
 		)
 		{
 			return ( 2 );
 		}
 
-		if( operation.OpenItem[ (int)(0x1 - 1) ] != ItemLabel.NONE &&
-			GetHaveNum( operation.OpenItem[ (int)(0x1 - 1) ] ) > 0
+		if( operation.OpenItem[ 0x1 - 1 ] != ItemLabel.NONE &&
+			GetHaveNum( operation.OpenItem[ 0x1 - 1 ] ) > 0
 		)
 		{
 			return ( 1 );

@@ -880,7 +880,7 @@ public class SaveDataSyatem
 
 				if( W_Info.InitParam != -1 && W_Info.ViewIndex != 0 )
 				{
-					option[ii] = (int)W_Info.InitParam;
+					option[ii] = W_Info.InitParam;
 					W_Save = true;
 				}
 			}

@@ -21,7 +21,7 @@ public class ScpFuncWit
 				{
 					// Reads the parameter in milliseconds, then rewinds listPos so later calls
 					// read the same tokens again.
-					int num = (int)ScpManager.I.GetParam(line);
+					int num = ScpManager.I.GetParam(line);
 					line.listPos++;
 					line.listPos = listPos;
 

@@ -571,7 +571,7 @@ public class Seq_Battle_Result : SeqBase
 	/// <summary>
 	/// 180 frames, which is 3 seconds at 60 fps.
 	/// </summary>
-	int m_ListAddFrame = (int)(60 * 3);
+	int m_ListAddFrame = 60 * 3;
 
 	float m_WaitTime;
 	float m_ScrollMax;

@@ -106,7 +106,7 @@ public class Seq_WorldMap_MenuItem : SeqBase
     private System.Collections.IEnumerator SeqStart_Item()
     {
         /* アイテム画面設定 */
-        m_EquipPage = (int)0;
+        m_EquipPage = 0;
         m_Top.sceneName.Initialize(SystemTextLabel.TXT_SCENE_ITEM);
 
         /* 大コマンド設定 */

@@ -22,8 +22,8 @@ public class SkillFunc_216 : SkillFuncBase
 				return false;
 			}
 		}
-		eMoveType move_type = (eMoveType)((int)pUse.GetParam(eCharaParam.MOVE_TYPE, null, false));
-		eCharaSize size = (eCharaSize)((int)pUse.GetParam(eCharaParam.CHARA_SIZE, null, false));
+		eMoveType move_type = (eMoveType)pUse.GetParam(eCharaParam.MOVE_TYPE, null, false);
+		eCharaSize size = (eCharaSize)pUse.GetParam(eCharaParam.CHARA_SIZE, null, false);
 		return pUse.CheckLenMoveStopCheckSet(pTargetMap.x, pTargetMap.y, size, move_type);
 	}
 	

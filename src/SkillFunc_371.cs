@@ -27,7 +27,7 @@ public class SkillFunc_371 : SkillFuncBase
                 pTarget.SkillViewFlag = true;
 
                 // HP drops to DYING_PAR percent of max, e.g. max 500 with DYING_PAR 10 gives 50.
-                pTarget.s.HpNow = (int)((pTarget.GetParam(eCharaParam.HP) * DF.DYING_PAR) / 100);
+                pTarget.s.HpNow = (pTarget.GetParam(eCharaParam.HP) * DF.DYING_PAR) / 100;
                 pTarget.EffectPlay(EffectLabel.BTL_059_DEATH_HIT, eEffecPos.BASE);
                 yield return WaitTime(0.4f);
             }

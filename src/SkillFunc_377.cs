@@ -54,7 +54,7 @@ public class SkillFunc_377 : SkillFuncBase
         {
             pTarget.SkillViewFlag = true;
             // Poison strength equals the user's level, e.g. level 30 gives strength 30.
-            pTarget.SetStateParam(StateLabel.BAD_POISON, (int)(pUse.s.Lv), eTurnType.TURN, 4);
+            pTarget.SetStateParam(StateLabel.BAD_POISON, pUse.s.Lv, eTurnType.TURN, 4);
             yield return WaitTime(0.4f);
         }
 

@@ -24,7 +24,7 @@ public class SkillFunc_381 : SkillFuncBase
         if (StateCheck(pTarget, StateLabel.BAD_POISON, par1))
         {
             // Poison strength equals the user's level, e.g. level 30 gives 30.
-            pTarget.SetStateParam(StateLabel.BAD_POISON, (int)(pUse.s.Lv), eTurnType.TURN, 4);
+            pTarget.SetStateParam(StateLabel.BAD_POISON, pUse.s.Lv, eTurnType.TURN, 4);
             yield return WaitTime(0.4f);
         }
     }

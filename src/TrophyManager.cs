@@ -65,13 +65,13 @@ public class TrophyManager
         }
 
         //もう出しているので０
-        if (m_TrophyTestFlg[(int)ID ] == true)
+        if (m_TrophyTestFlg[ID ] == true)
         {
             return ;
         }
 
         //トロフィー実績フラグを積む
-        m_TrophyTestFlg[(int)ID ] = true;
+        m_TrophyTestFlg[ID ] = true;
 
 
         //どんだけトロフィーもらうんだよ

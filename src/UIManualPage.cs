@@ -148,7 +148,7 @@ public class UIManualPage : MonoBehaviour
 
     m_ScrollTextSize = 0.0f;
 
-    m_ActiveType = (int)manual.ManualType;
+    m_ActiveType = manual.ManualType;
     // With a single type, index 0 is used whatever ManualType says.
     if (m_Type.Length <= 1)
     {
