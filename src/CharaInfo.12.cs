@@ -1269,9 +1269,7 @@ public partial class CharaInfo
         //難易度で経験値を変更
         Exp pExp = ExcelDBController.GetData(label);
         int mode = SingletonMonoBehaviour<GlobalParam>.I.s.GameMode;
-        int add = pExp.Buff[mode];
-
-        return add;
+        return pExp.Buff[mode];
 
     }//GetBuffExp()
 

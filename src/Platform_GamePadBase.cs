@@ -229,16 +229,14 @@ public class Platform_GamePadBase
     {
         if (m_IsGamePadEnable != null && m_IsGamePadEnable() == false) return Vector2.zero;
 
-        Vector2 pos = new Vector2(m_PadPress[(int)rPad.LS_X], m_PadPress[(int)rPad.LS_Y]);
-        return pos;
+        return new Vector2(m_PadPress[(int)rPad.LS_X], m_PadPress[(int)rPad.LS_Y]);
     }
 
     public Vector2 GetStickR()
     {
         if (m_IsGamePadEnable != null && m_IsGamePadEnable() == false) return Vector2.zero;
 
-        Vector2 pos = new Vector2(m_PadPress[(int)rPad.RS_X], m_PadPress[(int)rPad.RS_Y]);
-        return pos;
+        return new Vector2(m_PadPress[(int)rPad.RS_X], m_PadPress[(int)rPad.RS_Y]);
     }
 
     //----------------------------

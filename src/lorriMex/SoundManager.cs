@@ -84,8 +84,7 @@ public void AddSESoundInfo(SoundInfo info)
 public SoundObject CreateSoundObject(string set_name)
 {
 	GameObject obj= RLib.Instantiate(m_SoundObjectPrefab, transform, false) as GameObject;
-	SoundObject so=  obj.GetComponent<SoundObject>();
-	return so;
+	return obj.GetComponent<SoundObject>();
 }
 
 
