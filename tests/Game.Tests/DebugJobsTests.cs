@@ -13,14 +13,24 @@ using Xunit;
 using lorriMex;
 
 /// <summary>The player's key lines for Program.Boot; a check between them runs once the lines before it
-/// have been played.</summary>
+/// have been played, and a condition holds the next lines back (ten frames at a time, for at most 30
+/// seconds) until it is met.</summary>
 sealed class Keys : TextReader
 {
     readonly Queue<object> m_Lines;
+    readonly System.Diagnostics.Stopwatch m_Waited = new();
     public Keys(params object[] lines) => m_Lines = new Queue<object>(lines);
     public override string ReadLine()
     {
         while (m_Lines.Count > 0 && m_Lines.Peek() is Action check) ((Action)m_Lines.Dequeue())();
+        if (m_Lines.Count > 0 && m_Lines.Peek() is Func<bool> until)
+        {
+            m_Waited.Start();
+            if (!until() && m_Waited.Elapsed.TotalSeconds < 30) return "wait 10";
+            m_Lines.Dequeue();
+            m_Waited.Reset();
+            return ReadLine();
+        }
         return m_Lines.Count > 0 ? (string)m_Lines.Dequeue() : null;
     }
 }

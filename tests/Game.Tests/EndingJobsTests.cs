@@ -3,6 +3,7 @@
 // director's timeline (the credits scroll, the background's pan and zoom, an image and the screenshots
 // faded in), shows the closing text, offers the save, then lists the slots to save in. The clear data
 // saved there, Continue on the title runs the new game's script and reaches the world map.
+using System;
 using System.Linq;
 using lorriMex;
 using UnityEngine;
@@ -35,7 +36,7 @@ public class EndingJobsTests
                 var rows = Scene_Ending_Behaviour.R.saveLoad.GetComponentsInChildren<UIScrollSaveLoadList_Child>();
                 Assert.NotEmpty(rows);
                 Assert.All(rows, row => Assert.Contains(row.GetComponentsInChildren<TMPro.TMP_Text>(), t => t.text == "TXT_CHILD_NODATA"));
-            }, "Return 150", "C 200", "Return", "wait 60", "Return", "wait 300"));
+            }, "Return 150", (Func<bool>)(() => !MSaveLoad.IsBusy()), "C 200", "Return", "wait 60", "Return", "wait 300"));
 
         // The credits (the timeline, four seconds), five seconds of the closing text, the offer, then
         // the list of the slots, all empty; the first slot saved, back to the title, and Continue on it.
