@@ -54,6 +54,19 @@ public class BootJobsTests
             int main = text.IndexOf("phase MAIN", text.IndexOf("phase START_WAIT", text.IndexOf("the title scene has entered")));
             Assert.True(main > 0, text);
             Assert.Contains("sound SE_SYS_04", text.Substring(main));
+
+            // After a zero-time fade out, a timed fade in still runs to the clear screen, and S moves the cursor.
+            Scene_System_Behaviour.R.StartFadeOut(0f, Color.white);
+            Host.RunFrame();
+            Scene_System_Behaviour.R.StartFadeIn(0.5f, Color.white);
+            Host.RunFrames(60);
+            Assert.Equal(eFadeState.None, Scene_System_Behaviour.R.GetState());
+            var pos = GlobalParam.I.titleSelectPos;
+            Host.SetKey(KeyCode.S, true);
+            Host.RunFrame();
+            Host.SetKey(KeyCode.S, false);
+            Host.RunFrames(5);
+            Assert.NotEqual(pos, GlobalParam.I.titleSelectPos);
         }
         finally
         {

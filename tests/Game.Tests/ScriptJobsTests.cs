@@ -29,5 +29,18 @@ public class ScriptJobsTests : BattleJobsBase
 		Assert.Equal(2, GlobalParam.I.EnemyList.FindAll(e => e.s.BattleFlag == eBattleChara.MAP).Count);
 		Assert.Equal(1, logged);
 		Assert.False((bool)GameWorld.Get(ScpManager.I, "m_BackLogMode"));
+
+		// Lines "if (1==1 || 2==3) FlagCS01 = 7" and "if (1==2 && 1==1) FlagCS01 = 9": the first sets the flag, the second not.
+		var scp = new ScpCopyData();
+		scp.line.Add(new ScpLineData { stackNum = 1, list = { "CHK_TBL_IF", "CHK_TBL_FUNC1", "1", "CHK_TBL_OK", "1", "CHK_TBL_OR", "2", "CHK_TBL_OK", "3", "CHK_TBL_FUNC2", "FlagCS01", "CHK_TBL_SET", "7" } });
+		scp.line.Add(new ScpLineData { stackNum = 1, list = { "CHK_TBL_IF", "CHK_TBL_FUNC1", "1", "CHK_TBL_OK", "2", "CHK_TBL_AND", "1", "CHK_TBL_OK", "1", "CHK_TBL_FUNC2", "FlagCS01", "CHK_TBL_SET", "9" } });
+		ScpManager.I.activeData = scp;
+		ScpManager.I.InitData(scp);
+		ScpManager.I.SetStateActive(scp, 0);
+		ScpManager.I.UpdateFrame();
+		Assert.Equal(7, ScpManager.I.GetFlagParam(FlagLabel.FlagCS01));
+		ScpManager.I.UpdateFrame();
+		Assert.Equal(7, ScpManager.I.GetFlagParam(FlagLabel.FlagCS01));
+		Assert.False(ScpManager.I.isEnable());
 	}
 }
