@@ -26,10 +26,18 @@ public class WeaponModel_Data
 }
 
 /// <summary>
-/// Asset wrapper; the count throws if Data or its array is unset.
+/// Serializable so Unity can store and edit it inside data tables.
 /// </summary>
-public class WeaponModel_DataObject : ScriptableObject
+[Serializable]
+public class WeaponModel
 {
-	public WeaponModel_Data Data;
-	public int GetListArrayNum(){ return(Data.ListArray.Length); }
+	public WeaponModelLabel WeaponModelLabel;
+	/// <summary>
+	/// Text form of the label, kept alongside the enum.
+	/// </summary>
+	public string WeaponModelLabel_string;
+	public string DirName;
+	public string FileName;
+	public string ArrowFileName;
+	public string SubFileName;
 }
