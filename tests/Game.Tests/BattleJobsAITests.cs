@@ -1,4 +1,4 @@
-// Job 9, enemy AI: AIThinking with its heat map (AIHeatMapInfo) and scores (AIScoreInfo).
+// Enemy AI: AIThinking with its heat map (AIHeatMapInfo) and scores (AIScoreInfo).
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;

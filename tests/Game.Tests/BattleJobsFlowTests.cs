@@ -1,4 +1,4 @@
-// Job 7, battle flow: Scene_Battle_Behaviour's sequences, MBattle.NextChara and the stage's win/lose check.
+// Battle flow: Scene_Battle_Behaviour's sequences, MBattle.NextChara and the stage's win/lose check.
 using System.Linq;
 using UnityEngine;
 using Xunit;

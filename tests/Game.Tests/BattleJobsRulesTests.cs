@@ -1,4 +1,4 @@
-// Job 8, battle rules: damage, hit, facing and turn order (MBattle, DF, CharaInfo), skills, items, states.
+// Battle rules: damage, hit, facing and turn order (MBattle, DF, CharaInfo), skills, items, states.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1, the boot: the start program's boot scene runs SystemInit (logos, asset bundles, the
+/// <summary>The boot: the start program's boot scene runs SystemInit (logos, asset bundles, the
 /// common scene, the data tables, the trial notice) into the title; the trial notice is shown until the
 /// system save records it.</summary>
 [Collection("Game")]

@@ -1,4 +1,4 @@
-// Tests of job 16: the developer test scenes (motion, effect, map and skill tests, the debug menu),
+// The developer test scenes (motion, effect, map and skill tests, the debug menu),
 // each opened through the start with --scene and driven by keys; then the rules they rest on and the
 // battle's damage preview.
 using System;

@@ -1,4 +1,4 @@
-// Job 11, the ending: it follows the full story's last stage, which the trial never reaches, so the test
+// The ending: it follows the full story's last stage, which the trial never reaches, so the test
 // enters it through the scene manager once the start's boot has reached the title. Its sequence plays the
 // director's timeline (the credits scroll, the background's pan and zoom, an image and the screenshots
 // faded in), shows the closing text, offers the save, then lists the slots to save in. The clear data

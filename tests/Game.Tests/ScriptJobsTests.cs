@@ -1,4 +1,4 @@
-// Job 10, event scripts: the first stage's scripts from the start, run by ScpManager and its ScpFunc handlers.
+// Event scripts: the first stage's scripts from the start, run by ScpManager and its ScpFunc handlers.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 17: the sprite-link tool (Baum2.Editor.BaumSpriteLinkReplace) swaps each Image under replaceObject to the
+// The sprite-link tool (Baum2.Editor.BaumSpriteLinkReplace) swaps each Image under replaceObject to the
 // sprite file named like the Image, searching the kept paths.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 12: name entry and random names (UINameEntry, RandomName, GlobalParam.GetRandomName) where the
+// Name entry and random names (UINameEntry, RandomName, GlobalParam.GetRandomName) where the
 // world map's character screen calls them, run from the start on the shipped data with keys.
 using System;
 using TMPro;

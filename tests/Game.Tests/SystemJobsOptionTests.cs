@@ -1,4 +1,4 @@
-// Job 4: options, language and key config (UIOption, GlobalParam.FuncOptionParam, rLanguage, LaungageChange,
+// Options, language and key config (UIOption, GlobalParam.FuncOptionParam, rLanguage, LaungageChange,
 // UIKeyConfig, GamePad and the Platform_GamePad pads), run from the start on the shipped data.
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Jobs 3 (save and load) and 15 (data tables), run from the start on the shipped data.
+// Save and load, and the data tables, run from the start on the shipped data.
 using System;
 using System.IO;
 using lorriMex;
@@ -13,7 +13,7 @@ public class SystemJobsSaveTests : IDisposable
 
     static string SaveFile(string name) => Path.Combine(Sys.Saves, "save", name);
 
-    // Job 15: the shipped tables come out of the "exceldb" bundle at boot and answer by label and by name.
+    // The shipped tables come out of the "exceldb" bundle at boot and answer by label and by name.
     [Fact]
     public void Tables_LoadFromTheExceldbBundle_AndAnswerByLabelAndByName()
     {
@@ -25,7 +25,7 @@ public class SystemJobsSaveTests : IDisposable
         Assert.Null(ExcelDBController.GetDataOption("OPTION_NOT_THERE"));
     }
 
-    // Job 3, as a player saves: New Game, the first stage won, a save on the world map into slot 1. The
+    // As a player saves: New Game, the first stage won, a save on the world map into slot 1. The
     // next run's first cursor is Continue, which enters the saved scene through the Load scene; in the one
     // after, Load lists the slots at the saved one, refuses the empty slot below it and loads the saved one
     // after a yes. Both come back with the money saved.

@@ -1,4 +1,4 @@
-// Job 14: sound (lorriMex SoundManager BGM and SE, SoundEvent, SoundObject), run from the start on the shipped
+// Sound (lorriMex SoundManager BGM and SE, SoundEvent, SoundObject), run from the start on the shipped
 // tables (BGMFile_DB, SEFile_DB) and the sound bundle's blank clips.
 using System;
 using System.Linq;
@@ -23,7 +23,7 @@ public class SystemJobsSoundTests : IDisposable
     static AudioSource[] Playing(BGMFileLabel clip) => SoundManager.I.GetComponentsInChildren<AudioSource>()
         .Where(a => a.isPlaying && a.clip != null && a.clip.name == clip.ToString()).ToArray();
 
-    // Job 14, from the start on the shipped tables and clips: the title's music plays as the title
+    // From the start on the shipped tables and clips: the title's music plays as the title
     // enters, the cursor's sound as it moves; a character's sound event plays its SE through the pool.
     [Fact]
     public void TitleMusicCursorSoundAndSoundEvent_PlayFromTheStart()

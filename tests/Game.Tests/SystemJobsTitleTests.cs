@@ -1,4 +1,4 @@
-// Job 2: the title (Scene_Title_Behaviour, Seq_Title_Main, Title_*, the quit dialog), run from the start on
+// The title (Scene_Title_Behaviour, Seq_Title_Main, Title_*, the quit dialog), run from the start on
 // the shipped data and driven by keys.
 using System;
 using UnityEngine;

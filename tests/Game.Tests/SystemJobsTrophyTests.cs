@@ -1,4 +1,4 @@
-// Job 13: trophies (TrophyManager, Platform_Trophy_Steam through GalaxyManager, the trophy rules of GlobalParam).
+// Trophies (TrophyManager, Platform_Trophy_Steam through GalaxyManager, the trophy rules of GlobalParam).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -76,7 +76,7 @@ public class SystemJobsTrophyTests : IDisposable
     }
 }
 
-// Job 13 from the start: the trophies that a battle counts reach the Galaxy stand-in.
+// The trophies that a battle counts reach the Galaxy stand-in.
 [Collection("Game")]
 public class SystemJobsTrophyStartTests
 {

@@ -1,4 +1,4 @@
-// Job 5, the world map (Scene_WorldMap_Behaviour, WorldMap_*, the Popup, Scp and Idle sequences), run from
+// The world map (Scene_WorldMap_Behaviour, WorldMap_*, the Popup, Scp and Idle sequences), run from
 // the start on the shipped data: a save made on the map, then Continue and keys.
 using System;
 using UnityEngine;

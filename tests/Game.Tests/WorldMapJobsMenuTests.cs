@@ -1,4 +1,4 @@
-// Job 6, the world-map menus: Seq_WorldMap_Menu and each screen it opens, run from the start on the shipped
+// The world-map menus: Seq_WorldMap_Menu and each screen it opens, run from the start on the shipped
 // data: a save made on the map, then Continue and keys.
 using System;
 using System.Collections.Generic;
