@@ -49,23 +49,16 @@ public class BootJobsTests
             Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "keys-" + Guid.NewGuid().ToString("N"));
             var printed = new StringWriter();
             Console.SetOut(printed);
-            Assert.Equal(0, Program.Boot(3600, new StringReader("Return\nwait 60\nbogus\nS 5\n")));
+            // After a zero-time fade out, a timed fade in still runs to the clear screen, and S moves the cursor.
+            var pos = eTitleMenuPos.MAX;
+            Assert.Equal(0, Program.Boot(3600, new Keys("Return", "wait 60", "bogus", "S 5",
+                () => Scene_System_Behaviour.R.StartFadeOut(0f, Color.white), "wait 1",
+                () => Scene_System_Behaviour.R.StartFadeIn(0.5f, Color.white), "wait 60",
+                () => { Assert.Equal(eFadeState.None, Scene_System_Behaviour.R.GetState()); pos = GlobalParam.I.titleSelectPos; }, "S 5")));
             string text = printed.ToString();
             int main = text.IndexOf("phase MAIN", text.IndexOf("phase START_WAIT", text.IndexOf("the title scene has entered")));
             Assert.True(main > 0, text);
             Assert.Contains("sound SE_SYS_04", text.Substring(main));
-
-            // After a zero-time fade out, a timed fade in still runs to the clear screen, and S moves the cursor.
-            Scene_System_Behaviour.R.StartFadeOut(0f, Color.white);
-            Host.RunFrame();
-            Scene_System_Behaviour.R.StartFadeIn(0.5f, Color.white);
-            Host.RunFrames(60);
-            Assert.Equal(eFadeState.None, Scene_System_Behaviour.R.GetState());
-            var pos = GlobalParam.I.titleSelectPos;
-            Host.SetKey(KeyCode.S, true);
-            Host.RunFrame();
-            Host.SetKey(KeyCode.S, false);
-            Host.RunFrames(5);
             Assert.NotEqual(pos, GlobalParam.I.titleSelectPos);
         }
         finally
