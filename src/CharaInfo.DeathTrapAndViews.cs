@@ -152,10 +152,8 @@ public partial class CharaInfo
 
 			// 死亡時取得ゴールド計算
 			GameMode game_mode = ExcelDBController.GetData((GameModeLabel)(SingletonMonoBehaviour<GlobalParam>.I.s.GameMode + 1));
-			// Money gets DropItemAdd and percent gets DropMoneyAdd. These are crossed relative to
-			// their names, and changing either one changes the drops.
-			drop_add_money += game_mode.DropItemAdd;
-			drop_add_par   += game_mode.DropMoneyAdd;
+			drop_add_money += game_mode.DropMoneyAdd;
+			drop_add_par   += game_mode.DropItemAdd;
 
 			Enemy enemy_data_screp = ExcelDBController.GetData( s.ELabel );
 			int mony_per = 0;
