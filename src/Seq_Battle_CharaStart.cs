@@ -542,7 +542,7 @@ public class Seq_Battle_CharaStart : SeqBase
                 //ターンHP回復
                 if (SingletonMonoBehaviour<GlobalParam>.I.GetActiveOperation(m_Active) == OperationLabel.OPERATION_019)
                 {
-                    turn_recovery += SingletonMonoBehaviour<GlobalParam>.I.GetOperationParam(OperationLabel.OPERATION_019, 1);
+                    turn_recovery += SingletonMonoBehaviour<GlobalParam>.I.GetOperationParam(OperationLabel.OPERATION_019, 0);
                 }
 
                 //リジェネ状態
