@@ -231,10 +231,14 @@ public class MapChipController : MonoBehaviour
                     }
 
                     map_chip_info.chipLabel = mapInfo.pMapChip.ShapeType;
+                    // 前のチップは返却
+                    if (map_chip_info.chip_con != null) {
+                        m_RentalList.Remove(map_chip_info.chip_con.gameObject);
+                        PrefabPoolManager.I.Return_MapChip(map_chip_info.chip_con.gameObject);
+                        map_chip_info.chip_con = null;
+                    }
                     // 表示なしだったら描画しない
                     if (mapInfo.pMapChip.LenDraw == 0) {
-                        // The previous chip for this tile stays in m_RentalList and is only
-                        // returned by Destroy.
                         GameObject obj = PrefabPoolManager.I.Rental_MapChip(mapInfo.pMapChip.ShapeType, transform);
                         map_chip_info.chip_con = obj.GetComponent<ChipRendererController>();
 
