@@ -225,8 +225,11 @@ public class MapChipController : MonoBehaviour
 
                     // 形状が違ったらPrefab作り直し
                     if (map_chip_info.chipLabel == mapInfo.pMapChip.ShapeType) {
-                        // Unchanged shape keeps the existing chip, whose transform is not moved to
-                        // the new cursor position.
+                        // Unchanged shape keeps the existing chip, moved to the new cursor position.
+                        if (map_chip_info.chip_con != null) {
+                            map_chip_info.chip_con.transform.localRotation = map_chip_info.rotation;
+                            map_chip_info.chip_con.transform.localPosition = map_chip_info.cursolPosition;
+                        }
                         continue;
                     }
 
