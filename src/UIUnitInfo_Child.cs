@@ -217,8 +217,8 @@ public class UIUnitInfo_Child : MonoBehaviour
 	}
 
 	/// <summary>
-	/// NONE means "no gauge": the gauge is hidden instead of coloured and filled. Nothing in
-	/// this method turns it back on.
+	/// NONE means "no gauge": the gauge is hidden instead of coloured and filled. A later call
+	/// with a colour shows it again through SetGauge.
 	/// </summary>
 	public void SetParam4(BaseIconLabel icon_label, SystemTextLabel label, int now_param, int max_param, int add_param, SetColorLabel color_label)
 	{
