@@ -328,9 +328,8 @@ public partial class Seq_Battle_CharaSelect : SeqBase
 				m_BonusWindowView=false;
 			}
 			m_UIMain.damageTestL.SetParam(m_Target.DamageDef,m_Target.DamageAtk);
-			m_ItemFunc.AddDamageTest(m_UIMain.damageTestL,m_Active,m_Target);
-			// Ground-targeted items add a second damage test against the map cell; others add the
-			// character test a second time.
+			// Ground-targeted items take the map cell for their added test; others take the
+			// character.
 			if(m_ItemFunc.GetType_TargetToGround()) {
 				m_ItemFunc.AddDamageTest(m_UIMain.damageTestL,m_Active,pMapTarget);
 			}
