@@ -75,11 +75,9 @@ public class Seq_Battle_StageStart		: SeqBase
 		GlobalParam.I.aiFunc = false;
 		GlobalParam.I.aiFuncParam = -1.0f;
 
-		// This is called before the null check below, so it assumes the system scene exists.
-		Scene_System_Behaviour.R.SetLoadingMode(false);
-
 		if (null != Scene_System_Behaviour.R)
 		{
+			Scene_System_Behaviour.R.SetLoadingMode(false);
 			Scene_System_Behaviour.R.StartFadeIn(m_FadeTime);
 			m_UIMain.battleEffect_StageStart.SetEnable(GlobalParam.I.s.StageNow);
 			SetPhase((int)ePhase.INIT);
