@@ -140,17 +140,17 @@ public class FullScreenChecker
 			resolution.width = Screen.width;
 			resolution.height = Screen.height;
 
-			// Trims the longer side to 16:9. Example: 1920x1200 gives 17280 < 19200, so width
-			// becomes 1200*16/9 = 2133.
+			// Trims the longer side to 16:9. Example: 1920x1200 gives 17280 < 19200, so height
+			// becomes 1920*9/16 = 1080.
 			if (resolution.width * 9 != resolution.height * 16)
 			{
 				if (resolution.width * 9 > resolution.height * 16)
 				{
-					resolution.height = resolution.width * 9 / 16;
+					resolution.width = resolution.height * 16 / 9;
 				}
 				else
 				{
-					resolution.width = resolution.height * 16 / 9;
+					resolution.height = resolution.width * 9 / 16;
 				}
 			}
 
