@@ -11,8 +11,8 @@ namespace lorriMex
 		{
 			if (I != null && I == this) {
 				OnSelfDestroy();
+				I = null;
 			}
-			I = null;
 		}
 
 		protected virtual void OnApplicationQuit()
