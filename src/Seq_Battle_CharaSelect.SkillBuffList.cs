@@ -238,7 +238,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
     void PhaseKeyAnnounceUpdate_Skill()
     {
         //スキル選択
-        if (GetPhase() == (int)ePhase.SKILL_LIST_INIT)
+        if (GetPhase() == (int)ePhase.SKILL_LIST)
         {
             bool flag = true;
             SkillLabel label = GetSkillListSelect();
@@ -280,7 +280,7 @@ public partial class Seq_Battle_CharaSelect : SeqBase
         }
 
         //スキルソート
-        if (GetPhase() == (int)ePhase.SKILL_LIST)
+        if (GetPhase() == (int)ePhase.SKILL_SORT)
         {
             SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.A, KeyTextLabel.KEY_CONFIRM, true);
             SingletonMonoBehaviour<UIKeyAnnounce>.I.AddInfo(eKeyConfig.B, KeyTextLabel.KEY_BACK, true);

@@ -11,9 +11,9 @@ public class BattleJobsRulesTests : BattleJobsBase
 	// tile up a 40 step (the map cursor shows one of its four direction pieces), moves two squares,
 	// shows its status (the menu canvas is off again once closed), strikes ENEMY_CAT01_01 (ATK 40
 	// against DEF 20: 40 * 40 / 20 = 80 of its 100 HP), which is given a counter that strikes back,
-	// and ends facing right; CHARA_002 walks up and finishes it with its skill (5 MP); after the foes'
-	// turn CHARA_001 steps aside and heals CHARA_002 with a potion (30 HP, one of the three the script
-	// gave), and the map turns a quarter.
+	// and ends facing right; CHARA_002 walks up and finishes it with its skill (5 MP; the skill list
+	// shows its own key hints, not the sort's); after the foes' turn CHARA_001 steps aside and heals
+	// CHARA_002 with a potion (30 HP, one of the three the script gave), and the map turns a quarter.
 	[Fact]
 	public void PlayerUnitMovesStrikesUsesSkillAndItemAndTurns()
 	{
@@ -27,7 +27,7 @@ public class BattleJobsRulesTests : BattleJobsBase
 		};
 		string prefix = BattleJobsRun.NewGame + BattleJobsRun.StageStart + BattleJobsRun.Placement;
 		int at = prefix.Split('\n').Length - 1;	// the state before keys[i] is seen[at + i]
-		var seen = new System.Collections.Generic.List<(Vector2Int pos, eDirect dir, int foeHp, int hp2, int hp1, bool menu, string arrows)>();
+		var seen = new System.Collections.Generic.List<(Vector2Int pos, eDirect dir, int foeHp, int hp2, int hp1, bool menu, string arrows, string hint)>();
 		string text = BattleJobsRun.Run(prefix + string.Join("\n", keys) + "\n", line =>
 		{
 			CharaInfo c = BattleJobsRun.Player(CharaLabel.CHARA_001), foe = BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01);
@@ -38,7 +38,8 @@ public class BattleJobsRulesTests : BattleJobsBase
 			}
 			var pieces = Scene_Battle_Behaviour.R?.mapCursor.GetComponentsInChildren<CursorPointController>(true).Where(p => p.GetEnable());
 			seen.Add(c == null || foe == null ? default : (BattleJobsRun.Pos(c), c.s.Direct, foe.s.HpNow, BattleJobsRun.Player(CharaLabel.CHARA_002).s.HpNow, c.s.HpNow,
-				Scene_Battle_Behaviour.R.uiMenuCanvas.enabled, string.Concat(pieces.Select(p => p.rendererList.Take(4).Count(r => r.gameObject.activeSelf)))));
+				Scene_Battle_Behaviour.R.uiMenuCanvas.enabled, string.Concat(pieces.Select(p => p.rendererList.Take(4).Count(r => r.gameObject.activeSelf))),
+				((TMPro.TMP_Text)GameWorld.Get(UIKeyAnnounce.I, "m_MessageText")).text));
 		});
 
 		CharaInfo c1 = BattleJobsRun.Player(CharaLabel.CHARA_001), c2 = BattleJobsRun.Player(CharaLabel.CHARA_002);
@@ -49,6 +50,7 @@ public class BattleJobsRulesTests : BattleJobsBase
 		Assert.Contains("phase STATUS", text);
 		Assert.Equal((true, false), (seen[at + 12].menu, seen[at + 14].menu));	// status open, then closed
 		Assert.Equal("1", seen[at + 5].arrows);	// one direction piece of the placed cursor
+		Assert.DoesNotContain(seen, s => s.hint == "TXT_ANNOUNCE_COMMON_SORT");	// the skill list shows its own key hints, not the sort's
 		Assert.Equal(eDirect.R, seen[at + 22].dir);
 		Assert.Equal(eBattleChara.OFF, BattleJobsRun.Enemy(EnemyLabel.ENEMY_CAT01_01).s.BattleFlag);
 		Assert.Equal(15, c2.s.MpNow);
