@@ -826,7 +826,7 @@ public class AIThinking
                         Vector2Int pinTmp = m_MovePointTmpList[i];
 
                         // 移動可能座標のコスト
-                        m_AIScoreInfo1.moveBonus = GetScore(pinTmp);
+                        m_AIScoreInfo1.moveBonus = 100 + GetScore(pinTmp);
 
                         // 結果作成
                         pResult = m_AIResultTmp[m_AIResultTmpPos];
