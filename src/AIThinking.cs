@@ -2390,7 +2390,7 @@ public class AIThinking
             }
             if (pTarget.s.Direct == eDirect.L)
             {
-                if (back_list_no >= 0) m_HeatInfo.SetParam(back_list_no, pTarget.s.PosX - 2, pTarget.s.PosY);
+                if (back_list_no >= 0) m_HeatInfo.SetParam(back_list_no, pTarget.s.PosX + 2, pTarget.s.PosY);
 
                 if (side_list_no >= 0) m_HeatInfo.SetParam(side_list_no, pTarget.s.PosX - 1, pTarget.s.PosY + 1);
                 if (side_list_no >= 0) m_HeatInfo.SetParam(side_list_no, pTarget.s.PosX, pTarget.s.PosY + 1);
@@ -2401,7 +2401,7 @@ public class AIThinking
             }
             if (pTarget.s.Direct == eDirect.R)
             {
-                if (back_list_no >= 0) m_HeatInfo.SetParam(back_list_no, pTarget.s.PosX + 2, pTarget.s.PosY);
+                if (back_list_no >= 0) m_HeatInfo.SetParam(back_list_no, pTarget.s.PosX - 2, pTarget.s.PosY);
 
                 if (side_list_no >= 0) m_HeatInfo.SetParam(side_list_no, pTarget.s.PosX - 1, pTarget.s.PosY + 1);
                 if (side_list_no >= 0) m_HeatInfo.SetParam(side_list_no, pTarget.s.PosX, pTarget.s.PosY + 1);
