@@ -3826,7 +3826,7 @@ public class AIThinking
 
         // 起動簡易チェックのため最後に起動
         m_Busy = true;
-        TaskUpdate(pChara);
+        TaskUpdate(pChara).ContinueWith(t => { Debug.LogException(t.Exception); EndAI(); }, TaskContinuationOptions.OnlyOnFaulted);
         yield break;
     }
 
